@@ -1,0 +1,42 @@
+using System.Drawing;
+
+namespace Brushing
+{
+	public class BrushSwatch : Rendering2.ColourBrush
+	{
+		private readonly Brush brush;
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public Brush Brush()
+		{
+			return brush;
+		}
+
+		public override bool IsOpaque()
+		{
+			return false;
+		}
+
+		public override SizeF Size => new SizeF(1f, 1f);
+
+		public override void ApplyTransform(in Geometry.Vectors.Vector2D scale, double rotation, in Geometry5.PointD centreOfRotation, in Geometry.Vectors.Vector2D translation)
+		{
+		}
+
+		public override void ResetState()
+		{
+		}
+
+		/// <summary>
+		/// Only the managed brush is released, and only on explicit disposal, not from a finalizer.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				brush?.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+	}
+}

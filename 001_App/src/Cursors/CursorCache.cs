@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+
+namespace Cursors
+{
+    /// <summary>
+    /// Maps each cursor kind to a cursor; GetCursor returns null for a kind with no entry rather
+    /// than throwing.
+    /// </summary>
+    public class CursorCache
+    {
+        private readonly Dictionary<gy.CursorKind, Cursor> cursors;
+
+        public Cursor GetCursor(gy.CursorKind kind)
+        {
+            Cursor result;
+            if (this.cursors.TryGetValue(kind, out result))
+            {
+                return result;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Builds a cursor from raw cursor-file bytes read through a memory stream that is disposed
+        /// on return.
+        /// </summary>
+        private Cursor CreateCursor(byte[] data)
+        {
+            Cursor result;
+            using (MemoryStream memoryStream = new MemoryStream(data))
+            {
+                Cursor cursor = new Cursor(memoryStream);
+                memoryStream.Close();
+                result = cursor;
+            }
+            return result;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace ReportSections
+{
+    /// <summary>
+    /// A report section renders itself into the builder and names its kind and caption.
+    /// </summary>
+    public interface IReportSection
+    {
+        void Render(Reporting3.DocumentBuilder builder);
+
+        string Caption { get; }
+
+        Reporting2.ReportSectionKind Section { get; }
+    }
+}

@@ -1,0 +1,81 @@
+using System;
+
+namespace Typography
+{
+	public abstract partial class FontFormat : IDisposable, IEquatable<FontFormat>
+	{
+		public string FamilyName()
+		{
+			return this.familyName;
+		}
+
+		public float EmSize()
+		{
+			return this.emSize;
+		}
+
+		public FontFormat.TextFlags Flags()
+		{
+			return this.flags;
+		}
+
+		public FontFormat.TextUnit Unit()
+		{
+			return this.unit;
+		}
+
+		public FontFormat.TextQuality Quality()
+		{
+			return this.quality;
+		}
+
+		public bool IsBold()
+		{
+			// Bold holds if the unit value is Bold or if the Bold flag is set.
+			return this.unit == FontFormat.TextUnit.Bold || (this.flags & FontFormat.TextFlags.Bold) == FontFormat.TextFlags.Bold;
+		}
+
+		public bool IsUnderlined()
+		{
+			return (this.flags & FontFormat.TextFlags.Underline) == FontFormat.TextFlags.Underline;
+		}
+
+		public bool Equals(FontFormat a)
+		{
+			// Equality checks only flags, family name and em size. Unit and quality do not count.
+			return a != null && ((object)this == a || (this.flags == a.flags && string.Equals(this.familyName, a.familyName) && this.emSize.Equals(a.emSize)));
+		}
+
+		public override bool Equals(object a)
+		{
+			return a != null && ((object)this == a || (a.GetType() == this.GetType() && this.Equals((FontFormat)a)));
+		}
+
+		public override int GetHashCode()
+		{
+			// The hash also mixes in unit and quality, which Equals ignores. Two equal formats
+			// that differ in either can hash differently, so dictionary and set lookups can miss.
+			return ((((int)this.flags * 397 ^ this.unit.GetHashCode()) * 397 ^ this.quality.GetHashCode()) * 397 ^ (this.familyName != null ? this.familyName.GetHashCode() : 0)) * 397 ^ this.emSize.GetHashCode();
+		}
+
+		protected virtual void Dispose(bool disposing)
+		{
+		}
+
+		public void Dispose()
+		{
+			this.Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+
+		private readonly string familyName;
+
+		private readonly float emSize;
+
+		private readonly FontFormat.TextFlags flags;
+
+		private readonly FontFormat.TextUnit unit;
+
+		private readonly FontFormat.TextQuality quality;
+	}
+}
