@@ -8,6 +8,15 @@ namespace Catalog
     {
         internal enum LogLevel
         {
+            Valid = 0,
+            Trial = 1,
+            Online = 2,
+            Locked = 3,
+            Transferable = 4,
+            Unchanged = 5,
+            Blacklisted = 6,
+            Expired = 7,
+            Error = 8,
             Unknown = 99
         }
 

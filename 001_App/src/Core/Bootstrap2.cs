@@ -7,6 +7,23 @@ namespace Core
 {
 	partial class Bootstrap2
 	{
+		/// <summary>
+		/// The licence features. Successor gives the feature number the licence carries for each
+		/// (the value plus one), so the values must stay as they are.
+		/// </summary>
+		internal enum Stage
+		{
+			Activation = 0,
+			Registration = 1,
+			OnlineActivation = 2,
+			Startup = 3,
+			Initial = 4,
+			Update = 5,
+			Online = 6,
+			Full = 7,
+			NoExpiry = 8,
+			Permanent = 9
+		}
 	
 		private static object  instance;
 

@@ -6,6 +6,26 @@ namespace HexParsing
 {
 	internal partial class HexParser
 	{
+		/// <summary>
+		/// The reply codes of the licence service, read from the first two hex digits of a reply.
+		/// NoResponse is set by the caller when no reply came.
+		/// </summary>
+		internal enum ByteCode : byte
+		{
+			Success = 0,
+			Expired = 1,
+			VersionTooHigh = 2,
+			Revoked = 3,
+			Deactivated = 4,
+			InvalidIPAddress = 5,
+			Denied = 6,
+			TransferFailed = 7,
+			AllActivationsTaken = 8,
+			Failed = 9,
+			NoResponse = 98,
+			Unknown = 99
+		}
+
 		private ByteCode kind;
 
 		private static object instance;

@@ -20,6 +20,18 @@ namespace LicenseDialogs
             Resources3.ResourceStrings.Initialize();
         }
 
+        /// <summary>
+        /// Shows the licence details that CopyButton and EmailButton send on. The note is shown
+        /// only when the deactivation was recorded on this machine.
+        /// </summary>
+        internal LicenseForm(Licensing5.LicenseManager manager, bool recorded)
+        {
+            this.InitializeComponent();
+            this.licenseManager = manager;
+            LicenseForm.SetText(this.detailsTextBox, this.BuildLicenceDetails(null, (string)LicenseForm.GetResourceString(53070)).ToString());
+            ((Control)this.noteLabel).Visible = recorded;
+        }
+
         internal static void InitializeLicensing()
         {
             Bootstrap.InitGuard.EnsureInitialized();

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Bootstrap;
 using Licensing5;
+using LicenseManager = Licensing5.LicenseManager;
 using Resources3;
 
 namespace LicenseUi

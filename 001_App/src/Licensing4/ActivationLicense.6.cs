@@ -269,10 +269,24 @@ namespace Licensing4
 			return status;
 		}
 
+		/// <summary>
+		/// The outcome of asking the LAN licence server. ConnectToServer and ReceiveResponse name
+		/// the server's answers; CheckLicenseStatus names the site validation failure each stands
+		/// for (no connection, address refused, licence not matched, denied).
+		/// </summary>
 		private enum ActivationStatus
 		{
 			Failed = 1,
-			Succeeded
+			Succeeded,
+			Rejected,
+			InvalidResponse,
+			Denied,
+			Success = Succeeded,
+			ConnectionFailed = Failed,
+			Upgradable = ConnectionFailed,
+			Verified = Rejected,
+			Registered = InvalidResponse,
+			Cached = Denied
 		}
 	}
 }

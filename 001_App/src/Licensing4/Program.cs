@@ -5,7 +5,9 @@ using System.Windows.Forms;
 using Catalog;
 using Core;
 using Licensing3;
+using Licensing6;
 using LogicNP.CryptoLicensing;
+using nu;
 using Resources3;
 
 namespace Licensing4
@@ -375,6 +377,55 @@ namespace Licensing4
 
             this.RunStateMachine();
             StartWorkers();
+        }
+
+        /// <summary>
+        /// Turns what CheckLicenseStatus found into the licence status of the activation client:
+        /// first what stops the licence (version, LAN server), then the library's own status, then
+        /// the licence service's answer for a licence that is otherwise valid.
+        /// </summary>
+        private void RunStateMachine()
+        {
+            LicenceManager.LicenceStatus status;
+
+            if (this.GetIsSuspended())
+                status = LicenceManager.LicenceStatus.ValidationSoftwareVersionTooHigh;
+            else if (this.GetIsUpgradable())
+                status = LicenceManager.LicenceStatus.ValidationLicenceFailedSiteValidationNoConnection;
+            else if (this.GetIsVerified())
+                status = LicenceManager.LicenceStatus.ValidationLicenceFailedSiteValidationInvalidSubnet;
+            else if (this.GetIsRegistered())
+                status = LicenceManager.LicenceStatus.ValidationLicenceFailedSiteValidationInvalidLicenceId;
+            else if (this.GetIsCached())
+                status = LicenceManager.LicenceStatus.ValidationLicenceFailedSiteValidationError;
+            else if (this.HasStatus(LicenseStatus.SignatureInvalid))
+                status = LicenceManager.LicenceStatus.ValidationLicenceHasIncorrectSignature;
+            else if (this.HasStatus(LicenseStatus.EvaluationlTampered))
+                status = LicenceManager.LicenceStatus.ValidationSystemClockTampered;
+            else if (this.HasStatus(LicenseStatus.ActivationFailed))
+                status = LicenceManager.LicenceStatus.ValidationLicenceIsRevoked;
+            else if (!this.HasStatus(LicenseStatus.Valid))
+                status = LicenceManager.LicenceStatus.ValidationFailedForOtherReason;
+            else if (CheckDateExpires(this) && IsBefore(GetDateExpires(this), GetNow()))
+                status = LicenceManager.LicenceStatus.ValidationLicenceHasExpired;
+            else if (this.GetIsExpired())
+                status = LicenceManager.LicenceStatus.ValidationServerSaysLicenceExpired;
+            else if (this.GetIsBlacklisted())
+                status = LicenceManager.LicenceStatus.ValidationLicenceIsRevoked;
+            else if (this.GetIsLocked())
+                status = LicenceManager.LicenceStatus.ValidationLicenceIsDenied;
+            else if (this.GetIsTransferable())
+                status = LicenceManager.LicenceStatus.ValidationLicenceIsDeactivated;
+            else if (this.GetIsOnline())
+                status = LicenceManager.LicenceStatus.ValidationLicenceAtUnauthorisedIPAddress;
+            else if (this.GetIsTrial())
+                status = LicenceManager.LicenceStatus.ValidationLicenceIsInGracePeriod;
+            else if (this.GetIsActivated())
+                status = LicenceManager.LicenceStatus.ValidationLicenceRequiringServerContactIsDisconnected;
+            else
+                status = LicenceManager.LicenceStatus.Valid;
+
+            SetStateEvent(this.GetActivationClient(), status);
         }
     }
 }

@@ -1055,6 +1055,18 @@ namespace Licensing6
         }
 
         /// <summary>
+        /// How a status is shown: GetStatusTone gives it, the colours and the report button
+        /// follow it.
+        /// </summary>
+        internal enum StatusTone : int
+        {
+            Good = 0,
+            Warning = 1,
+            Bad = 2,
+            Invalid = 3,
+        }
+
+        /// <summary>
         /// These numeric values are written to the registry, appended to user messages as a status
         /// code and exported by BuildAllStatusMessages. Renumbering or reordering them would
         /// misread stored statuses and change the reported codes. New members get new numbers at

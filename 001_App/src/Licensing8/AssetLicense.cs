@@ -12,7 +12,8 @@ namespace Licensing8
 		{ NoPeriod = 0,
 		    NotStarted = 1,
 		    Active = 2,
-		    Expired = 3 }
+		    Expired = 3,
+		    CurrentlyOverdrafted = 4 }
 	    long lsId;
 		int assetId;
 		string machineCode;

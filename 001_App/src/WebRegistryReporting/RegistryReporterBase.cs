@@ -280,6 +280,18 @@ namespace WebRegistryReporting
 				ResourceStrings.xhr();
 			}
 
+			internal ReportSettings(string url, byte[] payload, string productName, string revision, string machineCode, RegistryKey registryRoot, string basePath, bool enabled)
+			{
+				this.url = url;
+				this.payload = payload;
+				this.productName = productName;
+				this.revision = revision;
+				this.machineCode = machineCode;
+				this.registryRoot = registryRoot;
+				this.basePath = basePath;
+				this.enabled = enabled;
+			}
+
 			[SpecialName]
 			internal string Url()
 			{

@@ -21,6 +21,13 @@ namespace Dialogs.Text
 			global::Resources3.ResourceStrings.Initialize();
 		}
 
+		public CopyableTextForm(string text)
+		{
+			this.InitializeComponent();
+			this.textToCopy = text;
+			this.textBox.Text = text;
+		}
+
 		private void CopyButton_Click(object sender, global::System.EventArgs e)
 		{
 			// Clipboard.SetText throws on a null or empty string, so textToCopy must be set first.
