@@ -10,6 +10,9 @@ namespace Metadata
 	{
 		private static readonly Dictionary<int, Type> types = new Dictionary<int, Type>
 		{
+			{ 33554903, typeof(Dialogs.Message.MessageForm) }, // MessageForm loads its own resources
+			{ 33554912, typeof(LicenseDialogs.LicenseForm) }, // LicenseForm loads its own resources
+			{ 33554943, typeof(TaldeTo.Properties.Resources) }, // the resources' assembly
 		};
 
 		public static RuntimeTypeHandle GetRuntimeTypeHandle(int token)

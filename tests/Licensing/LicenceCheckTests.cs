@@ -1,0 +1,50 @@
+using System;
+using System.Windows.Forms;
+using LicenceDialogs;
+using Licensing.Dialogs;
+using Licensing6;
+using LicenseUi;
+using Strings = Resources3.ResourceStrings;
+using Xunit;
+
+namespace Tests.Licensing
+{
+	public class LicenceCheckTests
+	{
+		/// <summary>The licence manager the program's start builds (AppLauncher).</summary>
+		internal static global::Licensing.LicenseManager StartLicence()
+		{
+			return new global::Licensing.LicenseManager(Strings.GetString(32914), Strings.GetString(32526), Strings.GetString(18512), Strings.GetString(33286), new Version(1, 0, 0, 0), Strings.GetString(32628), Strings.GetString(32778), false);
+		}
+
+		internal static Licensing5.LicenseManager Service(global::Licensing.LicenseManager licence)
+		{
+			return (Licensing5.LicenseManager)typeof(global::Licensing.LicenseManager).GetField("licenceManager", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(licence);
+		}
+
+		[Fact]
+		public void AtStartTheStatusCheckRunsAndTheProgramIsUnlicensed()
+		{
+			var licence = StartLicence();
+			string status = null;
+			using (var dialogs = new ModalDialogs()
+				.On<StatusDialog>(form => { })
+				.On<LicenceForm>(form => { status = ModalDialogs.Field<Label>(form, "statusLabel").Text; form.Close(); })
+				.On<ActivationDialog>(form => form.Close()))
+			{
+				// EditorForm's start: the usage reporting question, then the online check.
+				licence.ShowRegistrationForm(null);
+				licence.ShowOnlineActivation(null, out bool deactivated);
+				Assert.False(deactivated);
+				Assert.Equal(typeof(StatusDialog).FullName, dialogs.Seen[0]);
+			}
+
+			Assert.False(licence.HasValidLicence());
+			Assert.Equal(Strings.xhw(150676), licence.GetLicenseStatus());
+			Assert.Equal("", licence.GetLicenseeDetails());
+			// The information dialog came up with the status the check gave.
+			Assert.Equal(licence.GetLicenceType(), status);
+			Assert.Equal(LicenceManager.LicenceStatus.ValidationLicenceHasIncorrectSignature, Service(licence).Licence.GetActivationClient().GetCurrentStatus());
+		}
+	}
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Tests.Licensing
+{
+	/// <summary>
+	/// Answers the modal dialogs a licence job opens: while it is in use, each open form of a
+	/// registered type is handed to its handler once it is shown, on the UI thread, and the handler
+	/// reads it and closes it. Forms seen are kept in order by type name.
+	/// </summary>
+	internal sealed class ModalDialogs : IDisposable
+	{
+		private readonly Dictionary<Type, Action<Form>> handlers = new Dictionary<Type, Action<Form>>();
+		private readonly HashSet<Form> handled = new HashSet<Form>();
+		private readonly Timer timer = new Timer { Interval = 100 };
+
+		internal List<string> Seen { get; } = new List<string>();
+
+		internal ModalDialogs()
+		{
+			this.timer.Tick += (s, e) =>
+			{
+				foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+				{
+					Action<Form> handler;
+					if (form.Visible && !this.handled.Contains(form) && this.handlers.TryGetValue(form.GetType(), out handler))
+					{
+						this.handled.Add(form);
+						this.Seen.Add(form.GetType().FullName);
+						handler(form);
+					}
+				}
+			};
+			this.timer.Start();
+		}
+
+		internal ModalDialogs On<T>(Action<T> handler) where T : Form
+		{
+			this.handlers[typeof(T)] = form => handler((T)form);
+			return this;
+		}
+
+		/// <summary>Finds a control of the form by its field name.</summary>
+		internal static T Field<T>(Form form, string name)
+		{
+			return (T)form.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
+		}
+
+		public void Dispose()
+		{
+			this.timer.Dispose();
+		}
+	}
+}
