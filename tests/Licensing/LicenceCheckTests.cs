@@ -9,6 +9,7 @@ using Xunit;
 
 namespace Tests.Licensing
 {
+	[Collection("Licence dialogs")]
 	public class LicenceCheckTests
 	{
 		/// <summary>The licence manager the program's start builds (AppLauncher).</summary>

@@ -48,6 +48,22 @@ namespace Tests.Licensing
 			return (T)form.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
 		}
 
+		/// <summary>
+		/// Clicks a button of the form, as the user would, once the form is idle; then closes the
+		/// form when asked.
+		/// </summary>
+		internal static void Click(Form form, string name, bool thenClose = false)
+		{
+			form.BeginInvoke((Action)(() =>
+			{
+				typeof(Button).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(Field<Button>(form, name), new object[] { EventArgs.Empty });
+				if (thenClose)
+				{
+					form.Close();
+				}
+			}));
+		}
+
 		public void Dispose()
 		{
 			this.timer.Dispose();

@@ -9,6 +9,11 @@ namespace Logging
         private string searchText;
         private string replaceText;
 
+        internal ReplaceTextDialog()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// The report text shown in the text box.
         /// </summary>

@@ -213,7 +213,7 @@ namespace App.Editor2
 
         private void OnUpdateDataClick(object a, System.EventArgs b)
         {
-            AppLauncher.GetAppInfo().CheckForUpdates(false, this, out bool failed);
+            AppLauncher.GetAppInfo().ActivateLicence(false, this, out bool failed);
             ReloadAppInfo();
             // The null check covers the case where no data root is loaded yet.
             DataRoot?.UpdateData(this, new FlagEventArgs(CreateStoredSetting()));
