@@ -57,8 +57,45 @@ namespace Grid
 
         public event EventHandler<TransferEventArgs> SelectionChanged;
 
+        public void AddCellSelected(EventHandler<TransferEventArgs> handler)
+        {
+            this.CellSelected += handler;
+        }
+
+        public void RemoveCellSelected(EventHandler<TransferEventArgs> handler)
+        {
+            this.CellSelected -= handler;
+        }
+
         #endregion
         #region "Public Methods"
+
+        public GridControl()
+        {
+            this.columns = new List<ItemOptions>();
+            this.rows = new List<LabelOptions>();
+            this.cellValues = new Dictionary<GridCell, ZoomLevel>();
+            this.columnIndexes = new Dictionary<int, int>();
+            this.rowIndexes = new Dictionary<int, int>();
+            this.dpiX = 96d;
+            this.dpiY = 96d;
+            this.zoomX = 50d;
+            this.zoomY = 20d;
+            this.lineColor = Color.Gray;
+            this.highlightColor = SystemColors.Window;
+            this.headerColor = Color.LightGray;
+            this.textColor = Color.Black;
+            this.cellFont = new Font(FontFamily.GenericSansSerif, 8.25f);
+            this.boldFont = new Font(this.cellFont, FontStyle.Bold);
+            this.numberFormat = "0.0";
+            this.editor = new Editor3();
+            this.editor.KeyDown += this.Editor_KeyDown;
+            this.colorScheme = new ColorPalette(this);
+            this.fontStyles = new CellStyleMap(this);
+            InitializeComponent();
+            ResetRows();
+            ResetColumns();
+        }
 
 
         public int LastRowIndex
@@ -92,20 +129,14 @@ namespace Grid
             this.cellValues.Clear();
         }
 
-        public ColorPalette ColorScheme
+        public ColorPalette ColorScheme()
         {
-            get
-            {
-                return this.colorScheme;
-            }
+            return this.colorScheme;
         }
 
-        public CellStyleMap FontStyles
+        public CellStyleMap FontStyles()
         {
-            get
-            {
-                return this.fontStyles;
-            }
+            return this.fontStyles;
         }
 
         public void ResetRows()
@@ -465,7 +496,7 @@ namespace Grid
                 }
                 foreach (KeyValuePair<GridCell, ZoomLevel> pair in this.cellValues)
                 {
-                    float value = pair.Value.Value;
+                    float value = pair.Value.Value();
                     Enum category = this.fontStyles.GetCategory(pair.Key);
                     bool bold = (this.fontStyles.GetFontStyle(category) & FontStyle.Bold) == FontStyle.Bold;
                     string text = value.ToString(this.numberFormat);
@@ -623,7 +654,7 @@ namespace Grid
             string text;
             if (this.cellValues.TryGetValue(cellLocation, out value))
             {
-                text = value.Value.ToString();
+                text = value.Value().ToString();
             }
             else
             {
@@ -648,7 +679,7 @@ namespace Grid
             double parsed;
             if (double.TryParse(this.editor.Text, out parsed))
             {
-                value.Value = (float)parsed;
+                value.Value((float)parsed);
                 this.cellValues.Add(cellLocation, value);
             }
             this.editor.Visible = false;

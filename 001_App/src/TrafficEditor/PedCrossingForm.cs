@@ -49,6 +49,20 @@ namespace TrafficEditor
 
         #endregion Private Types
 
+        #region Constructors
+
+        public PedCrossingForm()
+        {
+            this.InitializeComponent();
+            // Removed again in FormClosing, together with the idle handler.
+            ConflictAnalyzer.AddResultsChangedHandler(new EventHandler<FlagEventArgs>(this.UpdateData));
+            this.grid.AddCellSelected(new EventHandler<TransferEventArgs>(this.CellSelected));
+            this.grid.CellActivated += new EventHandler<TransferEventArgs>(this.GridCellActivated);
+            Application.Idle += new EventHandler(this.Application_Idle);
+        }
+
+        #endregion Constructors
+
         #region Public Properties
 
         public ConflictAnalyzer DataRoot => (ConflictAnalyzer)AppSettingsStore.DataRoot;

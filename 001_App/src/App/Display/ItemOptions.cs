@@ -10,6 +10,18 @@ public partial class ItemOptions
     private double? scale;
 
     /// <summary>
+    /// The scale starts unset, so GetScale follows the grid's horizontal zoom until SetScale is
+    /// called.
+    /// </summary>
+    public ItemOptions(GridControl grid, string itemText, int itemLevel)
+    {
+        owner = grid;
+        scale = null;
+        text = itemText;
+        level = itemLevel;
+    }
+
+    /// <summary>
     /// Falls back to the grid's horizontal zoom while no scale is set, so it tracks zoom changes.
     /// </summary>
     public double GetScale()

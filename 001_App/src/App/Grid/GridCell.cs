@@ -7,6 +7,12 @@ public readonly partial struct GridCell : IEquatable<GridCell>
     private readonly int row;
     private readonly int column;
 
+    public GridCell(int row, int column)
+    {
+        this.row = row;
+        this.column = column;
+    }
+
     public int GetRow()
     {
         return row;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using App.Events2;
+using ChangeFlags = App.Events2.FlagEventArgs.ChangeFlags;
 using App.Routing;
 using Conflicts.Manager;
 using Conflicts.NoteStore;
@@ -36,6 +37,14 @@ namespace TrafficSignal.Phases
         private Button pedestrianButton;
         private Button indicativeArrowButton;
         private Button filterArrowButton;
+
+        public PhaseEditorForm()
+        {
+            InitializeComponent();
+            // Both handlers are removed again in FormClosing.
+            AddIdleHandler(new EventHandler(OnIdle));
+            ConflictAnalyzer.AddResultsChangedHandler(new EventHandler<FlagEventArgs>(UpdateData));
+        }
 
         public ConflictAnalyzer DataRoot => (ConflictAnalyzer)GetDataRoot9();
 
@@ -113,7 +122,7 @@ namespace TrafficSignal.Phases
             // The undo step is recorded after the phase exists so its label can carry the new
             // phase's letter.
             AddUndoCheckpoint(AppSettingsStore.GetViewSettings(), ConcatStrings(ResourceStrings.GetString(95690), phase.PhaseLetter));
-            UpdateDataRoot(DataRoot, this, new FlagEventArgs(ChangeFlags.Phases));
+            UpdateDataRoot(DataRoot, this, new FlagEventArgs(ChangeFlags.Sixteen));
         }
 
         private void filterArrowButton_Click(object a, EventArgs b)
@@ -125,7 +134,7 @@ namespace TrafficSignal.Phases
             SetPhaseType(phase, SignalPhase.ePhaseType.FilterArrow);
             selectedPhase = phase;
             AppSettingsStore.GetViewSettings().CreateUndoCheckpoint(string.Concat(ResourceStrings.GetString(95740), (string)GetPhaseLetter(phase)));
-            UpdateDataRoot(DataRoot, this, new FlagEventArgs(ChangeFlags.Phases));
+            UpdateDataRoot(DataRoot, this, new FlagEventArgs(ChangeFlags.Sixteen));
         }
 
         private void indicativeArrowButton_Click(object a, EventArgs b)
@@ -135,7 +144,7 @@ namespace TrafficSignal.Phases
             phase.PhaseType = SignalPhase.ePhaseType.IndicativeArrow;
             selectedPhase = phase;
             AddUndoCheckpoint(AppSettingsStore.GetViewSettings(), string.Concat((string)GetResourceString5(95786), (string)GetPhaseLetter(phase)));
-            UpdateDataRoot(DataRoot, this, new FlagEventArgs(ChangeFlags.Phases));
+            UpdateDataRoot(DataRoot, this, new FlagEventArgs(ChangeFlags.Sixteen));
         }
 
         private void pedestrianButton_Click(object a, EventArgs b)
@@ -145,7 +154,7 @@ namespace TrafficSignal.Phases
             phase.PhaseType = SignalPhase.ePhaseType.Pedestrian;
             selectedPhase = phase;
             AddUndoCheckpoint(AppSettingsStore.GetViewSettings(), ConcatStrings(GetResourceString5(95852), GetPhaseLetter(phase)));
-            UpdateDataRoot(DataRoot, this, new FlagEventArgs(ChangeFlags.Phases));
+            UpdateDataRoot(DataRoot, this, new FlagEventArgs(ChangeFlags.Sixteen));
         }
 
         private void editPhaseButton_Click(object a, EventArgs b)
