@@ -6,6 +6,21 @@ namespace Brushing
 	{
 		private readonly Brush brush;
 
+		public BrushSwatch(Rendering3.RendererBase renderer, in Color brushColour)
+			: base(renderer, in brushColour)
+		{
+			brush = new SolidBrush(brushColour);
+		}
+
+		/// <summary>
+		/// Tiles the bitmap; the colour is kept as the brush's solid colour.
+		/// </summary>
+		public BrushSwatch(Rendering3.RendererBase renderer, Bitmap bitmap, in Color brushColour)
+			: base(renderer, in brushColour)
+		{
+			brush = new TextureBrush(bitmap);
+		}
+
 		[System.Runtime.CompilerServices.SpecialName]
 		public Brush Brush()
 		{

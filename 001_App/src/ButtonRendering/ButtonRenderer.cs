@@ -7,6 +7,27 @@ using UtilityPrimitives.ExtensionMethods;
 
 namespace ButtonRendering
 {
+    [Flags]
+    public enum ButtonStates
+    {
+        None = 0,
+        Hovered = 1,
+        Pressed = 2,
+        Selected = 4,
+        Focused = 8
+    }
+
+    [Flags]
+    public enum RoundedCorners
+    {
+        none = 0,
+        topLeft = 1,
+        topRight = 2,
+        bottomRight = 4,
+        bottomLeft = 8,
+        all = topLeft | topRight | bottomRight | bottomLeft
+    }
+
     public partial class ButtonRenderer
     {
         private readonly object form;
@@ -152,7 +173,7 @@ namespace ButtonRendering
                 // drawn on top of it.
                 nnq(graphics, rectangle);
                 DrawImage(graphics, rectangle);
-                if (IsSelected())
+                if (IsFocused())
                 {
                     DrawFocus(graphics, rectangle);
                 }
@@ -171,6 +192,24 @@ namespace ButtonRendering
             // The button is positioned from the right edge, so it follows the window when it is
             // resized; e.g. right 500 and rightOffset 30 give a left edge of 470.
             return new Rectangle(new Point(right - rightOffset, top), size);
+        }
+
+        /// <summary>
+        /// Paints the rounded face: the pressed colour while pressed, the selected colour while
+        /// hovered, else the face colour, shaded from light at the top to dark at the bottom.
+        /// </summary>
+        private void nnq(Graphics graphics, Rectangle buttonRectangle)
+        {
+            Color color = IsPressed() ? GetPressedColor() : IsHovered() ? GetSelectedColor() : GetFaceColor();
+            Color edge = IsPressed() || IsHovered() ? DarkenColor(GetBorderColor(), 30) : GetBorderColor();
+            using (GraphicsPath path = CreateRoundedPath(buttonRectangle, GetBorderWidth(), GetCorners()))
+            using (Brush brush = new LinearGradientBrush(buttonRectangle, LightenColor(color, 20), DarkenColor(color, 10), LinearGradientMode.Vertical))
+            using (Pen pen = new Pen(edge))
+            {
+                graphics.SmoothingMode = SmoothingMode.AntiAlias;
+                graphics.FillPath(brush, path);
+                graphics.DrawPath(pen, path);
+            }
         }
 
         private void DrawImage(Graphics graphics, in Rectangle buttonRectangle)

@@ -25,7 +25,7 @@ using Geometry7;
 using Imaging;
 using Imaging2;
 using Pens2;
-using Points;
+using Geometry5;
 using Rendering2;
 using Rendering3;
 using Resources3;
@@ -141,7 +141,7 @@ namespace Direct2DRendering
             // Each frame starts from a fresh identity transform stack, so transforms left over
             // from the last frame never carry over.
             host = new TransformStack() ;
-            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix()) ;
+            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix) ;
 
             isBatching = true ;
         }
@@ -250,7 +250,7 @@ namespace Direct2DRendering
                 currentTarget.Clear(backgroundColour.ToRawColor4()) ;
 
             host = new TransformStack() ;
-            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix()) ;
+            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix) ;
 
             // Set last, so a throw on an unknown ID leaves no half-open image.
             isSuspended = true ;
@@ -306,7 +306,7 @@ namespace Direct2DRendering
         }
 
         internal override PenBase CreatePen(in Color penColour, float width,
-                                            DashStyle2 dashStyle = DashStyle2.Solid) =>
+                                            PenBase.DashStyle2 dashStyle = PenBase.DashStyle2.Solid) =>
             new StrokeBrushResource(this, penColour, width, dashStyle) ;
 
         internal override ColourBrush CreateBrush(in Color brushColour) => new BrushResource(this, in brushColour) ;
@@ -335,13 +335,13 @@ namespace Direct2DRendering
 
         /// <summary>
         /// Pushes an aliased axis-aligned clip. Each call must be matched by exactly one
-        /// ResetClipRect on the same target before EndDraw. Direct2D clips are a stack, not a
+        /// ResetClip on the same target before EndDraw. Direct2D clips are a stack, not a
         /// replacement.
         /// </summary>
         public override void SetClipRect(in DoubleRectangle clipRect) =>
             currentTarget.PushAxisAlignedClip(clipRect.ToRawRectangleF(), SharpDX.Direct2D1.AntialiasMode.Aliased) ;
 
-        public override void ResetClipRect() => currentTarget.PopAxisAlignedClip() ;
+        public override void ResetClip() => currentTarget.PopAxisAlignedClip() ;
 
         /// <summary>
         /// Only None and HighQuality change the mode. Any other setting leaves the target's current
@@ -391,7 +391,7 @@ namespace Direct2DRendering
                 transformState.GetDrawingState().Dispose() ;
             }
 
-            host = transformState.Resource() ;
+            host = transformState.Resource ;
         }
 
         /// <summary>
@@ -401,7 +401,7 @@ namespace Direct2DRendering
         public override void BindHost(TransformStack transformMatrix)
         {
             host = new TransformStack(transformMatrix) ;
-            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix()) ;
+            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix) ;
         }
 
         /// <summary>
@@ -412,13 +412,13 @@ namespace Direct2DRendering
         public override void UnbindHost(TransformStack transformMatrix)
         {
             host.AppendAll(transformMatrix) ;
-            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix()) ;
+            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix) ;
         }
 
         public override void RebindHost(TransformStack transformMatrix)
         {
             host.PrependAll(transformMatrix) ;
-            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix()) ;
+            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix) ;
         }
 
         /// <summary>
@@ -427,7 +427,7 @@ namespace Direct2DRendering
         public override void Flush()
         {
             host = new TransformStack() ;
-            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix()) ;
+            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix) ;
         }
 
         /// <summary>
@@ -449,7 +449,7 @@ namespace Direct2DRendering
         /// </summary>
         public override void DrawPolyLine(Polyline polyLine, PenBase pen)
         {
-            if (polyLine.PointCount() < 2)
+            if (polyLine.PointCount < 2)
                 return ;
 
             // The geometry is a native resource built for each call, and the using block frees it
@@ -473,7 +473,7 @@ namespace Direct2DRendering
             }
         }
 
-        public override void DrawBeziers(IEnumerable<CubicBezier> beziers, PenBase pen)
+        public override void DrawMarkers(IEnumerable<CubicBezier> beziers, PenBase pen)
         {
             StrokeBrushResource valtenoPen = (StrokeBrushResource)pen ;
             using (SharpDX.Direct2D1.Geometry polyPath = BuildBeziersGeometry(beziers))
@@ -579,7 +579,7 @@ namespace Direct2DRendering
         /// inner end, and counter-clockwise inner arc back to the start, so the figure does not
         /// cross itself.
         /// </summary>
-        public override void FillRing(in PointD centerPoint, double innerRadius, double outerRadius, double startAngle, double sweepAngle,
+        public override void FillPie(in PointD centerPoint, double innerRadius, double outerRadius, double startAngle, double sweepAngle,
                                       ColourBrush brush)
         {
             PointD innerStartPoint = new PointD(centerPoint.X + innerRadius * Math.Cos(startAngle), centerPoint.Y + innerRadius * Math.Sin(startAngle)) ;
@@ -626,7 +626,7 @@ namespace Direct2DRendering
         /// circle is split. A large arc goes almost all the way round (stopping 0.001 rad short),
         /// and a small arc closes the remaining gap.
         /// </summary>
-        public override void FillRing(in PointD centerPoint, double innerRadius, double outerRadius, ColourBrush brush)
+        public override void FillPie(in PointD centerPoint, double innerRadius, double outerRadius, ColourBrush brush)
         {
             PointD outerStartPoint = new PointD(centerPoint.X + outerRadius, centerPoint.Y) ;
             // 2π − 0.001 places the outer end just above the start point (y-down), reached by
@@ -776,6 +776,42 @@ namespace Direct2DRendering
         }
 
         /// <summary>
+        /// Outlines an arrow head with its tip on the point, pointing along the angle.
+        /// </summary>
+        public override void DrawBar(in PointD ptTip, double angle, double length, PenBase pen) =>
+            DrawPolygon(GetBarPoints(in ptTip, angle, length), pen) ;
+
+        public override void FillBar(PointD ptTip, double angle, double length, ColourBrush brush, BarDirection direction, BarLabelMode labelMode = BarLabelMode.Nothing) =>
+            FillPolygon(GetBarPoints(in ptTip, angle, length), brush) ;
+
+        /// <summary>
+        /// Draws the layout turned by the angle (radians) around the anchor. The direction, when
+        /// given, moves the text along its own axes. The target transform is put back afterwards.
+        /// </summary>
+        public override void DrawTextLayoutRotated(TextLayout2 textLayout, in PointD textAnchorPoint, ColourBrush brush, double angle,
+                                                   HorizontalAlignment horizontalAlignment = HorizontalAlignment.Center,
+                                                   VerticalAlignment   verticalAlignment   = VerticalAlignment.Center,
+                                                   Vector2D? direction = null)
+        {
+            Vector2D offset = GetAlignmentOffset(textLayout, horizontalAlignment, verticalAlignment) ;
+            if (direction.HasValue)
+                offset = offset + direction.Value ;
+
+            TransformStack saved = host ;
+            host = new TransformStack(saved) ;
+            host.Prepend(new Drawing.Transforms.Rotation.RotationOperation(angle, textAnchorPoint)) ;
+            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix) ;
+
+            PointD topLeft = textAnchorPoint + offset ;
+            TextLayoutResource layoutResource = (TextLayoutResource)textLayout ;
+            BrushResource      valtenoBrush   = (BrushResource)brush ;
+            currentTarget.DrawTextLayout(topLeft.ToRawVector2FromPoint(), layoutResource.GetTextLayout(), valtenoBrush.GetNativeBrush()) ;
+
+            host = saved ;
+            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix) ;
+        }
+
+        /// <summary>
         /// Places a prepared layout so that the anchor point falls at the requested alignment
         /// position. Example: a layout 40×10 with Center/Center at (100,50) gives a rectangle from
         /// (80,45) to (120,55). Padding widens only the returned rectangle; the text is still drawn
@@ -794,7 +830,7 @@ namespace Direct2DRendering
                                                            textAnchorPoint.Y + offset.GetY() + textSize.Height) ;
             // Inflate is called with padding for left and right and 0 for top and bottom.
             if (padding > 0u)
-                textRect.Inflate(padding, 0d, padding, 0d) ;
+                textRect = textRect.Inflate(padding, 0d, padding, 0d) ;
 
             TextLayoutResource layoutResource = (TextLayoutResource)textLayout ;
             BrushResource      valtenoBrush       = (BrushResource)brush ;
@@ -859,7 +895,7 @@ namespace Direct2DRendering
 
                     // A character that would run past the end of the polyline ends the whole call.
                     // Nothing is drawn, because glyphs are only drawn after the loop.
-                    if (distance + charSize.Width > polyLine.Length())
+                    if (distance + charSize.Width > polyLine.Length)
                         return ;
 
                     LineSegment startSegment = polyLine.SegmentAtDistance(distance) ;
@@ -886,7 +922,7 @@ namespace Direct2DRendering
                                        Logger.LogLevel.DebugVerbose) ;
 
                             // Also strokes the chord in red on the target.
-                            DrawSegment(chord, ToPen(Color.Red, 1f, DashStyle2.Solid)) ;
+                            DrawSegment(chord, ToPen(Color.Red, 1f, PenBase.DashStyle2.Solid)) ;
 
                             glyphs[index] = (layout, chord.Midpoint(), chord.AngleRadians()) ;
 
@@ -938,7 +974,7 @@ namespace Direct2DRendering
                             verticalShift++ ;
                     }
 
-                    if (distance + verticalShift + charSize.Width / 2f > polyLine.Length())
+                    if (distance + verticalShift + charSize.Width / 2f > polyLine.Length)
                         return ;
 
                     // The anchor is the glyph's midpoint along the path, so it is drawn centred on
@@ -953,7 +989,7 @@ namespace Direct2DRendering
                 // The used length includes shifts and chord advances. It is measured from
                 // startOffset, so the value does not depend on where the pass started.
                 double textLength   = distance - startOffset ;
-                double centredStart = (polyLine.Length() - textLength) / 2d ;
+                double centredStart = (polyLine.Length - textLength) / 2d ;
                 previousStart = startOffset ;
                 startOffset   = centredStart ;
 
@@ -1005,7 +1041,7 @@ namespace Direct2DRendering
                 if (charSize.Width == 0f)
                     charSize = spaceSize ;
 
-                if (distance + charSize.Width > polyLine.Length())
+                if (distance + charSize.Width > polyLine.Length)
                     return ;
 
                 LineSegment startSegment = polyLine.SegmentAtDistance(distance) ;
@@ -1066,7 +1102,7 @@ namespace Direct2DRendering
                         verticalShift++ ;
                 }
 
-                if (distance + verticalShift + charSize.Width / 2f > polyLine.Length())
+                if (distance + verticalShift + charSize.Width / 2f > polyLine.Length)
                     return ;
 
                 PointD anchor = polyLine.PointAtDistance(distance + verticalShift + charSize.Width / 2f) ;
@@ -1077,7 +1113,7 @@ namespace Direct2DRendering
             }
 
             double textLength   = distance - startOffset ;
-            double centredStart = (polyLine.Length() - textLength) / 2d ;
+            double centredStart = (polyLine.Length - textLength) / 2d ;
 
             Logger.Log(string.Format(ResourceStrings.GetString(148712), centredStart),
                        RenderingOptions.Direct2D,
@@ -1121,7 +1157,7 @@ namespace Direct2DRendering
 
                 // consumedDistance grows from the end of the path. Example: length 100, consumed
                 // 12 and width 8 gives a span from 80 to 88.
-                double endDistance   = polyLine.Length() - consumedDistance ;
+                double endDistance   = polyLine.Length - consumedDistance ;
                 double startDistance = endDistance - charSize.Width ;
                 if (startDistance < 0d)
                     return ;
@@ -1206,7 +1242,7 @@ namespace Direct2DRendering
                                Logger.LogLevel.DebugVerbose) ;
                 }
 
-                if (consumedDistance + verticalShift + charSize.Width / 2f > polyLine.Length())
+                if (consumedDistance + verticalShift + charSize.Width / 2f > polyLine.Length)
                     return ;
 
                 // The anchor sits half a glyph before endDistance, plus the shift, so the glyph is
@@ -1357,8 +1393,8 @@ namespace Direct2DRendering
             {
                 sink = pathGeometry.Open() ;
 
-                sink.BeginFigure(polyLine.FirstPoint().ToRawVector2FromPoint(), SharpDX.Direct2D1.FigureBegin.Hollow) ;
-                sink.AddLines(polyLine.Points().Skip(1).Select(p => p.ToRawVector2FromPoint()).ToArray()) ;
+                sink.BeginFigure(polyLine.FirstPoint.ToRawVector2FromPoint(), SharpDX.Direct2D1.FigureBegin.Hollow) ;
+                sink.AddLines(polyLine.Points.Skip(1).Select(p => p.ToRawVector2FromPoint()).ToArray()) ;
                 sink.EndFigure(SharpDX.Direct2D1.FigureEnd.Open) ;
                 sink.Close() ;
             }

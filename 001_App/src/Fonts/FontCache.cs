@@ -14,6 +14,12 @@ namespace Fonts
     private readonly RendererBase renderer;
     private readonly Dictionary<FontDescriptor, FontFormat> fonts;
 
+    public FontCache(RendererBase renderer)
+    {
+      this.renderer = renderer;
+      this.fonts = new Dictionary<FontDescriptor, FontFormat>();
+    }
+
     internal FontFormat GetFont(
       string name,
       float emSize,

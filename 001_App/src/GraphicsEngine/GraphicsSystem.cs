@@ -3,7 +3,7 @@ using System;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 
-namespace GraphicsEngine
+namespace kv
 {
     /// <summary>
     /// Holds the process-wide renderer choice and instance; every member is static, so a reset

@@ -12,7 +12,7 @@ namespace Imaging3
 			return bitmap;
 		}
 
-		public BitmapSurface(mm.GdiRenderer win, Bitmap bitmap, System.Nullable<Color> transparentColour = null)
+		public BitmapSurface(GdiRendering.GdiRenderer win, Bitmap bitmap, System.Nullable<Color> transparentColour = null)
 		{
 			// The wrapper takes ownership of the passed bitmap and disposes it, so callers must
 			// not dispose it themselves.
@@ -25,7 +25,7 @@ namespace Imaging3
 			win.GetDeviceContext().Track(this);
 		}
 
-		public BitmapSurface(mm.GdiRenderer win, Size size)
+		public BitmapSurface(GdiRendering.GdiRenderer win, Size size)
 		{
 			bitmap = new Bitmap(size.Width, size.Height);
 			win.GetDeviceContext().Track(this);

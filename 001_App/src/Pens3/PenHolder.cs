@@ -6,6 +6,20 @@ namespace Pens3
 	{
 		private readonly Pen pen;
 
+		public PenHolder(in Color penColour, float width, DashStyle2 dashStyle = DashStyle2.Solid)
+			: base(in penColour, width, dashStyle)
+		{
+			pen = new Pen(penColour, width);
+			if (dashStyle == DashStyle2.Dash)
+			{
+				pen.DashPattern = DashPattern;
+			}
+			else if (dashStyle == DashStyle2.DashDot)
+			{
+				pen.DashStyle = System.Drawing.Drawing2D.DashStyle.DashDot;
+			}
+		}
+
 		[System.Runtime.CompilerServices.SpecialName]
 		public Pen Pen()
 		{

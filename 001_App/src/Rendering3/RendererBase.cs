@@ -67,6 +67,36 @@ namespace Rendering3
         protected bool isSuspended;
 
         /// <summary>
+        /// Which way an arrow head points along its axis.
+        /// </summary>
+        public enum BarDirection
+        {
+            Forward
+        }
+
+        /// <summary>
+        /// How the back of an arrow head is finished.
+        /// </summary>
+        public enum BarLabelMode
+        {
+            Nothing,
+            Solid,
+            Closed
+        }
+
+        protected RendererBase()
+        {
+            this.stateStack = new Stack<ResourceBase>();
+            this.brushFactory = new SolidBrushCache(this);
+            this.imageFactory = new BrushCache(this);
+            this.penFactory = new PageCache(this);
+            this.textFactory = new TextLayoutCache(this);
+            this.fontFactory = new FontCache(this);
+            this.deviceContext = new PageTracker();
+            Microsoft.Win32.SystemEvents.DisplaySettingsChanged += this.OnDisplaySettingsChanged;
+        }
+
+        /// <summary>
         /// Starts drawing onto the given device Graphics, clearing the client area to the
         /// background colour.
         /// </summary>
@@ -461,6 +491,18 @@ namespace Rendering3
         }
 
         /// <summary>
+        /// Corners of an arrow head whose tip is at the given point and which points along the
+        /// angle (radians); the head is as wide as it is long.
+        /// </summary>
+        protected static PointD[] GetBarPoints(in PointD ptTip, double angle, double length)
+        {
+            Vector2D back = new Vector2D(-Math.Cos(angle) * length, -Math.Sin(angle) * length);
+            Vector2D side = new Vector2D(-back.GetY() / 2.0, back.GetX() / 2.0);
+            PointD ptBase = ptTip + back;
+            return new PointD[] { ptTip, ptBase + side, ptBase - side };
+        }
+
+        /// <summary>
         /// Clearing the cache makes the next Dpi read query the screen again.
         /// </summary>
         private void OnDisplaySettingsChanged(object sender, EventArgs e)
@@ -490,6 +532,7 @@ namespace Rendering3
         public virtual void Dispose()
         {
             Logger.Log("Disposing the renderer.", RenderingOptions.General, Logger.LogLevel.Information);
+            Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= this.OnDisplaySettingsChanged;
             this.brushFactory.Dispose();
             this.imageFactory.Dispose();
             this.penFactory.Dispose();

@@ -6,11 +6,11 @@ namespace TextLayout
 {
 	public class TextMeasure : Text.TextLayout2
 	{
-		private readonly mm.GdiRenderer renderer;
+		private readonly GdiRendering.GdiRenderer renderer;
 
 		private readonly Font font;
 
-		internal TextMeasure(mm.GdiRenderer renderer, string text, Fonts2.FontHolder font, int width, int height, HorizontalAlignment horizontalAlignment, VerticalAlignment verticalAlignment)
+		internal TextMeasure(GdiRendering.GdiRenderer renderer, string text, Fonts2.FontHolder font, int width, int height, HorizontalAlignment horizontalAlignment, VerticalAlignment verticalAlignment)
 			: base(text, font, width, height, horizontalAlignment, verticalAlignment)
 		{
 			this.renderer = renderer;

@@ -34,15 +34,9 @@ namespace Thumbnails
             analyzer = conflictAnalyzer;
         }
 
-        public string Caption()
-        {
-            return ResourceStrings.xhw(64786);
-        }
+        public string Caption => ResourceStrings.xhw(64786);
 
-        public ReportSectionKind Section()
-        {
-            return ReportSectionKind.JunctionDiagram;
-        }
+        public ReportSectionKind Section => ReportSectionKind.JunctionDiagram;
 
         public void Render(DocumentBuilder builder)
         {

@@ -4,6 +4,48 @@ namespace Typography
 {
 	public abstract partial class FontFormat : IDisposable, IEquatable<FontFormat>
 	{
+		[Flags]
+		public enum TextFlags
+		{
+			None = 0,
+			Bold = 1,
+			Underline = 2
+		}
+
+		/// <summary>
+		/// Weight of the text: light, normal or bold.
+		/// </summary>
+		public enum TextUnit
+		{
+			Light,
+			Normal,
+			Bold
+		}
+
+		/// <summary>
+		/// Width of the glyphs: condensed, normal or expanded.
+		/// </summary>
+		public enum TextQuality
+		{
+			Condensed,
+			Normal,
+			High
+		}
+
+		protected FontFormat(string familyName, float emSize, TextFlags flags)
+			: this(familyName, emSize, flags, TextUnit.Normal, TextQuality.Normal)
+		{
+		}
+
+		protected FontFormat(string familyName, float emSize, TextFlags flags, TextUnit unit, TextQuality quality)
+		{
+			this.familyName = familyName;
+			this.emSize = emSize;
+			this.flags = flags;
+			this.unit = unit;
+			this.quality = quality;
+		}
+
 		public string FamilyName()
 		{
 			return this.familyName;

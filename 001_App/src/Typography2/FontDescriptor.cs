@@ -18,6 +18,15 @@ namespace Typography2
 
         private readonly FontFormat.TextQuality quality;
 
+        public FontDescriptor(string familyName, in float size, in FontFormat.TextFlags style, in FontFormat.TextUnit unit, in FontFormat.TextQuality quality)
+        {
+            this.familyName = familyName;
+            this.size = size;
+            this.style = style;
+            this.unit = unit;
+            this.quality = quality;
+        }
+
         /// <summary>
         /// Gets the family name of the font
         /// </summary>

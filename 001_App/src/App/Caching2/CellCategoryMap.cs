@@ -106,3 +106,11 @@ public partial class CellCategoryMap
         }
     }
 }
+
+/// <summary>
+/// Category of a cell that was never categorized.
+/// </summary>
+public enum CellCategory
+{
+    None
+}

@@ -40,7 +40,10 @@ namespace App.Drawing2
 
 		private object imageBase64;
 
-		private static readonly double ImageSizeConversionFactor;
+		/// <summary>
+		/// Model units (metres) per image pixel at a scale of 1.
+		/// </summary>
+		private static readonly double ImageSizeConversionFactor = 0.1;
 
 		private ImageElement()
 		{

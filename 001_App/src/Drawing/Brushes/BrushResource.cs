@@ -24,6 +24,66 @@ namespace Drawing.Brushes
 
 		private readonly object nativeBrush;
 
+		public BrushResource(Direct2DGraphicsContext context, in System.Drawing.Color brushColour)
+			: base(context, in brushColour)
+		{
+			nativeBrush = new SolidColorBrush((RenderTarget)ExtractResource(context), App.Rendering2.DrawingExtensions.ToRawColor4(in brushColour));
+			ResetState();
+		}
+
+		/// <summary>
+		/// Tiles the bitmap with its black pixels recoloured to the brush colour.
+		/// </summary>
+		public BrushResource(Direct2DGraphicsContext context, System.Drawing.Bitmap bitmap, System.Drawing.Color brushColour)
+			: base(context, in brushColour)
+		{
+			int width = GetImageWidth(bitmap);
+			int height = GetImageHeight(bitmap);
+			System.Drawing.Rectangle area = new System.Drawing.Rectangle(0, 0, width, height);
+			byte[] pixels;
+			int pitch;
+			using (System.Drawing.Bitmap recoloured = new System.Drawing.Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppPArgb))
+			using (System.Drawing.Imaging.ImageAttributes attributes = new System.Drawing.Imaging.ImageAttributes())
+			{
+				SetColorRemapTable(attributes, new[] { new System.Drawing.Imaging.ColorMap { OldColor = MakeColor(255, 0, 0, 0), NewColor = brushColour } }, System.Drawing.Imaging.ColorAdjustType.Bitmap);
+				object graphics = CreateGraphicsFromImage(recoloured);
+				DrawImageRegion(graphics, bitmap, area, 0, 0, width, height, System.Drawing.GraphicsUnit.Pixel, attributes);
+				DisposeGraphics(graphics);
+
+				object data = LockBitmapBits(recoloured, area, System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
+				pitch = GetStride(data);
+				pixels = new byte[pitch * GetBitmapDataHeight(data)];
+				CopyPixelsFromPointer(((System.Drawing.Imaging.BitmapData)data).Scan0, pixels, 0, pixels.Length);
+				recoloured.UnlockBits((System.Drawing.Imaging.BitmapData)data);
+			}
+
+			RenderTarget target = (RenderTarget)ExtractResource(context);
+			Bitmap nativeBitmap = new Bitmap(target, new SharpDX.Size2(width, height), new BitmapProperties(GetPixelFormat(context)));
+			CopyPixelsToBitmap(nativeBitmap, pixels, pitch);
+			nativeBrush = new BitmapBrush(target, nativeBitmap, new BitmapBrushProperties { ExtendModeX = ExtendMode.Wrap, ExtendModeY = ExtendMode.Wrap, InterpolationMode = BitmapInterpolationMode.Linear });
+			ResetState();
+		}
+
+		/// <summary>
+		/// Scales, then rotates (radians) around the centre, then translates the brush; an
+		/// unchanged transform is not set again.
+		/// </summary>
+		public override void ApplyTransform(in Vector2D scale, double rotation, in PointD centreOfRotation, in Vector2D translation)
+		{
+			if (AreEqual(this.scale, scale) && this.rotation == rotation && origin == centreOfRotation && AreEqual(offset, translation))
+			{
+				return;
+			}
+			this.scale = scale;
+			this.rotation = rotation;
+			origin = centreOfRotation;
+			offset = translation;
+			App.Geometry4.AffineMatrix matrix = App.Geometry4.AffineMatrix.CreateScale(in scale);
+			matrix.RotateAt(rotation, in centreOfRotation);
+			matrix.Translate(in translation);
+			SetBrushTransform(nativeBrush, App.Rendering2.DrawingExtensions.ToRawMatrix3x2(matrix));
+		}
+
 		internal Brush GetNativeBrush()
 		{
 			return (Brush)nativeBrush;

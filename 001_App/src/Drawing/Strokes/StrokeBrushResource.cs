@@ -14,6 +14,24 @@ namespace Drawing.Strokes
 
 		private readonly object strokeStyle;
 
+		/// <summary>
+		/// Solid pens get no stroke style; dashed pens get one with PenBase.DashPattern or the
+		/// built-in dash-dot.
+		/// </summary>
+		public StrokeBrushResource(Direct2DGraphicsContext context, System.Drawing.Color penColour, float width, DashStyle2 dashStyle)
+			: base(in penColour, width, dashStyle)
+		{
+			solidBrush = new SolidColorBrush((RenderTarget)ExtractRenderTarget(context), App.Rendering2.DrawingExtensions.ToRawColor4(in penColour));
+			if (dashStyle == DashStyle2.Dash)
+			{
+				strokeStyle = new StrokeStyle((Factory)ExtractD2DTarget(context), new StrokeStyleProperties { DashStyle = SharpDX.Direct2D1.DashStyle.Custom }, DashPattern);
+			}
+			else if (dashStyle == DashStyle2.DashDot)
+			{
+				strokeStyle = new StrokeStyle((Factory)ExtractD2DTarget(context), new StrokeStyleProperties { DashStyle = SharpDX.Direct2D1.DashStyle.DashDot });
+			}
+		}
+
 		public SolidColorBrush GetSolidBrush()
 		{
 			return (SolidColorBrush)solidBrush;

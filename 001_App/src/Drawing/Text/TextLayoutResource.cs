@@ -2,7 +2,7 @@ using App.Rendering2;
 using Direct2DRendering;
 using Drawing.Formatting;
 using SharpDX.DirectWrite;
-using Text;
+using TextLayout2 = Text.TextLayout2;
 
 namespace Drawing.Text
 {
@@ -18,16 +18,16 @@ namespace Drawing.Text
 		{
 			// The format comes from CreateTextFormat, which caches and shares one TextFormat per
 			// TextFormatResource.
-			textLayout = new TextLayout((Factory)GetDWriteFactory(a), b, (TextFormat)GetTextFormat(c), d, e);
+			textLayout = new SharpDX.DirectWrite.TextLayout((Factory)GetDWriteFactory(a), b, (TextFormat)GetTextFormat(c), d, e);
 			// Alignment is set on the layout after creation, so the shared format keeps its own
 			// alignment.
 			SetTextAlignment(textLayout, ToTextAlignment(f));
 			SetParagraphAlignment(textLayout, DrawingExtensions.ToParagraphAlignment(g));
 		}
 
-		public TextLayout GetTextLayout()
+		public SharpDX.DirectWrite.TextLayout GetTextLayout()
 		{
-			return (TextLayout)textLayout;
+			return (SharpDX.DirectWrite.TextLayout)textLayout;
 		}
 
 		public override System.Drawing.SizeF TextMetrics
@@ -89,7 +89,7 @@ namespace Drawing.Text
 
 		internal static SharpDX.DirectWrite.TextMetrics GetTextMetrics(object obj)
 		{
-			return ((TextLayout)obj).Metrics;
+			return ((SharpDX.DirectWrite.TextLayout)obj).Metrics;
 		}
 	}
 }
