@@ -449,7 +449,7 @@ namespace Direct2DRendering
         /// </summary>
         public override void DrawPolyLine(Polyline polyLine, PenBase pen)
         {
-            if (polyLine.PointCount < 2)
+            if (polyLine.PointCount() < 2)
                 return ;
 
             // The geometry is a native resource built for each call, and the using block frees it
@@ -895,7 +895,7 @@ namespace Direct2DRendering
 
                     // A character that would run past the end of the polyline ends the whole call.
                     // Nothing is drawn, because glyphs are only drawn after the loop.
-                    if (distance + charSize.Width > polyLine.Length)
+                    if (distance + charSize.Width > polyLine.Length())
                         return ;
 
                     LineSegment startSegment = polyLine.SegmentAtDistance(distance) ;
@@ -974,7 +974,7 @@ namespace Direct2DRendering
                             verticalShift++ ;
                     }
 
-                    if (distance + verticalShift + charSize.Width / 2f > polyLine.Length)
+                    if (distance + verticalShift + charSize.Width / 2f > polyLine.Length())
                         return ;
 
                     // The anchor is the glyph's midpoint along the path, so it is drawn centred on
@@ -989,7 +989,7 @@ namespace Direct2DRendering
                 // The used length includes shifts and chord advances. It is measured from
                 // startOffset, so the value does not depend on where the pass started.
                 double textLength   = distance - startOffset ;
-                double centredStart = (polyLine.Length - textLength) / 2d ;
+                double centredStart = (polyLine.Length() - textLength) / 2d ;
                 previousStart = startOffset ;
                 startOffset   = centredStart ;
 
@@ -1041,7 +1041,7 @@ namespace Direct2DRendering
                 if (charSize.Width == 0f)
                     charSize = spaceSize ;
 
-                if (distance + charSize.Width > polyLine.Length)
+                if (distance + charSize.Width > polyLine.Length())
                     return ;
 
                 LineSegment startSegment = polyLine.SegmentAtDistance(distance) ;
@@ -1102,7 +1102,7 @@ namespace Direct2DRendering
                         verticalShift++ ;
                 }
 
-                if (distance + verticalShift + charSize.Width / 2f > polyLine.Length)
+                if (distance + verticalShift + charSize.Width / 2f > polyLine.Length())
                     return ;
 
                 PointD anchor = polyLine.PointAtDistance(distance + verticalShift + charSize.Width / 2f) ;
@@ -1113,7 +1113,7 @@ namespace Direct2DRendering
             }
 
             double textLength   = distance - startOffset ;
-            double centredStart = (polyLine.Length - textLength) / 2d ;
+            double centredStart = (polyLine.Length() - textLength) / 2d ;
 
             Logger.Log(string.Format(ResourceStrings.GetString(148712), centredStart),
                        RenderingOptions.Direct2D,
@@ -1157,7 +1157,7 @@ namespace Direct2DRendering
 
                 // consumedDistance grows from the end of the path. Example: length 100, consumed
                 // 12 and width 8 gives a span from 80 to 88.
-                double endDistance   = polyLine.Length - consumedDistance ;
+                double endDistance   = polyLine.Length() - consumedDistance ;
                 double startDistance = endDistance - charSize.Width ;
                 if (startDistance < 0d)
                     return ;
@@ -1242,7 +1242,7 @@ namespace Direct2DRendering
                                Logger.LogLevel.DebugVerbose) ;
                 }
 
-                if (consumedDistance + verticalShift + charSize.Width / 2f > polyLine.Length)
+                if (consumedDistance + verticalShift + charSize.Width / 2f > polyLine.Length())
                     return ;
 
                 // The anchor sits half a glyph before endDistance, plus the shift, so the glyph is
@@ -1393,8 +1393,8 @@ namespace Direct2DRendering
             {
                 sink = pathGeometry.Open() ;
 
-                sink.BeginFigure(polyLine.FirstPoint.ToRawVector2FromPoint(), SharpDX.Direct2D1.FigureBegin.Hollow) ;
-                sink.AddLines(polyLine.Points.Skip(1).Select(p => p.ToRawVector2FromPoint()).ToArray()) ;
+                sink.BeginFigure(polyLine.FirstPoint().ToRawVector2FromPoint(), SharpDX.Direct2D1.FigureBegin.Hollow) ;
+                sink.AddLines(polyLine.Points().Skip(1).Select(p => p.ToRawVector2FromPoint()).ToArray()) ;
                 sink.EndFigure(SharpDX.Direct2D1.FigureEnd.Open) ;
                 sink.Close() ;
             }

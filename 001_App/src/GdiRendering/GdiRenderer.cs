@@ -221,10 +221,10 @@ namespace GdiRendering
 
         public override void DrawPolyLine(Polyline curve, PenBase pen)
         {
-            if (curve.PointCount < 2)
+            if (curve.PointCount() < 2)
                 return;
 
-            currentGraphics.DrawLines(ToPen(pen), ToPoints(curve.Points));
+            currentGraphics.DrawLines(ToPen(pen), ToPoints(curve.Points()));
         }
 
         public override void DrawMarker(CubicBezier line, PenBase pen) =>
@@ -365,13 +365,13 @@ namespace GdiRendering
         {
             List<TextLayout2> glyphs = strText.Select(c => CreateLayout(c.ToString(), valtenoFont)).ToList();
             double textLength = glyphs.Sum(g => (double)g.TextMetrics.Width);
-            double distance = horizontalAlignment == HorizontalAlignment.Right ? polyLine.Length - textLength
-                            : horizontalAlignment == HorizontalAlignment.Center ? (polyLine.Length - textLength) / 2d : 0d;
+            double distance = horizontalAlignment == HorizontalAlignment.Right ? polyLine.Length() - textLength
+                            : horizontalAlignment == HorizontalAlignment.Center ? (polyLine.Length() - textLength) / 2d : 0d;
 
             foreach (TextLayout2 glyph in glyphs)
             {
                 double width = glyph.TextMetrics.Width;
-                if (distance >= 0d && distance + width <= polyLine.Length)
+                if (distance >= 0d && distance + width <= polyLine.Length())
                 {
                     PointD anchor = polyLine.PointAtDistance(distance + width / 2d);
                     DrawTextLayoutRotated(glyph, in anchor, valtenoBrush, polyLine.SegmentAtDistance(distance).AngleRadians(),
@@ -437,8 +437,11 @@ namespace GdiRendering
         /// <summary>
         /// Fills a pie sector from angleStart, sweeping by angleEnd.
         /// </summary>
-        public override void FillTriangle(in PointD centerPoint, double radius, double startAngle, double sweepAngle, ColourBrush brush) =>
-            currentGraphics.FillPie(ToBrush(brush), ToCircle(centerPoint, radius), ToDegrees(startAngle), ToDegrees(sweepAngle));
+        public override void FillTriangle(in PointD centerPoint, double radius, double startAngle, double sweepAngle, ColourBrush brush)
+        {
+            RectangleF circle = ToCircle(centerPoint, radius);
+            currentGraphics.FillPie(ToBrush(brush), circle.X, circle.Y, circle.Width, circle.Height, ToDegrees(startAngle), ToDegrees(sweepAngle));
+        }
 
         public override void FillBar(LineSegment segment, double length, ColourBrush brush, BarDirection direction,
                                      BarLabelMode labelMode = BarLabelMode.Nothing) =>

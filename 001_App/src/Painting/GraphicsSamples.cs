@@ -107,7 +107,7 @@ namespace Painting
 
         internal static object GetOrangePen()
         {
-            return Pens.Orange;
+            return System.Drawing.Pens.Orange;
         }
 
         internal static void DrawOutline(object graphics, object pen, int x, int y, int width, int height)
@@ -122,7 +122,7 @@ namespace Painting
 
         internal static object GetGreenPen()
         {
-            return Pens.Green;
+            return System.Drawing.Pens.Green;
         }
 
         internal static void RotateCanvas(object graphics, float angle, MatrixOrder order)
@@ -132,7 +132,7 @@ namespace Painting
 
         internal static object GetDeepSkyBluePen()
         {
-            return Pens.DeepSkyBlue;
+            return System.Drawing.Pens.DeepSkyBlue;
         }
 
         internal static void AddItem(object stack, object operation)

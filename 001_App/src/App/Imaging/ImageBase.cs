@@ -11,7 +11,7 @@ namespace App.Imaging
 	{
 		private bool disposed;
 
-		public bool IsDisposed => disposed;
+		public bool IsDisposed() => disposed;
 
 		/// <summary>
 		/// Only 32bpp ARGB (4) and 24bpp RGB (3) are accepted; every other format throws.
