@@ -53,7 +53,7 @@ namespace ConflictAnalysis
             maPathSegments.Clear();
             mNumOfProcessedPairs = 0;
 
-            int lNumOfTurns = maTurnLookup.TurnCount();
+            int lNumOfTurns = maTurnLookup.TurnCount;
             // The total counts self-pairs and skipped pairs, but the processed count only grows
             // for compared pairs, so a full run can stay below 100. For example, 4 turns give 16
             // pairs, and at most 12 are counted.
@@ -85,7 +85,7 @@ namespace ConflictAnalysis
 
                     // With both stop lines in use, every mix of plain and advanced offsets is
                     // tried. If each turn has an advanced length, that gives four candidate sets.
-                    if (maSettings.AdvancedCycleStopLineUsagePolicy == quickGreen.SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy.UseBothStopLines)
+                    if (maSettings.AdvancedCycleStopLineUsagePolicy == quickGreen.SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy.UseWorstCaseStopLine)
                     {
                         lCandidates.AddRange(CreatePathSegments(lFirstTurn.TurnPath, lSecondTurn.TurnPath, null, null, lIntersections));
 
@@ -152,10 +152,18 @@ namespace ConflictAnalysis
             return maPathSegments;
         }
 
+        /// <summary>
+        /// Gets the number of calculated path segments
+        /// </summary>
+        public int Count()
+        {
+            return maPathSegments.Count;
+        }
+
         #region Member functions
         private string GetDebuggerDisplay()
         {
-            return string.Format("{0}: {1}", maTurnLookup.TurnCount(), maPathSegments.Count);
+            return string.Format("{0}: {1}", maTurnLookup.TurnCount, maPathSegments.Count);
         }
         #endregion
     }

@@ -274,7 +274,7 @@ public class IntergreenReport
         quickGreen.SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy policy = _settings.AdvancedCycleStopLineUsagePolicy;
         // Under the direction-dependent policy, the stopping side picks its text from _isReversed,
         // while the starting side uses _isStoppingSide.
-        if (policy == quickGreen.SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy.DependOnDirection)
+        if (policy == quickGreen.SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy.UseWorstCaseStopLine)
             description += _isReversed ? LoadString(36960) : LoadString(36934);
         else if (policy == quickGreen.SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy.UseFrontStopLine)
             description += LoadString(36984);
@@ -298,7 +298,7 @@ public class IntergreenReport
         quickGreen.SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy policy = _settings.AdvancedCycleStopLineUsagePolicy;
         // The starting line chooses between the same two texts as the stopping line, keyed on
         // _isStoppingSide.
-        if (policy == quickGreen.SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy.DependOnDirection)
+        if (policy == quickGreen.SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy.UseWorstCaseStopLine)
             description += _isStoppingSide ? LoadString(36960) : LoadString(36934);
         else if (policy == quickGreen.SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy.UseFrontStopLine)
             description += LoadString(36984);

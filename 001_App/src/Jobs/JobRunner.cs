@@ -30,7 +30,7 @@ namespace Jobs
 
             // The lane-group index is built from the turn paths of the first stage, so it must
             // come after CalculateConflicts.
-            this.laneGroupIndex = new LaneGroupIndex(this.conflictCalculator.TurnPaths);
+            this.laneGroupIndex = new LaneGroupIndex(this.conflictCalculator.TurnPaths());
 
             cancellationToken.ThrowIfCancellationRequested();
 
@@ -46,24 +46,24 @@ namespace Jobs
 		/// <summary>
 		/// Null until Run has reached this stage.
 		/// </summary>
-		public ConflictCalculator FirstStage
+		public ConflictCalculator FirstStage()
 		{
-			get { return this.conflictCalculator; }
+			return this.conflictCalculator;
 		}
 
-		public LaneGroupIndex SecondStage
+		public LaneGroupIndex SecondStage()
 		{
-			get { return this.laneGroupIndex; }
+			return this.laneGroupIndex;
 		}
 
-		public PedConflictFinder ThirdStage
+		public PedConflictFinder ThirdStage()
 		{
-			get { return this.pedConflictFinder; }
+			return this.pedConflictFinder;
 		}
 
-		public CrossingIndex FinalStage
+		public CrossingIndex FinalStage()
 		{
-			get { return this.crossingIndex; }
+			return this.crossingIndex;
 		}
 
         public JobRunner(ConflictSettings2 settings, TurnLookup2 turnLookup, CrossingLookup2 crossingLookup)

@@ -79,7 +79,7 @@ namespace Routing2
 
             // Pedestrian conflicts are added in both directions, because an intergreen is needed
             // whether the traffic phase or the crossing phase ends first.
-            foreach (ConflictResult conflict in pedConflictFinder.Conflicts())
+            foreach (ConflictResult conflict in pedConflictFinder.Conflicts)
             {
                 var turnFullGreen = conflict.GetTurnPath().GetFullGreenPhase();
                 var turnArrow = conflict.GetTurnPath().GetArrowPhase();

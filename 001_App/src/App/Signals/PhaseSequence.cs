@@ -24,6 +24,17 @@ namespace App.Signals
         private readonly List<PedCrossing> startingCrossings;
         private IntergreenReport currentLink;
 
+        public PhaseSequence(SignalPhase stoppingPhase, SignalPhase startingPhase)
+        {
+            this.stoppingPhase = stoppingPhase;
+            this.startingPhase = startingPhase;
+            links = new List<IntergreenReport>();
+            stoppingLanes = new List<SignalLane>();
+            startingLanes = new List<SignalLane>();
+            stoppingCrossings = new List<PedCrossing>();
+            startingCrossings = new List<PedCrossing>();
+        }
+
         // Properties
         public SignalPhase StoppingPhase
         {

@@ -132,7 +132,7 @@ namespace Conflicts.Manager
 
             PhaseSequence route = model.GetRoute(startingPhase, stoppingPhase);
             // A missing route and a route with no links are treated alike as "no route".
-            if(route == null || route.LinkCount <= 0)
+            if(route == null || route.LinkCount() <= 0)
             {
                 phaseConflictNote = Messages.NoRoute;
                 intergreen = -1;
@@ -142,11 +142,11 @@ namespace Conflicts.Manager
 
             // Only the current link of the route supplies the report, intergreen and warning
             // state.
-            IntergreenReport report = route.CurrentLink;
-            phaseConflictNote = report.Report;
-            intergreen = report.Intergreen;
+            IntergreenReport report = route.CurrentLink();
+            phaseConflictNote = report.Report();
+            intergreen = report.Intergreen();
             // A capped intergreen is flagged even when the report carries no warning.
-            flagged = report.HasWarning || report.IsCapped;
+            flagged = report.HasWarning() || report.IsCapped();
             return true;
         }
 

@@ -49,19 +49,19 @@ namespace Traffic.ConflictResults
             return new LaneCrossingKey(turnPath.GetFromLane(), startingPedCrossing);
         }
 
-        public PointD IntersectionPoint
+        public PointD IntersectionPoint()
         {
-            get { return intersectionPoint; }
+            return intersectionPoint;
         }
 
-        public double ConflictDistance
+        public double ConflictDistance()
         {
-            get { return conflictDistance; }
+            return conflictDistance;
         }
 
-        public bool HasAdvancedLength
+        public bool HasAdvancedLength()
         {
-            get { return hasAdvancedLength; }
+            return hasAdvancedLength;
         }
 
         /// <summary>

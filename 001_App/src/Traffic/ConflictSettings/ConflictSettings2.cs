@@ -1,4 +1,4 @@
-using quickGreen;
+using SettingsAndDefaults = quickGreen.SettingsAndDefaults;
 
 namespace Traffic.ConflictSettings
 {

@@ -1,4 +1,4 @@
-using quickGreen;
+using SettingsAndDefaults = quickGreen.SettingsAndDefaults;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -103,7 +103,7 @@ namespace Traffic.PedestrianConflicts
                     // Centreline method: a turn that touches an edge but misses the centre line
                     // counts as partly crossed. Furthest edge method: exactly one edge is hit, for
                     // example start 1 and end 0.
-                    if (method == PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.FromCentreline)
+                    if (method == PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToCentreLine)
                         partlyCrossed = centreCount == 0 && (startCount > 0 || endCount > 0);
                     else if (method == PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge)
                         partlyCrossed = (startCount > 0 && endCount == 0) || (startCount == 0 && endCount > 0);
@@ -118,7 +118,7 @@ namespace Traffic.PedestrianConflicts
                     // below then picks the further edge.
                     if (method == PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge)
                     {
-                        if (policy == SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy.UseBothStopLines)
+                        if (policy == SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy.UseWorstCaseStopLine)
                         {
                             createdConflicts.AddRange(CreateConflicts(turn.TurnPath, crossing.PedCrossing, null, startFinder.GetIntersections()));
                             createdConflicts.AddRange(CreateConflicts(turn.TurnPath, crossing.PedCrossing, null, endFinder.GetIntersections()));
@@ -137,9 +137,9 @@ namespace Traffic.PedestrianConflicts
                             createdConflicts.AddRange(CreateConflicts(turn.TurnPath, crossing.PedCrossing, null, endFinder.GetIntersections()));
                         }
                     }
-                    else if (method == PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.FromCentreline)
+                    else if (method == PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToCentreLine)
                     {
-                        if (policy == SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy.UseBothStopLines)
+                        if (policy == SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy.UseWorstCaseStopLine)
                         {
                             createdConflicts.AddRange(CreateConflicts(turn.TurnPath, crossing.PedCrossing, null, centreFinder.GetIntersections()));
                             if (advancedLength.HasValue)
@@ -158,8 +158,8 @@ namespace Traffic.PedestrianConflicts
                     {
                         // Negative infinity lets the first conflict win even when its distance is
                         // negative.
-                        var furthestDistance = furthest == null ? double.NegativeInfinity : furthest.ConflictDistance;
-                        if (conflict.ConflictDistance > furthestDistance)
+                        var furthestDistance = furthest == null ? double.NegativeInfinity : furthest.ConflictDistance();
+                        if (conflict.ConflictDistance() > furthestDistance)
                             furthest = conflict;
                     }
                     // When no intersections were found, or the policy created nothing, the pair

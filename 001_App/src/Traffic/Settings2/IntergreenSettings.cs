@@ -1,9 +1,10 @@
 using System.ComponentModel;
+using System.Windows.Forms;
 using Host;
 using JunctionDefaults;
 using Utilities;
 using quickGreen.JunctionModelGeometry.TrafficGeometry;
-using static quickGreen.SettingsAndDefaults;
+using quickGreen.SettingsAndDefaults;
 using static PedestrianCrossings.PedCrossing;
 
 namespace Traffic.Settings2
@@ -117,7 +118,7 @@ namespace Traffic.Settings2
 		/// <summary>
 		/// Saved only when it differs from the application-wide threshold default.
 		/// </summary>
-		private bool ShouldSerializeTurningMovementIntergreenAdjustmentThreshold() => this.turningMovementIntergreenAdjustmentThresholdVariable != AppSettingsStore.GetJunctionSettings().TurningMovementIntergreenAdjustmentThresholdForNewFiles;
+		private bool ShouldSerializeTurningMovementThreshold() => this.turningMovementIntergreenAdjustmentThresholdVariable != AppSettingsStore.GetJunctionSettings().TurningMovementIntergreenAdjustmentThresholdForNewFiles;
 		private eTurningMovementIntergreenAdjustmentPolicy defaultTurningMovementIntergreenAdjustmentPolicyForNewTurnPathsVariable;
 
 		[Category("Turning Movement Adjustment")]
@@ -252,6 +253,14 @@ namespace Traffic.Settings2
 		/// </summary>
 		private bool ShouldSerializeDefaultTrafficToPedConflictDistanceMeasurementMethodForNewPedCrossings() => this.defaultTrafficToPedConflictDistanceMeasurementMethodForNewPedCrossingsVariable != AppSettingsStore.GetJunctionSettings().DefaultTrafficToPedConflictDistanceMeasurementMethodForNewFiles;
 		#endregion Pedestrian Settings for new Pedestrian Crossings
+
+		/// <summary>
+		/// Tells the user that a value was rejected, as the new-file defaults do.
+		/// </summary>
+		private static void ShowRangeWarning()
+		{
+			MessageBox.Show("Out of range", "error", MessageBoxButtons.OK);
+		}
 
 		#region Copy from other instance methods
 		/// <summary>
