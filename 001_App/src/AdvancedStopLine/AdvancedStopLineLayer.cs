@@ -192,7 +192,7 @@ namespace AdvancedStopLine
             {
                 var arrow = new LineSegment(arrowEnd, 1.05f, lane.GetGeometryWidth());
                 renderer.DrawSegment(arrow, pen);
-                renderer.DrawArrow(arrow, 0.9f, renderer.ToBrush(Color.White), RendererBase.BarDirection.Forward, RendererBase.BarLabelMode.Solid);
+                renderer.FillBar(arrow, 0.9f, renderer.ToBrush(Color.White), RendererBase.BarDirection.Forward, RendererBase.BarLabelMode.Solid);
                 return;
             }
 
@@ -202,7 +202,7 @@ namespace AdvancedStopLine
                 // follows the connections.
                 var arrow = new LineSegment(arrowEnd, 1.05f, ((SignalLane)path.GetToLane()).GetGeometryWidth());
                 renderer.DrawSegment(arrow, pen);
-                renderer.DrawArrow(arrow, 0.9f, renderer.ToBrush(Color.White), RendererBase.BarDirection.Forward, RendererBase.BarLabelMode.Solid);
+                renderer.FillBar(arrow, 0.9f, renderer.ToBrush(Color.White), RendererBase.BarDirection.Forward, RendererBase.BarLabelMode.Solid);
             }
         }
 

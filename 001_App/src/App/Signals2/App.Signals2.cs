@@ -141,7 +141,7 @@ namespace App.Signals2
 		{
 			// The quadrilateral's corners are filled as one polygon in the order Points returns
 			// them.
-			d.FillPointsColour(area.Points().ToArray(), in colour);
+			d.FillPointsColour(area.Points.ToArray(), in colour);
 		}
 
 		/// <summary>

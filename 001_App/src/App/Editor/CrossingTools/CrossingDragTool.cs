@@ -30,7 +30,7 @@ namespace App.Editor.CrossingTools
 
         public CrossingDragTool(CompositeGesture gesture)
         {
-            crossing = (PedCrossing)gesture.CurrentNode.GetOwner();
+            crossing = (PedCrossing)gesture.CurrentNode().GetOwner();
             // The stud lines are copied here so a later comparison can detect whether the drag
             // changed anything.
             originalStudLines = new Quadrilateral((Quadrilateral)crossing.GetStudLines());
