@@ -24,6 +24,8 @@ using TrafficSignals.Conflicts;
 using Transfers;
 using VerticalLabels;
 
+namespace cj;
+
 public partial class EditorHost : PinnableMdiForm
 {
     #region MemberVariables

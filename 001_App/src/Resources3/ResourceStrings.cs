@@ -6,7 +6,7 @@
 
 namespace Resources3
 {
-	internal static class ResourceStrings
+	internal static partial class ResourceStrings
 	{
 		public static void xhr()
 		{

@@ -89,7 +89,7 @@ namespace TrafficSignals2
 		{
 			int selectedIndex;
 			this.comboBoxPhase.Items.Clear();
-			this.comboBoxPhase.DisplayMember = "Label";
+			this.comboBoxPhase.DisplayMember = "PhaseLetter";
 			selectedIndex = -1;
 			IEnumerator<SignalPhase> enumerator = ((StopCollection)this.phase.GetCollection()).GetEnumerator();
 			try

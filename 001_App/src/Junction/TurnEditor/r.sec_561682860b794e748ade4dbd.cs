@@ -99,6 +99,13 @@ namespace Junction.TurnEditor
 
 		private Label lblStartLengthValue;
 
+		public TurnsEditorForm()
+		{
+			this.InitializeComponent();
+			// Removed again in FormClosing.
+			ConflictAnalyzer.AddResultsChangedHandler(new EventHandler<FlagEventArgs>(this.UpdateData));
+		}
+
 		public ConflictAnalyzer DataRoot
 		{
 			get

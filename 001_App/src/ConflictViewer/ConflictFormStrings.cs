@@ -1,0 +1,51 @@
+// Stand-in for the named members of the hidden string table that the lane conflict window reads.
+// Each member answers its own name, the same on every call; no text of the program is held here.
+// Callers: ConflictViewer/ConflictForm.cs and ConflictForm.Designer.cs.
+
+namespace Resources3
+{
+	internal static partial class ResourceStrings
+	{
+		public static string cmdClose => nameof(cmdClose);
+
+		public static string fmtConflictDistance => nameof(fmtConflictDistance);
+
+		public static string fmtGridValue => nameof(fmtGridValue);
+
+		public static string fmtLanePair => nameof(fmtLanePair);
+
+		public static string fontName => nameof(fontName);
+
+		public static string frmInputValidation => nameof(frmInputValidation);
+
+		public static string grpConflictData_XY => nameof(grpConflictData_XY);
+
+		public static string lblFrmInputValidation => nameof(lblFrmInputValidation);
+
+		public static string lblLane2_XY => nameof(lblLane2_XY);
+
+		public static string lblLaneValue => nameof(lblLaneValue);
+
+		public static string lblRowHeader => nameof(lblRowHeader);
+
+		public static string lblStartingLane => nameof(lblStartingLane);
+
+		public static string lblStoppingLane => nameof(lblStoppingLane);
+
+		public static string msgConflictDataUpdated => nameof(msgConflictDataUpdated);
+
+		public static string msgFrmInputValidation => nameof(msgFrmInputValidation);
+
+		public static string msgGeometryOK => nameof(msgGeometryOK);
+
+		public static string msgUpdateComplete => nameof(msgUpdateComplete);
+
+		public static string msgUpdateConflictDistances => nameof(msgUpdateConflictDistances);
+
+		public static string srcInputValidation => nameof(srcInputValidation);
+
+		public static string tsUpdateComplete => nameof(tsUpdateComplete);
+
+		public static string tsUpdateConflictDistancesInGrid => nameof(tsUpdateConflictDistancesInGrid);
+	}
+}
