@@ -18,6 +18,11 @@ namespace CrossingCollections
         private readonly object _parent;
         private readonly List<PedCrossing> _pedCrossingDivisions = new List<PedCrossing>();
 
+        public PedCrossingCollection(SignalController parent)
+        {
+            _parent = parent;
+        }
+
         public SignalController GetLayer() => (SignalController)_parent;
 
         public int GetCrossingCount() => _pedCrossingDivisions.Count;

@@ -5,7 +5,7 @@ namespace Documents
     /// </summary>
     public interface IDocumentPart
     {
-        string Label { get; }
+        string Label();
 
         void Process(Signals3.SignalPhase phase);
     }

@@ -6,7 +6,7 @@ namespace Geometry
     /// A cubic curve that also carries a depth and a weight at each end, so weights can be split
     /// between halves when the curve is cut.
     /// </summary>
-    public class BezierCurve : Curves.CubicBezier
+    public class BezierCurve : global::Curves.CubicBezier
     {
         private int depth;
         private readonly double startWeight;
@@ -32,7 +32,7 @@ namespace Geometry
             startHandle = 0.0;
         }
 
-        public BezierCurve(Curves.CubicBezier curve, int curveDepth, double weightAtStart, double weightAtEnd) : base(curve)
+        public BezierCurve(global::Curves.CubicBezier curve, int curveDepth, double weightAtStart, double weightAtEnd) : base(curve)
         {
             depth = curveDepth;
             startWeight = weightAtStart;
@@ -86,8 +86,8 @@ namespace Geometry
         /// </summary>
         public void Subdivide(double t, out BezierCurve left, out BezierCurve right)
         {
-            Curves.CubicBezier leftPart;
-            Curves.CubicBezier rightPart;
+            global::Curves.CubicBezier leftPart;
+            global::Curves.CubicBezier rightPart;
             Split(t, out leftPart, out rightPart);
 
             // Linear blend of the end weights at t; with weights 0 and 1 and t = 0.25 the split

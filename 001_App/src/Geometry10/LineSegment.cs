@@ -9,6 +9,7 @@ namespace Geometry10
     using Geometry5;
     using Geometry.Vectors;
     using Hits;
+    using HitPart = Hits.HitResult;
     using App.Geometry2;
     using Bootstrap;
     using Resources3;

@@ -34,6 +34,18 @@ namespace Geometry11
       this.bottom = bottom;
     }
 
+    public DoubleRectangle(in PointD ptTopLeft, in DoubleSize size) : this(in ptTopLeft, size.Width, size.Height)
+    {
+    }
+
+    public DoubleRectangle(in PointD ptTopLeft, double width, double height)
+    {
+      left = ptTopLeft.X;
+      top = ptTopLeft.Y;
+      right = ptTopLeft.X + width;
+      bottom = ptTopLeft.Y + height;
+    }
+
     public DoubleRectangle(in Rectangle rect)
     {
       left = rect.Left;
@@ -190,7 +202,7 @@ namespace Geometry11
 
     public bool ContainsAllPoints(Polyline polyline)
     {
-      foreach (PointD current in polyline.Points())
+      foreach (PointD current in polyline.Points)
       {
         if (!ContainsPoint(current))
         {
@@ -237,7 +249,7 @@ namespace Geometry11
 
     public bool IntersectsAnySegment(Polyline polyline)
     {
-      foreach (LineSegment current in polyline.Segments())
+      foreach (LineSegment current in polyline.Segments)
       {
         if (IntersectsSegment(current))
         {

@@ -20,6 +20,16 @@ namespace Geometry2
         /// </summary>
         private readonly double end;
 
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public PointRange(Geometry5.PointD anchor, double start, double end)
+        {
+            this.anchor = anchor;
+            this.start = start;
+            this.end = end;
+        }
+
         #region 属性
         /// <summary>
         /// 锚点

@@ -23,6 +23,12 @@ namespace Geometry6
 		}
 
 		
+		public Polygon(in DoubleRectangle rect)
+		{
+			vertices = new List<PointD> { rect.GetTopLeft(), rect.GetTopRight(), rect.GetBottomRight(), rect.GetBottomLeft() };
+		}
+
+		
 		public Polygon(IEnumerable<PointF> points)
 		{
 			vertices = points.Select((PointF pt) => new PointD(pt)).ToList();
@@ -401,7 +407,7 @@ namespace Geometry6
 			}
 			PointSet pointSet = new PointSet(list);
 			pointSet.Simplify();
-			return new Polygon(pointSet.Points());
+			return new Polygon(pointSet.Points);
 		}
 
 		

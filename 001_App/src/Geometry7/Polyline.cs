@@ -355,9 +355,9 @@ namespace Geometry7
             distanceInSegment = 0.0;
           }
 
-          if (Math.Abs(ls.Length - distanceInSegment) < 0.000000000001)
+          if (Math.Abs(ls.Length() - distanceInSegment) < 0.000000000001)
           {
-            distanceInSegment = ls.Length;
+            distanceInSegment = ls.Length();
           }
 
           PointD pointToInsert = ls.PointAtOffsetFromStart(distanceInSegment, 0.0);
@@ -430,9 +430,9 @@ namespace Geometry7
             remainingDistance = 0.0;
           }
 
-          if (Math.Abs(ls.Length - remainingDistance) < 0.000000000001)
+          if (Math.Abs(ls.Length() - remainingDistance) < 0.000000000001)
           {
-            remainingDistance = ls.Length;
+            remainingDistance = ls.Length();
           }
 
           return ls.PointAtFraction(remainingDistance);
@@ -515,9 +515,9 @@ namespace Geometry7
             distanceInSegment = 0.0;
           }
 
-          if (Math.Abs(ls.Length - distanceInSegment) < 0.000000000001)
+          if (Math.Abs(ls.Length() - distanceInSegment) < 0.000000000001)
           {
-            distanceInSegment = ls.Length;
+            distanceInSegment = ls.Length();
           }
 
           return (startPointOfSegment, distanceInSegment);
@@ -528,7 +528,7 @@ namespace Geometry7
 
       // if we are here, then the distance along is greater than the line string's length
       var lastLineSegment = new LineSegment(this.points[this.points.Count - 2], this.points[this.points.Count - 1]);
-      return (this.points.Count - 2, lastLineSegment.Length);
+      return (this.points.Count - 2, lastLineSegment.Length());
     }
 
     /// <summary>
@@ -645,17 +645,17 @@ namespace Geometry7
       // π minus its angle. Inner points return π minus the turn between the two segments.
       if (index == 0)
       {
-        return this.GetSegment(0).AngleRadians;
+        return this.GetSegment(0).AngleRadians();
       }
 
       if (index == this.points.Count - 1)
       {
-        return Math.PI - this.GetSegment(this.points.Count - 2).AngleRadians;
+        return Math.PI - this.GetSegment(this.points.Count - 2).AngleRadians();
       }
 
       LineSegment previousSegment = this.GetSegment(index - 1);
       LineSegment nextSegment = this.GetSegment(index);
-      double turn = previousSegment.AngleRadians - nextSegment.AngleRadians;
+      double turn = previousSegment.AngleRadians() - nextSegment.AngleRadians();
       return Math.PI - turn;
     }
 
@@ -710,14 +710,14 @@ namespace Geometry7
         // segment's length is added before moving on.
         if (intersection.Kind != default)
         {
-          mark.DistanceAlong += segment.Length;
+          mark.DistanceAlong += segment.Length();
           continue;
         }
 
         // The parameters are scaled by the segment lengths, so they are fractions from 0 to 1
         // here. Both results are then clamped to the range of their own line.
-        mark.DistanceAlong += intersection.Parameter * segment.Length;
-        mark.Offset = intersection.OtherParameter * lineSegment.Length;
+        mark.DistanceAlong += intersection.Parameter * segment.Length();
+        mark.Offset = intersection.OtherParameter * lineSegment.Length();
 
         double polylineLength = this.Length;
         if (mark.DistanceAlong < 0.0)
@@ -730,7 +730,7 @@ namespace Geometry7
           mark.DistanceAlong = polylineLength;
         }
 
-        double segmentLength = lineSegment.Length;
+        double segmentLength = lineSegment.Length();
         if (mark.Offset < 0.0)
         {
           mark.Offset = 0.0;
@@ -742,7 +742,7 @@ namespace Geometry7
         }
 
         mark.Point = intersection.Point;
-        double angle = lineSegment.AngleRadians - segment.AngleRadians;
+        double angle = lineSegment.AngleRadians() - segment.AngleRadians();
         // The difference is wrapped first, so Residual is the smallest absolute angle between the
         // two lines.
         angle = AngleMath.WrapToPi(angle);
@@ -784,7 +784,7 @@ namespace Geometry7
           return mark;
         }
 
-        distanceAlongOther = distanceAlongOther + segment.Length;
+        distanceAlongOther = distanceAlongOther + segment.Length();
       }
 
       return null;
@@ -834,7 +834,7 @@ namespace Geometry7
         {
           // This adds the distance from the segment start to the crossing onto the lengths of the
           // segments before it.
-          distanceAlongPolyline += new LineSegment(segment.Start, intersection.Value).Length;
+          distanceAlongPolyline += new LineSegment(segment.Start, intersection.Value).Length();
           if (distanceAlongPolyline > this.Length)
           {
             distanceAlongPolyline = this.Length;
@@ -848,7 +848,7 @@ namespace Geometry7
           return (distanceAlongPolyline, intersection.Value);
         }
 
-        distanceAlongPolyline += segment.Length;
+        distanceAlongPolyline += segment.Length();
       }
 
       PointD firstPoint = this.GetPoint(0);
@@ -887,7 +887,7 @@ namespace Geometry7
       for (int index = 0; index < this.SegmentCount; index++)
       {
         LineSegment ls = this.GetSegment(index);
-        double segmentLength = ls.Length;
+        double segmentLength = ls.Length();
         double perpendicularDistance = ls.DistanceTo(point);
         double distanceAlongSegment = ls.SignedDistanceFrom(point);
 
@@ -896,11 +896,11 @@ namespace Geometry7
         // it is the end vertex. Only in between does the perpendicular distance count.
         if (distanceAlongSegment <= 0.0)
         {
-          distanceToPoint = new LineSegment(point, ls.Start).Length;
+          distanceToPoint = new LineSegment(point, ls.Start).Length();
         }
         else if (distanceAlongSegment >= segmentLength)
         {
-          distanceToPoint = new LineSegment(point, ls.End).Length;
+          distanceToPoint = new LineSegment(point, ls.End).Length();
         }
         else
         {
@@ -963,7 +963,7 @@ namespace Geometry7
           distanceAlongPolyline = tmpDistanceAlongPolyline + hit.Parameter;
         }
 
-        tmpDistanceAlongPolyline += lineSegment.Length;
+        tmpDistanceAlongPolyline += lineSegment.Length();
       }
 
       double totalDistance = this.Length;
@@ -1135,7 +1135,7 @@ namespace Geometry7
       foreach (LineSegment segment in this.Segments)
       {
         bool startAdded = false;
-        double segmentLength = segment.Length;
+        double segmentLength = segment.Length();
 
         // Only the first segment that holds startDistance adds the start point. When startDistance
         // falls exactly on a vertex, the earlier segment takes it, and the later segment skips it
@@ -1212,7 +1212,7 @@ namespace Geometry7
         // The offset corner is shifted along the previous segment by distance·tan(half the turn),
         // so the two offset edges meet. Example: a 90° turn with distance 1 moves the corner back
         // or forward by 1. At a 180° reversal, tan blows up.
-        double halfAngle = 0.5 * (previousSegment.AngleRadians - currentSegment.AngleRadians);
+        double halfAngle = 0.5 * (previousSegment.AngleRadians() - currentSegment.AngleRadians());
         PointD cornerPoint = previousSegment.PointAtOffsetFromEnd(-distance * Math.Tan(halfAngle), distance);
         previousSegment = currentSegment;
         offsetPolyline.AddPoint(cornerPoint);

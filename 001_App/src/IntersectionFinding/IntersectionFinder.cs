@@ -34,6 +34,15 @@ namespace IntersectionFinding
 
         readonly BezierSpline secondSpline;
 
+        public IntersectionFinder(BezierSpline first, BezierSpline second)
+        {
+            firstSpline = first;
+            secondSpline = second;
+            pendingPairs = new Queue<SplitCurve>();
+            resultPairs = new List<SplitCurve>();
+            intersections = new List<PointRange>();
+        }
+
         /// <summary>
         /// Набор точек пересечения
         /// </summary>

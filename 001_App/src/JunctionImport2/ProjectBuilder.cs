@@ -1,11 +1,6 @@
 using System.Text;
 using quickGreen.SettingsAndDefaults;
-using quickGreen.JunctionModelGeometry.LaneGeometry;
-using quickGreen.JunctionModelGeometry.PedCrossings;
-using quickGreen.JunctionModelGeometry.PedCrossingGeometry;
 using quickGreen.JunctionModelGeometry.TrafficGeometry;
-using quickGreen.JunctionModelGeometry.Turns;
-using quickGreen.JunctionSettings;
 using Components.QuickGreenBitmap;
 using System.Drawing;
 using TrafficSignals.Conflicts;
@@ -13,8 +8,9 @@ using PedestrianCrossings;
 using Geometry5;
 using Geometry.Vectors;
 using App.Drawing2;
-using di;
-using ip;
+using Signals3;
+using Geometry10;
+using Resources3;
 
 namespace JunctionImport2
 {

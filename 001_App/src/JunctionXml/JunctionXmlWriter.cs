@@ -257,8 +257,8 @@ namespace JunctionXml
         }
 
         /// <summary>
-        /// Each record writes its bex value with the invariant culture, along with bfa, bfc and
-        /// bey.
+        /// Each record writes its Index with the invariant culture, along with Station, Signal and
+        /// Id.
         /// </summary>
         private static XElement BuildAuditLogElement(object source)
         {
@@ -266,10 +266,10 @@ namespace JunctionXml
             foreach (Layer record in (LayerList)source)
             {
                 XElement recordElement = new XElement(ResourceStrings.xhw(50618));
-                recordElement.Add(new XAttribute(ResourceStrings.xhw(54314), record.bex().ToString(CultureInfo.InvariantCulture)));
-                recordElement.Add(new XAttribute(ResourceStrings.xhw(50662), record.bfa()));
-                recordElement.Add(new XElement(ResourceStrings.xhw(50682), record.bfc()));
-                recordElement.Add(new XAttribute(ResourceStrings.xhw(50722), record.bey()));
+                recordElement.Add(new XAttribute(ResourceStrings.xhw(54314), record.Index.ToString(CultureInfo.InvariantCulture)));
+                recordElement.Add(new XAttribute(ResourceStrings.xhw(50662), record.Station));
+                recordElement.Add(new XElement(ResourceStrings.xhw(50682), record.Signal));
+                recordElement.Add(new XAttribute(ResourceStrings.xhw(50722), record.Id));
                 auditLogElement.Add(recordElement);
             }
             return auditLogElement;

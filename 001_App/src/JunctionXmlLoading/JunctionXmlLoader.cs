@@ -46,7 +46,7 @@ namespace JunctionXmlLoading
                     var toLane = (SignalLane)analyzer.JunctionGeometry.Lanes.GetLaneByNumber(toLaneNumber);
                     TurnPath turnPath;
                     // select the turn between both lanes
-                    if (analyzer.JunctionGeometry.GetApproaches().ipl(fromLane, toLane, out turnPath))
+                    if (analyzer.JunctionGeometry.GetApproaches().TryGetConnection(fromLane, toLane, out turnPath))
                         analyzer.SelectedItems.AddItem(turnPath.GetLaneDisplay().GetChildren());
                 }
                 if (lineElement.Name == qe.ResourceStrings.xhw(55364))

@@ -62,7 +62,7 @@ namespace Junctions2
             // Records are re-added in source order, which keeps the log sequence the same.
             foreach (var record in source.AuditLogRecords)
             {
-                copy.AuditLogRecords.bfo(record.bex(), record.bey(), record.bfa(), record.bfc());
+                copy.AuditLogRecords.NewTrack(record.Index, record.Id, record.Station, record.Signal);
             }
             return copy;
         }

@@ -33,6 +33,21 @@ namespace PedestrianCrossings
         private eTrafficToPedConflictDistanceMeasurementMethod iTrafficToPedConflictDistanceMeasurementMethod;
         private bool iActive;
 
+        /// <summary>
+        /// The crossing's outline is the quadrilateral between its two stud lines.
+        /// </summary>
+        public PedCrossing(PedCrossingCollection parent, int crossingDivisionId, LineSegment studEnd1, LineSegment studEnd2, double pedCrossingWalkSpeed, int additionalPedClearanceTime, eTrafficToPedConflictDistanceMeasurementMethod trafficToPedConflictDistanceMeasurementMethod)
+        {
+            iParent = parent;
+            iPedCrossingNum = crossingDivisionId;
+            iCrossingDivisionID = crossingDivisionId;
+            iStudLines = new Quadrilateral(studEnd1, studEnd2);
+            iHitTester = new SignalPainter(this);
+            PedCrossingWalkSpeed = pedCrossingWalkSpeed;
+            iPedToTrafficAdditionalPedClearanceTime = additionalPedClearanceTime;
+            iTrafficToPedConflictDistanceMeasurementMethod = trafficToPedConflictDistanceMeasurementMethod;
+        }
+
         public PedCrossingCollection GetCrossings() => iParent;
 
         public SignalPainter GetHitTester() => iHitTester;
@@ -100,7 +115,7 @@ namespace PedestrianCrossings
 
         public void UpdateStudLine(int pIndex, PointD value)
         {
-            iStudLines.UpdateVertex(pIndex, value);
+            iStudLines.SetVertex(pIndex, value);
         }
 
         public void AddStudLine(PointD value)

@@ -9,6 +9,16 @@ namespace Pens2
     public abstract partial class PenBase : IDisposable
     {
         /// <summary>
+        /// Line styles of a pen; Solid is 0, so HasDashStyle is true for every other style.
+        /// </summary>
+        public enum DashStyle2
+        {
+            Solid,
+            Dash,
+            DashDot
+        }
+
+        /// <summary>
         /// Dash and gap lengths, in pen-width units, shared by every pen; these arrays are public
         /// and mutable, so a change here affects every later pen.
         /// </summary>

@@ -47,6 +47,19 @@ namespace Polygons
             vertices[a - 1] = b;
         }
 
+        /// <summary>
+        /// Moves the whole outline, unchanged in shape, so that corner 1 lands on the point.
+        /// </summary>
+        public void AddVertex(PointD b)
+        {
+            double dX = b.X - vertices[0].X;
+            double dY = b.Y - vertices[0].Y;
+            for (int i = 0; i < 4; i++)
+            {
+                vertices[i] = new PointD(vertices[i].X + dX, vertices[i].Y + dY);
+            }
+        }
+
         public LineSegment GetEdge(int a)
         {
             // Edges are numbered 1 to 4. Edge 2 is ThirdEdge and edge 3 is SecondEdge. Any other
@@ -54,31 +67,31 @@ namespace Polygons
             switch (a)
             {
                 case 1:
-                    return FirstEdge;
+                    return FirstEdge();
                 case 2:
-                    return ThirdEdge;
+                    return ThirdEdge();
                 case 3:
-                    return SecondEdge;
+                    return SecondEdge();
                 case 4:
-                    return FourthEdge;
+                    return FourthEdge();
                 default:
                     throw new IndexOutOfRangeException(ResourceStrings.xhw(134338));
             }
         }
 
-        public LineSegment FirstEdge => new LineSegment(vertices[0], vertices[1]);
+        public LineSegment FirstEdge() => new LineSegment(vertices[0], vertices[1]);
 
-        public LineSegment ThirdEdge => new LineSegment(vertices[3], vertices[2]);
+        public LineSegment ThirdEdge() => new LineSegment(vertices[3], vertices[2]);
 
-        public LineSegment SecondEdge => new LineSegment(vertices[1], vertices[2]);
+        public LineSegment SecondEdge() => new LineSegment(vertices[1], vertices[2]);
 
-        public LineSegment FourthEdge => new LineSegment(vertices[0], vertices[3]);
+        public LineSegment FourthEdge() => new LineSegment(vertices[0], vertices[3]);
 
         public void Transform(double a)
         {
             // The centre is the midpoint of the segment joining the midpoints of two opposite
             // edges, SecondEdge and FourthEdge.
-            PointD center = new LineSegment(SecondEdge.Midpoint(), FourthEdge.Midpoint()).Midpoint();
+            PointD center = new LineSegment(SecondEdge().Midpoint(), FourthEdge().Midpoint()).Midpoint();
             PointD p0 = vertices[0].Rotate(in center, a);
             PointD p1 = vertices[1].Rotate(in center, a);
             PointD p2 = vertices[2].Rotate(in center, a);

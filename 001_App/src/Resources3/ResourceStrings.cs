@@ -32,6 +32,18 @@ namespace Resources3
 	}
 }
 
+namespace Resources3
+{
+	// Named holder of the same table: each text answers its own name.
+	internal static class Language
+	{
+		public static string GetString(string name)
+		{
+			return name;
+		}
+	}
+}
+
 namespace qe
 {
 	internal static class ResourceStrings

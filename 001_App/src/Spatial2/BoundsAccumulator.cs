@@ -27,6 +27,19 @@ namespace Spatial2
         private double maxY;
 
         /// <summary>
+        /// An empty box: the first point included sets both the min and the max of each axis.
+        /// </summary>
+        public BoundsAccumulator()
+        {
+            InitGuard.EnsureInitialized();
+            isEmpty = true;
+            minX = double.MaxValue;
+            maxX = double.MinValue;
+            minY = double.MaxValue;
+            maxY = double.MinValue;
+        }
+
+        /// <summary>
         /// Adds every point through Include, so the extents cover the whole sequence.
         /// </summary>
         public BoundsAccumulator(IEnumerable<PointD> points) : this()
@@ -157,7 +170,7 @@ namespace Spatial2
 
         public void IncludeItems(Polyline polyline)
         {
-            IncludeAll(polyline.Points());
+            IncludeAll(polyline.Points);
         }
 
         /// <summary>

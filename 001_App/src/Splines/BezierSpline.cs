@@ -67,6 +67,25 @@ namespace Splines
         /// </summary>
         private bool isValid;
 
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public BezierSpline()
+        {
+            points = new List<PointD>();
+        }
+
+        /// <summary>
+        /// 复制构造函数
+        /// </summary>
+        /// <param name="other">样条</param>
+        public BezierSpline(BezierSpline other)
+        {
+            points = new List<PointD>(other.points);
+            startDirection = other.startDirection;
+            endDirection = other.endDirection;
+        }
+
         #region 属性
 
         /// <summary>
@@ -514,7 +533,7 @@ namespace Splines
                 pen = renderer.ToPen(in color, (float)width, PenBase.DashStyle2.Dash);
             }
 
-            renderer.__nede593041767d2af75babf5e((IEnumerable<CubicBezier>)segments, pen);//线划
+            renderer.DrawMarkers((IEnumerable<CubicBezier>)segments, pen);//线划
         }
 
         /// <summary>

@@ -7,6 +7,12 @@ namespace Splitting
     [DebuggerDisplay("{GetDebuggerDisplay(),nq}")]
     internal class SplitCurve
     {
+        public SplitCurve(Geometry.BezierCurve left, Geometry.BezierCurve right)
+        {
+            this.left = left;
+            this.right = right;
+        }
+
         private string GetDebuggerDisplay()
         {
             return string.Format(Resources3.ResourceStrings.xhw(99868),left.ID,((Curves.CubicBezier)right).ID,left.MeasureLength(1),((Curves.CubicBezier)right).MeasureLength(1),GetJoinPoint());

@@ -314,11 +314,11 @@ namespace TrafficSignals
         {
             foreach (TurnPath path in GetSensors())
             {
-                path.iny();
+                path.ResetTurnPath();
             }
             foreach (TurnPath path in GetDetectors())
             {
-                path.inz();
+                path.FinishTurnPath();
             }
         }
 

@@ -1,3 +1,4 @@
+using Geometry.Vectors;
 using Host;
 using quickGreen.JunctionModelGeometry.TrafficGeometry;
 using Resources3;
@@ -149,6 +150,44 @@ namespace TurnPaths
 				intergreenAdjustmentPolicy = value;
 			}
 		}
+
+		/// <summary>
+		/// Brings the start of the curve back onto the end of the upstream lane, its handle along
+		/// that lane. A handle keeps its length; a new one gets the default length.
+		/// </summary>
+		public void ResetTurnPath()
+		{
+			turnGeometry.SetPoint(0, fromLane.GetEnd());
+			turnGeometry.StartDirection = AlongLane(fromLane, turnGeometry.StartDirection);
+		}
+
+		/// <summary>
+		/// Brings the end of the curve back onto the start of the downstream lane, its handle
+		/// along that lane.
+		/// </summary>
+		public void FinishTurnPath()
+		{
+			turnGeometry.SetPoint(turnGeometry.GetLastIndex(), toLane.GetStart());
+			turnGeometry.EndDirection = AlongLane(toLane, turnGeometry.EndDirection);
+		}
+
+		/// <summary>
+		/// Both handles point along the direction of travel, from the lane's start to its end.
+		/// </summary>
+		private static Vector2D AlongLane(SignalLane lane, Vector2D handle)
+		{
+			double length = handle.Length();
+			if (length == 0.0)
+			{
+				length = DefaultHandleLength;
+			}
+			return new Vector2D(lane.GetStart(), lane.GetEnd()).Scale(length);
+		}
+
+		/// <summary>
+		/// Handle length of a new path, as in every example junction.
+		/// </summary>
+		private static readonly double DefaultHandleLength = 10.0 * System.Math.Sqrt(2.0);
 
 		private string GetDebuggerDisplay()
 		{

@@ -73,6 +73,20 @@ namespace App.Geometry2
         }
 
         /// <summary>
+        /// Constructor for the line through a segment's two end-points.
+        /// </summary>
+        public Line(LineSegment a) : this(a.Start, a.End)
+        {
+        }
+
+        /// <summary>
+        /// Copy constructor
+        /// </summary>
+        public Line(Line a) : this(a.CoefficientA, a.CoefficientB, a.CoefficientC, true)
+        {
+        }
+
+        /// <summary>
         /// This is a least-squares fit of y = t*x + h through the mean point. It is stored as t*x -
         /// y + h = 0, which the constructor then normalises. Throws on an empty sequence.
         /// </summary>

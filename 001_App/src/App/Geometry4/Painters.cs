@@ -68,6 +68,13 @@ namespace App.Geometry4 {
 		}
 
 		/// <summary>
+		/// Copy constructor.
+		/// </summary>
+		/// <param name="other"> The matrix to copy. </param>
+		public AffineMatrix(AffineMatrix other) : this(other.m11, other.m12, other.m21, other.m22, other.m31, other.m32) {
+		}
+
+		/// <summary>
 		/// Returns the horizontal scaling factor.
 		/// </summary>
 		public double GetM11() {

@@ -646,7 +646,7 @@ namespace App.ProjectImport
             var infoAttribute = GetAttribute(element, ToXName(ResourceStrings.GetString(50722)));
             string info = (string)(infoAttribute != null ? TrimText(GetAttributeText(infoAttribute)) : null);
 
-            ((LayerList)GetAuditLogRecords(model)).AddRecord(recordId, info, userName, text);
+            ((LayerList)GetAuditLogRecords(model)).NewTrack(recordId, info, userName, text);
         }
 
         /// <summary>
@@ -680,7 +680,7 @@ namespace App.ProjectImport
 
         internal static void ApplyLayoutSetting(object controller, object element)
         {
-            PhaseReader.ReadPhases(controller, element);
+            PhaseReader.ReadPhases((PhaseController)controller, (XContainer)element);
         }
 
         internal static object FindChildElement(object container, object name)

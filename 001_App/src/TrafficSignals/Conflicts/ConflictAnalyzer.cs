@@ -13,7 +13,7 @@ using CrossingLanes;
 using Geometry11;
 using Geometry9;
 using Jobs;
-using kv;
+using GraphicsEngine;
 using LaneCrossings;
 using LaneKeys;
 using LayerCollections;
@@ -75,7 +75,7 @@ namespace TrafficSignals.Conflicts
                     log.Value.Write(string.Format(ResourceStrings.GetString(131746), e.GetFlags(), _resultsAvailable));
                 // Listeners are notified whether the run succeeded, failed or was superseded,
                 // because RequestConflictRecalculation catches its exceptions.
-                _resultsChanged?.Invoke(sender, new FlagEventArgs(e.GetFlags() | FlagEventArgs.ChangeFlags.ConflictsRecalculated));
+                _resultsChanged?.Invoke(sender, new FlagEventArgs(e.GetFlags() | FlagEventArgs.ChangeFlags.SixtyFour));
                 log = Logger.CreateDispatch(ToolbarOptions.GetSmallIcons(), Logger.LogLevel.Detail);
                 if(log != null)
                     log.Value.Write(string.Format(ResourceStrings.GetString(131876), e.GetFlags(), _resultsAvailable));
