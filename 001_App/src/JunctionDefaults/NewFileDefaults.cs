@@ -15,6 +15,13 @@ namespace JunctionDefaults
     public class NewFileDefaults
     {
         /// <summary>
+        /// Starts from the field initialisers, which match ResetToDefaults.
+        /// </summary>
+        public NewFileDefaults()
+        {
+        }
+
+        /// <summary>
         /// Builds an independent copy by delegating to CopyFrom. Passing null throws a
         /// NullReferenceException when CopyFrom reads the first field.
         /// </summary>

@@ -10,6 +10,10 @@ namespace Metadata
 	{
 		private static readonly Dictionary<int, Type> types = new Dictionary<int, Type>
 		{
+			{ 33554488, typeof(quickGreen.SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy) }, // ProjectReader casts its Enum.Parse to it
+			{ 33554572, typeof(PedestrianCrossings.PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod) }, // ProjectReader casts its Enum.Parse to it
+			{ 33554581, typeof(quickGreen.JunctionModelGeometry.TrafficGeometry.eTurningMovementIntergreenAdjustmentPolicy) }, // ProjectReader casts its Enum.Parse to it
+			{ 33554657, typeof(Conflicts.OverrideModel.PhaseConflictOverride.OverrideStatus) }, // ProjectReader casts its Enum.Parse to it
 		};
 
 		public static RuntimeTypeHandle GetRuntimeTypeHandle(int token)

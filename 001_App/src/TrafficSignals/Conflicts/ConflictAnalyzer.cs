@@ -39,6 +39,17 @@ namespace TrafficSignals.Conflicts
         /// </summary>
         private static EventHandler<FlagEventArgs> _resultsChanged;
 
+        /// <summary>
+        /// An empty junction: nothing selected, the geometry drawn fully opaque. The analyzer
+        /// listens to phase changes until it is disposed.
+        /// </summary>
+        public ConflictAnalyzer()
+        {
+            _selectedItems = new SelectionSet();
+            _geometryOpacity = 1.0;
+            SignalPhase.AddChanged(SignalPhase_Changed);
+        }
+
         public static void AddResultsChangedHandler(EventHandler<FlagEventArgs> handler)
         {
             _resultsChanged += handler;
