@@ -202,7 +202,7 @@ namespace Geometry11
 
     public bool ContainsAllPoints(Polyline polyline)
     {
-      foreach (PointD current in polyline.Points)
+      foreach (PointD current in polyline.Points())
       {
         if (!ContainsPoint(current))
         {
@@ -249,7 +249,7 @@ namespace Geometry11
 
     public bool IntersectsAnySegment(Polyline polyline)
     {
-      foreach (LineSegment current in polyline.Segments)
+      foreach (LineSegment current in polyline.Segments())
       {
         if (IntersectsSegment(current))
         {

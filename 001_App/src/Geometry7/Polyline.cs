@@ -104,7 +104,7 @@ namespace Geometry7
     /// <summary>
     /// Gets the count of points in the polyline.
     /// </summary>
-    public int PointCount => this.points.Count;
+    public int PointCount() => this.points.Count;
 
     /// <summary>
     /// Gets the count of line segments in the polyline.
@@ -114,25 +114,22 @@ namespace Geometry7
     /// <summary>
     /// Gets the length of the polyline.
     /// </summary>
-    public double Length
+    public double Length()
     {
-      get
+      if (!this.cachedPolyLineLength.HasValue)
       {
-        if (!this.cachedPolyLineLength.HasValue)
-        {
-          // The length is worked out lazily and cached. Every method that changes the points must
-          // set cachedPolyLineLength to null, or Length goes stale.
-          this.cachedPolyLineLength = this.LengthUpTo(this.PointCount - 1);
-        }
-
-        return this.cachedPolyLineLength.Value;
+        // The length is worked out lazily and cached. Every method that changes the points must
+        // set cachedPolyLineLength to null, or Length goes stale.
+        this.cachedPolyLineLength = this.LengthUpTo(this.PointCount() - 1);
       }
+
+      return this.cachedPolyLineLength.Value;
     }
 
     /// <summary>
     /// Gets list of points defining the polyline.
     /// </summary>
-    public IEnumerable<PointD> Points => this.points;
+    public IEnumerable<PointD> Points() => this.points;
 
     /// <summary>
     /// Gets list of points defining the polyline.
@@ -143,14 +140,11 @@ namespace Geometry7
     /// Gets all line segments of this polyline.
     /// Line segments are the segments of the polyline: (Point[0] -> Point[1]), (Point[1] -> Point[2]), etc.
     /// </summary>
-    public IEnumerable<LineSegment> Segments
+    public IEnumerable<LineSegment> Segments()
     {
-      get
+      for (int i = 0; i < this.SegmentCount; i++)
       {
-        for (int i = 0; i < this.SegmentCount; i++)
-        {
-          yield return this.GetSegment(i);
-        }
+        yield return this.GetSegment(i);
       }
     }
 
@@ -167,12 +161,12 @@ namespace Geometry7
     /// <summary>
     /// Gets the first point in the polyline.
     /// </summary>
-    public PointD FirstPoint => this.GetPoint(0);
+    public PointD FirstPoint() => this.GetPoint(0);
 
     /// <summary>
     /// Gets the last point in the polyline.
     /// </summary>
-    public PointD LastPoint => this.GetPoint(this.PointCount - 1);
+    public PointD LastPoint => this.GetPoint(this.PointCount() - 1);
 
     /// <summary>
     /// Gets a copy of the polyline with its points in reverse order.
@@ -205,7 +199,7 @@ namespace Geometry7
       var start = 0;
       // The arguments are typed as object but are cast to Polyline. Any other type throws
       // InvalidCastException.
-      foreach (PointD startPointOfLinePolyLineA in ((Polyline)polyLineA).Points)
+      foreach (PointD startPointOfLinePolyLineA in ((Polyline)polyLineA).Points())
       {
         (double distanceAlongLineBFound, double distanceFound) = ((Polyline)polyLineB).NearestDistance(startPointOfLinePolyLineA);
         if (distanceFound < shortestDistance)
@@ -221,7 +215,7 @@ namespace Geometry7
       }
 
       start = 0;
-      foreach (PointD startPointOfLinePolyLineB in ((Polyline)polyLineB).Points)
+      foreach (PointD startPointOfLinePolyLineB in ((Polyline)polyLineB).Points())
       {
         (double distanceAlongLineAFound, double distanceFound) = ((Polyline)polyLineA).NearestDistance(startPointOfLinePolyLineB);
         if (distanceFound < shortestDistance)
@@ -276,7 +270,7 @@ namespace Geometry7
     /// <returns>true if the line segment intersects with a segment of the polyline; otherwise false.</returns>
     public bool ContainsSegment(LineSegment lineSegment)
     {
-      return this.Segments.Any(segment => segment.Intersects(lineSegment));
+      return this.Segments().Any(segment => segment.Intersects(lineSegment));
     }
 
     /// <summary>
@@ -371,8 +365,8 @@ namespace Geometry7
 
       // The loop ran past every segment, so the distance is beyond the length of the polyline. The
       // failure is logged and then thrown.
-      Logger.Log(string.Format(ResourceStrings.xhw(133276), distanceAlongPolyline, this.Length), CursorOptions.General, Logger.LogLevel.Error, ResourceStrings.xhw(133384), ResourceStrings.xhw(133516), 259);
-      throw new System.ArgumentException(string.Format(ResourceStrings.xhw(133276), distanceAlongPolyline, this.Length));
+      Logger.Log(string.Format(ResourceStrings.xhw(133276), distanceAlongPolyline, this.Length()), CursorOptions.General, Logger.LogLevel.Error, ResourceStrings.xhw(133384), ResourceStrings.xhw(133516), 259);
+      throw new System.ArgumentException(string.Format(ResourceStrings.xhw(133276), distanceAlongPolyline, this.Length()));
     }
 
     /// <summary>
@@ -410,7 +404,7 @@ namespace Geometry7
 
       // Range checks come first, so the final return after the loop is reached only through
       // rounding in the summed lengths.
-      if (distancefromStartOfPolyline > this.Length)
+      if (distancefromStartOfPolyline > this.Length())
       {
         throw new System.ArgumentException(ResourceStrings.xhw(133608));
       }
@@ -441,7 +435,7 @@ namespace Geometry7
         totalDistance += segmentLength;
       }
 
-      return this.points[this.PointCount - 1];
+      return this.points[this.PointCount() - 1];
     }
 
     /// <summary>
@@ -478,10 +472,10 @@ namespace Geometry7
       // if we are here, then the distance along is greater than the line string's length
       if (distanceAlongPolyline - totalDistance > 1e-12)
       {
-        throw new System.ArgumentException(string.Format(ResourceStrings.xhw(133674), distanceAlongPolyline, this.Length));
+        throw new System.ArgumentException(string.Format(ResourceStrings.xhw(133674), distanceAlongPolyline, this.Length()));
       }
 
-      return new LineSegment(this.points[this.PointCount - 2], this.points[this.PointCount - 1]);
+      return new LineSegment(this.points[this.PointCount() - 2], this.points[this.PointCount() - 1]);
     }
 
     /// <summary>
@@ -590,7 +584,7 @@ namespace Geometry7
     public double LengthUpTo(int i)
     {
       // Fewer than two points means no segments, so the length is 0.
-      if (this.PointCount < 2)
+      if (this.PointCount() < 2)
       {
         return 0;
       }
@@ -598,9 +592,9 @@ namespace Geometry7
       // Asking for an index equal to PointCount, which is one past the last point, returns the
       // full length. The Length getter itself passes PointCount - 1, so the two cannot call each
       // other forever.
-      if (i == this.PointCount)
+      if (i == this.PointCount())
       {
-        return this.Length;
+        return this.Length();
       }
 
       double length = 0.0;
@@ -703,7 +697,7 @@ namespace Geometry7
       var mark = new PolylineMark();
       mark.DistanceAlong = 0.0;
 
-      foreach (LineSegment segment in this.Segments)
+      foreach (LineSegment segment in this.Segments())
       {
         LineSegment.IntersectionResult intersection = segment.IntersectWith(lineSegment);
         // Any intersection kind other than the default is treated as a miss, and that whole
@@ -719,7 +713,7 @@ namespace Geometry7
         mark.DistanceAlong += intersection.Parameter * segment.Length();
         mark.Offset = intersection.OtherParameter * lineSegment.Length();
 
-        double polylineLength = this.Length;
+        double polylineLength = this.Length();
         if (mark.DistanceAlong < 0.0)
         {
           mark.DistanceAlong = 0.0;
@@ -760,10 +754,10 @@ namespace Geometry7
     /// <returns>Mark whose offset is the distance along the other polyline, or null when the polylines do not intersect.</returns>
     public PolylineMark MeasureAgainst(Polyline otherPolyLine)
     {
-      double otherLength = otherPolyLine.Length;
+      double otherLength = otherPolyLine.Length();
       double distanceAlongOther = 0.0;
 
-      foreach (LineSegment segment in otherPolyLine.Segments)
+      foreach (LineSegment segment in otherPolyLine.Segments())
       {
         PolylineMark mark = this.MeasureSegment(segment);
         if (mark != null)
@@ -805,7 +799,7 @@ namespace Geometry7
       }
 
       PointD firstPoint = this.GetPoint(0);
-      PointD lastPoint = this.GetPoint(this.PointCount - 1);
+      PointD lastPoint = this.GetPoint(this.PointCount() - 1);
       double distanceToFirst = lineSegment.SignedDistanceTo(firstPoint);
       double distanceToLast = lineSegment.SignedDistanceTo(lastPoint);
       // Signed distances are compared directly, so the result depends on the side of the segment
@@ -815,7 +809,7 @@ namespace Geometry7
         return 0.0;
       }
 
-      return this.Length;
+      return this.Length();
     }
 
     /// <summary>
@@ -827,7 +821,7 @@ namespace Geometry7
     public (double, PointD) FindDistanceOnPolyline(Line line)
     {
       double distanceAlongPolyline = 0.0;
-      foreach (LineSegment segment in this.Segments)
+      foreach (LineSegment segment in this.Segments())
       {
         PointD? intersection = line.IntersectSegment(segment);
         if (intersection.HasValue)
@@ -835,9 +829,9 @@ namespace Geometry7
           // This adds the distance from the segment start to the crossing onto the lengths of the
           // segments before it.
           distanceAlongPolyline += new LineSegment(segment.Start, intersection.Value).Length();
-          if (distanceAlongPolyline > this.Length)
+          if (distanceAlongPolyline > this.Length())
           {
-            distanceAlongPolyline = this.Length;
+            distanceAlongPolyline = this.Length();
           }
 
           if (distanceAlongPolyline < 0.0)
@@ -852,7 +846,7 @@ namespace Geometry7
       }
 
       PointD firstPoint = this.GetPoint(0);
-      PointD lastPoint = this.GetPoint(this.PointCount - 1);
+      PointD lastPoint = this.GetPoint(this.PointCount() - 1);
       double? distanceToFirst = line.DistanceTo(firstPoint);
       double? distanceToLast = line.DistanceTo(lastPoint);
       // If the line cannot give a distance to either end point, there is no way to pick an end, so
@@ -867,7 +861,7 @@ namespace Geometry7
         return (0.0, firstPoint);
       }
 
-      return (this.Length, lastPoint);
+      return (this.Length(), lastPoint);
     }
 
     /// <summary>
@@ -931,9 +925,9 @@ namespace Geometry7
 
       distanceFromPointToPoisition = minimumDistanceFoundSoFar;
 
-      if (distanceAlongPolyLineAtPointThatWasFound > this.Length)
+      if (distanceAlongPolyLineAtPointThatWasFound > this.Length())
       {
-        distanceAlongPolyLineAtPointThatWasFound = this.Length;
+        distanceAlongPolyLineAtPointThatWasFound = this.Length();
       }
 
       return distanceAlongPolyLineAtPointThatWasFound;
@@ -952,7 +946,7 @@ namespace Geometry7
       nearest.Distance = double.MaxValue;
       double tmpDistanceAlongPolyline = 0.0;
       double distanceAlongPolyline = 0.0;
-      foreach (var lineSegment in this.Segments)
+      foreach (var lineSegment in this.Segments())
       {
         LineSegment.HitTestResult hit = lineSegment.HitTest(point, out bool _);
         if (hit.Distance < nearest.Distance)
@@ -966,7 +960,7 @@ namespace Geometry7
         tmpDistanceAlongPolyline += lineSegment.Length();
       }
 
-      double totalDistance = this.Length;
+      double totalDistance = this.Length();
 
       // The result is clamped to the range [0, Length] to absorb rounding at the ends of the
       // polyline.
@@ -1032,7 +1026,7 @@ namespace Geometry7
 
       // Trimming the whole length or more is refused, because the remaining slice would be empty
       // or a single point.
-      if (trimLength >= this.Length)
+      if (trimLength >= this.Length())
       {
         throw new System.ArgumentOutOfRangeException(ResourceStrings.xhw(133936), trimLength, ResourceStrings.xhw(134012));
       }
@@ -1040,8 +1034,8 @@ namespace Geometry7
       // The trimmed points replace the list outright, so the length cache has to be cleared on the
       // next line. Without that, Length would keep the untrimmed value.
       this.points = userChoice == TrimHeadOrTrim.TrimHead
-        ? this.Slice(trimLength, this.Length).Points.ToList()
-        : this.Slice(0.0, this.Length - trimLength).Points.ToList();
+        ? this.Slice(trimLength, this.Length()).Points().ToList()
+        : this.Slice(0.0, this.Length() - trimLength).Points().ToList();
       this.cachedPolyLineLength = null;
     }
 
@@ -1058,9 +1052,9 @@ namespace Geometry7
 
       // A shorter target cuts the tail off by slicing. An equal target falls through and lengthens
       // by zero.
-      if (desiredPolylineLength < this.Length)
+      if (desiredPolylineLength < this.Length())
       {
-        this.points = this.Slice(0.0, desiredPolylineLength).Points.ToList();
+        this.points = this.Slice(0.0, desiredPolylineLength).Points().ToList();
         this.cachedPolyLineLength = null;
         return;
       }
@@ -1070,10 +1064,10 @@ namespace Geometry7
       LineSegment lastSegment = this.LastSegment;
       // TrimEnd is given a positive extra length, so here it grows the segment instead of
       // shortening it.
-      lastSegment.TrimEnd(desiredPolylineLength - this.Length);
+      lastSegment.TrimEnd(desiredPolylineLength - this.Length());
       // The last point is written into the list directly, without SetPoint, so the cache is
       // cleared by hand on the next line.
-      this.points[this.PointCount - 1] = lastSegment.End;
+      this.points[this.PointCount() - 1] = lastSegment.End;
       this.cachedPolyLineLength = null;
     }
 
@@ -1118,7 +1112,7 @@ namespace Geometry7
 
       // A start distance past the end gives an empty polyline rather than an exception. An end
       // distance past the end is clamped later on.
-      if (startDistance > this.Length)
+      if (startDistance > this.Length())
       {
         return new Polyline();
       }
@@ -1132,7 +1126,7 @@ namespace Geometry7
 
       var slice = new Polyline();
       double segmentStartDistance = 0.0;
-      foreach (LineSegment segment in this.Segments)
+      foreach (LineSegment segment in this.Segments())
       {
         bool startAdded = false;
         double segmentLength = segment.Length();
@@ -1140,7 +1134,7 @@ namespace Geometry7
         // Only the first segment that holds startDistance adds the start point. When startDistance
         // falls exactly on a vertex, the earlier segment takes it, and the later segment skips it
         // because the slice is no longer empty.
-        if (slice.PointCount == 0
+        if (slice.PointCount() == 0
           && startDistance >= segmentStartDistance
           && startDistance <= segmentStartDistance + segmentLength)
         {
@@ -1151,7 +1145,7 @@ namespace Geometry7
           startAdded = true;
         }
 
-        if (slice.PointCount > 0)
+        if (slice.PointCount() > 0)
         {
           if (endDistance >= segmentStartDistance && endDistance <= segmentStartDistance + segmentLength)
           {
@@ -1166,7 +1160,7 @@ namespace Geometry7
             slice.AddPoint(endPoint);
             // If fewer than two points were gathered, an empty polyline is returned so the caller
             // never receives a lone point.
-            return slice.PointCount >= 2 ? slice : new Polyline();
+            return slice.PointCount() >= 2 ? slice : new Polyline();
           }
 
           if (!startAdded)
@@ -1182,7 +1176,7 @@ namespace Geometry7
       // closed with the last vertex. Example: on a line of length 10, Slice(4, 15) ends at the
       // last point.
       slice.AddPoint(this.points.Last());
-      if (slice.PointCount < 2)
+      if (slice.PointCount() < 2)
       {
         slice = new Polyline();
       }

@@ -170,7 +170,7 @@ namespace Spatial2
 
         public void IncludeItems(Polyline polyline)
         {
-            IncludeAll(polyline.Points);
+            IncludeAll(polyline.Points());
         }
 
         /// <summary>
