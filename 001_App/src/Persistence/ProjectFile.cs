@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Xml.Linq;
 using App.Logging.Engine;
-using App.Logging.Storage;
+using jq;
 using App.Preprocessing;
 using Document.Transforms;
 using FormSettingsXml;

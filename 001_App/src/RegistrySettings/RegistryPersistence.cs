@@ -9,7 +9,7 @@ using Configuration;
 using Junction.Drawing;
 using JunctionDefaults;
 using PedestrianCrossings;
-using kv;
+using GraphicsEngine;
 using qe;
 using quickGreen;
 

@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using App.Native.Dpi;
 using App.Native.Types;
+using pj;
+using Resources3;
 
 namespace App.Dpi
 {

@@ -62,6 +62,16 @@ namespace App.Logging
         }
 
         /// <summary>
+        /// Creates a target of this category and adds it to the category's targets.
+        /// </summary>
+        protected LogTarget CreateTarget(string title)
+        {
+            LogTarget target = new LogTarget(title, name, this);
+            AddTarget(target);
+            return target;
+        }
+
+        /// <summary>
         /// Returns the live list, so targets added later show up through an enumerable obtained
         /// earlier.
         /// </summary>
@@ -87,6 +97,18 @@ namespace App.Logging
                 default:
                     throw new ArgumentOutOfRangeException(nameof(allowWriteToConsole), allowWriteToConsole, null);
             }
+        }
+
+        /// <summary>
+        /// Always writes every entry; Default writes the entries at least as severe as the
+        /// target's level; Never and Overwrite write nothing.
+        /// </summary>
+        public enum OutputMode
+        {
+            Never,
+            Overwrite,
+            Always,
+            Default
         }
     }
 }

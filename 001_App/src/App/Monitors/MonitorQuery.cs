@@ -3,6 +3,7 @@ using App.Dpi;
 using App.Monitors.Internal;
 using App.Monitors.Models;
 using App.Native.Dpi;
+using pj;
 
 namespace App.Monitors
 {

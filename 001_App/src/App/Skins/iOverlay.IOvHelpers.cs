@@ -9,6 +9,23 @@ namespace App.Skins
     /// </summary>
     public class SkinOptions : Logger
     {
+        private SkinOptions()
+            : base(nameof(SkinOptions))
+        {
+        }
+
+        /// <summary>
+        /// Creates the one instance of this category with its targets.
+        /// </summary>
+        static SkinOptions()
+        {
+            SkinOptions category = new SkinOptions();
+            primaryPalette = category.CreateTarget("PrimaryPalette");
+            secondaryPalette = category.CreateTarget("SecondaryPalette");
+            accentPalette = category.CreateTarget("AccentPalette");
+            highlightPalette = category.CreateTarget("HighlightPalette");
+        }
+
         /// <summary>
         /// Each field backs exactly one getter below. A new category needs both a field and a
         /// matching getter.
@@ -51,6 +68,22 @@ namespace App.Layouts
     /// </summary>
     public class LayoutOptions : Logger
     {
+        private LayoutOptions()
+            : base(nameof(LayoutOptions))
+        {
+        }
+
+        /// <summary>
+        /// Creates the one instance of this category with its targets.
+        /// </summary>
+        static LayoutOptions()
+        {
+            LayoutOptions category = new LayoutOptions();
+            gridLayout = category.CreateTarget("GridLayout");
+            listLayout = category.CreateTarget("ListLayout");
+            compactLayout = category.CreateTarget("CompactLayout");
+        }
+
         private static LogTarget gridLayout;
         private static LogTarget listLayout;
         private static LogTarget compactLayout;
@@ -82,6 +115,21 @@ namespace App.Toolbars
     /// </summary>
     public class ToolbarOptions : Logger
     {
+        private ToolbarOptions()
+            : base(nameof(ToolbarOptions))
+        {
+        }
+
+        /// <summary>
+        /// Creates the one instance of this category with its targets.
+        /// </summary>
+        static ToolbarOptions()
+        {
+            ToolbarOptions category = new ToolbarOptions();
+            smallIcons = category.CreateTarget("SmallIcons");
+            largeIcons = category.CreateTarget("LargeIcons");
+        }
+
         private static LogTarget smallIcons;
         private static LogTarget largeIcons;
 
@@ -105,6 +153,11 @@ namespace App.Editors
     /// </summary>
     public class EditorOptions : Logger
     {
+        private EditorOptions()
+            : base(nameof(EditorOptions))
+        {
+        }
+
         private static LogTarget processing;
 
         public static LogTarget Processing
@@ -124,6 +177,11 @@ namespace App.Panels
     /// </summary>
     public class PanelOptions : Logger
     {
+        private PanelOptions()
+            : base(nameof(PanelOptions))
+        {
+        }
+
         private static LogTarget dockedLayout;
         private static LogTarget floatingLayout;
         private static LogTarget hiddenLayout;
@@ -152,6 +210,11 @@ namespace App.Dialogs
     /// </summary>
     public class DialogOptions : Logger
     {
+        private DialogOptions()
+            : base(nameof(DialogOptions))
+        {
+        }
+
         private static LogTarget modalTheme;
 
         public static LogTarget GetModalTheme()
@@ -169,6 +232,11 @@ namespace App.Menus
     /// </summary>
     public class MenuOptions : Logger
     {
+        private MenuOptions()
+            : base(nameof(MenuOptions))
+        {
+        }
+
         private static LogTarget general;
         private static LogTarget mainMenuStyle;
         private static LogTarget contextMenuStyle;
@@ -204,6 +272,11 @@ namespace App.Previews
     /// </summary>
     public class PreviewOptions : Logger
     {
+        private PreviewOptions()
+            : base(nameof(PreviewOptions))
+        {
+        }
+
         private static LogTarget thumbnailStyle;
         private static LogTarget fullSizeStyle;
         private static LogTarget printPreviewStyle;
@@ -232,6 +305,11 @@ namespace App.Printing2
     /// </summary>
     public class PrintOptions : Logger
     {
+        private PrintOptions()
+            : base(nameof(PrintOptions))
+        {
+        }
+
         private static LogTarget portraitLayout;
         private static LogTarget landscapeLayout;
         private static LogTarget duplexLayout;
@@ -260,6 +338,22 @@ namespace App.Exporting
     /// </summary>
     public class ExportOptions : Logger
     {
+        private ExportOptions()
+            : base(nameof(ExportOptions))
+        {
+        }
+
+        /// <summary>
+        /// Creates the one instance of this category with its targets.
+        /// </summary>
+        static ExportOptions()
+        {
+            ExportOptions category = new ExportOptions();
+            pdfStyle = category.CreateTarget("PdfStyle");
+            formSettings = category.CreateTarget("FormSettings");
+            imageStyle = category.CreateTarget("ImageStyle");
+        }
+
         private static LogTarget pdfStyle;
         private static LogTarget formSettings;
         private static LogTarget imageStyle;
@@ -291,6 +385,11 @@ namespace App.Shortcuts
     /// </summary>
     public class ShortcutOptions : Logger
     {
+        private ShortcutOptions()
+            : base(nameof(ShortcutOptions))
+        {
+        }
+
         private static LogTarget defaultKeymap;
 
         public static LogTarget GetDefaultKeymap()
@@ -307,6 +406,11 @@ namespace App.Plugins
     /// </summary>
     public class PluginOptions : Logger
     {
+        private PluginOptions()
+            : base(nameof(PluginOptions))
+        {
+        }
+
         private static LogTarget general;
         private static LogTarget pluginPaths;
         private static LogTarget pluginSettings;
@@ -339,6 +443,11 @@ namespace App.Profiles
     /// </summary>
     public class ProfileOptions : Logger
     {
+        private ProfileOptions()
+            : base(nameof(ProfileOptions))
+        {
+        }
+
         private static LogTarget defaultProfile;
         private static LogTarget workProfile;
         private static LogTarget guestProfile;
@@ -379,6 +488,11 @@ namespace App.Themes
     /// </summary>
     public class ThemeOptions : Logger
     {
+        private ThemeOptions()
+            : base(nameof(ThemeOptions))
+        {
+        }
+
         private static LogTarget general;
         private static LogTarget accentTheme;
 
@@ -404,6 +518,11 @@ namespace App.Fonts
     /// </summary>
     public class FontOptions : Logger
     {
+        private FontOptions()
+            : base(nameof(FontOptions))
+        {
+        }
+
         private static LogTarget general;
 
         public static LogTarget General
@@ -423,6 +542,11 @@ namespace App.Reports
     /// </summary>
     public class ReportOptions : Logger
     {
+        private ReportOptions()
+            : base(nameof(ReportOptions))
+        {
+        }
+
         private static LogTarget summaryLayout;
         private static LogTarget detailLayout;
 
@@ -445,6 +569,11 @@ namespace App.Sessions
     /// </summary>
     public class SessionOptions : Logger
     {
+        private SessionOptions()
+            : base(nameof(SessionOptions))
+        {
+        }
+
         private static LogTarget autoSaveInterval;
 
         public static LogTarget GetAutoSaveInterval()
@@ -461,6 +590,11 @@ namespace App.Filters
     /// </summary>
     public class FilterOptions : Logger
     {
+        private FilterOptions()
+            : base(nameof(FilterOptions))
+        {
+        }
+
         private static LogTarget imageFilters;
         private static LogTarget audioFilters;
 
@@ -483,6 +617,11 @@ namespace App.Search
     /// </summary>
     public class SearchOptions : Logger
     {
+        private SearchOptions()
+            : base(nameof(SearchOptions))
+        {
+        }
+
         private static LogTarget caseSensitiveMode;
         private static LogTarget wholeWordMode;
 
@@ -505,6 +644,22 @@ namespace App.Rendering
     /// </summary>
     public class RenderingOptions : Logger
     {
+        private RenderingOptions()
+            : base(nameof(RenderingOptions))
+        {
+        }
+
+        /// <summary>
+        /// Creates the one instance of this category with its targets.
+        /// </summary>
+        static RenderingOptions()
+        {
+            RenderingOptions category = new RenderingOptions();
+            general = category.CreateTarget("General");
+            direct2D = category.CreateTarget("Direct2D");
+            gdi = category.CreateTarget("Gdi");
+        }
+
         private static LogTarget general;
         private static LogTarget direct2D;
         private static LogTarget gdi;
@@ -542,6 +697,20 @@ namespace App.Cursors2
     /// </summary>
     public class CursorOptions : Logger
     {
+        private CursorOptions()
+            : base(nameof(CursorOptions))
+        {
+        }
+
+        /// <summary>
+        /// Creates the one instance of this category with its targets.
+        /// </summary>
+        static CursorOptions()
+        {
+            CursorOptions category = new CursorOptions();
+            general = category.CreateTarget("General");
+        }
+
         private static LogTarget general;
 
         public static LogTarget General

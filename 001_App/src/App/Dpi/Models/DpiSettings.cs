@@ -1,7 +1,22 @@
+using App.Native.Dpi;
+
 namespace App.Dpi.Models
 {
     public partial class DpiSettings
     {
+        /// <summary>
+        /// Reads the three kinds of DPI of one monitor.
+        /// </summary>
+        public DpiSettings(nint monitor)
+        {
+            DpiNative.GetDpiForMonitor(monitor, alm.EffectiveDpi, out uint x, out uint y);
+            EffectiveDpi = (x, y);
+            DpiNative.GetDpiForMonitor(monitor, alm.AngularDpi, out x, out y);
+            AngularDpi = (x, y);
+            DpiNative.GetDpiForMonitor(monitor, alm.RawDpi, out x, out y);
+            RawDpi = (x, y);
+        }
+
         /// <summary>
         /// Each value is a horizontal and vertical pair.
         /// </summary>

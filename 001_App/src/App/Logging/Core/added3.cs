@@ -120,6 +120,26 @@ namespace App.Logging.Engine
 
         private static bool _isStarted;
 
+        /// <summary>
+        /// Each appender is the category of the targets its class hands out.
+        /// </summary>
+        static Logger()
+        {
+            _appender1 = jk.ConsoleAppender.GetConsoleSettings().GetLogger();
+            _appender2 = jl.FileAppender.GetPrimarySettings().GetLogger();
+            _appender3 = jm.DebugAppender.GetDebugSettings().GetLogger();
+            _appender4 = jn.TraceAppender.GetTraceSettings().GetLogger();
+            _appender5 = jp.NetworkAppender.GetPrimarySettings().GetLogger();
+            _appender6 = jq.DatabaseAppender.GetPrimarySettings().GetLogger();
+            _appender7 = jr.CategoryAppender.GetErrorSettings().GetLogger();
+            _appender8 = App.Skins.SkinOptions.GetAccentPalette().GetLogger();
+            _appender9 = App.Layouts.LayoutOptions.GetGridLayout().GetLogger();
+            _appender10 = App.Toolbars.ToolbarOptions.GetSmallIcons().GetLogger();
+            _appender11 = App.Exporting.ExportOptions.GetPdfStyle().GetLogger();
+            _appender12 = App.Rendering.RenderingOptions.General.GetLogger();
+            _appender13 = App.Cursors2.CursorOptions.General.GetLogger();
+        }
+
         public static IEnumerable<App.Logging.Logger> GetAppenders()
         {
             return _appenders;
@@ -510,6 +530,20 @@ namespace jk
 {
     public class ConsoleAppender : App.Logging.Logger
     {
+        private ConsoleAppender()
+            : base(nameof(ConsoleAppender))
+        {
+        }
+
+        /// <summary>
+        /// Creates the one instance of this category with its targets.
+        /// </summary>
+        static ConsoleAppender()
+        {
+            ConsoleAppender category = new ConsoleAppender();
+            _consoleSettings = category.CreateTarget("ConsoleSettings");
+        }
+
         public static LogTarget GetConsoleSettings()
         {
             return ConsoleAppender._consoleSettings;
@@ -523,6 +557,21 @@ namespace jl
 {
     public class FileAppender : App.Logging.Logger
     {
+        private FileAppender()
+            : base(nameof(FileAppender))
+        {
+        }
+
+        /// <summary>
+        /// Creates the one instance of this category with its targets.
+        /// </summary>
+        static FileAppender()
+        {
+            FileAppender category = new FileAppender();
+            _primarySettings = category.CreateTarget("PrimarySettings");
+            _secondarySettings = category.CreateTarget("SecondarySettings");
+        }
+
         public static LogTarget GetPrimarySettings()
         {
             return FileAppender._primarySettings;
@@ -543,6 +592,20 @@ namespace jm
 {
     public class DebugAppender : App.Logging.Logger
     {
+        private DebugAppender()
+            : base(nameof(DebugAppender))
+        {
+        }
+
+        /// <summary>
+        /// Creates the one instance of this category with its targets.
+        /// </summary>
+        static DebugAppender()
+        {
+            DebugAppender category = new DebugAppender();
+            _debugSettings = category.CreateTarget("DebugSettings");
+        }
+
         public static LogTarget GetDebugSettings()
         {
             return DebugAppender._debugSettings;
@@ -556,6 +619,20 @@ namespace jn
 {
     public class TraceAppender : App.Logging.Logger
     {
+        private TraceAppender()
+            : base(nameof(TraceAppender))
+        {
+        }
+
+        /// <summary>
+        /// Creates the one instance of this category with its targets.
+        /// </summary>
+        static TraceAppender()
+        {
+            TraceAppender category = new TraceAppender();
+            _traceSettings = category.CreateTarget("TraceSettings");
+        }
+
         public static LogTarget GetTraceSettings()
         {
             return TraceAppender._traceSettings;
@@ -569,6 +646,11 @@ namespace jo
 {
     public class GeneralAppender : App.Logging.Logger
     {
+        private GeneralAppender()
+            : base(nameof(GeneralAppender))
+        {
+        }
+
         public static LogTarget General
         {
             get
@@ -585,6 +667,21 @@ namespace jp
 {
     public class NetworkAppender : App.Logging.Logger
     {
+        private NetworkAppender()
+            : base(nameof(NetworkAppender))
+        {
+        }
+
+        /// <summary>
+        /// Creates the one instance of this category with its targets.
+        /// </summary>
+        static NetworkAppender()
+        {
+            NetworkAppender category = new NetworkAppender();
+            _primarySettings = category.CreateTarget("PrimarySettings");
+            _secondarySettings = category.CreateTarget("SecondarySettings");
+        }
+
         public static LogTarget GetPrimarySettings()
         {
             return NetworkAppender._primarySettings;
@@ -605,6 +702,21 @@ namespace jq
 {
     public class DatabaseAppender : App.Logging.Logger
     {
+        private DatabaseAppender()
+            : base(nameof(DatabaseAppender))
+        {
+        }
+
+        /// <summary>
+        /// Creates the one instance of this category with its targets.
+        /// </summary>
+        static DatabaseAppender()
+        {
+            DatabaseAppender category = new DatabaseAppender();
+            _primarySettings = category.CreateTarget("PrimarySettings");
+            _secondarySettings = category.CreateTarget("SecondarySettings");
+        }
+
         public static LogTarget GetPrimarySettings()
         {
             return DatabaseAppender._primarySettings;
@@ -625,6 +737,27 @@ namespace jr
 {
     public class CategoryAppender : App.Logging.Logger
     {
+        private CategoryAppender()
+            : base(nameof(CategoryAppender))
+        {
+        }
+
+        /// <summary>
+        /// Creates the one instance of this category with its targets.
+        /// </summary>
+        static CategoryAppender()
+        {
+            CategoryAppender category = new CategoryAppender();
+            _errorSettings = category.CreateTarget("ErrorSettings");
+            _warningSettings = category.CreateTarget("WarningSettings");
+            _infoSettings = category.CreateTarget("InfoSettings");
+            _debugSettings = category.CreateTarget("DebugSettings");
+            _traceSettings = category.CreateTarget("TraceSettings");
+            _timingSettings = category.CreateTarget("TimingSettings");
+            _auditSettings = category.CreateTarget("AuditSettings");
+            _securitySettings = category.CreateTarget("SecuritySettings");
+        }
+
         public static LogTarget GetErrorSettings()
         {
             return CategoryAppender._errorSettings;

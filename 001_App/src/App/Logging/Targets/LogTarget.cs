@@ -17,6 +17,18 @@ namespace App.Logging.Targets
 
 		private readonly Logger logger;
 
+		/// <summary>
+		/// The title names the target within its category; both levels start at Information.
+		/// </summary>
+		public LogTarget(string title, string category, Logger logger, LogLevel formatter = LogLevel.Information, LogLevel fallbackFormatter = LogLevel.Information)
+		{
+			this.title = title;
+			this.category = category;
+			this.logger = logger;
+			this.formatter = formatter;
+			this.fallbackFormatter = fallbackFormatter;
+		}
+
 		[System.Runtime.CompilerServices.SpecialName]
 		public Logger GetLogger()
 		{

@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 using App.Dpi.Models;
 using App.Monitors.Models;
 using App.Native.Monitor;
+using ou;
 
 namespace App.Monitors.Internal
 {
