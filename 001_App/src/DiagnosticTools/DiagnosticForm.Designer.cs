@@ -238,7 +238,7 @@ namespace DiagnosticTools
                 string fileName = dialog.FileName;
                 XmlSettingsFile settings = new XmlSettingsFile(fileName);
                 if (settings.TryLoad()) { //Check to see if the settings are ok first
-                    new ko.DebugSettingsLoader().Apply(settings.Load());
+                    new ko.DebugSettingsLoader().readDebuggingPreferences(settings.Load());
                     System.IO.File.Copy(fileName,
                         LogDirectory.GetDirectory(), true);
                 } else {
@@ -251,6 +251,9 @@ namespace DiagnosticTools
         private void toggleFileLoggingButton_Click(object sender, System.EventArgs e) {
             Logger.AllowLoggingToConsole = !Logger.AllowLoggingToFile;
             Logger.AllowLoggingToFile = !Logger.AllowLoggingToFile;
+            if (Logger.AllowLoggingToFile) {
+                Logger.ReportFailure();
+            }
             new XmlSettingsFile(LogDirectory.GetDirectory()).Save2(new kp.DebugSettingsWriter().BuildSettingsXml());
             UpdateButtonStates();
         }

@@ -2,12 +2,25 @@
 // source; every id answers the placeholder "s" + id (for example s1488), the same on every
 // call and through every accessor. It decodes nothing and holds no text of the program.
 // Ids whose caller needs a particular form get that id's placeholder in that form:
-//   (none yet)
+//   32098  "{0}{1}s32098"  App/Startup/Program.cs: the debug settings file, formatted with the
+//          application data folder and the directory separator
+//   32220  "{0}s32220{1}"  App/Startup/Program.cs: the log folder, formatted with the temp folder
+//          and the directory separator (Logger.ReportFailure appends the file name)
+//   5426   "s5426|*.*"     DiagnosticTools/DiagnosticForm.Designer.cs: the debug settings file filter
+
+using System.Collections.Generic;
 
 namespace Resources3
 {
 	internal static class ResourceStrings
 	{
+		private static readonly Dictionary<int, string> shaped = new Dictionary<int, string>
+		{
+			{ 32098, "{0}{1}s32098" },
+			{ 32220, "{0}s32220{1}" },
+			{ 5426, "s5426|*.*" },
+		};
+
 		public static void xhr()
 		{
 		}
@@ -22,7 +35,7 @@ namespace Resources3
 
 		public static string xhw(int id)
 		{
-			return "s" + id;
+			return shaped.TryGetValue(id, out string text) ? text : "s" + id;
 		}
 
 		public static string GetString(int id)

@@ -1,0 +1,60 @@
+using System;
+using System.IO;
+using System.Linq;
+using App.Layouts;
+using App.Storage;
+using jr;
+using ko;
+using kp;
+using Xunit;
+using Engine = App.Logging.Engine.Logger;
+using OutputMode = App.Logging.Logger.OutputMode;
+
+namespace Tests.Infrastructure
+{
+	public class LoggingTests
+	{
+		[Fact]
+		public void FileLoggingWritesTheLogInTheFolderGivenAtStart()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "log-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+			Directory.CreateDirectory(folder);
+			Engine.Initialize(folder, "App", 1);
+			Engine.AllowLoggingToFile = true;
+			Engine.ReportFailure();
+			string logFile = Engine.GetLogFilePath();
+			Assert.Equal(folder, Path.GetDirectoryName(logFile) + Path.DirectorySeparatorChar);
+			long headerLength = new FileInfo(logFile).Length;
+
+			LayoutOptions.GetGridLayout().GetLogger().AllowWriteToFile = OutputMode.Default;
+			Engine.Log("entry", LayoutOptions.GetGridLayout(), Engine.LogLevel.Verbose);
+			Assert.Equal(headerLength, new FileInfo(logFile).Length);
+			Engine.Log("entry", LayoutOptions.GetGridLayout(), Engine.LogLevel.Error);
+
+			Assert.True(new FileInfo(logFile).Length > headerLength);
+			Engine.AllowLoggingToFile = false;
+		}
+
+		[Fact]
+		public void DebugSettingsSavedToTheSettingsFileLoadBack()
+		{
+			string path = Path.Combine(Path.GetTempPath(), "debug-" + Guid.NewGuid().ToString("N") + ".xml");
+			var category = CategoryAppender.GetAuditSettings().GetLogger();
+			category.AllowWriteToConsole = OutputMode.Always;
+			CategoryAppender.GetAuditSettings().SetFormatter(Engine.LogLevel.DebugDetail);
+			Engine.AllowLoggingToConsole = true;
+			new XmlSettingsFile(path).Save2(new DebugSettingsWriter().BuildSettingsXml());
+
+			category.AllowWriteToConsole = OutputMode.Never;
+			CategoryAppender.GetAuditSettings().SetFormatter(Engine.LogLevel.Error);
+			Engine.AllowLoggingToConsole = false;
+			new DebugSettingsLoader().readDebuggingPreferences(new XmlSettingsFile(path).Load());
+
+			Assert.True(Engine.AllowLoggingToConsole);
+			Assert.Equal(OutputMode.Always, category.AllowWriteToConsole);
+			Assert.Equal(Engine.LogLevel.DebugDetail, CategoryAppender.GetAuditSettings().GetFormatter());
+			Assert.Equal(13, Engine.GetAppenders().Count());
+			Engine.AllowLoggingToConsole = false;
+		}
+	}
+}
