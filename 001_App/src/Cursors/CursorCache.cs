@@ -12,6 +12,19 @@ namespace Cursors
     {
         private readonly Dictionary<gy.CursorKind, Cursor> cursors;
 
+        public CursorCache()
+        {
+            cursors = new Dictionary<gy.CursorKind, Cursor>
+            {
+                { gy.CursorKind.SelectMoreItems_Extend, CreateCursor(quickGreen.Properties.Resources.Rotate) },
+                { gy.CursorKind.SelectMoreItems, CreateCursor(quickGreen.Properties.Resources.LaneEndShiftDrag) },
+                { gy.CursorKind.ClickToSelect, CreateCursor(quickGreen.Properties.Resources.ResizePedCrossingEdge) },
+                { gy.CursorKind.ChangeMarkerPosition, CreateCursor(quickGreen.Properties.Resources.ResizePedCrossingCorner) },
+                { gy.CursorKind.IndividualMoveObject, CreateCursor(quickGreen.Properties.Resources.LaneEndMove) },
+                { gy.CursorKind.ModifyTurningCircle, CreateCursor(quickGreen.Properties.Resources.TurnPathControlPointMove) }
+            };
+        }
+
         public Cursor GetCursor(gy.CursorKind kind)
         {
             Cursor result;

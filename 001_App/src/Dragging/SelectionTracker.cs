@@ -1,5 +1,11 @@
 namespace Dragging {
     public partial class SelectionTracker : App.Tools.MouseTool {
+        private enum SelectionState {
+            None,
+            MovingStart,
+            MovingEnd,
+            MovingSegment
+        }
         private SelectionState state;
         private readonly SegmentEditing.SegmentEditor segment;
         private readonly Geometry10.LineSegment originalSegment;

@@ -118,10 +118,10 @@ namespace Export
             {
                 report.Title = fileName;
                 // The wait cursor is not restored if BuildContent or SaveAs throws.
-                Cursor = Cursors.WaitCursor;
+                Cursor = System.Windows.Forms.Cursors.WaitCursor;
                 report.BuildContent();
                 report.SaveAs(fileName);
-                Cursor = Cursors.Default;
+                Cursor = System.Windows.Forms.Cursors.Default;
                 // UseShellExecute opens the saved file with whatever program is registered for its
                 // extension; ErrorDialog shows the system error if none is.
                 var proc = new System.Diagnostics.Process {StartInfo =

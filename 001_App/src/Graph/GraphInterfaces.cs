@@ -26,7 +26,7 @@ namespace Spatial
     {
         bool Intersects(ISpatialItem other, uint flags);
 
-        Selection.SelectionSet.HitKind Bounds { get; }
+        Selection.SelectionSet.HitKind Bounds();
     }
 }
 
@@ -37,6 +37,6 @@ namespace Collections
     /// </summary>
     public interface INodeContainer<out T> : Spatial.ISpatialItem where T : Graph.IGraphNode
     {
-        T CurrentNode { get; }
+        T CurrentNode();
     }
 }

@@ -108,12 +108,12 @@ namespace InputDialogs
 			try
 			{
 				// The finally block restores the cursor even if the broadcast throws.
-				Cursor = Cursors.WaitCursor;
+				Cursor = System.Windows.Forms.Cursors.WaitCursor;
 				service.StartBroadcasting(broadcastMessage);
 			}
 			finally
 			{
-				Cursor = Cursors.Default;
+				Cursor = System.Windows.Forms.Cursors.Default;
 			}
 
 			// Counts as found only when both an address and a non-zero port came back; otherwise

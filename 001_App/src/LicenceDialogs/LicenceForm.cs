@@ -453,12 +453,12 @@ namespace LicenceDialogs
 
 		private void StatusLabel_MouseEnter(object sender, EventArgs e)
 		{
-			Cursor = Cursors.Hand;
+			Cursor = System.Windows.Forms.Cursors.Hand;
 		}
 
 		private void StatusLabel_MouseLeave(object sender, EventArgs e)
 		{
-			Cursor = Cursors.Default;
+			Cursor = System.Windows.Forms.Cursors.Default;
 		}
 
 		/// <summary>
@@ -620,7 +620,7 @@ namespace LicenceDialogs
 			SuspendLayout();
 			detailsTextBox.BackColor = SystemColors.Control;
 			detailsTextBox.BorderStyle = BorderStyle.None;
-			detailsTextBox.Cursor = Cursors.Default;
+			detailsTextBox.Cursor = System.Windows.Forms.Cursors.Default;
 			detailsTextBox.Location = new Point(220, 141);
 			detailsTextBox.Name = ResourceStrings.xhw(158814);
 			detailsTextBox.ReadOnly = true;
@@ -629,7 +629,7 @@ namespace LicenceDialogs
 			detailsTextBox.Text = ResourceStrings.xhw(158862);
 			websiteTextBox.BackColor = SystemColors.Control;
 			websiteTextBox.BorderStyle = BorderStyle.None;
-			websiteTextBox.Cursor = Cursors.Default;
+			websiteTextBox.Cursor = System.Windows.Forms.Cursors.Default;
 			websiteTextBox.Location = new Point(223, 451);
 			websiteTextBox.Name = ResourceStrings.xhw(158962);
 			websiteTextBox.ReadOnly = true;
@@ -674,7 +674,7 @@ namespace LicenceDialogs
 			activationCodeTextBox.TabIndex = 39;
 			activationCodeCaptionTextBox.BackColor = SystemColors.Control;
 			activationCodeCaptionTextBox.BorderStyle = BorderStyle.None;
-			activationCodeCaptionTextBox.Cursor = Cursors.Default;
+			activationCodeCaptionTextBox.Cursor = System.Windows.Forms.Cursors.Default;
 			activationCodeCaptionTextBox.Location = new Point(13, 532);
 			activationCodeCaptionTextBox.Multiline = true;
 			activationCodeCaptionTextBox.Name = ResourceStrings.xhw(159352);
@@ -744,7 +744,7 @@ namespace LicenceDialogs
 			modulesLabel.Text = ResourceStrings.xhw(159744);
 			usageReportingTextBox.BackColor = SystemColors.Control;
 			usageReportingTextBox.BorderStyle = BorderStyle.None;
-			usageReportingTextBox.Cursor = Cursors.Default;
+			usageReportingTextBox.Cursor = System.Windows.Forms.Cursors.Default;
 			usageReportingTextBox.Location = new Point(223, 485);
 			usageReportingTextBox.Multiline = true;
 			usageReportingTextBox.Name = ResourceStrings.xhw(159770);
@@ -763,7 +763,7 @@ namespace LicenceDialogs
 			deactivateButton.Click += new EventHandler(DeactivateButton_Click);
 			deactivateTextBox.BackColor = SystemColors.Control;
 			deactivateTextBox.BorderStyle = BorderStyle.None;
-			deactivateTextBox.Cursor = Cursors.Default;
+			deactivateTextBox.Cursor = System.Windows.Forms.Cursors.Default;
 			deactivateTextBox.Location = new Point(223, 367);
 			deactivateTextBox.Multiline = true;
 			deactivateTextBox.Name = ResourceStrings.xhw(160154);
@@ -808,7 +808,7 @@ namespace LicenceDialogs
 			registerButton.Click += new EventHandler(RegisterButton_Click);
 			registerTextBox.BackColor = SystemColors.Control;
 			registerTextBox.BorderStyle = BorderStyle.None;
-			registerTextBox.Cursor = Cursors.Default;
+			registerTextBox.Cursor = System.Windows.Forms.Cursors.Default;
 			registerTextBox.Location = new Point(223, 331);
 			registerTextBox.Name = ResourceStrings.xhw(161002);
 			registerTextBox.ReadOnly = true;
@@ -845,7 +845,7 @@ namespace LicenceDialogs
 			activateButton.Click += new EventHandler(ActivateButton_Click);
 			activateTextBox.BackColor = SystemColors.Control;
 			activateTextBox.BorderStyle = BorderStyle.None;
-			activateTextBox.Cursor = Cursors.Default;
+			activateTextBox.Cursor = System.Windows.Forms.Cursors.Default;
 			activateTextBox.Location = new Point(223, 422);
 			activateTextBox.Name = ResourceStrings.xhw(161624);
 			activateTextBox.ReadOnly = true;

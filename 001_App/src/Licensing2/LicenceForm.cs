@@ -59,7 +59,7 @@ namespace Licensing2 {
         
         internal LicenceForm(LicenseManager manager) {
             InitializeComponent();
-            Cursor.Current = Cursors.WaitCursor;
+            Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
             licenseManager = manager;
             // A fresh licence is edited here. The manager's current Licence is used only to decide
             // read-only mode and as the reference passed to TryActivate.
@@ -86,7 +86,7 @@ namespace Licensing2 {
             contactEmailTextBox.ReadOnly = readOnly;
             restoreNameButton.Enabled = !readOnly;
             restoreCompanyButton.Enabled = !readOnly;
-            Cursor.Current = Cursors.Default;
+            Cursor.Current = System.Windows.Forms.Cursors.Default;
         }
 
         internal string Version {

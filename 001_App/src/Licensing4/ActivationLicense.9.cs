@@ -636,7 +636,7 @@ namespace Licensing4
 
 		internal static object GetWaitCursor()
 		{
-			return Cursors.WaitCursor;
+			return System.Windows.Forms.Cursors.WaitCursor;
 		}
 
 		internal static void SetCursor(object a)
@@ -859,7 +859,7 @@ namespace Licensing4
 
 		internal static object GetDefaultCursor()
 		{
-			return Cursors.Default;
+			return System.Windows.Forms.Cursors.Default;
 		}
 
 		internal static object GetStatusException2(object a, LicenseStatus b)

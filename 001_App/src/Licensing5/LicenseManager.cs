@@ -376,7 +376,7 @@ namespace Licensing5 {
 
 		internal bool Deactivate(IWin32Window parentWindow) {
 			bool isDeactivated = false;
-			Cursor.Current = Cursors.WaitCursor;
+			Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 			// Before deactivating, the flag is written and the phone dialog is shown if there is
 			// one. Then storage, status, evaluation info and the code are cleared. Activate then
 			// runs again with dialogs so the user can activate anew.
@@ -408,7 +408,7 @@ namespace Licensing5 {
 			} else {
 				MessageBox.Show(LookupString(177218), LookupString(177362), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
-			Cursor.Current = Cursors.Default;
+			Cursor.Current = System.Windows.Forms.Cursors.Default;
 			return isDeactivated;
 		}
 

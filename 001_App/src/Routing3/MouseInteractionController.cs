@@ -1,5 +1,16 @@
 namespace Routing3 {
     public partial class MouseInteractionController : App.Tools.MouseTool {
+        /// <summary>
+        /// FromLane links this lane's end to another lane; ToLane links another lane to this
+        /// lane's start. The view names the same two modes None or Primary, and Alternate.
+        /// </summary>
+        public enum InteractionMode {
+            FromLane,
+            ToLane,
+            None = FromLane,
+            Primary = FromLane,
+            Alternate = ToLane
+        }
         private readonly InteractionMode mode;
         private readonly TrafficSignals.SignalLane lane;
         private readonly Geometry5.PointD startPoint;
@@ -113,18 +124,16 @@ namespace Routing3 {
         }
         public override void OnReset() {
         }
-        public override App.Cursors.CursorInfo CursorInfo {
-            get {
-                TrafficSignals.SignalLane hoveredLane = hoverState != null ? hoverState.Lane : null;
-                if (hoveredLane == null) {
-                    return null;
-                }
-                // A hand cursor marks an allowed link and a no-entry cursor a refused one, each
-                // with its own tooltip text.
-                System.Windows.Forms.Cursor cursor = hoverState.IsCandidate ? System.Windows.Forms.Cursors.Hand : System.Windows.Forms.Cursors.No;
-                string text = (string)Resources3.ResourceStrings.GetString(hoverState.IsCandidate ? 92734 : 92622);
-                return new App.Cursors.CursorInfo((Spatial.ISpatialItem)((AdvancedStopLine.AdvancedStopLineLayer)hoverState.Lane.GetApproach()).GetChildren(), (string)null, cursor, text);
+        public override App.Cursors.CursorInfo CursorInfo() {
+            TrafficSignals.SignalLane hoveredLane = hoverState != null ? hoverState.Lane : null;
+            if (hoveredLane == null) {
+                return null;
             }
+            // A hand cursor marks an allowed link and a no-entry cursor a refused one, each
+            // with its own tooltip text.
+            System.Windows.Forms.Cursor cursor = hoverState.IsCandidate ? System.Windows.Forms.Cursors.Hand : System.Windows.Forms.Cursors.No;
+            string text = (string)Resources3.ResourceStrings.GetString(hoverState.IsCandidate ? 92734 : 92622);
+            return new App.Cursors.CursorInfo((Spatial.ISpatialItem)((AdvancedStopLine.AdvancedStopLineLayer)hoverState.Lane.GetApproach()).GetChildren(), (string)null, cursor, text);
         }
         static MouseInteractionController() {
             Resources3.ResourceStrings.Initialize();

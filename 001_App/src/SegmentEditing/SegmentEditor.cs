@@ -24,6 +24,15 @@ namespace SegmentEditing
         private double actualLength;
         private bool calibrationPerformed;
 
+        /// <summary>
+        /// A new image gets a scale line 100 pixels long along its top edge until one is set.
+        /// </summary>
+        public SegmentEditor(ImageElement image)
+        {
+            scalableImage = image;
+            scleLine = new LineSegment(0d, 0d, 100d, 0d);
+        }
+
         public INodeContainer<IGraphNode> GetChildren()
         {
             return new PointerGesture(this);

@@ -17,6 +17,19 @@ namespace Selection
 	[DebuggerDisplay("{DEBUG_DescriptionString,nq}")]
 	public partial class SelectionSet : IEnumerable<INodeContainer<IGraphNode>>
 	{
+		/// <summary>
+		/// Which part of an item a hit landed on; None is the default of a gesture.
+		/// </summary>
+		public enum HitKind
+		{
+			None,
+			NoHit,
+			StartHit,
+			MidHit,
+			EndHit,
+			Undefined
+		}
+
 		private Dictionary<IPositionedNode, Vector2D> dataMap;
 
 		private List<INodeContainer<IGraphNode>> items;

@@ -7,6 +7,12 @@ namespace Tooltips
 {
     public partial class TooltipPresenter
 	{
+		private enum TooltipState
+		{
+			Hidden,
+			Small
+		}
+
 		private Rendering3.RendererBase renderer;
 		private object textLayout;
 		private TooltipPresenter.TooltipState state;

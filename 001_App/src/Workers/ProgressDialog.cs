@@ -39,7 +39,7 @@ namespace Workers
 			license = receiver;
 			succeeded = false;
 			stopwatch = Stopwatch.StartNew();
-			Cursor.Current = Cursors.WaitCursor;
+			Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 			// Started in the constructor, so the check is already running before the form is
 			// shown.
 			worker.RunWorkerAsync();
@@ -63,7 +63,7 @@ namespace Workers
 				// two seconds. It runs on the UI thread and blocks it for that time.
 				System.Threading.Thread.Sleep(num2 - num);
 			}
-			Cursor.Current = Cursors.Default;
+			Cursor.Current = System.Windows.Forms.Cursors.Default;
 			base.DialogResult = DialogResult.OK;
 		}
 

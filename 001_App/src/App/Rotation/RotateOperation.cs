@@ -55,6 +55,15 @@ namespace App.Rotation
 
         #region Public Methods
 
+        /// <summary>
+        /// Ends the operation now instead of waiting for the timer.
+        /// </summary>
+        public void Complete()
+        {
+            ((Timer)rotateTimer).Enabled = false;
+            OnEndRotateOperation();
+        }
+
         public void AddEndedHandler(EventHandler<EventArgs> handler)
         {
             // Lock-free add. The combined list is published only if no other thread swapped the

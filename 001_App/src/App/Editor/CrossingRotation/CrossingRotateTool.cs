@@ -31,9 +31,9 @@ namespace App.Editor.CrossingRotation
             this.snapIncrement = snapIncrement;
         }
 
-        public override IGraphNode GetRotationTarget => crossing.GetHitTester();
+        public override IGraphNode GetRotationTarget() => crossing.GetHitTester();
 
-        public override bool IsRotating => rotating;
+        public override bool IsRotating() => rotating;
 
         public override void RotateTo(in PointD mousePoint, double angleDelta)
         {

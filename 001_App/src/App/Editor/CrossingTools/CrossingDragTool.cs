@@ -30,7 +30,7 @@ namespace App.Editor.CrossingTools
 
         public CrossingDragTool(CompositeGesture gesture)
         {
-            crossing = (PedCrossing)gesture.CurrentNode.GetOwner();
+            crossing = (PedCrossing)gesture.CurrentNode().GetOwner();
             // The stud lines are copied here so a later comparison can detect whether the drag
             // changed anything.
             originalStudLines = new Quadrilateral((Quadrilateral)crossing.GetStudLines());
@@ -41,7 +41,7 @@ namespace App.Editor.CrossingTools
             if (gesture.GetPointerMarker() != null)
             {
                 state = CrossingDragState.Moving;
-                offset = ((DescriptorService)gesture.GetPointerMarker()).Descriptor;
+                offset = ((DescriptorService)gesture.GetPointerMarker()).Descriptor();
                 // -1 marks a whole-crossing move with no single line or frame index.
                 lineIndex = -1;
             }

@@ -32,9 +32,9 @@ namespace App.Editor.LaneRotation
             this.snapIncrement = snapIncrement;
         }
 
-        public override IGraphNode GetRotationTarget => lane.GetApproach();
+        public override IGraphNode GetRotationTarget() => lane.GetApproach();
 
-        public override bool IsRotating => rotating;
+        public override bool IsRotating() => rotating;
 
         public override void RotateTo(in PointD mousePoint, double angleDelta)
         {

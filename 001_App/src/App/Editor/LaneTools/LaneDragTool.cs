@@ -29,7 +29,7 @@ namespace App.Editor.LaneTools
 
         public LaneDragTool(SelectionGesture gesture)
         {
-            lane = (SignalLane)gesture.CurrentNode.GetLane();
+            lane = (SignalLane)gesture.CurrentNode().GetLane();
             // The copy is taken before any drag so OnMouseDown can compare it against the live
             // geometry and tell a real edit from a click.
             originalGeometry = new LineSegment((LineSegment)lane.GetGeometry());
@@ -41,7 +41,7 @@ namespace App.Editor.LaneTools
             if (gesture.GetStartMarker() != null)
             {
                 state = LaneDragState.Moving;
-                offset = ((DescriptorService)gesture.GetStartMarker()).Descriptor;
+                offset = ((DescriptorService)gesture.GetStartMarker()).Descriptor();
             }
 
             if (gesture.GetModeSetting() == null)

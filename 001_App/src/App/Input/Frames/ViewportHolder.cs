@@ -1,5 +1,6 @@
 using Bootstrap;
 using Geometry.Vectors;
+using Geometry5;
 using Infrastructure;
 using Resources3;
 
@@ -11,6 +12,16 @@ namespace App.Input.Frames
     /// </summary>
     public class ViewportHolder : SingletonBase
     {
+        /// <summary>
+        /// The vector is the grab offset from the mouse point to the frame anchor.
+        /// </summary>
+        public ViewportHolder(int frameIndex, in PointD mousePoint, PointD anchorPoint)
+        {
+            ViewportHolder.PrepareFrameRuntime();
+            this.frameIndex = frameIndex;
+            this.frameStyle = anchorPoint - mousePoint;
+        }
+
         public int GetFrameIndex()
         {
             return this.frameIndex;

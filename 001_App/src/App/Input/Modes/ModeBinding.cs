@@ -7,6 +7,23 @@ namespace App.Input.Modes
     public partial class ModeBinding : SingletonBase
     {
         /// <summary>
+        /// Which end of a lane was hit. Body is the default, for which a gesture holds no binding.
+        /// The other names speak of the same two ends: the end is the stop line where traffic
+        /// enters the junction, the start is where it leaves the junction into the lane.
+        /// </summary>
+        public enum DataAccessor
+        {
+            Body,
+            Start,
+            End,
+            Entry = End,
+            Exit = Start,
+            Alternate = End,
+            UpstreamStopLinePosition = Start,
+            DownstreamStopLinePosition = End
+        }
+
+        /// <summary>
         /// Holds the accessor exactly as passed; no check is made, so a default accessor is kept as
         /// well.
         /// </summary>

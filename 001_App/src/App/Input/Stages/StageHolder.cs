@@ -9,6 +9,12 @@ namespace App.Input.Stages
     /// </summary>
     public class StageHolder : SingletonBase
     {
+        public StageHolder(int stageIndex)
+        {
+            StageHolder.PrepareStageRuntime();
+            this.stageIndex = stageIndex;
+        }
+
         public int GetStageIndex()
         {
             return this.stageIndex;

@@ -8,6 +8,14 @@ namespace App.Input.TurnSegments
 {
     public class TurnSegment : SingletonBase
     {
+        public TurnSegment(TurningMovementItem turnPath, PointD anchorPoint, int turnIndex)
+        {
+            TurnSegment.PrepareTurnSegmentRuntime();
+            this.turnPath = turnPath;
+            this.anchorPoint = anchorPoint;
+            this.turnIndex = turnIndex;
+        }
+
         /// <summary>
         /// The cast assumes turnPath holds a TurningMovementItem.
         /// </summary>

@@ -1,7 +1,9 @@
 using Bootstrap;
 using Geometry.Vectors;
+using Geometry5;
 using Infrastructure;
 using Resources3;
+using Splines;
 using TurningMovements;
 using TurnPaths;
 
@@ -12,6 +14,18 @@ namespace App.Input.TurnTargets
     /// </summary>
     public class TurnTarget : SingletonBase
     {
+        /// <summary>
+        /// The vector is the grab offset from the mouse point to the turn's control point at
+        /// targetIndex.
+        /// </summary>
+        public TurnTarget(TurningMovementItem targetPath, int targetIndex, in PointD mousePoint)
+        {
+            TurnTarget.PrepareTargetRuntime();
+            this.targetPath = targetPath;
+            this.targetIndex = targetIndex;
+            this.targetStyle = ((BezierSpline)TurnTarget.ResolveTargetState(targetPath.GetTurningMovement())).GetPoint(targetIndex) - mousePoint;
+        }
+
         public TurningMovementItem GetTargetPath()
         {
             return (TurningMovementItem)this.targetPath;
