@@ -124,6 +124,26 @@ namespace LicenceDialogs
 		}
 
 		/// <summary>
+		/// The designer lays the form out with the details shown. A compact form (the licence
+		/// needs no attention) starts with them collapsed to the status.
+		/// </summary>
+		internal LicenceForm(LicenseManager manager, bool compact)
+		{
+			InitializeComponent();
+			licenseManager = manager;
+			detailsVisible = true;
+			LoadLicenceDetails();
+			if (compact)
+			{
+				CollapseDetails();
+			}
+			else
+			{
+				ExpandDetails();
+			}
+		}
+
+		/// <summary>
 		/// Fills every field from the current licence and recomputes button states. It is safe to
 		/// call again after any dialog that may change the licence, and the click handlers below
 		/// rely on that.
@@ -435,8 +455,8 @@ namespace LicenceDialogs
 		{
 			using (ReplaceTextDialog dialog = new ReplaceTextDialog())
 			{
-				dialog.SearchText(Licence.GetActivationClient().BuildDetailedStatusText(Licence));
-				dialog.ReplaceText(Licence.GetLicenseOwner());
+				dialog.SearchText = Licence.GetActivationClient().BuildDetailedStatusText(Licence);
+				dialog.ReplaceText = Licence.GetLicenseOwner();
 				dialog.ShowDialog(this);
 			}
 		}

@@ -385,7 +385,7 @@ namespace Licensing2 {
             using (Workers.ProgressDialog progress = new Workers.ProgressDialog(license))
             {
                 progress.ShowDialog(this);
-                isOnline = progress.IsSucceeded();
+                isOnline = progress.IsSucceeded;
             }
             using (my.InfoDialog info = new my.InfoDialog((string) license.GetStoragePath(), isOnline))
             {

@@ -944,7 +944,7 @@ namespace Licensing4
 
 		internal static HexParser.ByteCode GetProductItem(object a)
 		{
-			return ((HexParser)a).Kind;
+			return ((HexParser)a).Kind();
 		}
 
 		internal static DateTime GetDateExpires(object a)

@@ -398,7 +398,7 @@ namespace Licensing5 {
 					}
 				}
 				Licence.SwitchStorageMode();
-				Licence.ResetStatus();
+				Licence.ResetState();
 				Licence.ResetEvaluationInfo();
 				Licence.LicenseCode = "";
 				deactivated = true;
