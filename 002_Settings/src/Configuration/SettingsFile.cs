@@ -29,9 +29,9 @@ namespace Configuration {
                     XElement setting_element = XElement.Load(reader);
                     // Only the root name and the presence of both child elements are checked;
                     // their contents are not.
-                    if (setting_element.Name != ".SCApp" ||
-                        null == setting_element.Element("Hardware") ||
-                        null == setting_element.Element("Manufacturer")
+                    if (setting_element.Name != "debuggingPreferences" ||
+                        null == setting_element.Element("allowedLoggingToConsole") ||
+                        null == setting_element.Element("allowedLoggingToFile")
                         ) {
                         return false;
                     }

@@ -20,6 +20,21 @@ namespace Forms
             ResourceStrings.aqq();
         }
 
+        /// <summary>
+        /// Covers the screen at that index of Screen.AllScreens; an index outside the list (the
+        /// launcher passes -1 for a number past the last screen) gives the primary screen.
+        /// </summary>
+        public CaptureOverlayForm(int screenIndex)
+        {
+            InitializeComponent();
+            targetScreen = screenIndex >= 0 && screenIndex < Screen.AllScreens.Length ? Screen.AllScreens[screenIndex] : Screen.PrimaryScreen;
+            // Borderless over the whole screen, so client coordinates are offsets from the
+            // screen's origin; half opaque, so the screen shows through the tint.
+            FormBorderStyle = FormBorderStyle.None;
+            Bounds = targetScreen.Bounds;
+            Opacity = 0.5;
+        }
+
         private void InitializeComponent()
         {
             this.SuspendLayout();

@@ -5,8 +5,26 @@ using LogEvents;
 namespace Logging {
 	public abstract partial class LogTarget {
 		/// <summary>
-		/// Returns the name field cast to string; the field is readonly and never assigned here, so
-		/// this yields null unless set elsewhere.
+		/// ALL is the starting mode and writes nothing, FAILURE writes by the event's level and
+		/// SUCCESS writes every entry; Default and Always are the names Log reads them by.
+		/// </summary>
+		public enum WriteMode {
+			ALL,
+			FAILURE,
+			SUCCESS,
+			Default = FAILURE,
+			Always = SUCCESS
+		}
+
+		/// <summary>
+		/// Each category is named after its own class.
+		/// </summary>
+		protected LogTarget() {
+			_name = GetType().Name;
+		}
+
+		/// <summary>
+		/// Returns the category's name, which the log entries and the settings file show.
 		/// </summary>
 		public string GetFormat() {
 			return (string)_name;

@@ -14,6 +14,20 @@ namespace Metadata {
         private static object margin;
 
         /// <summary>
+        /// Log builds the one instance, which makes the four events and lists them as its entries.
+        /// </summary>
+        public ViewOptions() {
+            zoom = new LogEvent("Zoom", "View zoom", this);
+            layout = new LogEvent("Layout", "Window layout and screen capture", this);
+            cursor = new LogEvent("Cursor", "Cursor position", this);
+            margin = new LogEvent("Margin", "View margin", this);
+            AddEntry((LogEvent)zoom);
+            AddEntry((LogEvent)layout);
+            AddEntry((LogEvent)cursor);
+            AddEntry((LogEvent)margin);
+        }
+
+        /// <summary>
         /// Each getter casts its stored object to LogEvent.
         /// </summary>
         public static LogEvent GetZoom() {

@@ -192,6 +192,12 @@ namespace ScreenPicker
 
 			private readonly Screen screen;
 
+			public ScreenItem(int index, Screen screen)
+			{
+				this.index = index;
+				this.screen = screen;
+			}
+
 			public int GetIndex()
 			{
 				return this.index;

@@ -2,12 +2,21 @@
 // source; every id answers the placeholder "s" + id (for example s2780), the same on every
 // call and through every accessor. It decodes nothing and holds no text of the program.
 // Ids whose caller needs a particular form get that id's placeholder in that form:
-//   (none yet)
+//   2780  "{0}{1}s2780"   settings file path under the application-data folder (Launcher.Program
+//                           -> LogPaths.Initialize, which creates its folder)
+//   2902  "{0}s2902{1}"   log folder under the temp folder, ending in a separator (Launcher.Program
+//                           -> Log.Initialize; Log.PrepareLogFile appends the file name to it)
 
 namespace ay
 {
 	internal static class ResourceStrings
 	{
+		private static readonly System.Collections.Generic.Dictionary<int, string> shaped = new System.Collections.Generic.Dictionary<int, string>
+		{
+			{ 2780, "{0}{1}s2780" },
+			{ 2902, "{0}s2902{1}" },
+		};
+
 		public static void Initialize()
 		{
 		}
@@ -18,7 +27,8 @@ namespace ay
 
 		public static string aqv(int id)
 		{
-			return "s" + id;
+			string text;
+			return shaped.TryGetValue(id, out text) ? text : "s" + id;
 		}
 
 		public static string GetString(int id)
@@ -30,7 +40,11 @@ namespace ay
 
 internal static class ResourceStrings
 {
+	public static void Initialize() => ay.ResourceStrings.Initialize();
+
 	public static void aqq() => ay.ResourceStrings.aqq();
+
+	public static string GetString(int id) => ay.ResourceStrings.GetString(id);
 
 	public static string aqv(int id) => ay.ResourceStrings.aqv(id);
 }

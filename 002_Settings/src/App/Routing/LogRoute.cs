@@ -16,6 +16,13 @@ namespace App.Routing
 
 		private readonly Log.LogLevel messageSourceLogLevel;
 
+		public LogRoute(bool allowToDisplay, bool allowToLog, LogEvent essenceOfLoggingEvent, Log.LogLevel messageSourceLogLevel) {
+			this.allowToDisplay = allowToDisplay;
+			this.allowToLog = allowToLog;
+			this.essenceOfLoggingEvent = essenceOfLoggingEvent;
+			this.messageSourceLogLevel = messageSourceLogLevel;
+		}
+
 		/// <summary>
 		/// True when at least one output is on, so a route with neither console nor file writes
 		/// nothing.
