@@ -41,7 +41,7 @@ namespace App.Editor.LaneTools
             if (gesture.GetStartMarker() != null)
             {
                 state = LaneDragState.Moving;
-                offset = ((DescriptorService)gesture.GetStartMarker()).Descriptor;
+                offset = ((DescriptorService)gesture.GetStartMarker()).Descriptor();
             }
 
             if (gesture.GetModeSetting() == null)
