@@ -66,13 +66,13 @@ public class AuditLogForm : PinnableMdiForm
 		{
 			ListViewItem listViewItem = new ListViewItem();
 			listViewItem.Tag = record;
-			listViewItem.Text = record.bfa();
+			listViewItem.Text = record.Station;
 			// Line breaks are replaced so a multi-line description fits on one row. The full text
 			// is still shown in the tooltip.
-			string what = record.bfc().Replace(System.Environment.NewLine, ResourceStrings.xhw(7952));
+			string what = record.Signal.Replace(System.Environment.NewLine, ResourceStrings.xhw(7952));
 			listViewItem.SubItems.Add(what);
-			listViewItem.SubItems.Add(record.bey());
-			listViewItem.ToolTipText = record.bfc();
+			listViewItem.SubItems.Add(record.Id);
+			listViewItem.ToolTipText = record.Signal;
 			recordsListView.Items.Add(listViewItem);
 			// The selection is restored by reference, so add, edit and delete must set
 			// selectedRecord to the exact Layer instance before refreshing.
@@ -101,8 +101,8 @@ public class AuditLogForm : PinnableMdiForm
 			if(dialog.ShowDialog(this) == DialogResult.OK)
 			{
 				// The number is read before insertion so the undo checkpoint label can use it.
-				int num = ((LayerList)DataRoot.AuditLogRecords).bfm();
-				Layer value2 = (Layer)((LayerList)DataRoot.AuditLogRecords).bfo(num, dialog.Timestamp(), dialog.Caption(), dialog.Notes());
+				int num = ((LayerList)DataRoot.AuditLogRecords).AvailableNewTrackIndex;
+				Layer value2 = (Layer)((LayerList)DataRoot.AuditLogRecords).NewTrack(num, dialog.Timestamp, dialog.Caption, dialog.Notes);
 				selectedRecord = value2;
 				((UndoManager)AppSettingsStore.GetViewSettings()).CreateUndoCheckpoint(string.Format(ResourceStrings.xhw(7958), num));
 			}
@@ -128,15 +128,15 @@ public class AuditLogForm : PinnableMdiForm
 		InputDialog dialog = new InputDialog(true);
 		try
 		{
-			dialog.bps(selectedRecord.bfa());
-			dialog.bpu(selectedRecord.bfc());
-			dialog.bpw(selectedRecord.bey());
+			dialog.Caption = selectedRecord.Station;
+			dialog.Notes = selectedRecord.Signal;
+			dialog.Timestamp = selectedRecord.Id;
 			if (dialog.ShowDialog(this) == DialogResult.OK)
 			{
-				selectedRecord.bfb(dialog.Caption());
-				selectedRecord.bfd(dialog.Notes());
-				selectedRecord.bez(dialog.Timestamp());
-				((UndoManager)AppSettingsStore.GetViewSettings()).CreateUndoCheckpoint(string.Format(ResourceStrings.xhw(8018), selectedRecord.bex()));
+				selectedRecord.Station = dialog.Caption;
+				selectedRecord.Signal = dialog.Notes;
+				selectedRecord.Id = dialog.Timestamp;
+				((UndoManager)AppSettingsStore.GetViewSettings()).CreateUndoCheckpoint(string.Format(ResourceStrings.xhw(8018), selectedRecord.Index));
 			}
 		}
 		finally
@@ -154,22 +154,22 @@ public class AuditLogForm : PinnableMdiForm
 		{
 			return;
 		}
-		int type = selectedRecord.bex();
+		int type = selectedRecord.Index;
 		Layer nextRecord;
 		// The record to select after deletion is looked up before bfr removes the entry, while
 		// both neighbours still exist. If type is below bfl(), the record at type + 1 is taken,
 		// otherwise the one at type - 1.
-		if (type < ((LayerList)DataRoot.AuditLogRecords).bfl())
+		if (type < ((LayerList)DataRoot.AuditLogRecords).Count)
 		{
-			nextRecord = (Layer)((LayerList)DataRoot.AuditLogRecords).bfq(type + 1);
+			nextRecord = (Layer)((LayerList)DataRoot.AuditLogRecords).GetNumberedTrack(type + 1);
 		}
 		else
 		{
-			nextRecord = (Layer)((LayerList)DataRoot.AuditLogRecords).bfq(type - 1);
+			nextRecord = (Layer)((LayerList)DataRoot.AuditLogRecords).GetNumberedTrack(type - 1);
 		}
 		// This is assigned before RefreshRecords so the refresh can select the chosen neighbour.
 		selectedRecord = nextRecord;
-		((LayerList)DataRoot.AuditLogRecords).bfr(type);
+		((LayerList)DataRoot.AuditLogRecords).RemoveNumberedTrack(type);
 		((UndoManager)AppSettingsStore.GetViewSettings()).CreateUndoCheckpoint(string.Format(ResourceStrings.xhw(8072), type));
 		RefreshRecords();
 	}

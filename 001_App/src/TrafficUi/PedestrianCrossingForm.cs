@@ -66,7 +66,7 @@ namespace TrafficUi
 			CompositeGesture item = DataRoot.SelectedItems.GetSingle<CompositeGesture>();
 			// With no single selected gesture or no crossing on its node, the boxes are cleared
 			// and disabled.
-			PedCrossing = item != null ? item.CurrentNode()?.GetPedCrossing() : null;
+			PedCrossing = item != null ? item.CurrentNode()?.GetOwner() : null;
 
 			RepopData();
 			RepopPedCrossings();
@@ -99,7 +99,7 @@ namespace TrafficUi
 			if (sender == this)
 				return;
 
-			PedCrossing = DataRoot.SelectedItems.GetSingle<CompositeGesture>()?.CurrentNode()?.GetPedCrossing();
+			PedCrossing = DataRoot.SelectedItems.GetSingle<CompositeGesture>()?.CurrentNode()?.GetOwner();
 
 			// The flag stops the Validating and Validated handlers from treating the repopulation
 			// below as user edits, which would otherwise write values back and record undo points
