@@ -50,6 +50,23 @@ namespace Timeline
 
 		private bool locked;
 
+		public TimelineView()
+		{
+			InitializeComponent();
+			SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true);
+			textBrush = new SolidBrush(SystemColors.WindowText);
+			futureTextBrush = new SolidBrush(SystemColors.GrayText);
+			headerBrush = new SolidBrush(SystemColors.Control);
+			backgroundBrush = new SolidBrush(SystemColors.Window);
+			gridPen = new Pen(SystemColors.ControlDark);
+			currentPen = new Pen(Color.Red, 2f);
+			hoverPen = new Pen(Color.Blue, 2f);
+			initialCurrentPen = currentPen;
+			headerFont = new Font(Font, FontStyle.Bold);
+			itemFont = new Font(Font, FontStyle.Regular);
+			entries = new List<LogEntry>();
+		}
+
 		private void InitializeComponent()
 		{
 			components = new Container();
@@ -362,4 +379,6 @@ namespace Timeline
 			ResourceStrings.xhr();
 		}
 	}
+
+	public delegate void ActivatedHandler(object sender, EventArgs e);
 }
