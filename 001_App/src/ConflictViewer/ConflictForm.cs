@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using App.Caching2;
 using App.Events2;
 using App.Grid;
-using App.Logging.Appenders;
+using jr;
 using App.Logging.Engine;
 using App.Signals;
 using Host;

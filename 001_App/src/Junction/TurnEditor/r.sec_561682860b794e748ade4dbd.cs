@@ -15,7 +15,7 @@ using Geometry9;
 using Host;
 using JunctionLanes;
 using MdiPinning;
-using nortaTor.JunctionModelGeometry.TrafficGeometry;
+using quickGreen.JunctionModelGeometry.TrafficGeometry;
 using Resources3;
 using Selection;
 using Signals3;
