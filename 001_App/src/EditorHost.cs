@@ -23,11 +23,20 @@ using TrafficSignals;
 using TrafficSignals.Conflicts;
 using Transfers;
 using VerticalLabels;
+using jr;
 
 namespace cj;
 
 public partial class EditorHost : PinnableMdiForm
 {
+    /// <summary>
+    /// The colour category key of the highlighted grid cells.
+    /// </summary>
+    private enum CellHighlight
+    {
+        Conflict
+    }
+
     #region MemberVariables
 
     /// <summary>

@@ -2,9 +2,10 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 using System;
-using Strings = Resources3.ResourceStrings;
 namespace ConflictViewer
 {
+    using Strings = Resources3.ResourceStrings;
+
     partial class ConflictForm
     {
         /// <summary>

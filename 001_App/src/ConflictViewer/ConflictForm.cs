@@ -21,10 +21,11 @@ using TrafficSignals;
 using TrafficSignals.Conflicts;
 using Transfers;
 using LogLevel = App.Logging.Engine.Logger.LogLevel;
-using Strings = Resources3.ResourceStrings;
 
 namespace ConflictViewer
 {
+    using Strings = Resources3.ResourceStrings;
+
     /// <summary>
     /// Windows form for monitoring Input Validation
     /// </summary>
