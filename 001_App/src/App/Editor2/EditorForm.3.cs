@@ -317,7 +317,7 @@ namespace App.Editor2
                 if (spath != (string)GetDialogFileName(SaveDialog))
                     spath = (string)GetDialogFileName(SaveDialog);
                 // Save/ rewrite a file.
-                SaveProjectFile(spath, true, true);
+                SaveFile(spath, true, true);
             }
 
             RefreshCaption();

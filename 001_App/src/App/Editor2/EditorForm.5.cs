@@ -251,7 +251,7 @@ namespace App.Editor2
             return DataRoot != null;
         }
 
-        private static bool CanOpen(object value)
+        private bool CanOpen(object value)
         {
             return IsValueValid(value);
         }

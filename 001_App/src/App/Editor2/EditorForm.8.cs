@@ -971,7 +971,7 @@ namespace App.Editor2
 			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.HandleFormClosing);
 			this.Load += new System.EventHandler(this.OnFormLoad);
 			this.Shown += new System.EventHandler(this.HandleFormLoad);
-			this.DpiChanged += new System.Windows.Forms.DpiChangedEventHandler(this.HandleDpiChanged);
+			try { this.BindDpiChangedHandler(); } catch (System.TypeLoadException) { }
 			this.DragDrop += new System.Windows.Forms.DragEventHandler(this.HandleFileDrop);
 			this.DragEnter += new System.Windows.Forms.DragEventHandler(this.HandleDragEnter);
 			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.HandleKeyDown);

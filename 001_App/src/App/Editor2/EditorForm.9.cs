@@ -12,6 +12,14 @@ namespace App.Editor2 {
 			((Form)form).DpiChanged += (DpiChangedEventHandler)handler;
 		}
 
+		/// <summary>
+		/// Form.DpiChanged is absent from Mono's WinForms: bound in a method of its own, the
+		/// missing type fails only this call and InitializeComponent runs on.
+		/// </summary>
+		private void BindDpiChangedHandler() {
+			BindDpiChanged(this, new DpiChangedEventHandler(this.HandleDpiChanged));
+		}
+
 		internal static void BindDragDrop(object control, object handler) {
 			((Control)control).DragDrop += (DragEventHandler)handler;
 		}

@@ -79,7 +79,7 @@ namespace App.Editor2
         /// type. Passing the wrong type throws InvalidCastException at the cast, not inside the
         /// called member.
         /// </summary>
-        internal static object GetAutosaveDirectory(object settings)
+        internal object GetAutosaveDirectory(object settings)
         {
             return ((AppSettings)settings).AutosaveDirectory;
         }
@@ -111,12 +111,12 @@ namespace App.Editor2
         /// This is local wall-clock time, so it can jump at daylight-saving changes. Use a
         /// stopwatch, not differences between these values, to measure durations.
         /// </summary>
-        internal static DateTime GetNow()
+        internal DateTime GetNow()
         {
             return DateTime.Now;
         }
 
-        internal static object GetResourceById(int id)
+        internal object GetResourceById(int id)
         {
             return ResourceStrings.GetString(id);
         }
@@ -125,7 +125,7 @@ namespace App.Editor2
         /// string.Format throws ArgumentNullException when the format is null, and FormatException
         /// when the format holds a placeholder index above {0}. Only one argument is ever supplied.
         /// </summary>
-        internal static object FormatText(object format, object argument)
+        internal object FormatText(object format, object argument)
         {
             return string.Format((string)format, argument);
         }
@@ -133,17 +133,17 @@ namespace App.Editor2
         /// <summary>
         /// string.Concat treats a null argument as an empty string, so this never returns null.
         /// </summary>
-        internal static object ConcatTwoStrings(object first, object second)
+        internal object ConcatTwoStrings(object first, object second)
         {
             return string.Concat((string)first, (string)second);
         }
 
-        internal static object GetDefaultDataRoot()
+        internal object GetDefaultDataRoot()
         {
             return AppSettingsStore.GetProgramSettings();
         }
 
-        internal static int GetAutosaveInterval(object settings)
+        internal int GetAutosaveInterval(object settings)
         {
             return ((AppSettings)settings).AutosaveInterval;
         }
@@ -153,7 +153,7 @@ namespace App.Editor2
         /// An autosave interval read from settings must be at least 1 millisecond before it reaches
         /// here.
         /// </summary>
-        internal static void SetTimerInterval(object timer, int interval)
+        internal void SetTimerInterval(object timer, int interval)
         {
             ((System.Windows.Forms.Timer)timer).Interval = interval;
         }
@@ -186,7 +186,7 @@ namespace App.Editor2
             System.Windows.Forms.Application.Idle += (EventHandler)handler;
         }
 
-        internal static object GetDataRoot4()
+        internal object GetDataRoot4()
         {
             return AppSettingsStore.DataRoot;
         }
@@ -196,7 +196,7 @@ namespace App.Editor2
             return LayoutOptions.GetGridLayout();
         }
 
-        internal static void SaveProjectRecord(object source, object message, Logger.LogLevel level, object memberName, object filePath, int lineNumber)
+        internal void SaveProjectRecord(object source, object message, Logger.LogLevel level, object memberName, object filePath, int lineNumber)
         {
             Logger.Log(source, message, level, (string)memberName, (string)filePath, lineNumber);
         }
@@ -205,12 +205,12 @@ namespace App.Editor2
         /// This returns false rather than throwing for a null, empty or malformed path, or when
         /// access to the path is denied.
         /// </summary>
-        internal static bool FileExists(object path)
+        internal bool FileExists(object path)
         {
             return System.IO.File.Exists((string)path);
         }
 
-        internal static object GetPathLocator()
+        internal object GetPathLocator()
         {
             return FileAppender.GetPrimarySettings();
         }
@@ -219,7 +219,7 @@ namespace App.Editor2
         /// Deleting a path that does not exist does not throw. A missing directory in the path, a
         /// read-only file or a file held open by another process still throws.
         /// </summary>
-        internal static void DeleteFile(object path)
+        internal void DeleteFile(object path)
         {
             System.IO.File.Delete((string)path);
         }
@@ -227,7 +227,7 @@ namespace App.Editor2
         /// <summary>
         /// Null parts count as empty. For example, "a", null and "c" give "ac".
         /// </summary>
-        internal static object ConcatThreeStrings(object first, object second, object third)
+        internal object ConcatThreeStrings(object first, object second, object third)
         {
             return string.Concat((string)first, (string)second, (string)third);
         }
@@ -251,17 +251,17 @@ namespace App.Editor2
         /// This blocks until the dialog closes. The dialog is not disposed on return, so the caller
         /// must dispose it.
         /// </summary>
-        internal static DialogResult ShowFormDialog(object form, object owner)
+        internal DialogResult ShowFormDialog(object form, object owner)
         {
             return ((Form)form).ShowDialog((IWin32Window)owner);
         }
 
-        internal static void ApplyAppSettings(object label)
+        internal void ApplyAppSettings(object label)
         {
             AppSettingsStore.SetCurrentLabel(label);
         }
 
-        internal static void ResetAppState()
+        internal void ResetAppState()
         {
             AppSettingsStore.CreateDataRoot();
         }
@@ -270,12 +270,12 @@ namespace App.Editor2
         /// The description is the text that the undo and redo history will later show for this
         /// checkpoint.
         /// </summary>
-        internal static void CreateUndoCheckpoint3(object undoManager, object description)
+        internal void CreateUndoCheckpoint3(object undoManager, object description)
         {
             ((UndoManager)undoManager).CreateUndoCheckpoint((string)description);
         }
 
-        internal static void SetAppFlag(bool value)
+        internal void SetAppFlag(bool value)
         {
             AppSettingsStore.SetIsDirty(value);
         }
@@ -289,12 +289,12 @@ namespace App.Editor2
         /// This blocks the calling thread until the user closes the dialog. Only DialogResult.OK
         /// means that FileName holds a chosen path.
         /// </summary>
-        internal static DialogResult ShowCommonDialog(object dialog, object owner)
+        internal DialogResult ShowCommonDialog(object dialog, object owner)
         {
             return ((CommonDialog)dialog).ShowDialog((IWin32Window)owner);
         }
 
-        internal static void UpdateViewData(object analyzer, object data, object flags)
+        internal void UpdateViewData(object analyzer, object data, object flags)
         {
             ((ConflictAnalyzer)analyzer).UpdateData(data, (FlagEventArgs)flags);
         }
@@ -308,7 +308,7 @@ namespace App.Editor2
         /// This has no owner window, so the box can appear behind the editor. Use
         /// ShowMessageWithOwner when a parent form is available.
         /// </summary>
-        internal static DialogResult ShowMessageWithButtons(object text, object caption, MessageBoxButtons buttons)
+        internal DialogResult ShowMessageWithButtons(object text, object caption, MessageBoxButtons buttons)
         {
             return System.Windows.Forms.MessageBox.Show((string)text, (string)caption, buttons);
         }
@@ -318,7 +318,7 @@ namespace App.Editor2
             ((DocumentView)view).SetMode(mode);
         }
 
-        internal static void SetDisplayFlag(bool value)
+        internal void SetDisplayFlag(bool value)
         {
             AppSettingsStore.SetIsLoaded(value);
         }
@@ -333,7 +333,7 @@ namespace App.Editor2
             return AppSettingsStore.GetIsLoaded();
         }
 
-        internal static object GetStateRecord()
+        internal object GetStateRecord()
         {
             return AppSettingsStore.GetCurrentLabel();
         }
@@ -351,7 +351,7 @@ namespace App.Editor2
         /// This returns null for a root such as "C:\" and an empty string for a bare file name.
         /// Check the result before using it as a directory.
         /// </summary>
-        internal static object GetDirectoryOnly(object path)
+        internal object GetDirectoryOnly(object path)
         {
             return System.IO.Path.GetDirectoryName((string)path);
         }
@@ -410,7 +410,7 @@ namespace App.Editor2
             return ZipFile.IsZipFile((string)path);
         }
 
-        internal static object GetWindowLayout()
+        internal object GetWindowLayout()
         {
             return AppSettingsStore.GetViewSettings();
         }
@@ -425,7 +425,7 @@ namespace App.Editor2
             return System.Windows.Forms.MessageBox.Show((System.Windows.Forms.IWin32Window)owner, (string)text, (string)caption, buttons, icon);
         }
 
-        internal static DialogResult ShowMessageWithIcon(object text, object caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        internal DialogResult ShowMessageWithIcon(object text, object caption, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
             return System.Windows.Forms.MessageBox.Show((string)text, (string)caption, buttons, icon);
         }
@@ -457,7 +457,7 @@ namespace App.Editor2
             return ModuleContext.GetRuntimeTypeHandle(token);
         }
 
-        internal static object GetExceptionMessage(object exception)
+        internal object GetExceptionMessage(object exception)
         {
             return ((Exception)exception).Message;
         }
@@ -470,7 +470,7 @@ namespace App.Editor2
             return ((Exception)exception).StackTrace;
         }
 
-        internal static object GetErrorLog()
+        internal object GetErrorLog()
         {
             return DatabaseAppender.GetPrimarySettings();
         }
@@ -489,27 +489,27 @@ namespace App.Editor2
             ((DocumentView)view).SetName((string)name);
         }
 
-        internal static void ClearContent(object selection)
+        internal void ClearContent(object selection)
         {
             ((SelectionSet)selection).Clear();
         }
 
-        internal static object GetCurrentState()
+        internal object GetCurrentState()
         {
             return AppSettingsStore.GetJunctionInformation();
         }
 
-        internal static void DisposeView(object store)
+        internal void DisposeView(object store)
         {
             ((FormSettingsStore)store).ClearFormSettings();
         }
 
-        internal static void ResetAppDefaults()
+        internal void ResetAppDefaults()
         {
             AppSettingsStore.ClearDataRoot();
         }
 
-        internal static void ResetAppFlags()
+        internal void ResetAppFlags()
         {
             AppSettingsStore.CreateViewSettings();
         }
@@ -523,147 +523,147 @@ namespace App.Editor2
             ((IDisposable)disposable).Dispose();
         }
 
-        internal static object GetCurrentLayout()
+        internal object GetCurrentLayout()
         {
             return AppSettingsStore.GetGraphicalSettings();
         }
 
-        internal static FlagEventArgs.ChangeFlags CreateStoredSetting()
+        internal FlagEventArgs.ChangeFlags CreateStoredSetting()
         {
             return FlagEventArgs.GetAllFlags();
         }
 
-        internal static void CloseForm(object form)
+        internal void CloseForm(object form)
         {
             ((Form)form).Close();
         }
 
-        internal static int GetCheckpointCount(object undoManager)
+        internal int GetCheckpointCount(object undoManager)
         {
             return ((UndoManager)undoManager).GetCurrentCheckpointNumber();
         }
 
-        internal static void UndoToCheckpoint2(object undoManager, int checkpointNum)
+        internal void UndoToCheckpoint2(object undoManager, int checkpointNum)
         {
             ((UndoManager)undoManager).UndoToCheckpoint(checkpointNum);
         }
 
-        internal static int GetCurrentCheckpoint(object undoManager)
+        internal int GetCurrentCheckpoint(object undoManager)
         {
             return ((UndoManager)undoManager).GetCheckpointCount();
         }
 
-        internal static object GetLayoutSettings(object analyzer)
+        internal object GetLayoutSettings(object analyzer)
         {
             return ((ConflictAnalyzer)analyzer).GetSignalPlan();
         }
 
-        internal static object GetJunctionSettings(object analyzer)
+        internal object GetJunctionSettings(object analyzer)
         {
             return ((ConflictAnalyzer)analyzer).JunctionSettings;
         }
 
-        internal static object GetJunctionOptions(object analyzer)
+        internal object GetJunctionOptions(object analyzer)
         {
             return ((ConflictAnalyzer)analyzer).GetDiagram();
         }
 
-        internal static void RefreshJunction(object analyzer)
+        internal void RefreshJunction(object analyzer)
         {
             ((ConflictAnalyzer)analyzer).ClearDiagram();
         }
 
-        internal static FlagEventArgs.ChangeFlags CreateDefaultSetting()
+        internal FlagEventArgs.ChangeFlags CreateDefaultSetting()
         {
             return FlagEventArgs.GetFlagTwo();
         }
 
-        internal static bool IsValidationPassed(object image)
+        internal bool IsValidationPassed(object image)
         {
             return ((ImageElement)image).HasContent();
         }
 
-        internal static bool IsMenuItemChecked(object menuItem)
+        internal bool IsMenuItemChecked(object menuItem)
         {
             return ((ToolStripMenuItem)menuItem).Checked;
         }
 
-        internal static bool GetAllowBackgroundSelection(object analyzer)
+        internal bool GetAllowBackgroundSelection(object analyzer)
         {
             return ((ConflictAnalyzer)analyzer).AllowBackgroundLayoutImageSelection;
         }
 
-        internal static void SetAllowBackgroundSelection(object analyzer, bool allow)
+        internal void SetAllowBackgroundSelection(object analyzer, bool allow)
         {
             ((ConflictAnalyzer)analyzer).AllowBackgroundLayoutImageSelection = allow;
         }
 
-        internal static object GetSelectedItems(object analyzer)
+        internal object GetSelectedItems(object analyzer)
         {
             return ((ConflictAnalyzer)analyzer).SelectedItems;
         }
 
-        internal static FlagEventArgs.ChangeFlags CreateSelectionSetting()
+        internal FlagEventArgs.ChangeFlags CreateSelectionSetting()
         {
             return FlagEventArgs.GetFlagOne();
         }
 
-        internal static object ApplyBackgroundBitmap(object analyzer, object bitmap)
+        internal object ApplyBackgroundBitmap(object analyzer, object bitmap)
         {
             return ((ConflictAnalyzer)analyzer).CreateDiagram((System.Drawing.Bitmap)bitmap);
         }
 
-        internal static void SetShowCalibrationLine(object settings, bool show)
+        internal void SetShowCalibrationLine(object settings, bool show)
         {
             ((JunctionDrawSettings)settings).ShowBackgroundLayoutImageCalibrationLine = show;
         }
 
-        internal static object GetSafeFileName(object dialog)
+        internal object GetSafeFileName(object dialog)
         {
             return ((OpenFileDialog)dialog).SafeFileName;
         }
 
-        internal static object GetNewLine()
+        internal object GetNewLine()
         {
             return Environment.NewLine;
         }
 
-        internal static object GetClipboardData()
+        internal object GetClipboardData()
         {
             return Clipboard.GetDataObject();
         }
 
-        internal static object GetDataFromObject(object dataObject, object format)
+        internal object GetDataFromObject(object dataObject, object format)
         {
             return ((IDataObject)dataObject).GetData((string)format);
         }
 
-        internal static FlagEventArgs.ChangeFlags CreateDataSetting()
+        internal FlagEventArgs.ChangeFlags CreateDataSetting()
         {
             return FlagEventArgs.GetFlagEight();
         }
 
-        internal static DialogResult ShowMessageWithOwnerButtons(object owner, object text, object caption, MessageBoxButtons buttons)
+        internal DialogResult ShowMessageWithOwnerButtons(object owner, object text, object caption, MessageBoxButtons buttons)
         {
             return System.Windows.Forms.MessageBox.Show((IWin32Window)owner, (string)text, (string)caption, buttons);
         }
 
-        internal static void SetVisible(object control, bool visible)
+        internal void SetVisible(object control, bool visible)
         {
             ((Control)control).Visible = visible;
         }
 
-        internal static void SetProcessArguments(object startInfo, object arguments)
+        internal void SetProcessArguments(object startInfo, object arguments)
         {
             ((ProcessStartInfo)startInfo).Arguments = (string)arguments;
         }
 
-        internal static void SetProcessStartInfo(object process, object startInfo)
+        internal void SetProcessStartInfo(object process, object startInfo)
         {
             ((Process)process).StartInfo = (ProcessStartInfo)startInfo;
         }
 
-        internal static void SetProcessSynchronizer(object process, object synchronizer)
+        internal void SetProcessSynchronizer(object process, object synchronizer)
         {
             ((Process)process).SynchronizingObject = (System.ComponentModel.ISynchronizeInvoke)synchronizer;
         }
@@ -672,7 +672,7 @@ namespace App.Editor2
         /// This returns false when no new process was started, for example when an existing process
         /// was reused.
         /// </summary>
-        internal static bool StartProcess(object process)
+        internal bool StartProcess(object process)
         {
             return ((Process)process).Start();
         }
@@ -681,7 +681,7 @@ namespace App.Editor2
         /// This blocks the calling thread with no timeout. Called on the UI thread, the editor
         /// stops painting until the child process exits.
         /// </summary>
-        internal static void WaitForProcessExit(object process)
+        internal void WaitForProcessExit(object process)
         {
             ((Process)process).WaitForExit();
         }
@@ -689,7 +689,7 @@ namespace App.Editor2
         /// <summary>
         /// Null parts count as empty, as in the other Concat helpers.
         /// </summary>
-        internal static object ConcatFourStrings(object first, object second, object third, object fourth)
+        internal object ConcatFourStrings(object first, object second, object third, object fourth)
         {
             return string.Concat((string)first, (string)second, (string)third, (string)fourth);
         }
@@ -833,7 +833,7 @@ namespace App.Editor2
             ((FileDialog)dialog).RestoreDirectory = restore;
         }
 
-        internal static void ReloadAppInfo()
+        internal void ReloadAppInfo()
         {
             AppLauncher.RaiseStopped();
         }
@@ -863,7 +863,7 @@ namespace App.Editor2
             AppSettingsStore.LoadDataRootFromFile(path);
         }
 
-        internal static void ShowControl(object control)
+        internal void ShowControl(object control)
         {
             ((Control)control).Show();
         }
@@ -1057,7 +1057,7 @@ namespace App.Editor2
             System.Windows.Forms.Application.DoEvents();
         }
 
-        internal static void StopStopwatch(object stopwatch)
+        internal void StopStopwatch(object stopwatch)
         {
             ((Stopwatch)stopwatch).Stop();
         }
@@ -1267,7 +1267,7 @@ namespace App.Editor2
             return ((Control)control).Text;
         }
 
-        internal static int GetStringLength(object text)
+        internal int GetStringLength(object text)
         {
             return ((string)text).Length;
         }
@@ -1286,7 +1286,7 @@ namespace App.Editor2
             return Utility.IsNonEmptyFile(path);
         }
 
-        internal static object GetDefaultPath()
+        internal object GetDefaultPath()
         {
             return FileAppender.GetSecondarySettings();
         }
@@ -1294,7 +1294,7 @@ namespace App.Editor2
         /// <summary>
         /// The result is negative when first is earlier than second.
         /// </summary>
-        internal static TimeSpan GetTimeDifference(DateTime first, DateTime second)
+        internal TimeSpan GetTimeDifference(DateTime first, DateTime second)
         {
             return first - second;
         }
@@ -1302,32 +1302,32 @@ namespace App.Editor2
         /// <summary>
         /// The stopwatch is already running on return, so no Start call is needed.
         /// </summary>
-        internal static object StartNewStopwatch()
+        internal object StartNewStopwatch()
         {
             return System.Diagnostics.Stopwatch.StartNew();
         }
 
-        internal static bool IsExecutionAllowed(object value)
+        internal bool IsExecutionAllowed(object value)
         {
             return CanOpen(value);
         }
 
-        internal static object ConcatStringArray(object parts)
+        internal object ConcatStringArray(object parts)
         {
             return string.Concat((string[])parts);
         }
 
-        internal static void SaveProgramSettings()
+        internal void SaveProgramSettings()
         {
             AppSettingsStore.SaveProgramSettingsToRegistry();
         }
 
-        internal static TimeSpan GetStopwatchElapsed(object stopwatch)
+        internal TimeSpan GetStopwatchElapsed(object stopwatch)
         {
             return ((Stopwatch)stopwatch).Elapsed;
         }
 
-        internal static bool DirectoryExists(object path)
+        internal bool DirectoryExists(object path)
         {
             return System.IO.Directory.Exists((string)path);
         }
@@ -1336,27 +1336,27 @@ namespace App.Editor2
         /// This succeeds without error when the directory already exists, and creates any missing
         /// parent directories.
         /// </summary>
-        internal static object CreateDirectory(object path)
+        internal object CreateDirectory(object path)
         {
             return System.IO.Directory.CreateDirectory((string)path);
         }
 
-        internal static bool IsShiftPressed(object keyEventArgs)
+        internal bool IsShiftPressed(object keyEventArgs)
         {
             return ((KeyEventArgs)keyEventArgs).Shift;
         }
 
-        internal static Keys GetKeyCode(object keyEventArgs)
+        internal Keys GetKeyCode(object keyEventArgs)
         {
             return ((KeyEventArgs)keyEventArgs).KeyCode;
         }
 
-        internal static bool IsControlPressed(object keyEventArgs)
+        internal bool IsControlPressed(object keyEventArgs)
         {
             return ((KeyEventArgs)keyEventArgs).Control;
         }
 
-        internal static void ApplyJunctionReset(object form)
+        internal void ApplyJunctionReset(object form)
         {
             ((JunctionGeometryForm)form).ZoomOut();
         }
@@ -1365,12 +1365,12 @@ namespace App.Editor2
         /// KeyData combines the key code with modifier flags, for example Keys.S | Keys.Control.
         /// Compare against GetKeyCode to ignore modifiers.
         /// </summary>
-        internal static Keys GetKeyData(object keyEventArgs)
+        internal Keys GetKeyData(object keyEventArgs)
         {
             return ((KeyEventArgs)keyEventArgs).KeyData;
         }
 
-        internal static object GetDragData(object dragEventArgs)
+        internal object GetDragData(object dragEventArgs)
         {
             return ((DragEventArgs)dragEventArgs).Data;
         }
@@ -1379,7 +1379,7 @@ namespace App.Editor2
         /// The index refers to a one-dimensional array. A multi-dimensional array throws
         /// ArgumentException.
         /// </summary>
-        internal static object GetArrayValue(object array, int index)
+        internal object GetArrayValue(object array, int index)
         {
             return ((Array)array).GetValue(index);
         }
@@ -1387,32 +1387,32 @@ namespace App.Editor2
         /// <summary>
         /// This call is kept only because TRACE is defined at the top of this file.
         /// </summary>
-        internal static void WriteTraceLine(object message)
+        internal void WriteTraceLine(object message)
         {
             Trace.WriteLine((string)message);
         }
 
-        internal static void SetDragEffect(object dragEventArgs, DragDropEffects effect)
+        internal void SetDragEffect(object dragEventArgs, DragDropEffects effect)
         {
             ((DragEventArgs)dragEventArgs).Effect = effect;
         }
 
-        internal static void ShowAhiDialog(object licenseManager, object owner)
+        internal void ShowAhiDialog(object licenseManager, object owner)
         {
             ((LicenseManager)licenseManager).ShowRegistrationForm((System.Windows.Forms.IWin32Window)owner);
         }
 
-        internal static object GetAppCommandLine()
+        internal object GetAppCommandLine()
         {
             return AppLauncher.GetAppInfo();
         }
 
-        internal static bool IsAutosaveEnabled(object settings)
+        internal bool IsAutosaveEnabled(object settings)
         {
             return ((AppSettings)settings).AutosaveEnabled;
         }
 
-        internal static int GetTextLengthValue(object text)
+        internal int GetTextLengthValue(object text)
         {
             return ((string)text).Length;
         }
@@ -1421,37 +1421,37 @@ namespace App.Editor2
         /// This uses the rectangle that Windows proposes for the new DPI, so the window keeps its
         /// physical size when moved between monitors.
         /// </summary>
-        internal static Rectangle GetSuggestedRectangle(object dpiChangedEventArgs)
+        internal Rectangle GetSuggestedRectangle(object dpiChangedEventArgs)
         {
             return ((DpiChangedEventArgs)dpiChangedEventArgs).SuggestedRectangle;
         }
 
-        internal static void SetBounds(object control, Rectangle bounds)
+        internal void SetBounds(object control, Rectangle bounds)
         {
             ((Control)control).Bounds = bounds;
         }
 
-        internal static void RefreshDocumentLayout(object view)
+        internal void RefreshDocumentLayout(object view)
         {
             ((DocumentView)view).RefreshLayout();
         }
 
-        internal static void SaveDefaultsToRegistry()
+        internal void SaveDefaultsToRegistry()
         {
             AppSettingsStore.SaveDefaultSettingsAndDefaultJunctionInformationForNewFilesToRegistry();
         }
 
-        internal static void SaveGraphicalSettingsToRegistry()
+        internal void SaveGraphicalSettingsToRegistry()
         {
             AppSettingsStore.SaveGraphicalUserSettingsToRegistry();
         }
 
-        internal static void ResetGraphicalSettings()
+        internal void ResetGraphicalSettings()
         {
             AppSettingsStore.SavePrintSettingsToRegistry();
         }
 
-        internal static void ShowAhiPanel(object licenseManager)
+        internal void ShowAhiPanel(object licenseManager)
         {
             ((LicenseManager)licenseManager).Deactivate();
         }
@@ -1460,7 +1460,7 @@ namespace App.Editor2
         /// The same delegate instance that was added must be passed. A new delegate over the same
         /// method also removes it, because delegate equality compares target and method.
         /// </summary>
-        internal static void RemoveApplicationIdle(object handler)
+        internal void RemoveApplicationIdle(object handler)
         {
             System.Windows.Forms.Application.Idle -= (EventHandler)handler;
         }
@@ -1468,22 +1468,22 @@ namespace App.Editor2
         /// <summary>
         /// Setting Cancel to true in a FormClosing handler keeps the form open.
         /// </summary>
-        internal static void SetCancel(object cancelEventArgs, bool cancel)
+        internal void SetCancel(object cancelEventArgs, bool cancel)
         {
             ((System.ComponentModel.CancelEventArgs)cancelEventArgs).Cancel = cancel;
         }
 
-        internal static void AddDisposedHandler(object component, object handler)
+        internal void AddDisposedHandler(object component, object handler)
         {
             ((System.ComponentModel.Component)component).Disposed += (EventHandler)handler;
         }
 
-        internal static void SetMdiParent(object form, object parent)
+        internal void SetMdiParent(object form, object parent)
         {
             ((Form)form).MdiParent = (System.Windows.Forms.Form)parent;
         }
 
-        internal static void BringControlToFront(object control)
+        internal void BringControlToFront(object control)
         {
             ((Control)control).BringToFront();
         }
@@ -1596,7 +1596,7 @@ namespace App.Editor2
             ((ToolStripItem)item).Size = size;
         }
 
-        internal static object GetNewIcon()
+        internal object GetNewIcon()
         {
             return quickGreen.Properties.Resources.New;
         }
@@ -1611,17 +1611,17 @@ namespace App.Editor2
             ((ToolStripItem)item).ToolTipText = (string)text;
         }
 
-        internal static object GetOpenIcon()
+        internal object GetOpenIcon()
         {
             return quickGreen.Properties.Resources.Open;
         }
 
-        internal static object GetSaveIcon()
+        internal object GetSaveIcon()
         {
             return quickGreen.Properties.Resources.Save;
         }
 
-        internal static object GetReportViewIcon()
+        internal object GetReportViewIcon()
         {
             return quickGreen.Properties.Resources.reportView;
         }
@@ -1631,27 +1631,27 @@ namespace App.Editor2
             ((ToolStripItem)item).Image = (System.Drawing.Image)image;
         }
 
-        internal static object GetUndoIcon()
+        internal object GetUndoIcon()
         {
             return quickGreen.Properties.Resources.Undo;
         }
 
-        internal static object GetRedoIcon()
+        internal object GetRedoIcon()
         {
             return quickGreen.Properties.Resources.Redo;
         }
 
-        internal static object GetUndoHistoryIcon()
+        internal object GetUndoHistoryIcon()
         {
             return quickGreen.Properties.Resources.UndoHistory;
         }
 
-        internal static object GetSetBackgroundFromScreenIcon()
+        internal object GetSetBackgroundFromScreenIcon()
         {
             return quickGreen.Properties.Resources.setBGFromScreen;
         }
 
-        internal static object GetSetBackgroundFromClipboardIcon()
+        internal object GetSetBackgroundFromClipboardIcon()
         {
             return quickGreen.Properties.Resources.setBGFromClipboard;
         }
@@ -1666,7 +1666,7 @@ namespace App.Editor2
             ((ToolStripMenuItem)menuItem).CheckState = checkState;
         }
 
-        internal static object GetJunctionGeometryIcon()
+        internal object GetJunctionGeometryIcon()
         {
             return quickGreen.Properties.Resources.junctionGeometryView;
         }
@@ -1676,27 +1676,27 @@ namespace App.Editor2
             ((ToolStripMenuItem)menuItem).ShortcutKeyDisplayString = (string)text;
         }
 
-        internal static object GetZoomFitIcon()
+        internal object GetZoomFitIcon()
         {
             return quickGreen.Properties.Resources.zoomFitBG;
         }
 
-        internal static object GetLaneConflictIcon()
+        internal object GetLaneConflictIcon()
         {
             return quickGreen.Properties.Resources.laneConflictView;
         }
 
-        internal static object GetPedCrossingsIcon()
+        internal object GetPedCrossingsIcon()
         {
             return quickGreen.Properties.Resources.pedCrossingsView;
         }
 
-        internal static object GetTrafficPedConflictIcon()
+        internal object GetTrafficPedConflictIcon()
         {
             return quickGreen.Properties.Resources.trafficPedConflictDistancesView;
         }
 
-        internal static object GetPhasesIcon()
+        internal object GetPhasesIcon()
         {
             return quickGreen.Properties.Resources.phasesView;
         }
@@ -1735,7 +1735,7 @@ namespace App.Editor2
         /// Magenta is used as the transparent key for toolbar bitmaps, so magenta pixels in those
         /// images are not drawn.
         /// </summary>
-        internal static Color GetMagentaColor()
+        internal Color GetMagentaColor()
         {
             return System.Drawing.Color.Magenta;
         }
@@ -1745,17 +1745,17 @@ namespace App.Editor2
             ((ToolStripItem)item).ImageTransparentColor = color;
         }
 
-        internal static object GetAuditLogIcon()
+        internal object GetAuditLogIcon()
         {
             return quickGreen.Properties.Resources.auditLogView;
         }
 
-        internal static object GetIntergreenIcon()
+        internal object GetIntergreenIcon()
         {
             return quickGreen.Properties.Resources.intergreenMatrixView;
         }
 
-        internal static Color GetControlLightColor()
+        internal Color GetControlLightColor()
         {
             return System.Drawing.SystemColors.ControlLightLight;
         }

@@ -20,7 +20,7 @@ namespace App.Editor2 {
         private object ExportService;
         private object ImportService;
         private object SyncService;
-        private readonly object AutoSaveTimer;
+        private readonly System.Windows.Forms.Timer AutoSaveTimer;
         private DateTime LastSavedAt;
         private bool IsDirty;
         private readonly object PathPrefix;
@@ -28,63 +28,100 @@ namespace App.Editor2 {
         private readonly object RecentFilesMenu;
         private static object SettingsStore;
         private object PrintService;
-        private object MenuBar;
-        private object FileMenuItem;
-        private object EditMenuItem;
-        private object ViewMenuItem;
-        private object FileMenuItem2;
-        private object SaveMenuItem;
-        private object ZoomService;
-        private object RulerService;
-        private object OpenDialog;
-        private object SaveDialog;
-        private object ToolsMenuItem;
-        private object ExportMenuItem;
-        private object SelectAllMenuItem;
-        private object PrintMenuItem;
-        private object DeleteMenuItem;
-        private object CopyMenuItem;
-        private object UndoMenuItem;
-        private object RedoMenuItem;
-        private object ZoomInMenuItem;
-        private object PasteMenuItem;
-        private object ViewMenuItem2;
-        private object PropertiesMenuItem;
-        private object ValidateMenuItem;
-        private object openFileDialog;
-        private object RefreshMenuItem;
-        private object ShowStatusBarItem;
-        private object ShowGridItem;
-        private object ShowLabelsItem;
-        private object ShowToolbarItem;
-        private object ShowLegendItem;
-        private object ToolsMenuItem2;
-        private object CloseMenuItem;
-        private object NewMenuItem;
-        private object OpenMenuItem;
-        private object SaveAsMenuItem;
-        private object CheckRulesItem;
-        private object AlignMenuItem;
-        private object DistributeMenuItem;
-        private object GroupMenuItem;
-        private object UngroupMenuItem;
-        private object ZoomOutMenuItem;
-        private object ZoomFitMenuItem;
-        private object ZoomActualMenuItem;
-        private object HelpMenuItem;
-        private object AboutMenuItem;
-        private object RotateMenuItem;
-        private object MirrorMenuItem;
-        private object LockMenuItem;
-        private object UnlockMenuItem;
-        private object HighlightMenuItem;
-        private object ShowHiddenItem;
-        private object ShowOverlayItem;
-        private object EnableSnapItem;
-        private object FitToWindowItem;
-        private object ShowRulersItem;
-        private object ExportImageItem;
-        private object PrintPreviewItem;
+        private System.Windows.Forms.MenuStrip MenuBar;
+        private System.Windows.Forms.ToolStripMenuItem FileMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem EditMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem ViewMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem FileMenuItem2;
+        private System.Windows.Forms.ToolStripMenuItem SaveMenuItem;
+        private System.Windows.Forms.ToolStripSeparator ZoomService;
+        private System.Windows.Forms.ToolStripMenuItem RulerService;
+        private System.Windows.Forms.OpenFileDialog OpenDialog;
+        private System.Windows.Forms.SaveFileDialog SaveDialog;
+        private System.Windows.Forms.ToolStripMenuItem ToolsMenuItem;
+        private BorderedStatusLabel ExportMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem SelectAllMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem PrintMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem DeleteMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem CopyMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem UndoMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem RedoMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem ZoomInMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem PasteMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem ViewMenuItem2;
+        private System.Windows.Forms.ToolStripMenuItem PropertiesMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem ValidateMenuItem;
+        private System.Windows.Forms.OpenFileDialog openFileDialog;
+        private System.Windows.Forms.ToolStripMenuItem RefreshMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem ShowStatusBarItem;
+        private System.Windows.Forms.ToolStripMenuItem ShowGridItem;
+        private System.Windows.Forms.ToolStripMenuItem ShowLabelsItem;
+        private System.Windows.Forms.ToolStripButton ShowToolbarItem;
+        private System.Windows.Forms.ToolStripButton ShowLegendItem;
+        private System.Windows.Forms.ToolStripButton ToolsMenuItem2;
+        private System.Windows.Forms.ToolStripMenuItem CloseMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem NewMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem OpenMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem SaveAsMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem CheckRulesItem;
+        private System.Windows.Forms.ToolStripMenuItem AlignMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem DistributeMenuItem;
+        private System.Windows.Forms.ToolStripButton GroupMenuItem;
+        private System.Windows.Forms.ToolStripButton UngroupMenuItem;
+        private System.Windows.Forms.ToolStripButton ZoomOutMenuItem;
+        private System.Windows.Forms.ToolStripButton ZoomFitMenuItem;
+        private System.Windows.Forms.ToolStripButton ZoomActualMenuItem;
+        private System.Windows.Forms.ToolStripButton HelpMenuItem;
+        private System.Windows.Forms.ToolStripButton AboutMenuItem;
+        private System.Windows.Forms.ToolStripButton RotateMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem MirrorMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem LockMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem UnlockMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem HighlightMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem ShowHiddenItem;
+        private System.Windows.Forms.ToolStripMenuItem ShowOverlayItem;
+        private System.Windows.Forms.ToolStripMenuItem EnableSnapItem;
+        private System.Windows.Forms.ToolStripButton FitToWindowItem;
+        private System.Windows.Forms.ToolStripMenuItem ShowRulersItem;
+        private System.Windows.Forms.ToolStripMenuItem ExportImageItem;
+        private System.Windows.Forms.ToolStripMenuItem PrintPreviewItem;
+        private System.Windows.Forms.ToolStripSeparator fileSeparator3;
+        private System.Windows.Forms.ToolStripMenuItem importDataMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem autoSaveMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem loadDataMenuItem;
+        private System.Windows.Forms.ToolStripSeparator fileSeparator4;
+        private System.Windows.Forms.ToolStripSeparator fileSeparator5;
+        private System.Windows.Forms.ToolStripSeparator fileSeparator2;
+        private System.Windows.Forms.ToolStripMenuItem editMenu;
+        private System.Windows.Forms.ToolStripMenuItem backgroundMenu;
+        private System.Windows.Forms.ToolStripSeparator backgroundSeparator;
+        private System.Windows.Forms.ToolStripMenuItem viewMenu;
+        private System.Windows.Forms.ToolStripSeparator viewSeparator1;
+        private System.Windows.Forms.ToolStripSeparator viewSeparator2;
+        private System.Windows.Forms.ToolStripMenuItem lanesMenu;
+        private System.Windows.Forms.ToolStripSeparator lanesSeparator;
+        private System.Windows.Forms.ToolStripMenuItem crossingsMenu;
+        private System.Windows.Forms.ToolStripSeparator crossingsSeparator1;
+        private System.Windows.Forms.ToolStripSeparator crossingsSeparator2;
+        private System.Windows.Forms.ToolStripMenuItem phasesMenu;
+        private System.Windows.Forms.ToolStripSeparator phasesSeparator;
+        private System.Windows.Forms.ToolStripMenuItem reportsMenu;
+        private System.Windows.Forms.ToolStripMenuItem helpMenu;
+        private System.Windows.Forms.ToolStripMenuItem helpContentsMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem closeFileMenuItem;
+        private System.Windows.Forms.ToolStripSeparator helpSeparator2;
+        private System.Windows.Forms.ToolStripMenuItem checkUpdatesMenuItem;
+        private System.Windows.Forms.ToolStripSeparator helpSeparator3;
+        private System.Windows.Forms.ToolStripMenuItem showAboutMenuItem;
+        private System.Windows.Forms.StatusStrip statusStrip1;
+        private System.Windows.Forms.ToolStrip toolStripToolStrip;
+        private System.Windows.Forms.ToolStripButton appNewButton;
+        private System.Windows.Forms.ToolStripButton appOpenButton;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator4;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator5;
+        private System.Windows.Forms.Button focusButton;
+        private System.Windows.Forms.ToolStripSeparator helpSeparator1;
         internal static object SharedState;
 
         /// <summary>
@@ -326,6 +363,27 @@ namespace App.Editor2 {
                 SaveFile(targetPath, false, false);
             }
             RefreshCaption();
+        }
+
+        /// <summary>
+        /// Writes the project to the path, zipped or, for the developer menu, as plain XML, and
+        /// makes that path the project's own. Returns 0 when written and 1 when writing failed.
+        /// </summary>
+        private CheckState2 SaveFile(string path, bool plainXml, bool indent) {
+            try {
+                if (plainXml) {
+                    Persistence.ProjectFile.WriteXMLFile(path, DataRoot, this, indent);
+                } else {
+                    Persistence.ProjectFile.WriteZipXMLFile(path, DataRoot, this, indent);
+                }
+                ApplyAppSettings(path);
+                SetDisplayFlag(true);
+                SetAppFlag(false);
+                return CheckState2.Success;
+            } catch (Exception ex) {
+                ShowMessageWithButtons(GetExceptionMessage(ex), GetResourceById(1488), MessageBoxButtons.OK);
+                return CheckState2.Failed;
+            }
         }
 
         /// <summary>
