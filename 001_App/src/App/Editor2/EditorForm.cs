@@ -7,12 +7,12 @@ namespace App.Editor2 {
         private static object Instance2;
         private EventHandler<global::Events.FlagEventArgs> ContentChanged;
         private EventHandler<App.Events.StateEventArgs> SelectionChanged;
-        private object ProjectService;
+        private App.Editor.EditorForm ProjectService;
         private object ActiveDocument;
         private object ToolService;
-        private object MenuService;
+        private TrafficEditor.PedCrossingForm MenuService;
         private object StatusService;
-        private object LayoutService;
+        private TrafficSignal.Phases.PhaseEditorForm LayoutService;
         private object LaneConflictSource;
         private object EditorService;
         private object PhaseConflictSource;
