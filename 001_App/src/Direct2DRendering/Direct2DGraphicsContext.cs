@@ -25,7 +25,7 @@ using Geometry7;
 using Imaging;
 using Imaging2;
 using Pens2;
-using Points;
+using Geometry5;
 using Rendering2;
 using Rendering3;
 using Resources3;
@@ -141,7 +141,7 @@ namespace Direct2DRendering
             // Each frame starts from a fresh identity transform stack, so transforms left over
             // from the last frame never carry over.
             host = new TransformStack() ;
-            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix()) ;
+            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix) ;
 
             isBatching = true ;
         }
@@ -250,7 +250,7 @@ namespace Direct2DRendering
                 currentTarget.Clear(backgroundColour.ToRawColor4()) ;
 
             host = new TransformStack() ;
-            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix()) ;
+            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix) ;
 
             // Set last, so a throw on an unknown ID leaves no half-open image.
             isSuspended = true ;
@@ -306,7 +306,7 @@ namespace Direct2DRendering
         }
 
         internal override PenBase CreatePen(in Color penColour, float width,
-                                            DashStyle2 dashStyle = DashStyle2.Solid) =>
+                                            PenBase.DashStyle2 dashStyle = PenBase.DashStyle2.Solid) =>
             new StrokeBrushResource(this, penColour, width, dashStyle) ;
 
         internal override ColourBrush CreateBrush(in Color brushColour) => new BrushResource(this, in brushColour) ;
@@ -335,13 +335,13 @@ namespace Direct2DRendering
 
         /// <summary>
         /// Pushes an aliased axis-aligned clip. Each call must be matched by exactly one
-        /// ResetClipRect on the same target before EndDraw. Direct2D clips are a stack, not a
+        /// ResetClip on the same target before EndDraw. Direct2D clips are a stack, not a
         /// replacement.
         /// </summary>
         public override void SetClipRect(in DoubleRectangle clipRect) =>
             currentTarget.PushAxisAlignedClip(clipRect.ToRawRectangleF(), SharpDX.Direct2D1.AntialiasMode.Aliased) ;
 
-        public override void ResetClipRect() => currentTarget.PopAxisAlignedClip() ;
+        public override void ResetClip() => currentTarget.PopAxisAlignedClip() ;
 
         /// <summary>
         /// Only None and HighQuality change the mode. Any other setting leaves the target's current
@@ -391,7 +391,7 @@ namespace Direct2DRendering
                 transformState.GetDrawingState().Dispose() ;
             }
 
-            host = transformState.Resource() ;
+            host = transformState.Resource ;
         }
 
         /// <summary>
@@ -401,7 +401,7 @@ namespace Direct2DRendering
         public override void BindHost(TransformStack transformMatrix)
         {
             host = new TransformStack(transformMatrix) ;
-            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix()) ;
+            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix) ;
         }
 
         /// <summary>
@@ -412,13 +412,13 @@ namespace Direct2DRendering
         public override void UnbindHost(TransformStack transformMatrix)
         {
             host.AppendAll(transformMatrix) ;
-            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix()) ;
+            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix) ;
         }
 
         public override void RebindHost(TransformStack transformMatrix)
         {
             host.PrependAll(transformMatrix) ;
-            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix()) ;
+            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix) ;
         }
 
         /// <summary>
@@ -427,7 +427,7 @@ namespace Direct2DRendering
         public override void Flush()
         {
             host = new TransformStack() ;
-            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix()) ;
+            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix) ;
         }
 
         /// <summary>
@@ -473,7 +473,7 @@ namespace Direct2DRendering
             }
         }
 
-        public override void DrawBeziers(IEnumerable<CubicBezier> beziers, PenBase pen)
+        public override void DrawMarkers(IEnumerable<CubicBezier> beziers, PenBase pen)
         {
             StrokeBrushResource valtenoPen = (StrokeBrushResource)pen ;
             using (SharpDX.Direct2D1.Geometry polyPath = BuildBeziersGeometry(beziers))
@@ -579,7 +579,7 @@ namespace Direct2DRendering
         /// inner end, and counter-clockwise inner arc back to the start, so the figure does not
         /// cross itself.
         /// </summary>
-        public override void FillRing(in PointD centerPoint, double innerRadius, double outerRadius, double startAngle, double sweepAngle,
+        public override void FillPie(in PointD centerPoint, double innerRadius, double outerRadius, double startAngle, double sweepAngle,
                                       ColourBrush brush)
         {
             PointD innerStartPoint = new PointD(centerPoint.X + innerRadius * Math.Cos(startAngle), centerPoint.Y + innerRadius * Math.Sin(startAngle)) ;
@@ -626,7 +626,7 @@ namespace Direct2DRendering
         /// circle is split. A large arc goes almost all the way round (stopping 0.001 rad short),
         /// and a small arc closes the remaining gap.
         /// </summary>
-        public override void FillRing(in PointD centerPoint, double innerRadius, double outerRadius, ColourBrush brush)
+        public override void FillPie(in PointD centerPoint, double innerRadius, double outerRadius, ColourBrush brush)
         {
             PointD outerStartPoint = new PointD(centerPoint.X + outerRadius, centerPoint.Y) ;
             // 2π − 0.001 places the outer end just above the start point (y-down), reached by
@@ -776,6 +776,42 @@ namespace Direct2DRendering
         }
 
         /// <summary>
+        /// Outlines an arrow head with its tip on the point, pointing along the angle.
+        /// </summary>
+        public override void DrawBar(in PointD ptTip, double angle, double length, PenBase pen) =>
+            DrawPolygon(GetBarPoints(in ptTip, angle, length), pen) ;
+
+        public override void FillBar(PointD ptTip, double angle, double length, ColourBrush brush, BarDirection direction, BarLabelMode labelMode = BarLabelMode.Nothing) =>
+            FillPolygon(GetBarPoints(in ptTip, angle, length), brush) ;
+
+        /// <summary>
+        /// Draws the layout turned by the angle (radians) around the anchor. The direction, when
+        /// given, moves the text along its own axes. The target transform is put back afterwards.
+        /// </summary>
+        public override void DrawTextLayoutRotated(TextLayout2 textLayout, in PointD textAnchorPoint, ColourBrush brush, double angle,
+                                                   HorizontalAlignment horizontalAlignment = HorizontalAlignment.Center,
+                                                   VerticalAlignment   verticalAlignment   = VerticalAlignment.Center,
+                                                   Vector2D? direction = null)
+        {
+            Vector2D offset = GetAlignmentOffset(textLayout, horizontalAlignment, verticalAlignment) ;
+            if (direction.HasValue)
+                offset = offset + direction.Value ;
+
+            TransformStack saved = host ;
+            host = new TransformStack(saved) ;
+            host.Prepend(new Drawing.Transforms.Rotation.RotationOperation(angle, textAnchorPoint)) ;
+            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix) ;
+
+            PointD topLeft = textAnchorPoint + offset ;
+            TextLayoutResource layoutResource = (TextLayoutResource)textLayout ;
+            BrushResource      valtenoBrush   = (BrushResource)brush ;
+            currentTarget.DrawTextLayout(topLeft.ToRawVector2FromPoint(), layoutResource.GetTextLayout(), valtenoBrush.GetNativeBrush()) ;
+
+            host = saved ;
+            currentTarget.Transform = DrawingExtensions.ToRawMatrix3x2(host.Matrix) ;
+        }
+
+        /// <summary>
         /// Places a prepared layout so that the anchor point falls at the requested alignment
         /// position. Example: a layout 40×10 with Center/Center at (100,50) gives a rectangle from
         /// (80,45) to (120,55). Padding widens only the returned rectangle; the text is still drawn
@@ -794,7 +830,7 @@ namespace Direct2DRendering
                                                            textAnchorPoint.Y + offset.GetY() + textSize.Height) ;
             // Inflate is called with padding for left and right and 0 for top and bottom.
             if (padding > 0u)
-                textRect.Inflate(padding, 0d, padding, 0d) ;
+                textRect = textRect.Inflate(padding, 0d, padding, 0d) ;
 
             TextLayoutResource layoutResource = (TextLayoutResource)textLayout ;
             BrushResource      valtenoBrush       = (BrushResource)brush ;
@@ -886,7 +922,7 @@ namespace Direct2DRendering
                                        Logger.LogLevel.DebugVerbose) ;
 
                             // Also strokes the chord in red on the target.
-                            DrawSegment(chord, ToPen(Color.Red, 1f, DashStyle2.Solid)) ;
+                            DrawSegment(chord, ToPen(Color.Red, 1f, PenBase.DashStyle2.Solid)) ;
 
                             glyphs[index] = (layout, chord.Midpoint(), chord.AngleRadians()) ;
 
