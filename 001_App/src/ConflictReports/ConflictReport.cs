@@ -1,9 +1,9 @@
 using Bootstrap;
-using cm;
-using df;
+using Tables2;
+using Geometry9;
 using Jobs;
 using LaneCrossingGroups;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 using PedestrianCrossings;
 using qe;
 using Reporting2;

@@ -1,6 +1,6 @@
 using App.Registry;
 using JunctionLanes;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 using ReportSections;
 using Reporting2;
 using Reporting3;
@@ -28,14 +28,14 @@ namespace LaneReports
             m_lanes = lanes;
         }
 
-        public string Caption
+        public string Caption()
         {
-            get { return ResourceStrings.xhw(64822); }
+            return ResourceStrings.xhw(64822);
         }
 
-        public ReportSectionKind Section
+        public ReportSectionKind Section()
         {
-            get { return ReportSectionKind.LaneDetails; }
+            return ReportSectionKind.LaneDetails;
         }
 
         public void Render(DocumentBuilder section)

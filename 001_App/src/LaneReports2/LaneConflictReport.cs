@@ -111,7 +111,7 @@ namespace LaneReports2
 
                 for (int column = 0; column < columnCount; column++)
                 {
-                    table.GetColumn(column).SetAlignment(MigraDoc.DocumentObjectModel.ParagraphAlignment.Center);
+                    table.GetColumn(column).SetAlignment(MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center);
                     int laneIndex = column - headerColumns + firstLane;
                     // Header columns give an index below firstLane and are skipped, so only lane
                     // columns get a number.

@@ -23,14 +23,14 @@ namespace NotesReports
             m_notes = projectSettings.Notes;
         }
 
-        public string Caption
+        public string Caption()
         {
-            get { return ResourceStrings.xhw(44128); }
+            return ResourceStrings.xhw(44128);
         }
 
-        public ReportSectionKind Section
+        public ReportSectionKind Section()
         {
-            get { return ReportSectionKind.Notes; }
+            return ReportSectionKind.Notes;
         }
 
         public void Render(DocumentBuilder section)

@@ -1,5 +1,5 @@
 using CrossingCollections;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 using PedestrianCrossings;
 using ReportSections;
 using Reporting2;
@@ -26,14 +26,14 @@ namespace PedestrianReports
             m_crossings = crossings;
         }
 
-        public string Caption
+        public string Caption()
         {
-            get { return ResourceStrings.xhw(64902); }
+            return ResourceStrings.xhw(64902);
         }
 
-        public ReportSectionKind Section
+        public ReportSectionKind Section()
         {
-            get { return ReportSectionKind.PedestrianCrossings; }
+            return ReportSectionKind.PedestrianCrossings;
         }
 
         public void Render(DocumentBuilder section)

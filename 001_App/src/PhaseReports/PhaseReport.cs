@@ -1,8 +1,8 @@
 using App.Routing;
 using Bootstrap;
-using cm;
-using di;
-using MigraDoc.DocumentObjectModel;
+using Tables2;
+using Signals3;
+using MigraDocCore.DocumentObjectModel;
 using qe;
 using Reporting2;
 using Reporting3;

@@ -16,6 +16,7 @@ using Geometry11;
 using Geometry5;
 using Geometry9;
 using Host;
+using ProjectInfo;
 using Junction.Drawing;
 using Resources3;
 using TrafficSignals.Conflicts;
@@ -300,6 +301,39 @@ namespace Printing
 			matrix.Scale((float)(XW * 1000.0), (float)(XW * 1000.0), MatrixOrder.Append);
 			matrix.Translate((float)this.printOffset.GetX(), (float)this.printOffset.GetY(), MatrixOrder.Append);
 			return matrix;
+		}
+
+		/// <summary>
+		/// Draws the border and, along its right side, the title block: rows for the project's
+		/// name, location and designer and the print scale, each under a ruled line, from the
+		/// foot of the frame upwards.
+		/// </summary>
+		private void DrawFrame(Graphics G, DoubleRectangle Border, double TitleBlock, float LineWidth)
+		{
+			double left = Border.Right - TitleBlock;
+			using (Pen pen = new Pen(Color.Black, LineWidth))
+			{
+				G.DrawRectangle(pen, (float)Border.Left, (float)Border.GetTop(), (float)Border.Width, (float)Border.Height);
+				G.DrawLine(pen, (float)left, (float)Border.GetTop(), (float)left, (float)Border.GetBottom());
+			}
+			ProjectSettings project = (ProjectSettings)this.layout.GetSignalPlan();
+			string[] rows = { project.ProjectName, project.Location, project.UserName, "1:" + this.printScaleDenominator };
+			double rowHeight = 8.0;
+			double top = Border.GetBottom() - rows.Length * rowHeight;
+			for (int i = 0; i < rows.Length; i++)
+			{
+				this.DrawLabelledLine(G, new DoubleRectangle(left, top + i * rowHeight, Border.Right, top + (i + 1) * rowHeight), rows[i], LineWidth);
+			}
+		}
+
+		/// <summary>
+		/// The print offset, in millimetres, that puts the content's centre on the view's centre
+		/// at the print scale, the way CreateWorldTransform places the content.
+		/// </summary>
+		private Vector2D GetCentringOffset(DoubleRectangle View, DoubleRectangle Content)
+		{
+			double scale = 1000.0 / this.printScaleDenominator;
+			return new Vector2D(View.Left + (View.Width - Content.Width * scale) / 2.0, View.GetTop() + (View.Height - Content.Height * scale) / 2.0);
 		}
 
 		private void DrawLabelledLine(Graphics G, DoubleRectangle R, string LabelText, float LineWidth)

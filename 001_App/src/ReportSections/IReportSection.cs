@@ -7,8 +7,8 @@ namespace ReportSections
     {
         void Render(Reporting3.DocumentBuilder builder);
 
-        string Caption { get; }
+        string Caption();
 
-        Reporting2.ReportSectionKind Section { get; }
+        Reporting2.ReportSectionKind Section();
     }
 }

@@ -7,6 +7,13 @@ namespace ReportSections2
     {
         private readonly Reporting2.ReportSectionKind kind;
         private readonly string fragmentName;
+
+        public ReportSectionDescriptor(Reporting2.ReportSectionKind kind, string fragmentName)
+        {
+            this.kind = kind;
+            this.fragmentName = fragmentName;
+        }
+
         public Reporting2.ReportSectionKind GetSectionId() => this.kind;
         public string FragmentName => this.fragmentName;
     }

@@ -29,21 +29,21 @@ namespace Reporting
             TrafficSignals.Conflicts.ConflictAnalyzer analyzer = (TrafficSignals.Conflicts.ConflictAnalyzer)DataSource;
             // Landscape pages use the primary header and footer, while portrait pages get the
             // even-page and first-page copies further down.
-            MigraDoc.DocumentObjectModel.HeaderFooter headerFooter = ((MigraDoc.DocumentObjectModel.Section)this.LandscapeSection).Headers.Primary;
-            MigraDoc.DocumentObjectModel.Paragraph paragraph = new MigraDoc.DocumentObjectModel.Paragraph();
+            MigraDocCore.DocumentObjectModel.HeaderFooter headerFooter = ((MigraDocCore.DocumentObjectModel.Section)this.LandscapeSection).Headers.Primary;
+            MigraDocCore.DocumentObjectModel.Paragraph paragraph = new MigraDocCore.DocumentObjectModel.Paragraph();
             paragraph.AddFormattedText(generatorName).Bold = true;
             // A null project title leaves the header with only the bold generator name.
             paragraph.AddText(analyzer.GetSignalPlan().ProjectTitle ?? "");
-            paragraph.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Left;
+            paragraph.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Left;
             paragraph.AddLineBreak();
             headerFooter.Add(paragraph);
-            MigraDoc.DocumentObjectModel.Tables.Table table = new MigraDoc.DocumentObjectModel.Tables.Table();
+            MigraDocCore.DocumentObjectModel.Tables.Table table = new MigraDocCore.DocumentObjectModel.Tables.Table();
             table.Style = "Table";
             // The footer splits 80/20 between the version and licence text and the page counter,
             // so the two widths fill the content width.
             table.AddColumn().Width = GetContentWidth() * 0.8;
             table.AddColumn().Width = GetContentWidth() * 0.2;
-            MigraDoc.DocumentObjectModel.Tables.Row row = table.AddRow();
+            MigraDocCore.DocumentObjectModel.Tables.Row row = table.AddRow();
             // The footer names a licence holder only when the info flag is set, and otherwise says
             // the program runs in lite mode.
             if (App.Startup.AppLauncher.IsInfoFlagClear())
@@ -54,19 +54,19 @@ namespace Reporting
             {
                 row[0].AddParagraph("Quick•Green " + productVersion + " Licenced to " + App.Startup.AppLauncher.GetInfoValue());
             }
-            row[1].Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Right;
-            MigraDoc.DocumentObjectModel.Paragraph para = row[1].AddParagraph();
+            row[1].Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Right;
+            MigraDocCore.DocumentObjectModel.Paragraph para = row[1].AddParagraph();
             para.AddFormattedText("Page ").Bold = true;
             para.AddPageField();
             para.AddText(" of ");
             // Page and page-count fields are filled in by MigraDoc at render time, so one footer
             // serves every page.
             para.AddNumPagesField();
-            ((MigraDoc.DocumentObjectModel.Section)this.LandscapeSection).Footers.Primary.Add(table);
-            ((MigraDoc.DocumentObjectModel.Section)this.PortraitSection).Headers.EvenPage.Add(paragraph.Clone());
-            ((MigraDoc.DocumentObjectModel.Section)this.PortraitSection).Headers.FirstPage.Add(paragraph.Clone());
-            ((MigraDoc.DocumentObjectModel.Section)this.PortraitSection).Footers.EvenPage.Add(table.Clone());
-            ((MigraDoc.DocumentObjectModel.Section)this.PortraitSection).Footers.FirstPage.Add(table.Clone());
+            ((MigraDocCore.DocumentObjectModel.Section)this.LandscapeSection).Footers.Primary.Add(table);
+            ((MigraDocCore.DocumentObjectModel.Section)this.PortraitSection).Headers.EvenPage.Add(paragraph.Clone());
+            ((MigraDocCore.DocumentObjectModel.Section)this.PortraitSection).Headers.FirstPage.Add(paragraph.Clone());
+            ((MigraDocCore.DocumentObjectModel.Section)this.PortraitSection).Footers.EvenPage.Add(table.Clone());
+            ((MigraDocCore.DocumentObjectModel.Section)this.PortraitSection).Footers.FirstPage.Add(table.Clone());
             // Document properties take the title, organisation and address from the same signal
             // plan as the header and cover page.
             SetDocumentInfo(analyzer.GetSignalPlan().ProjectTitle, analyzer.GetSignalPlan().OrganisationName, analyzer.GetSignalPlan().Address);
@@ -106,11 +106,11 @@ namespace Reporting
             if (this.sectionSelections[Reporting2.ReportSectionKind.JunctionDiagram])
                 fragments.Add(new Thumbnails.ThumbnailExporter(analyzer));
             if (this.sectionSelections[Reporting2.ReportSectionKind.Notes])
-                fragments.Add(new NotesReports.NotesSection((ProjectData.ProjectSettings)analyzer.GetSignalPlan()));
+                fragments.Add(new NotesReports.NotesSection((ProjectInfo.ProjectSettings)analyzer.GetSignalPlan()));
             if (this.sectionSelections[Reporting2.ReportSectionKind.LaneDetails])
                 fragments.Add(new LaneReports.LaneDetailsReport((JunctionLanes.LaneCollection)((Geometry9.SignalController)analyzer.JunctionGeometry).Lanes));
             if (this.sectionSelections[Reporting2.ReportSectionKind.TurningMovementDetails])
-                fragments.Add(new TurningMovementReports.TurningMovementReport((AdvancedStopLine.Phases.PhaseCollection)((Geometry9.SignalController)analyzer.JunctionGeometry).GetApproaches(), (Settings3.IntergreenSettings)analyzer.JunctionSettings));
+                fragments.Add(new TurningMovementReports.TurningMovementReport((AdvancedStopLine.Phases.PhaseCollection)((Geometry9.SignalController)analyzer.JunctionGeometry).GetApproaches(), (Traffic.Settings2.IntergreenSettings)analyzer.JunctionSettings));
             if (this.sectionSelections[Reporting2.ReportSectionKind.PedestrianCrossings])
                 fragments.Add(new PedestrianReports.PedestrianCrossingSection(((Geometry9.SignalController)analyzer.JunctionGeometry).PedCrossings));
             if (this.sectionSelections[Reporting2.ReportSectionKind.PhaseTable])
@@ -120,7 +120,7 @@ namespace Reporting
             if (this.sectionSelections[Reporting2.ReportSectionKind.TrafficPedestrianConflicts])
                 fragments.Add(new ConflictReports.ConflictReport((Geometry9.SignalController)analyzer.JunctionGeometry, (Jobs.JobRunner)analyzer.GetJunctionResults()));
             if (this.sectionSelections[Reporting2.ReportSectionKind.Intergreens])
-                fragments.Add(new Reports2.PhaseConflictReport((App.Routing.StopCollection)((Controllers.PhaseController)analyzer.Controller).Phases, analyzer.GetResultsView(), analyzer.JunctionGeometry, (Settings3.IntergreenSettings)analyzer.JunctionSettings));
+                fragments.Add(new Reports2.PhaseConflictReport((App.Routing.StopCollection)((Controllers.PhaseController)analyzer.Controller).Phases, analyzer.GetResultsView(), analyzer.JunctionGeometry, (Traffic.Settings2.IntergreenSettings)analyzer.JunctionSettings));
             if (this.sectionSelections[Reporting2.ReportSectionKind.AuditLogRecords])
                 fragments.Add(new Reporting4.AuditLogReport((LayerCollections.LayerList)analyzer.AuditLogRecords));
             RenderItems(fragments);
@@ -150,13 +150,13 @@ namespace Reporting
         public override ReportSections.IReportSection TitleFragment()
         {
             TrafficSignals.Conflicts.ConflictAnalyzer analyzer = (TrafficSignals.Conflicts.ConflictAnalyzer)DataSource;
-            Reports.CoverSectionBuilder titleRenderer = new Reports.CoverSectionBuilder((MigraDoc.DocumentObjectModel.Section)this.LandscapeSection);
+            Reports.CoverSectionBuilder titleRenderer = new Reports.CoverSectionBuilder((MigraDocCore.DocumentObjectModel.Section)this.LandscapeSection);
             titleRenderer.Title = analyzer.GetSignalPlan().ProjectTitle;
             titleRenderer.Company = analyzer.GetSignalPlan().OrganisationName;
-            titleRenderer.SetAuthor(((ProjectData.ProjectSettings)analyzer.GetSignalPlan()).Address);
-            titleRenderer.ProjectName = ((ProjectData.ProjectSettings)analyzer.GetSignalPlan()).ProjectName;
-            titleRenderer.SetOwner(((ProjectData.ProjectSettings)analyzer.GetSignalPlan()).UserName);
-            titleRenderer.Location = ((ProjectData.ProjectSettings)analyzer.GetSignalPlan()).Location;
+            titleRenderer.SetAuthor(((ProjectInfo.ProjectSettings)analyzer.GetSignalPlan()).Address);
+            titleRenderer.ProjectName = ((ProjectInfo.ProjectSettings)analyzer.GetSignalPlan()).ProjectName;
+            titleRenderer.SetOwner(((ProjectInfo.ProjectSettings)analyzer.GetSignalPlan()).UserName);
+            titleRenderer.Location = ((ProjectInfo.ProjectSettings)analyzer.GetSignalPlan()).Location;
             // The reference is the file name of the current label without its folder, or empty
             // when Path.GetFileName returns null.
             titleRenderer.SetReference(Path.GetFileName((string)Host.AppSettingsStore.GetCurrentLabel()) ?? "");

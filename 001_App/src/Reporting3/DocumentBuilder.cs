@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Tables2;
 using ReportSections;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using Table = MigraDoc.DocumentObjectModel.Tables.Table;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using Table = MigraDocCore.DocumentObjectModel.Tables.Table;
 using Resources3;
 using TrafficSignals.Conflicts;
 namespace Reporting3
@@ -48,7 +48,7 @@ namespace Reporting3
 
             // Every style is based on the same parent style, so any font changes made there flow
             // into all of them.
-            MigraDoc.DocumentObjectModel.Style style = document.Styles.AddStyle(ResourceStrings.xhw(65048), ResourceStrings.xhw(65058));
+            MigraDocCore.DocumentObjectModel.Style style = document.Styles.AddStyle(ResourceStrings.xhw(65048), ResourceStrings.xhw(65058));
             style.ParagraphFormat.TabStops.AddTabStop((string)ResourceStrings.xhw(65074), TabAlignment.Right, TabLeader.Dots);
             style.ParagraphFormat.Font.Color = Colors.Blue;
 
@@ -272,7 +272,7 @@ namespace Reporting3
 
                         if (cellProps.GetParagraph() != null)
                         {
-                            cell.Add((MigraDoc.DocumentObjectModel.Paragraph)cellProps.GetParagraph());
+                            cell.Add((MigraDocCore.DocumentObjectModel.Paragraph)cellProps.GetParagraph());
                         }
                         else
                         {
@@ -385,12 +385,12 @@ namespace Reporting3
             pdfDocumentRenderer.PdfDocument.Save(fileName);
         }
 
-        public MigraDoc.DocumentObjectModel.Section AddNewSection()
+        public MigraDocCore.DocumentObjectModel.Section AddNewSection()
         {
             return document.AddSection();
         }
 
-        public MigraDoc.DocumentObjectModel.Section GetLastSection()
+        public MigraDocCore.DocumentObjectModel.Section GetLastSection()
         {
             return document.LastSection;
         }

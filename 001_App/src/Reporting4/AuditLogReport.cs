@@ -41,7 +41,7 @@ namespace Reporting4 {
             table.SetShown(true);
             ((Tables2.Table2.Row2)(table.GetRow(0))).SetVisible(true);
             for (int i = 0; (i < 4); i = (i + 1)) {
-                ((Tables2.Table2.Column2)(table.GetColumn(i))).SetAlignment(MigraDoc.DocumentObjectModel.ParagraphAlignment.Center);
+                ((Tables2.Table2.Column2)(table.GetColumn(i))).SetAlignment(MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center);
             }
             ((Tables2.Table2.Cell2)(table.GetCell(0, 0))).SetText(Resources3.ResourceStrings.xhw(65296));
             ((Tables2.Table2.Cell2)(table.GetCell(1, 0))).SetText(Resources3.ResourceStrings.xhw(50650));

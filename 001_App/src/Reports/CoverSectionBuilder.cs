@@ -6,12 +6,12 @@ namespace Reports
 	/// </summary>
 	public class CoverSectionBuilder : ReportSections.IReportSection
 	{
-public CoverSectionBuilder (MigraDoc.DocumentObjectModel.Section section)
+public CoverSectionBuilder (MigraDocCore.DocumentObjectModel.Section section)
 {
 	this.section = section ;
 }
 
-private readonly MigraDoc.DocumentObjectModel.Section section ;
+private readonly MigraDocCore.DocumentObjectModel.Section section ;
 
 public string Caption ()
 {
@@ -122,12 +122,12 @@ private string revision ;
 #region Render
 public void Render (Reporting3.DocumentBuilder builder)
 {
-	MigraDoc.DocumentObjectModel.Tables.Table table ;
+	MigraDocCore.DocumentObjectModel.Tables.Table table ;
 	
-	MigraDoc.DocumentObjectModel.Paragraph paragraph = 
+	MigraDocCore.DocumentObjectModel.Paragraph paragraph = 
 			section.AddParagraph () ;
-	paragraph.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center ;
-	paragraph.AddFormattedText (Resources3.ResourceStrings.xhw(64074), MigraDoc.DocumentObjectModel.TextFormat.Bold).
+	paragraph.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center ;
+	paragraph.AddFormattedText (Resources3.ResourceStrings.xhw(64074), MigraDocCore.DocumentObjectModel.TextFormat.Bold).
 			Font.Size = 24 ;
 	// PageSetup belongs to the whole section, so this margin applies to every page of it, even
 	// though it is set after the heading is added.
@@ -139,7 +139,7 @@ public void Render (Reporting3.DocumentBuilder builder)
 	if (GetSubtitle () != null)
 	{
 		paragraph = section.AddParagraph () ;
-		paragraph.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center ;
+		paragraph.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center ;
 		paragraph.AddFormattedText (GetSubtitle ()).Font.Size = 12 ;
 		paragraph.AddLineBreak () ;
 	}
@@ -157,11 +157,11 @@ public void Render (Reporting3.DocumentBuilder builder)
 	table.AddColumn (builder.GetContentWidth () * 0.25).Format.Font.Bold = true ;
 	table.AddColumn (builder.GetContentWidth () * 0.75) ;
 	
-	MigraDoc.DocumentObjectModel.Tables.Row row ;
+	MigraDocCore.DocumentObjectModel.Tables.Row row ;
 	
 	row = table.AddRow () ;
 	row.Cells[0].AddParagraph (Resources3.ResourceStrings.xhw(64152)) ;
-	// The null fallback leaves the value cell empty instead of passing null to MigraDoc.
+	// The null fallback leaves the value cell empty instead of passing null to MigraDocCore.
 	row.Cells[1].AddParagraph (projectName ?? "") ;
 	
 	row = table.AddRow () ;
@@ -170,45 +170,45 @@ public void Render (Reporting3.DocumentBuilder builder)
 	
 	section.AddParagraph ().AddLineBreak () ;
 	
-	MigraDoc.DocumentObjectModel.Shapes.TextFrame textframe ;
+	MigraDocCore.DocumentObjectModel.Shapes.TextFrame textframe ;
 	
 	textframe = section.AddTextFrame () ;
-	textframe.RelativeVertical = MigraDoc.DocumentObjectModel.Shapes.RelativeVertical.
+	textframe.RelativeVertical = MigraDocCore.DocumentObjectModel.Shapes.RelativeVertical.
 			Page;
-	textframe.Height = new MigraDoc.DocumentObjectModel.Unit (45, MigraDoc.DocumentObjectModel.UnitType.Millimeter) ;
+	textframe.Height = new MigraDocCore.DocumentObjectModel.Unit (45, MigraDocCore.DocumentObjectModel.UnitType.Millimeter) ;
 	textframe.Width = builder.GetContentWidth () ;
 	// With RelativeVertical.Page, ShapePosition.Bottom anchors this 45 mm box to the bottom of the
 	// page rather than following the text flow.
-	textframe.Top = MigraDoc.DocumentObjectModel.Shapes.ShapePosition.Bottom ;
+	textframe.Top = MigraDocCore.DocumentObjectModel.Shapes.ShapePosition.Bottom ;
 	paragraph = textframe.AddParagraph () ;
-	paragraph.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center ;
+	paragraph.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center ;
 	// String concatenation turns a null date into an empty string, so only the label is shown.
 	paragraph.AddFormattedText (Resources3.ResourceStrings.xhw(64188) + date).
 			Font.Size = 14 ;
 	paragraph = textframe.AddParagraph () ;
-	paragraph.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center ;
+	paragraph.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center ;
 	// The date is repeated here, followed by the revision. Null parts become empty text.
 	paragraph.AddFormattedText (date + Resources3.ResourceStrings.xhw(64218) + revision) ;
 	paragraph.AddLineBreak () ;
 	paragraph = textframe.AddParagraph () ;
 	paragraph.AddLineBreak () ;
-	paragraph.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center ;
-	MigraDoc.DocumentObjectModel.FormattedText text = paragraph.AddFormattedText (Resources3.ResourceStrings.xhw(64230)) ;
+	paragraph.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center ;
+	MigraDocCore.DocumentObjectModel.FormattedText text = paragraph.AddFormattedText (Resources3.ResourceStrings.xhw(64230)) ;
 	text.Font.Size = 14 ;
-	text.Color = MigraDoc.DocumentObjectModel.Colors.Blue ;
+	text.Color = MigraDocCore.DocumentObjectModel.Colors.Blue ;
 	paragraph.AddLineBreak () ;
 	paragraph.AddLineBreak () ;
 	
 	textframe = section.AddTextFrame () ;
 	textframe.Width = builder.GetContentWidth () ;
-	textframe.RelativeVertical = MigraDoc.DocumentObjectModel.Shapes.RelativeVertical.
+	textframe.RelativeVertical = MigraDocCore.DocumentObjectModel.Shapes.RelativeVertical.
 			Page;
 	// Anchored to the same page bottom as the date box. The 50 mm wrap distance below is the only
 	// offset between the two frames.
-	textframe.Top = MigraDoc.DocumentObjectModel.Shapes.ShapePosition.Bottom ;
-	textframe.WrapFormat.DistanceBottom = new MigraDoc.DocumentObjectModel.Unit (50, MigraDoc.DocumentObjectModel.UnitType.Millimeter) ;
+	textframe.Top = MigraDocCore.DocumentObjectModel.Shapes.ShapePosition.Bottom ;
+	textframe.WrapFormat.DistanceBottom = new MigraDocCore.DocumentObjectModel.Unit (50, MigraDocCore.DocumentObjectModel.UnitType.Millimeter) ;
 
-	textframe.Height = new MigraDoc.DocumentObjectModel.Unit (120, MigraDoc.DocumentObjectModel.UnitType.Millimeter) ;
+	textframe.Height = new MigraDocCore.DocumentObjectModel.Unit (120, MigraDocCore.DocumentObjectModel.UnitType.Millimeter) ;
 	
 	table = textframe.AddTable () ;
 	table.KeepTogether = true ;
@@ -217,7 +217,7 @@ public void Render (Reporting3.DocumentBuilder builder)
 	
 	table.Style = Resources3.ResourceStrings.xhw(64296) ;
   // A light grey fill of 240,240,240 marks the details table off from the project table above.
-  table.Shading.Color = MigraDoc.DocumentObjectModel.Color.FromRgb (240,240,240);
+  table.Shading.Color = MigraDocCore.DocumentObjectModel.Color.FromRgb (240,240,240);
   table.AddColumn (builder.GetContentWidth () * 0.25) ;
 	table.AddColumn (builder.GetContentWidth () * 0.75) ;
 	

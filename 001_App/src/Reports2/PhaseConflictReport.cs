@@ -6,7 +6,7 @@ using Conflicts.Manager;
 using Conflicts.OverrideModel;
 using Enums;
 using Geometry9;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 using PhaseConflicts;
 using PhasePairs;
 using ReportSections;
@@ -25,9 +25,17 @@ namespace Reports2
         private readonly SignalController controller;
         private readonly IntergreenSettings intergreenSettings;
 
-        public string Caption => LookupText(31822);
+        public PhaseConflictReport(StopCollection phases, PhaseConflictManager conflictManager, SignalController controller, IntergreenSettings intergreenSettings)
+        {
+            this.phases = phases;
+            this.conflictManager = conflictManager;
+            this.controller = controller;
+            this.intergreenSettings = intergreenSettings;
+        }
 
-        public ReportSectionKind Section => ReportSectionKind.Intergreens;
+        public string Caption() => LookupText(31822);
+
+        public ReportSectionKind Section() => ReportSectionKind.Intergreens;
 
         public void Render(DocumentBuilder builder)
         {

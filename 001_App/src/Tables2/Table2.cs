@@ -7,6 +7,16 @@ namespace Tables2
 {
     public partial class Table2
     {
+        /// <summary>
+        /// The table layouts that DocumentBuilder gives a style each; a new table is Normal.
+        /// </summary>
+        public enum TableHost
+        {
+            Normal,
+            Compact,
+            Dense
+        }
+
         private bool shown;
         private bool locked;
         private TableHost host;
@@ -137,8 +147,8 @@ namespace Tables2
             private int width;
             private bool visible;
             private bool highlighted;
-            private MigraDoc.DocumentObjectModel.ParagraphAlignment alignment;
-            private MigraDoc.DocumentObjectModel.Font font;
+            private MigraDocCore.DocumentObjectModel.ParagraphAlignment alignment;
+            private MigraDocCore.DocumentObjectModel.Font font;
             public int Width
             {
                 get
@@ -161,12 +171,12 @@ namespace Tables2
                 visible = value;
             }
 
-            public MigraDoc.DocumentObjectModel.ParagraphAlignment GetAlignment()
+            public MigraDocCore.DocumentObjectModel.ParagraphAlignment GetAlignment()
             {
                 return alignment;
             }
 
-            public void SetAlignment(MigraDoc.DocumentObjectModel.ParagraphAlignment value)
+            public void SetAlignment(MigraDocCore.DocumentObjectModel.ParagraphAlignment value)
             {
                 alignment = value;
             }
@@ -181,12 +191,12 @@ namespace Tables2
                 highlighted = value;
             }
 
-            public MigraDoc.DocumentObjectModel.Font GetFont()
+            public MigraDocCore.DocumentObjectModel.Font GetFont()
             {
                 return font;
             }
 
-            public void SetFont(MigraDoc.DocumentObjectModel.Font value)
+            public void SetFont(MigraDocCore.DocumentObjectModel.Font value)
             {
                 font = value;
             }
@@ -198,7 +208,7 @@ namespace Tables2
             public Column2()
             {
                 width = 75;
-                font = new MigraDoc.DocumentObjectModel.Font();
+                font = new MigraDocCore.DocumentObjectModel.Font();
             }
         }
 
@@ -220,11 +230,11 @@ namespace Tables2
         public class Cell2
         {
             private string text;
-            private MigraDoc.DocumentObjectModel.Color? shadingColor;
-            private MigraDoc.DocumentObjectModel.Color? borderColor;
+            private MigraDocCore.DocumentObjectModel.Color? shadingColor;
+            private MigraDocCore.DocumentObjectModel.Color? borderColor;
             private int columnSpan;
             private int rowSpan;
-            private MigraDoc.DocumentObjectModel.Paragraph paragraph;
+            private MigraDocCore.DocumentObjectModel.Paragraph paragraph;
 
             /// <summary>
             /// When a paragraph is present, its text is rebuilt from its elements and the plain
@@ -237,13 +247,13 @@ namespace Tables2
                 if (paragraph != null)
                 {
                     StringBuilder sb = new StringBuilder();
-                    foreach (MigraDoc.DocumentObjectModel.DocumentObject item in ((MigraDoc.DocumentObjectModel.Paragraph)paragraph).Elements)
-                        if (item is MigraDoc.DocumentObjectModel.Text)
-                            sb.Append(((MigraDoc.DocumentObjectModel.Text)item).Content);
-                        else if (item is MigraDoc.DocumentObjectModel.FormattedText)
-                            foreach (MigraDoc.DocumentObjectModel.DocumentObject item2 in ((MigraDoc.DocumentObjectModel.FormattedText)item).Elements)
-                                if (item2 is MigraDoc.DocumentObjectModel.Text)
-                                    sb.Append(((MigraDoc.DocumentObjectModel.Text)item2).Content);
+                    foreach (MigraDocCore.DocumentObjectModel.DocumentObject item in ((MigraDocCore.DocumentObjectModel.Paragraph)paragraph).Elements)
+                        if (item is MigraDocCore.DocumentObjectModel.Text)
+                            sb.Append(((MigraDocCore.DocumentObjectModel.Text)item).Content);
+                        else if (item is MigraDocCore.DocumentObjectModel.FormattedText)
+                            foreach (MigraDocCore.DocumentObjectModel.DocumentObject item2 in ((MigraDocCore.DocumentObjectModel.FormattedText)item).Elements)
+                                if (item2 is MigraDocCore.DocumentObjectModel.Text)
+                                    sb.Append(((MigraDocCore.DocumentObjectModel.Text)item2).Content);
                     return sb.ToString();
                 }
                 return text;
@@ -258,39 +268,39 @@ namespace Tables2
                     // formatting is cloned onto a new paragraph holding only the new text, so runs
                     // and formatted text from the old paragraph are dropped. The plain text field
                     // is updated as well.
-                    MigraDoc.DocumentObjectModel.ParagraphFormat paraforcu = ((MigraDoc.DocumentObjectModel.Paragraph)paragraph).Format.Clone();
-                    paragraph = new MigraDoc.DocumentObjectModel.Paragraph();
-                    ((MigraDoc.DocumentObjectModel.Paragraph)paragraph).Format = paraforcu;
-                    ((MigraDoc.DocumentObjectModel.Paragraph)paragraph).AddText(value);
+                    MigraDocCore.DocumentObjectModel.ParagraphFormat paraforcu = ((MigraDocCore.DocumentObjectModel.Paragraph)paragraph).Format.Clone();
+                    paragraph = new MigraDocCore.DocumentObjectModel.Paragraph();
+                    ((MigraDocCore.DocumentObjectModel.Paragraph)paragraph).Format = paraforcu;
+                    ((MigraDocCore.DocumentObjectModel.Paragraph)paragraph).AddText(value);
                 }
             }
 
-            public MigraDoc.DocumentObjectModel.Paragraph GetParagraph()
+            public MigraDocCore.DocumentObjectModel.Paragraph GetParagraph()
             {
                 return paragraph;
             }
 
-            public void SetParagraph(MigraDoc.DocumentObjectModel.Paragraph value)
+            public void SetParagraph(MigraDocCore.DocumentObjectModel.Paragraph value)
             {
                 paragraph = value;
             }
 
-            public MigraDoc.DocumentObjectModel.Color? GetShadingColor()
+            public MigraDocCore.DocumentObjectModel.Color? GetShadingColor()
             {
                 return shadingColor;
             }
 
-            public void SetShadingColor(MigraDoc.DocumentObjectModel.Color? value)
+            public void SetShadingColor(MigraDocCore.DocumentObjectModel.Color? value)
             {
                 shadingColor = value;
             }
 
-            public MigraDoc.DocumentObjectModel.Color? GetBorderColor()
+            public MigraDocCore.DocumentObjectModel.Color? GetBorderColor()
             {
                 return borderColor;
             }
 
-            public void SetBorderColor(MigraDoc.DocumentObjectModel.Color? value)
+            public void SetBorderColor(MigraDocCore.DocumentObjectModel.Color? value)
             {
                 borderColor = value;
             }

@@ -1,7 +1,7 @@
 using AdvancedStopLine.Phases;
 using App.Registry;
 using Bootstrap;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 using ReportSections;
 using Reporting2;
 using Reporting3;
