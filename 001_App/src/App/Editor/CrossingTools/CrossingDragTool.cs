@@ -41,7 +41,7 @@ namespace App.Editor.CrossingTools
             if (gesture.GetPointerMarker() != null)
             {
                 state = CrossingDragState.Moving;
-                offset = ((DescriptorService)gesture.GetPointerMarker()).Descriptor;
+                offset = ((DescriptorService)gesture.GetPointerMarker()).Descriptor();
                 // -1 marks a whole-crossing move with no single line or frame index.
                 lineIndex = -1;
             }
