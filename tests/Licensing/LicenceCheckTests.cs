@@ -4,7 +4,7 @@ using LicenceDialogs;
 using Licensing.Dialogs;
 using Licensing6;
 using LicenseUi;
-using Text = Resources3.ResourceStrings;
+using ResourceText = Resources3.ResourceStrings;
 using Xunit;
 
 namespace Tests.Licensing
@@ -14,7 +14,7 @@ namespace Tests.Licensing
 		/// <summary>The licence manager the program's start builds (AppLauncher).</summary>
 		internal static global::Licensing.LicenseManager StartLicence()
 		{
-			return new global::Licensing.LicenseManager(Text.GetString(32914), Text.GetString(32526), Text.GetString(18512), Text.GetString(33286), new Version(1, 0, 0, 0), Text.GetString(32628), Text.GetString(32778), false);
+			return new global::Licensing.LicenseManager(ResourceText.GetString(32914), ResourceText.GetString(32526), ResourceText.GetString(18512), ResourceText.GetString(33286), new Version(1, 0, 0, 0), ResourceText.GetString(32628), ResourceText.GetString(32778), false);
 		}
 
 		internal static Licensing5.LicenseManager Service(global::Licensing.LicenseManager licence)
@@ -40,7 +40,7 @@ namespace Tests.Licensing
 			}
 
 			Assert.False(licence.HasValidLicence());
-			Assert.Equal(Text.xhw(150676), licence.GetLicenseStatus());
+			Assert.Equal(ResourceText.xhw(150676), licence.GetLicenseStatus());
 			Assert.Equal("", licence.GetLicenseeDetails());
 			// The information dialog came up with the status the check gave.
 			Assert.Equal(licence.GetLicenceType(), status);
