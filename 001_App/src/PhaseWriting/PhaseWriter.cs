@@ -10,9 +10,10 @@ namespace PhaseWriting
     {
         public static XElement SerializePhases(PhaseController a)
         {
-            XElement b = new XElement("Phases");
-            // The phases are wrapped in a second "Phases" element, the one ReadPhases looks for
-            // inside the container it is given.
+            // The outer element carries the name the project reader looks the phases up by; the
+            // phases are wrapped in a second "Phases" element, the one ReadPhases looks for inside
+            // the container it is given.
+            XElement b = new XElement(Resources3.ResourceStrings.xhw(52866));
             b.Add(PhaseWriter.ConvertPhases(a.Phases));
             return b;
         }
