@@ -18,7 +18,7 @@ namespace App.Editor.IntersectionTools
 
         public IntersectionTool(TurnGesture gesture)
         {
-            turnPath = (TurnPath)gesture.CurrentNode().GetTurnPath();
+            turnPath = (TurnPath)gesture.CurrentNode().GetTurningMovement();
             // The target index selects which spline control point this tool edits; the same index
             // reads the starting point.
             pointIndex = ((TurnTarget)gesture.GetTurnTarget()).GetTargetIndex();
