@@ -38,6 +38,36 @@ namespace Dragging {
             }
             isActive = false;
         }
+        /// <summary>
+        /// Moves the start, the end or the whole calibration line, keeping the grab offset from
+        /// the mouse.
+        /// </summary>
+        public override void OnMouseMove(in Geometry5.PointD mousePoint) {
+            target = null;
+            if (state == SelectionState.None) {
+                return;
+            }
+            // The cancellable undo operation opens on the first move, so a click with no movement
+            // opens nothing.
+            if (!isActive) {
+                isActive = true;
+                UndoCheckpoints.UndoManager undoManager = (UndoCheckpoints.UndoManager)Host.AppSettingsStore.GetViewSettings();
+                undoManager.StartCancellableOperation((string)Resources3.ResourceStrings.GetString(92982));
+            }
+            Geometry5.PointD point = mousePoint + offset;
+            switch (state) {
+            case SelectionState.MovingStart:
+                segment.MoveStart(point);
+                break;
+            case SelectionState.MovingEnd:
+                segment.MoveEnd(point);
+                break;
+            default:
+                segment.Position = point;
+                break;
+            }
+            target = new App.Events2.FlagEventArgs(App.Events2.FlagEventArgs.GetFlagEight());
+        }
         public override void OnMouseDown(in Geometry5.PointD mousePoint) {
             target = null;
             if (state == SelectionState.MovingStart || state == SelectionState.MovingEnd || state == SelectionState.MovingSegment) {

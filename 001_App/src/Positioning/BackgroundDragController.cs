@@ -15,6 +15,41 @@ namespace Positioning {
             isActive = false;
         }
         /// <summary>
+        /// Shifts the image so that its first corner keeps the grab offset from the mouse.
+        /// </summary>
+        public override void OnMouseMove(in Geometry5.PointD mousePoint) {
+            target = null;
+            // The cancellable undo operation opens on the first move, so a click with no movement
+            // opens nothing.
+            if (!isActive) {
+                isActive = true;
+                UndoCheckpoints.UndoManager undoManager = (UndoCheckpoints.UndoManager)Host.AppSettingsStore.GetViewSettings();
+                undoManager.StartCancellableOperation((string)Resources3.ResourceStrings.GetString(MoveMessageId));
+            }
+            Geometry5.PointD corner = mousePoint + offsetFromMousePointToBackgroundImagePosition;
+            image.SetTranslation(image.GetTranslation() + (corner - ((Geometry6.Polygon)image.GetGeometry()).GetVertex(0)));
+            target = new App.Events2.FlagEventArgs(App.Events2.FlagEventArgs.GetFlagEight());
+        }
+        /// <summary>
+        /// An undo checkpoint is recorded only when the image moved; otherwise any open
+        /// cancellable operation is closed.
+        /// </summary>
+        public override void OnMouseDown(in Geometry5.PointD mousePoint) {
+            target = null;
+            UndoCheckpoints.UndoManager undoManager = (UndoCheckpoints.UndoManager)Host.AppSettingsStore.GetViewSettings();
+            if (initialTranslation != image.GetTranslation()) {
+                undoManager.CreateUndoCheckpoint((string)Resources3.ResourceStrings.GetString(MoveMessageId));
+                target = new App.Events2.FlagEventArgs(App.Events2.FlagEventArgs.GetFlagEight());
+            } else if (undoManager.HasPendingOperation()) {
+                undoManager.EndCancellableOperation();
+            }
+            isActive = false;
+        }
+        /// <summary>
+        /// Placeholder id of the hidden text that names a background move.
+        /// </summary>
+        private const int MoveMessageId = 92900;
+        /// <summary>
         /// Resetting the tool commits any pending undo operation, so an interrupted drag keeps its
         /// change rather than leaving the operation open.
         /// </summary>

@@ -29,6 +29,8 @@ using Splines;
 using MdiPinning;
 using Geometry5;
 using Host;
+using App.Cursors;
+using Geometry10;
 
 namespace App.JunctionGeometry
 {
@@ -161,11 +163,45 @@ namespace App.JunctionGeometry
 				// then dropped, so each pending operation gets at most one mouse-down.
 				if (GetRotateState(activeOperation) != null)
 				{
-					UpdateSelectionData(DataRoot, this, ((MouseTool)activeOperation).GetUpdateArgs());
+					UpdateSelectionData(DataRoot, this, ((MouseTool)activeOperation).Target());
 				}
 				activeOperation = null;
 			}
 			InvalidateControl5(canvasControl);
+		}
+
+		/// <summary>
+		/// Mouse move over the canvas: a running tool takes the move and gives the cursor, a left
+		/// drag on empty space pans the view, and otherwise the item under the mouse sets the
+		/// cursor and the status text.
+		/// </summary>
+		private void HandleMouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			anchorPoint = PointToCalibrationSpace(e.Location);
+			if (activeOperation != null)
+			{
+				((MouseTool)activeOperation).OnMouseMove(in anchorPoint);
+				if (((MouseTool)activeOperation).Target() != null)
+				{
+					UpdateSelectionData(DataRoot, this, ((MouseTool)activeOperation).Target());
+				}
+				CursorInfo target = (CursorInfo)GetRotateValue(activeOperation);
+				ApplyTarget(target);
+				lastTarget = target;
+				InvalidateControl5(canvasControl);
+				return;
+			}
+			if (isDirty && GetMouseButton(e) == MouseButtons.Left)
+			{
+				// The view moves by the pixels the mouse moved since the last step.
+				SetSelectionAnchor(new PointD(LayoutSettings.X + e.X - panOffset.X, LayoutSettings.Y + e.Y - panOffset.Y));
+				panOffset = (PointD)e.Location;
+				InvalidateControl5(canvasControl);
+				return;
+			}
+			CursorInfo hover = HitTest(in anchorPoint, IsShiftDown2());
+			ApplyTarget(hover);
+			lastTarget = hover;
 		}
 
 		private void OnCanvasMouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
@@ -221,15 +257,64 @@ namespace App.JunctionGeometry
 				num = ScaleValue * 1.05;
 				num = ClampZoomFactor(num);
 				ApplyZoomToTrackBar(num);
-				ZoomAtPoint(ConvertPointToAck(GetMouseLocation(e)), num);
+				ZoomAt(ConvertPointToAck(GetMouseLocation(e)), num);
 			}
 			else
 			{
 				double num2 = ScaleValue * 0.9523809523809523;
 				num2 = ConvertDouble(num2);
 				ApplyZoomToTrackBar(num2);
-				ZoomAtPoint((PointD)e.Location, num2);
+				ZoomAt((PointD)e.Location, num2);
 			}
+		}
+
+		/// <summary>
+		/// A new lane starts at the point and runs along the x axis, with the next lane number and
+		/// the default lane width; it becomes the selection.
+		/// </summary>
+		public void AddLaneAt(PointD point)
+		{
+			LaneCollection lanes = (LaneCollection)GetLanes(GetJunctionGeometry(DataRoot));
+			int laneNumber = GetTimingValue(lanes);
+			double width = GetDefaultLaneWidth(GetJunctionSettings(DataRoot));
+			SignalLane lane = (SignalLane)CreateLane(lanes, laneNumber, point, new PointD(point.X + NewItemLength, point.Y), width);
+			SetSelectedItems(DataRoot, new SelectionSet(((AdvancedStopLineLayer)GetLaneConnections(lane)).GetChildren()));
+			CreateUndoPoint(GetRootSettings(), GetItemById(87288));
+			UpdateSelectionData(DataRoot, this, new FlagEventArgs(GetDefaultRoadSetting() | FlagEventArgs.GetFlagTwo()));
+		}
+
+		/// <summary>
+		/// A new crossing is a rectangle with its first corner at the point, with the next crossing
+		/// number and the default walk speed, clearance time and conflict distance method; it
+		/// becomes the selection.
+		/// </summary>
+		public void AddCrossingAt(PointD point)
+		{
+			PedCrossingCollection crossings = (PedCrossingCollection)GetPedCrossings(GetJunctionGeometry(DataRoot));
+			object settings = GetJunctionSettings(DataRoot);
+			int crossingNumber = GetCrossingCount(crossings);
+			PointD farPoint = new PointD(point.X, point.Y + NewItemLength / 2d);
+			LineSegment firstSide = new LineSegment(point, new PointD(point.X + NewItemLength / 5d, point.Y));
+			LineSegment secondSide = new LineSegment(farPoint, new PointD(farPoint.X + NewItemLength / 5d, farPoint.Y));
+			PedCrossing crossing = (PedCrossing)CreatePedCrossing(crossings, crossingNumber, firstSide, secondSide, GetDefaultPedWalkSpeed(settings), GetDefaultPedClearanceTime(settings), GetDefaultConflictMethod(settings));
+			SetSelectedItems(DataRoot, new SelectionSet(((SignalPainter)GetCrossingData(crossing)).GetChildren()));
+			CreateUndoPoint(GetRootSettings(), GetItemById(87314));
+			UpdateSelectionData(DataRoot, this, new FlagEventArgs(GetDefaultRoadSetting() | FlagEventArgs.GetFlagTwo()));
+		}
+
+		/// <summary>
+		/// Length of a new lane, and twice the width of a new crossing, in drawing units.
+		/// </summary>
+		private const double NewItemLength = 20d;
+
+		private void OnNewLaneClicked(object sender, System.EventArgs e)
+		{
+			AddLaneAt(GetCanvasBounds().GetCenter());
+		}
+
+		private void OnNewPedClicked(object sender, System.EventArgs e)
+		{
+			AddCrossingAt(GetCanvasBounds().GetCenter());
 		}
 
 		private void HandleNoOp(object sender, System.EventArgs e)

@@ -359,6 +359,29 @@ namespace App.JunctionGeometry
 			((Control)canvasControl).Invalidate();
 		}
 
+		/// <summary>
+		/// Sets the zoom and moves the view so that the drawing point under the given window point
+		/// stays there.
+		/// </summary>
+		private void ZoomAt(PointD point, double zoom)
+		{
+			PointD fixedPoint = GetOverlay().TransformPointInverse(in point);
+			ScaleValue = zoom;
+			SetSelectionAnchor(new PointD(point.X - 10d * zoom * fixedPoint.X, point.Y - 10d * zoom * fixedPoint.Y));
+		}
+
+		/// <summary>
+		/// Zooms so that the bounds fill the window rectangle along the tighter axis, and centres
+		/// them in it.
+		/// </summary>
+		private void FitRectangle(DoubleRectangle client, DoubleRectangle bounds)
+		{
+			ScaleValue = ClampZoomFactor(Math.Min(client.Width / bounds.Width, client.Height / bounds.Height) / 10d);
+			PointD clientCenter = client.GetCenter();
+			PointD boundsCenter = bounds.GetCenter();
+			SetSelectionAnchor(new PointD(clientCenter.X - 10d * ScaleValue * boundsCenter.X, clientCenter.Y - 10d * ScaleValue * boundsCenter.Y));
+		}
+
 		public void FitLayerToWindow()
 		{
 			DoubleRectangle bounds = GetSelectionBounds(DataRoot);

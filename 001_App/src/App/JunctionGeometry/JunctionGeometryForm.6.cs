@@ -376,12 +376,12 @@ namespace App.JunctionGeometry
 
         internal static object GetFirstEntry(object controller)
         {
-            return ((Routing3.MouseInteractionController)controller).Lane();
+            return ((Routing3.MouseInteractionController)controller).Lane;
         }
 
         internal static object GetSecondEntry(object controller)
         {
-            return ((Routing3.MouseInteractionController)controller).HoverState();
+            return ((Routing3.MouseInteractionController)controller).HoverState;
         }
 
         internal static void DrawHighlightLine(object painter, object renderer, System.Drawing.Color colour)
@@ -738,7 +738,7 @@ namespace App.JunctionGeometry
 
         internal static object GetRotateState(object tool)
         {
-            return ((App.Tools.MouseTool)tool).GetState();
+            return ((App.Tools.MouseTool)tool).Target();
         }
 
         internal static object GetControlCursor(object control)

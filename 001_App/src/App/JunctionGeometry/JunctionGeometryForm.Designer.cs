@@ -276,7 +276,7 @@ namespace App.JunctionGeometry
             canvasControl.MouseDoubleClick += new MouseEventHandler(OnCanvasMouseUp);
             AddControlMouseDownHandler(canvasControl, new MouseEventHandler(HandleMouseDown));
             AddControlMouseEnterHandler(canvasControl, new EventHandler(HandleNoOp));
-            AddControlMouseMoveHandler(canvasControl, new MouseEventHandler(OnCanvasMouseMove));
+            AddControlMouseMoveHandler(canvasControl, new MouseEventHandler(HandleMouseMove));
             AddControlMouseUpHandler(canvasControl, new MouseEventHandler(OnCanvasMouseDown));
             AddControlResizeHandler(canvasControl, new EventHandler(OnLayoutChanged));
 

@@ -1,6 +1,7 @@
 namespace App.JunctionGeometry
 {
     using System;
+    using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
     using App.Drawing2;
@@ -16,13 +17,19 @@ namespace App.JunctionGeometry
     using App.Logging.Engine;
     using App.Registry;
     using CrossingCollections;
-    using Drawing.Transforms;
-    using Geometry.Sizes;
+    using global::Drawing.Transforms;
+    using global::Geometry.Sizes;
+    using GraphicsEngine;
+    using Collections;
+    using Geometry11;
     using Geometry5;
+    using Graph;
+    using Hovering;
     using Junction.Drawing;
     using JunctionLanes;
     using kv;
     using MdiPinning;
+    using Panels;
     using Pens2;
     using Rendering3;
     using Routing3;
@@ -32,6 +39,7 @@ namespace App.JunctionGeometry
     using ToolStripHosts;
     using TrafficSignals;
     using TrafficSignals.Conflicts;
+    using TurnPaths;
 
     public partial class JunctionGeometryForm : PinnableMdiForm
     {
@@ -48,79 +56,79 @@ namespace App.JunctionGeometry
         private PointD? cachedPoint;
         private readonly RendererBase drawDevice;
         private int canvasDpi;
-        private object ResourceHandle;
-        private object gridState;
-        private object SelectionCountItem;
-        private object rulerState;
-        private object FirstTypeItem;
-        private object IfSelectedItem;
-        private object layerState;
-        private object anchorState;
-        private object handleState;
-        private object edgeState;
-        private object canvasControl;
-        private object markerState;
-        private object pathState;
-        private object shapeState;
-        private object labelTarget;
-        private object imageState;
-        private object brushState;
-        private object hasNoPointsItem;
-        private object fontState;
-        private object colorState;
-        private object lineState;
-        private object arcState;
-        private object polyState;
-        private object rectState;
-        private object ellipseState;
-        private object opacitySlider;
-        private object gridVisibleItem;
-        private object opacityTextBox;
-        private object mirrorState;
-        private object alignState;
-        private object allowSelectionItem;
-        private object scaleBar;
-        private object gridBar;
-        private object snapBar;
-        private object rulerBar;
-        private object labelBar;
-        private object frameBar;
-        private object layerBar;
-        private object anchorBar;
-        private object handleBar;
-        private object edgeBar;
-        private object markerBar;
-        private object pathBar;
-        private object shapeBar;
-        private object startLaneItems;
-        private object endLaneItems;
-        private object brushBar;
-        private object crossingMenu;
-        private object fontBar;
-        private object colorBar;
-        private object lineBar;
-        private object arcBar;
-        private object geometryOpacitySlider;
-        private object geometryOpacityTextBox;
-        private object redoStack;
-        private object clipboardState;
-        private object defaultMenu;
-        private object cursorBar;
-        private object backgroundSelectMenuItem;
-        private object sceneBar;
-        private object backgroundLayoutImage;
-        private object viewBar;
-        private object deleteMenuItem;
-        private object copyMenuItem;
-        private object duplicateMenuItem;
-        private object statusBar;
-        private object lockMenuItem;
-        private object rotateMenuItem;
-        private object menuState;
-        private object menuBar;
-        private object alignMenuItem;
-        private object distributeMenuItem;
-        private object infoState;
+        private Container ResourceHandle;
+        private ContextMenuStrip gridState;
+        private ToolStripMenuItem SelectionCountItem;
+        private ContextMenuStrip rulerState;
+        private ToolStripMenuItem FirstTypeItem;
+        private ToolStripMenuItem IfSelectedItem;
+        private ContextMenuStrip layerState;
+        private ToolStripMenuItem anchorState;
+        private ContextMenuStrip handleState;
+        private ToolStripMenuItem edgeState;
+        private DoubleBufferedPanel canvasControl;
+        private ToolStripContainer markerState;
+        private StatusStrip pathState;
+        private ToolStripStatusLabel shapeState;
+        private ToolStripStatusLabel labelTarget;
+        private ToolStrip imageState;
+        private ToolStripButton brushState;
+        private ToolStripButton hasNoPointsItem;
+        private ToolStripButton fontState;
+        private ToolStripButton colorState;
+        private ToolStripButton lineState;
+        private ToolStripButton arcState;
+        private OpenFileDialog polyState;
+        private ToolStripSeparator rectState;
+        private ToolStripLabel ellipseState;
+        private TrackBarHost opacitySlider;
+        private ToolStripButton gridVisibleItem;
+        private ToolStripLabel opacityTextBox;
+        private ToolStripSeparator mirrorState;
+        private ToolStripButton alignState;
+        private ToolStripButton allowSelectionItem;
+        private TrackBarHost scaleBar;
+        private ToolStripDropDownButton gridBar;
+        private ToolStripMenuItem snapBar;
+        private ToolStripMenuItem rulerBar;
+        private ToolStripMenuItem labelBar;
+        private ToolStripMenuItem frameBar;
+        private ToolStripMenuItem layerBar;
+        private ContextMenuStrip anchorBar;
+        private ToolStripMenuItem handleBar;
+        private ToolStripMenuItem edgeBar;
+        private ToolTip markerBar;
+        private ToolStripMenuItem pathBar;
+        private ToolStripMenuItem shapeBar;
+        private ToolStripMenuItem startLaneItems;
+        private ToolStripMenuItem endLaneItems;
+        private ToolStripButton brushBar;
+        private ContextMenuStrip crossingMenu;
+        private ToolStripMenuItem fontBar;
+        private ToolStripMenuItem colorBar;
+        private ToolStripMenuItem lineBar;
+        private ToolStripLabel arcBar;
+        private TrackBarHost geometryOpacitySlider;
+        private ToolStripLabel geometryOpacityTextBox;
+        private ToolStripSeparator redoStack;
+        private ToolStripSeparator clipboardState;
+        private ContextMenuStrip defaultMenu;
+        private ToolStripMenuItem cursorBar;
+        private ToolStripMenuItem backgroundSelectMenuItem;
+        private ToolStripMenuItem sceneBar;
+        private ToolStripMenuItem backgroundLayoutImage;
+        private ToolStrip viewBar;
+        private ToolStripButton deleteMenuItem;
+        private ToolStripButton copyMenuItem;
+        private ToolStripButton duplicateMenuItem;
+        private ToolStripSeparator statusBar;
+        private ToolStripButton lockMenuItem;
+        private ToolStripButton rotateMenuItem;
+        private ToolStripButton menuState;
+        private ToolStripSeparator menuBar;
+        private ToolStripButton alignMenuItem;
+        private ToolStripButton distributeMenuItem;
+        private ToolStripButton infoState;
         internal static object SharedInstance;
 
         public JunctionGeometryForm()
@@ -294,7 +302,103 @@ namespace App.JunctionGeometry
             var fillColor = GetWhiteColor();
             drawDevice.BeginDrawDevice((Graphics)GetPaintGraphics(e), woPort, fillColor);
             ApplyItemUpdate(drawDevice, o);
+            DrawJunction(o, woPort);
             ResetItemState(drawDevice);
+        }
+
+        /// <summary>
+        /// Draws the background picture and the grid on the window, then the junction on the
+        /// geometry layer, which goes onto the window with the geometry opacity. The selection is
+        /// drawn over the junction in the selection colour.
+        /// </summary>
+        private void DrawJunction(TransformStack o, Rectangle woPort)
+        {
+            JunctionDrawSettings settings = (JunctionDrawSettings)GetCurrentDocument();
+            SelectionSet selection = (SelectionSet)GetSelectedItems(DataRoot);
+            ImageElement diagram = (ImageElement)GetSelectionSnapshot(DataRoot);
+            if (diagram != null && diagram.HasContent())
+            {
+                PaintWithWidth(drawDevice, diagram, (float)diagram.Opacity);
+                if (selection.ContainsType<SelectionTool>())
+                {
+                    AddOverlayItem(diagram, drawDevice, settings.SelectionColour);
+                }
+            }
+
+            if (GetShowJunctionGrid(settings))
+            {
+                DrawTurnOutline(drawDevice, GetCanvasBounds(), GetJunctionGridSize(settings), GetLightGrayColor());
+            }
+
+            drawDevice.ClearImage(canvasDpi, GetTransparentColor2());
+            ApplyItemUpdate(drawDevice, o);
+
+            Color background = GetLaneAndTurnBackgroundColour(settings);
+            foreach (TurnPath path in (ConnectionRegistry)GetPedCrossingList(GetJunctionGeometry(DataRoot)))
+            {
+                DrawDirectionalArrow(GetNodeList(path), drawDevice, background, GetGraphicalLineWidth(settings) / 10d);
+            }
+
+            foreach (SignalLane lane in (LaneCollection)GetLanes(GetJunctionGeometry(DataRoot)))
+            {
+                DrawRightOfWayMarking(GetLaneConnections(lane), drawDevice, background, background, GetYellowColor());
+            }
+
+            foreach (PedCrossing crossing in (PedCrossingCollection)GetPedCrossings(GetJunctionGeometry(DataRoot)))
+            {
+                DrawConflictLine(GetCrossingData(crossing), drawDevice, GetLightGrayColor(), background);
+            }
+
+            foreach (INodeContainer<IGraphNode> item in selection)
+            {
+                if (item is SelectionGesture lane)
+                {
+                    DrawLabel(lane.CurrentNode(), drawDevice, settings.SelectionColour);
+                    if (lane.GetOffsetValue() != null)
+                    {
+                        DrawHighlight(lane.CurrentNode(), drawDevice, settings.SelectionColour);
+                    }
+                }
+                else if (item is CompositeGesture crossing)
+                {
+                    DrawHighlightLine(crossing.CurrentNode(), drawDevice, settings.SelectionColour);
+                }
+                else if (item is TurnGesture turn)
+                {
+                    DrawDirectionalArrow(turn.CurrentNode(), drawDevice, settings.SelectionColour, GetGraphicalLineWidth(settings) / 10d);
+                    DrawArrowHead(turn.CurrentNode(), drawDevice, GetXonColour(settings));
+                    if (GetMarkingList(turn) != null)
+                    {
+                        DrawArrowWithCount(turn.CurrentNode(), drawDevice, settings.SelectionColour, GetMarkingCount(GetMarkingList(turn)));
+                    }
+                }
+            }
+
+            // While a turn is being drawn from a lane end, a line follows the mouse and the lane
+            // under it is outlined green when the turn is allowed, red when not.
+            if (activeOperation is MouseInteractionController link)
+            {
+                HoverState hover = (HoverState)GetSecondEntry(link);
+                DrawSelectionHighlight(drawDevice, (SignalLane)GetFirstEntry(link), hover?.Lane, hover != null && hover.IsCandidate, link.Mode);
+            }
+
+            if (diagram != null && diagram.HasContent() && GetShowBackgroundCalibrationLine(settings))
+            {
+                ClearItemSelection(drawDevice);
+                ApplyItemUpdateFor(drawDevice, GetOverlayItems(diagram));
+                ((SegmentEditor)GetOverlayRegion(diagram)).DrawHandles(drawDevice, settings.CalibratorColour, selection.ContainsType<PointerGesture>());
+                RefreshItem(drawDevice);
+            }
+
+            if (IsProjectLoaded())
+            {
+                DrawOutline(drawDevice, GetSelectionBounds(DataRoot));
+            }
+
+            CommitItem(drawDevice);
+            RevertItem(drawDevice);
+            DoubleRectangle frame = new DoubleRectangle(woPort);
+            drawDevice.DrawImage(canvasDpi, in frame, GetGeometryOpacity(DataRoot));
         }
         #endregion
 
@@ -346,6 +450,10 @@ namespace App.JunctionGeometry
         //--------------------------------------//
         private void OnLayoutChanged(object sender, EventArgs e)
         {
+            // The geometry layer is made anew at the canvas's new size.
+            drawDevice.ReleaseImage(canvasDpi);
+            DoubleSize canvasSize = (DoubleSize)GetClientRectangle(canvasControl).Size;
+            canvasDpi = drawDevice.AddImage(in canvasSize);
             InvalidateControl5(canvasControl);
         }
 
@@ -375,7 +483,7 @@ namespace App.JunctionGeometry
             // is skipped and the search falls through to the connection registry.
             if (((SelectionSet)GetSelectedItems(DataRoot)).TryGetSingle<TurnGesture>(out TurnGesture selectedTurn))
             {
-                turn = selectedTurn.CurrentNode().ifa(in mousePoint);
+                turn = selectedTurn.CurrentNode().HitTest(in mousePoint);
             }
             if (turn != null)
             {

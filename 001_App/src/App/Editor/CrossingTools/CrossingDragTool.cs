@@ -63,6 +63,44 @@ namespace App.Editor.CrossingTools
             isActive = false;
         }
 
+        /// <summary>
+        /// Moves the whole crossing, one stud point or one stud line so that it keeps its grab
+        /// offset from the mouse.
+        /// </summary>
+        public override void OnMouseMove(in PointD mousePoint)
+        {
+            target = null;
+            if (state == CrossingDragState.None)
+            {
+                return;
+            }
+
+            // The cancellable undo operation opens on the first move, not in the constructor, so a
+            // click with no movement opens nothing.
+            if (!isActive)
+            {
+                isActive = true;
+                AppSettingsStore.GetViewSettings().StartCancellableOperation(
+                    string.Format(ResourceStrings.GetString(93464), crossing.PedCrossingNum));
+            }
+
+            PointD point = mousePoint + offset;
+            if (state == CrossingDragState.Moving)
+            {
+                crossing.AddStudLine(point);
+            }
+            else if (state == CrossingDragState.DraggingLine)
+            {
+                crossing.SetStudLine(lineIndex, point);
+            }
+            else
+            {
+                crossing.UpdateStudLine(lineIndex, point);
+            }
+
+            target = new FlagEventArgs(FlagEventArgs.GetFlagFour());
+        }
+
         public override void OnMouseDown(in PointD mousePoint)
         {
             target = null;

@@ -62,6 +62,43 @@ namespace App.Editor.LaneTools
             }
         }
 
+        /// <summary>
+        /// Moves the whole lane, or drags its start or end, keeping the grab offset from the mouse.
+        /// </summary>
+        public override void OnMouseMove(in PointD mousePoint)
+        {
+            target = null;
+            if (state == LaneDragState.None)
+            {
+                return;
+            }
+
+            // The cancellable undo operation opens on the first move, so a click with no movement
+            // opens nothing.
+            if (!isActive)
+            {
+                isActive = true;
+                AppSettingsStore.GetViewSettings().StartCancellableOperation(
+                    string.Format(ResourceStrings.GetString(93326), lane.LaneNum));
+            }
+
+            PointD point = mousePoint + offset;
+            if (state == LaneDragState.Moving)
+            {
+                lane.SetPathStart(point);
+            }
+            else if (state == LaneDragState.DraggingStart)
+            {
+                lane.SetStart(point);
+            }
+            else
+            {
+                lane.SetEnd(point);
+            }
+
+            target = new FlagEventArgs(FlagEventArgs.GetFlagFour());
+        }
+
         public override void OnMouseDown(in PointD mousePoint)
         {
             target = null;
