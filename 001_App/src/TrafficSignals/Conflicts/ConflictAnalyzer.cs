@@ -13,7 +13,7 @@ using CrossingLanes;
 using Geometry11;
 using Geometry9;
 using Jobs;
-using kv;
+using GraphicsEngine;
 using LaneCrossings;
 using LaneKeys;
 using LayerCollections;
@@ -38,6 +38,17 @@ namespace TrafficSignals.Conflicts
         /// alive.
         /// </summary>
         private static EventHandler<FlagEventArgs> _resultsChanged;
+
+        /// <summary>
+        /// An empty junction: nothing selected, the geometry drawn fully opaque. The analyzer
+        /// listens to phase changes until it is disposed.
+        /// </summary>
+        public ConflictAnalyzer()
+        {
+            _selectedItems = new SelectionSet();
+            _geometryOpacity = 1.0;
+            SignalPhase.AddChanged(SignalPhase_Changed);
+        }
 
         public static void AddResultsChangedHandler(EventHandler<FlagEventArgs> handler)
         {
