@@ -27,44 +27,44 @@ namespace App.JunctionGeometry
         {
             // Logs every key before any handling, so Escape and Delete are recorded even when they
             // act on nothing.
-            this.OpenImportDialog(this.FormatWithArg(GetItemById(87132), (object)this.GetKeyCode(e)), CategoryAppender.GetErrorSettings(), Logger.LogLevel.Verbose, ResourceStrings.xhw(85092), GetItemById(87160), 1775);
+            OpenImportDialog(FormatWithArg(GetItemById(87132), (object)GetKeyCode(e)), CategoryAppender.GetErrorSettings(), Logger.LogLevel.Verbose, ResourceStrings.xhw(85092), GetItemById(87160), 1775);
 
             // Escape only clears pending state and does not return, but the Delete check below
             // then exits, so nothing else runs for it.
-            if ((this.GetKeyCode(e) == Keys.Escape))
+            if ((GetKeyCode(e) == Keys.Escape))
             {
                 this.ClearPendingState();
             }
 
-            if ((this.GetKeyCode(e) != Keys.Delete))
+            if ((GetKeyCode(e) != Keys.Delete))
             {
                 return;
             }
 
             // Removal runs first; the single-item checks below read the selection again afterwards
             // and act only on what it then holds.
-            if (this.HasSelectedItems(DataRoot.SelectedItems))
+            if (HasSelectedItems(DataRoot.SelectedItems))
             {
-                this.RemoveSelectedItems(((SelectionSet)(this.GetSelectedItems(DataRoot))).EnumerateItems());
+                this.RemoveSelectedItems(((SelectionSet)(GetSelectedItems(DataRoot))).EnumerateItems());
             }
 
             // Each TryGetSingle succeeds only when exactly one item of that gesture type is
             // selected, so a mixed or multiple selection skips these steps.
-            if (((SelectionSet)(this.GetSelectedItems(DataRoot))).TryGetSingle(out TurnGesture refElement))
+            if (((SelectionSet)(GetSelectedItems(DataRoot))).TryGetSingle(out TurnGesture refElement))
             {
-                this.AddLane((TurnPath)(this.GetArrowData(refElement.CurrentNode())));
+                this.AddLane((TurnPath)(GetArrowData(refElement.CurrentNode())));
             }
 
-            if (((SelectionSet)(this.GetSelectedItems(DataRoot))).TryGetSingle(out CompositeGesture junctionElement))
+            if (((SelectionSet)(GetSelectedItems(DataRoot))).TryGetSingle(out CompositeGesture junctionElement))
             {
-                this.AddPedCrossing((PedCrossing)(this.GetConflictCursor(junctionElement.CurrentNode())));
+                this.AddPedCrossing((PedCrossing)(GetConflictCursor(junctionElement.CurrentNode())));
             }
 
             // Unlike the checks above, this reads DataRoot.SelectedItems directly rather than
             // through GetSelectedItems.
             if (DataRoot.SelectedItems.TryGetSingle(out SelectionGesture geometryElement))
             {
-                this.UpdateLaneGeometry((SignalLane)(this.GetLabelPositions(geometryElement.CurrentNode())));
+                this.UpdateLaneGeometry((SignalLane)(GetLabelPositions(geometryElement.CurrentNode())));
             }
         }
 
@@ -142,7 +142,7 @@ namespace App.JunctionGeometry
             {
                 // The stored zoom is clamped, so a hand-edited or out-of-range value cannot set an
                 // unusable scale; the track bar is then moved to match.
-                ScaleValue = this.ClampZoomFactor(ConvertToDouble(GetXmlElementValue(rn)));
+                ScaleValue = ClampZoomFactor(ConvertToDouble(GetXmlElementValue(rn)));
                 ApplyZoomToTrackBar(ScaleValue);
             }
 
@@ -157,7 +157,7 @@ namespace App.JunctionGeometry
             // The overlay is cleared and the canvas repainted after loading, so the new zoom and
             // anchor take effect.
             this.ClearOverlay();
-            this.InvalidateControl5(canvasControl);
+            InvalidateControl5(canvasControl);
         }
 
         private void OnFormClosingHandler(
@@ -177,7 +177,7 @@ namespace App.JunctionGeometry
         private void ApplyScaleOnShown(object a, System.EventArgs b)
         {
             SetShowJunctionGrid(GetCurrentDocument(), IsButtonChecked(infoState));
-            this.InvalidateControl5(canvasControl);
+            InvalidateControl5(canvasControl);
         }
 
         protected override void Dispose(bool disposing)
@@ -190,7 +190,7 @@ namespace App.JunctionGeometry
 
                 // The MDI parent may not be an EditorForm; its handlers are detached only when it
                 // is.
-                if (this.GetMdiParent3(this) is EditorForm applicationHost)
+                if (GetMdiParent3(this) is EditorForm applicationHost)
                 {
                     applicationHost.RemoveContentChanged(new System.EventHandler<global::Events.FlagEventArgs>(ShiftKeyChanged));
                     applicationHost.RemoveSelectionChanged(new System.EventHandler<StateEventArgs>(HandleNoOpEvent));

@@ -19,7 +19,6 @@ namespace App.JunctionGeometry
     using CrossingCollections;
     using global::Drawing.Transforms;
     using global::Geometry.Sizes;
-    using GraphicsEngine;
     using Collections;
     using Geometry11;
     using Geometry5;
@@ -29,7 +28,7 @@ namespace App.JunctionGeometry
     using JunctionLanes;
     using kv;
     using MdiPinning;
-    using Panels;
+    using global::Panels;
     using Pens2;
     using Rendering3;
     using Routing3;
