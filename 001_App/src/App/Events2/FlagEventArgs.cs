@@ -99,6 +99,11 @@ namespace App.Events2 {
 			ThirtyTwo = 32,
 			SixtyFour = 64,
 			/// <summary>
+			/// Names under which callers raise a bare redraw and a change of the background picture.
+			/// </summary>
+			Redraw = One,
+			Background = Eight,
+			/// <summary>
 			/// All sets the low 16 bits (0xFFFF), a wider range than the seven named bits (1
 			/// through 64, together 127), so every HasFlag method returns true for it.
 			/// </summary>

@@ -266,7 +266,7 @@ namespace App.JunctionGeometry {
                     && ((SelectionSet)GetSelectedItems(DataRoot)).TryGetSingle<CompositeGesture>(out CompositeGesture selected)
                     && ReferenceEquals(GetConflictCursor(hit.CurrentNode()), selected.CurrentNode().GetOwner());
                 if (hit != null) {
-                    JobRunner runner = DataRoot.HasJobRunner() ? (JobRunner)GetConflictGroups(DataRoot) : null;
+                    JobRunner runner = GetConflictGroups(DataRoot) != null ? (JobRunner)GetConflictGroups(DataRoot) : null;
                     return new CursorInfo(
                         (ISpatialItem)hit,
                         (string)null,
@@ -325,7 +325,7 @@ namespace App.JunctionGeometry {
                 return null;
             }
 
-            ImageElement background = DataRoot.GetBackgroundImage();
+            ImageElement background = DataRoot.GetDiagram();
             SegmentEditor calibrator = background?.GetCalibrator();
             PointerGesture handle = calibrator?.HitTest(in mousePoint);
             if (handle != null) {

@@ -12,8 +12,8 @@ using App.Input.Pointer;
 using App.Input.Selection;
 using App.Logging.Engine;
 using Drawing.Transforms;
-using Drawing.Transforms.Scaling;
-using Drawing.Transforms.Translation;
+using global::Drawing.Transforms.Scaling;
+using global::Drawing.Transforms.Translation;
 using Geometry.Vectors;
 using Geometry11;
 using Geometry5;
@@ -50,7 +50,7 @@ namespace App.JunctionGeometry
 			if (image != null && ((ImageElement)image).HasContent())
 			{
 				ClearSelectedItems(GetSelectedItems(DataRoot));
-				((SelectionSet)GetSelectedItems(DataRoot)).AddItem(((SegmentEditor)GetOverlayRegion(DataRoot.GetBackgroundImage())).GetChildren());
+				((SelectionSet)GetSelectedItems(DataRoot)).AddItem(((SegmentEditor)GetOverlayRegion(DataRoot.GetDiagram())).GetChildren());
 			}
 			else
 			{
@@ -71,7 +71,7 @@ namespace App.JunctionGeometry
 
 			SetAllowBackgroundSelection(DataRoot, allowSelection);
 
-			ImageElement image = allowSelection ? DataRoot.GetBackgroundImage() : null;
+			ImageElement image = allowSelection ? DataRoot.GetDiagram() : null;
 			if (image != null && image.HasContent())
 			{
 				ClearSelectedItems(GetSelectedItems(DataRoot));
@@ -250,7 +250,7 @@ namespace App.JunctionGeometry
 				return;
 			}
 
-			DataRoot.DeleteBackgroundImage();
+			DataRoot.ClearDiagram();
 			// View settings are recreated after deleting the image, and the update flags include
 			// Background so listeners refresh that layer too.
 			AppSettingsStore.CreateViewSettings();
@@ -259,7 +259,7 @@ namespace App.JunctionGeometry
 
 		private void OnCloseDocumentRequested(object sender, EventArgs e)
 		{
-			ImageElement image = DataRoot.GetBackgroundImage();
+			ImageElement image = DataRoot.GetDiagram();
 			// Without an image with content a message is shown instead of the preview.
 			if (image == null || !image.HasContent())
 			{
@@ -445,7 +445,7 @@ namespace App.JunctionGeometry
 			{
 				value = GetTrackBarMaximum(ReadAagState(scaleBar));
 			}
-			if (value < GetTrackBarMinimum(((TrackBarHost)scaleBar).TrackBar()))
+			if (value < GetTrackBarMinimum(((TrackBarHost)scaleBar).TrackBar))
 			{
 				value = ((TrackBar)ReadAagState(scaleBar)).Minimum;
 			}

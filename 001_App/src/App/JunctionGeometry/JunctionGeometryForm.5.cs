@@ -118,7 +118,7 @@ namespace App.JunctionGeometry
 
             // The host or its track bar may not exist yet, so the slider is only touched once both
             // are present.
-            if (opacitySlider != null && ((TrackBarHost)opacitySlider).TrackBar() != null)
+            if (opacitySlider != null && ((TrackBarHost)opacitySlider).TrackBar != null)
             {
                 SetToolStripItemEnabled(opacitySlider, DataRoot?.GetDiagram()?.HasContent() ?? false);
             }
@@ -129,7 +129,7 @@ namespace App.JunctionGeometry
             XElement result = base.GetFormSettingsAsXML();
             // Zoom is written with the invariant culture so the saved text reads back the same
             // under any regional format.
-            result.Add(new XElement(ToXName6(ResourceStrings.xhw(50752)), ScaleValue.ToString(GetInvariantCulture())));
+            result.Add(new XElement((XName)ToXName6(ResourceStrings.xhw(50752)), ScaleValue.ToString((IFormatProvider)GetInvariantCulture())));
             AddXmlNode(result, ConvertValue(LayoutSettings, GetItemById(87218)));
             return result;
         }

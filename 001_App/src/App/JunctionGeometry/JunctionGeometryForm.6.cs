@@ -68,7 +68,7 @@ namespace App.JunctionGeometry
 
         internal static object ReadAagState(object host)
         {
-            return ((ToolStripHosts.TrackBarHost)host).TrackBar();
+            return ((ToolStripHosts.TrackBarHost)host).TrackBar;
         }
 
         /// <summary>
@@ -176,7 +176,7 @@ namespace App.JunctionGeometry
 
         internal static object GetActiveProject()
         {
-            return LogAppenders.CategoryAppender.GetWarningSettings();
+            return jr.CategoryAppender.GetWarningSettings();
         }
 
         internal static App.Events2.FlagEventArgs.ChangeFlags GetRoadState(object args)
@@ -228,7 +228,7 @@ namespace App.JunctionGeometry
 
         internal static void ApplyItemUpdate(object renderer, object transforms)
         {
-            ((Rendering3.RendererBase)renderer).BindHost((Drawing.Transforms.TransformStack)transforms);
+            ((Rendering3.RendererBase)renderer).BindHost((global::Drawing.Transforms.TransformStack)transforms);
         }
 
         internal static void ResetItemState(object renderer)
@@ -243,7 +243,7 @@ namespace App.JunctionGeometry
 
         internal static void PaintWithWidth(object painter, object renderer, float width)
         {
-            Layout.GridPainter.DrawGrid(painter, renderer, width);
+            global::Layout.GridPainter.DrawGrid(painter, renderer, width);
         }
 
         internal static object GetSelectedItems(object analyzer)
@@ -273,7 +273,7 @@ namespace App.JunctionGeometry
 
         internal static void DrawTurnOutline(object painter, Geometry11.DoubleRectangle bounds, double spacing, System.Drawing.Color colour)
         {
-            Layout.GridPainter.DrawGridLines(painter, bounds, spacing, colour);
+            global::Layout.GridPainter.DrawGridLines(painter, bounds, spacing, colour);
         }
 
         internal static System.Drawing.Color GetTransparentColor2()
@@ -396,7 +396,7 @@ namespace App.JunctionGeometry
 
         internal static object GetPhaseConflicts(object manager)
         {
-            return ((Conflicts.Manager.PhaseConflictManager)manager).GetConflictModel();
+            return ((global::Conflicts.Manager.PhaseConflictManager)manager).GetConflictModel();
         }
 
         internal static System.Drawing.Color GetLosingRightOfWayHighlightColour(object settings)
@@ -431,7 +431,7 @@ namespace App.JunctionGeometry
 
         internal static object GetPhaseConflictOverrides(object manager)
         {
-            return ((Conflicts.Manager.PhaseConflictManager)manager).PhaseConflictOverrides;
+            return ((global::Conflicts.Manager.PhaseConflictManager)manager).PhaseConflictOverrides;
         }
 
         internal static bool IsCrossingEnabled(object phase)
@@ -561,7 +561,7 @@ namespace App.JunctionGeometry
 
         internal static void ApplyItemUpdateFor(object renderer, object transforms)
         {
-            ((Rendering3.RendererBase)renderer).RebindHost((Drawing.Transforms.TransformStack)transforms);
+            ((Rendering3.RendererBase)renderer).RebindHost((global::Drawing.Transforms.TransformStack)transforms);
         }
 
         internal static bool GetShowBackgroundCalibrationLine(object settings)
@@ -586,7 +586,7 @@ namespace App.JunctionGeometry
 
         internal static void DrawOutline(object painter, Geometry11.DoubleRectangle bounds)
         {
-            Layout.GridPainter.DrawLabels(painter, bounds);
+            global::Layout.GridPainter.DrawLabels(painter, bounds);
         }
 
         internal static void CommitItem(object renderer)
@@ -688,7 +688,7 @@ namespace App.JunctionGeometry
 
         internal static object GetToolbarItems(object tool)
         {
-            return ((App.Editor.SelectionTools.SelectionTool)tool).Selection();
+            return ((App.Editor.SelectionTools.SelectionTool)tool).Selection;
         }
 
         internal static void ShowDropDownAt(object dropDown, object control, System.Drawing.Point location)
@@ -1122,7 +1122,7 @@ namespace App.JunctionGeometry
 
         internal static void ApplyRule(object transforms, object operation)
         {
-            ((Drawing.Transforms.TransformStack)transforms).Append((Drawing.Transforms.Operations.TransformOperation)operation);
+            ((global::Drawing.Transforms.TransformStack)transforms).Append((global::Drawing.Transforms.Operations.TransformOperation)operation);
         }
 
         internal static object GetRotateValue(object tool)
@@ -1132,12 +1132,12 @@ namespace App.JunctionGeometry
 
         internal static bool IsCommandAvailable(object args)
         {
-            return ((Events.FlagEventArgs)args).GetValue();
+            return ((global::Events.FlagEventArgs)args).GetValue();
         }
 
         internal static object GetActiveWorkspace()
         {
-            return LogAppenders.CategoryAppender.GetErrorSettings();
+            return jr.CategoryAppender.GetErrorSettings();
         }
 
         internal static System.Windows.Forms.Keys GetKeyCode(object args)
@@ -1544,17 +1544,17 @@ namespace App.JunctionGeometry
 
         internal static void AddAagHandler(object host, object handler)
         {
-            ((ToolStripHosts.TrackBarHost)host).AddValueChanged((EventHandler)handler);
+            ((ToolStripHosts.TrackBarHost)host).ValueChanged += (EventHandler)handler;
         }
 
         internal static void RemoveAagHandler(object host, object handler)
         {
-            ((ToolStripHosts.TrackBarHost)host).AddValueCommitted((EventHandler)handler);
+            ((ToolStripHosts.TrackBarHost)host).ValueCommitted += (EventHandler)handler;
         }
 
         internal static void SetAagFlag(object host, bool value)
         {
-            ((ToolStripHosts.TrackBarHost)host).SetDragging(value);
+            ((ToolStripHosts.TrackBarHost)host).IsDragging = value;
         }
 
         internal static void SetToolStripItemFont(object item, object font)

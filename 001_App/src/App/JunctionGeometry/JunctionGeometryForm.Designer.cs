@@ -263,8 +263,8 @@ namespace App.JunctionGeometry
             SetToolStripItemName(scaleBar, GetItemById(89058));
             SetToolStripItemSize(scaleBar, new Size(100, 22));
             SetToolStripItemToolTip(scaleBar, ResourceStrings.GetString(89092));
-            scaleBar.SetDragging(false);
-            scaleBar.AddValueChanged(new EventHandler(OnZoomSliderChanged));
+            scaleBar.IsDragging = false;
+            scaleBar.ValueChanged += new EventHandler(OnZoomSliderChanged);
 
             canvasControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             canvasControl.BackColor = SystemColors.Window;
@@ -484,7 +484,7 @@ namespace App.JunctionGeometry
             opacitySlider.Name = ResourceStrings.GetString(91596);
             opacitySlider.Size = new Size(104, 22);
             opacitySlider.ToolTipText = (string)GetItemById(91546);
-            opacitySlider.SetDragging(false);
+            opacitySlider.IsDragging = false;
             AddAagHandler(opacitySlider, new EventHandler(OnOpacitySliderChanged));
             RemoveAagHandler(opacitySlider, new EventHandler(ExportShapeName));
 
@@ -515,7 +515,7 @@ namespace App.JunctionGeometry
             SetToolStripItemToolTip(geometryOpacitySlider, GetItemById(91770));
             SetAagFlag(geometryOpacitySlider, false);
             AddAagHandler(geometryOpacitySlider, new EventHandler(OnGeometryOpacityChanged));
-            geometryOpacitySlider.AddValueCommitted(new EventHandler(ExportGeometryOpacity));
+            geometryOpacitySlider.ValueCommitted += new EventHandler(ExportGeometryOpacity);
 
             SetToolStripItemAutoToolTip(geometryOpacityTextBox, true);
             SetToolStripItemBackColor(geometryOpacityTextBox, GetSystemControlColor());

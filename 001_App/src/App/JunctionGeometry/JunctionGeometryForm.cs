@@ -29,6 +29,7 @@ namespace App.JunctionGeometry
     using kv;
     using MdiPinning;
     using global::Panels;
+    using PedestrianCrossings;
     using Pens2;
     using Rendering3;
     using Routing3;
@@ -163,28 +164,28 @@ namespace App.JunctionGeometry
             // converted values of 5000 and 25000, with ticks every 2500.
             SetPinned(false);
 
-            ((TrackBarHost)opacitySlider).TrackBar().Maximum = 10000;
-            ((TrackBarHost)opacitySlider).TrackBar().Minimum = 0;
-            ((TrackBarHost)opacitySlider).TrackBar().TickFrequency = 1000;
-            ((TrackBarHost)opacitySlider).TrackBar().SmallChange = 100;
-            ((TrackBarHost)opacitySlider).TrackBar().LargeChange = 1000;
-            ((TrackBarHost)opacitySlider).TrackBar().BackColor = ProfessionalColors.ToolStripGradientBegin;
+            ((TrackBarHost)opacitySlider).TrackBar.Maximum = 10000;
+            ((TrackBarHost)opacitySlider).TrackBar.Minimum = 0;
+            ((TrackBarHost)opacitySlider).TrackBar.TickFrequency = 1000;
+            ((TrackBarHost)opacitySlider).TrackBar.SmallChange = 100;
+            ((TrackBarHost)opacitySlider).TrackBar.LargeChange = 1000;
+            ((TrackBarHost)opacitySlider).TrackBar.BackColor = ProfessionalColors.ToolStripGradientBegin;
             ((ToolStripItem)opacitySlider).BackColor = ProfessionalColors.ToolStripGradientBegin;
 
-            ((TrackBarHost)geometryOpacitySlider).TrackBar().Maximum = 10000;
-            ((TrackBarHost)geometryOpacitySlider).TrackBar().Minimum = 0;
-            ((TrackBarHost)geometryOpacitySlider).TrackBar().TickFrequency = 1000;
-            ((TrackBarHost)geometryOpacitySlider).TrackBar().SmallChange = 100;
-            ((TrackBarHost)geometryOpacitySlider).TrackBar().LargeChange = 1000;
-            ((TrackBarHost)geometryOpacitySlider).TrackBar().BackColor = ProfessionalColors.ToolStripGradientBegin;
+            ((TrackBarHost)geometryOpacitySlider).TrackBar.Maximum = 10000;
+            ((TrackBarHost)geometryOpacitySlider).TrackBar.Minimum = 0;
+            ((TrackBarHost)geometryOpacitySlider).TrackBar.TickFrequency = 1000;
+            ((TrackBarHost)geometryOpacitySlider).TrackBar.SmallChange = 100;
+            ((TrackBarHost)geometryOpacitySlider).TrackBar.LargeChange = 1000;
+            ((TrackBarHost)geometryOpacitySlider).TrackBar.BackColor = ProfessionalColors.ToolStripGradientBegin;
             ((ToolStripItem)geometryOpacitySlider).BackColor = ProfessionalColors.ToolStripGradientBegin;
 
-            ((TrackBarHost)scaleBar).TrackBar().Minimum = ConvertToInt(5000d);
-            ((TrackBarHost)scaleBar).TrackBar().Maximum = ConvertToInt(25000d);
-            ((TrackBarHost)scaleBar).TrackBar().TickFrequency = 2500;
-            ((TrackBarHost)scaleBar).TrackBar().SmallChange = 1000;
-            ((TrackBarHost)scaleBar).TrackBar().LargeChange = 2500;
-            ((TrackBarHost)scaleBar).TrackBar().BackColor = ProfessionalColors.ToolStripGradientBegin;
+            ((TrackBarHost)scaleBar).TrackBar.Minimum = ConvertToInt(5000d);
+            ((TrackBarHost)scaleBar).TrackBar.Maximum = ConvertToInt(25000d);
+            ((TrackBarHost)scaleBar).TrackBar.TickFrequency = 2500;
+            ((TrackBarHost)scaleBar).TrackBar.SmallChange = 1000;
+            ((TrackBarHost)scaleBar).TrackBar.LargeChange = 2500;
+            ((TrackBarHost)scaleBar).TrackBar.BackColor = ProfessionalColors.ToolStripGradientBegin;
             ((ToolStripItem)scaleBar).BackColor = ProfessionalColors.ToolStripGradientBegin;
 
             // The stored scale is converted before it is pushed to the zoom slider, so the slider
