@@ -12,7 +12,7 @@ using System.Collections.Generic;
 
 namespace Resources3
 {
-	internal static class ResourceStrings
+	internal static partial class ResourceStrings
 	{
 		private static readonly Dictionary<int, string> shaped = new Dictionary<int, string>
 		{
@@ -59,7 +59,7 @@ namespace Resources3
 
 namespace qe
 {
-	internal static class ResourceStrings
+	internal static partial class ResourceStrings
 	{
 		public static void xhr() => Resources3.ResourceStrings.xhr();
 
