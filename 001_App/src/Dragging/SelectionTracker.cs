@@ -75,7 +75,7 @@ namespace Dragging {
                 // An undo step is recorded only if the segment differs from its starting copy; an
                 // unchanged drag just closes any open cancellable operation, leaving no empty undo
                 // entry.
-                if (originalSegment != (Geometry10.LineSegment)segment.CloneSegment()) {
+                if (!originalSegment.Equals((Geometry10.LineSegment)segment.CloneSegment())) {
                     undoManager.CreateUndoCheckpoint((string)Resources3.ResourceStrings.GetString(92982));
                     target = new App.Events2.FlagEventArgs(App.Events2.FlagEventArgs.GetFlagEight());
                 } else if (undoManager.HasPendingOperation()) {

@@ -107,7 +107,7 @@ namespace App.Editor.LaneTools
             {
                 // An undo checkpoint is recorded only when the geometry differs from the starting
                 // copy; an unchanged lane just closes any pending operation.
-                if (originalGeometry != (LineSegment)lane.GetGeometry())
+                if (!originalGeometry.Equals((LineSegment)lane.GetGeometry()))
                 {
                     AppSettingsStore.GetViewSettings().CreateUndoCheckpoint(
                         string.Format(ResourceStrings.GetString(93326), lane.LaneNum));
