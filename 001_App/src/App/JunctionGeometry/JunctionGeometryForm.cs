@@ -208,7 +208,7 @@ namespace App.JunctionGeometry
 
         public ConflictAnalyzer DataRoot => (ConflictAnalyzer)GetDataRoot8();
 
-        public override string FormName => "quickGreen";
+        public override string FormName => Resources3.ResourceStrings.xhw(49694);
 
         #endregion
 
