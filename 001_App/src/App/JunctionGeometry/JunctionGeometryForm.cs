@@ -138,8 +138,8 @@ namespace App.JunctionGeometry
 
             drawDevice = GraphicsSystem.GetRenderer();
 
-            // The renderer's image slot is sized from the canvas client area at construction time
-            // and is not re-sized in this code.
+            // The renderer's image slot is sized from the canvas client area at construction time;
+            // the paint makes it anew when the canvas size changes.
             DoubleSize canvasSize = (DoubleSize)GetClientRectangle(canvasControl).Size;
             canvasDpi = drawDevice.AddImage(in canvasSize);
 
@@ -313,6 +313,15 @@ namespace App.JunctionGeometry
         /// </summary>
         private void DrawJunction(TransformStack o, Rectangle woPort)
         {
+            // The geometry layer follows the canvas size, so after a resize it is made anew.
+            DoubleSize canvasSize = (DoubleSize)woPort.Size;
+            DoubleSize layerSize = drawDevice.GetImageSize(canvasDpi).Value.GetImageSize();
+            if (layerSize.Width != canvasSize.Width || layerSize.Height != canvasSize.Height)
+            {
+                drawDevice.ReleaseImage(canvasDpi);
+                canvasDpi = drawDevice.AddImage(in canvasSize);
+            }
+
             JunctionDrawSettings settings = (JunctionDrawSettings)GetCurrentDocument();
             SelectionSet selection = (SelectionSet)GetSelectedItems(DataRoot);
             ImageElement diagram = (ImageElement)GetSelectionSnapshot(DataRoot);
@@ -450,10 +459,6 @@ namespace App.JunctionGeometry
         //--------------------------------------//
         private void OnLayoutChanged(object sender, EventArgs e)
         {
-            // The geometry layer is made anew at the canvas's new size.
-            drawDevice.ReleaseImage(canvasDpi);
-            DoubleSize canvasSize = (DoubleSize)GetClientRectangle(canvasControl).Size;
-            canvasDpi = drawDevice.AddImage(in canvasSize);
             InvalidateControl5(canvasControl);
         }
 
