@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
-using GraphicsEngine;
+using kv;
 using Bootstrap;
 using Resources3;
 using Utilities;

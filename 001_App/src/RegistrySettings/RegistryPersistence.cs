@@ -9,7 +9,7 @@ using Configuration;
 using Junction.Drawing;
 using JunctionDefaults;
 using PedestrianCrossings;
-using GraphicsEngine;
+using kv;
 using qe;
 using quickGreen;
 

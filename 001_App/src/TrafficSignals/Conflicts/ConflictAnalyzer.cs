@@ -13,7 +13,7 @@ using CrossingLanes;
 using Geometry11;
 using Geometry9;
 using Jobs;
-using GraphicsEngine;
+using kv;
 using LaneCrossings;
 using LaneKeys;
 using LayerCollections;
