@@ -59,7 +59,7 @@ namespace Resources3
 
 namespace qe
 {
-	internal static class ResourceStrings
+	internal static partial class ResourceStrings
 	{
 		public static void xhr() => Resources3.ResourceStrings.xhr();
 
