@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using LicenceDialogs;
 using Licensing6;
-using Strings = Resources3.ResourceStrings;
+using StringTable = Resources3.ResourceStrings;
 using Logging;
 using my;
 using Xunit;
@@ -63,7 +63,7 @@ namespace Tests.Licensing
 			}
 
 			string detailed = activation.GetActivationClient().BuildDetailedStatusText(activation);
-			Assert.Equal(detailed.Replace(Strings.xhw(53078), Environment.NewLine), report);
+			Assert.Equal(detailed.Replace(StringTable.xhw(53078), Environment.NewLine), report);
 			Assert.NotEqual("", report);
 		}
 
