@@ -14,7 +14,7 @@ namespace Reporting3
 {
     public abstract class DocumentBuilder
     {
-        private Document document;
+        private MigraDocCore.DocumentObjectModel.Document document;
 
         private float contentWidth;
         private readonly object renderer;
@@ -41,7 +41,7 @@ namespace Reporting3
 
         private void InitializeDocument()
         {
-            document = new Document();
+            document = new MigraDocCore.DocumentObjectModel.Document();
 
             document.Info.Subject = ResourceStrings.xhw(64992);
             document.Info.Author = ResourceStrings.xhw(33286);

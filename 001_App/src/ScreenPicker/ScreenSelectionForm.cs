@@ -277,6 +277,12 @@ namespace ScreenPicker
             private readonly int index;
             private readonly Screen screen;
 
+            public ScreenItem(int index, Screen screen)
+            {
+                this.index = index;
+                this.screen = screen;
+            }
+
             public int Index
             {
                 get { return index; }

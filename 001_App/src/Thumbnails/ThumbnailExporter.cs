@@ -34,9 +34,15 @@ namespace Thumbnails
             analyzer = conflictAnalyzer;
         }
 
-        public string Caption => ResourceStrings.xhw(64786);
+        public string Caption()
+        {
+            return ResourceStrings.xhw(64786);
+        }
 
-        public ReportSectionKind Section => ReportSectionKind.JunctionDiagram;
+        public ReportSectionKind Section()
+        {
+            return ReportSectionKind.JunctionDiagram;
+        }
 
         public void Render(DocumentBuilder builder)
         {

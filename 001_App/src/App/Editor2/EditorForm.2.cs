@@ -305,7 +305,7 @@ namespace App.Editor2
             ScreenPicker.ScreenSelectionForm picker = new ScreenPicker.ScreenSelectionForm();
             if ((picker.ShowDialog(this) == System.Windows.Forms.DialogResult.OK))
             {
-                this.LaunchExternalViewer(picker.CurrentIndex());
+                this.LaunchExternalViewer(picker.CurrentIndex);
             }
         }
         

@@ -26,7 +26,7 @@ using Splines;
 using TrafficSignals;
 using TurningMovements;
 using TurnPaths;
-using UserInterface;
+//using UserInterface;
 
 namespace App.Editor2
 {
@@ -71,6 +71,22 @@ namespace App.Editor2
             AddContentItem(GetSelectedItems(DataRoot), bl.GetApproach());
             CreateUndoCheckpoint3(GetWindowLayout(), string.Format((string)GetResourceById(16040), (object)bl.LaneNum));
             UpdateViewData(DataRoot, this, new FlagEventArgs(FlagEventArgs.GetFlagFour() | CreateDefaultSetting()));
+        }
+
+        /// <summary>
+        /// Lanes menu: a new lane in the middle of the geometry window.
+        /// </summary>
+        private void OnPasteClick(object a, System.EventArgs b)
+        {
+            ((App.JunctionGeometry.JunctionGeometryForm)ActiveDocument).AddLaneAt(GetJunctionBounds(ActiveDocument).GetCenter());
+        }
+
+        /// <summary>
+        /// Crossings menu: a new pedestrian crossing in the middle of the geometry window.
+        /// </summary>
+        private void OnPropertiesClick(object a, System.EventArgs b)
+        {
+            ((App.JunctionGeometry.JunctionGeometryForm)ActiveDocument).AddCrossingAt(GetJunctionBounds(ActiveDocument).GetCenter());
         }
 
         private void OnResetLayoutClick(object a, System.EventArgs b)
@@ -421,7 +437,7 @@ namespace App.Editor2
                 dragOperationToSimulate.OnMouseMove( in interPoint );
                 // The view is refreshed only when the tool has a pending change. Events are pumped
                 // on every step so the redraw shows up during the loop.
-                if ( dragOperationToSimulate.PendingChange() != null )
+                if ( dragOperationToSimulate.Target() != null )
                     UpdateViewData( DataRoot, this, GetHiddenValue( dragOperationToSimulate ) );
                 ProcessWindowsEvents();
                 // Carrying the point forward makes the next nudge relative to it.

@@ -144,7 +144,7 @@ namespace App.Editor2
             SetItemEnabled(CloseMenuItem, DataRoot != null);
             // DataRoot is tested first so the geometry lookup never runs without a loaded
             // junction.
-            SetItemEnabled(CheckRulesItem, DataRoot != null && !GetLaneGeometry(DataRoot.JunctionGeometry).qcl());
+            SetItemEnabled(CheckRulesItem, DataRoot != null && !GetLaneGeometry(DataRoot.JunctionGeometry).IsEmpty());
             SetItemEnabled(OpenMenuItem, DataRoot != null);
 
             // Undo and redo items are only touched when a window layout exists; otherwise they
@@ -185,8 +185,8 @@ namespace App.Editor2
 
             SetItemEnabled(ExportImageItem, DataRoot != null && ActiveDocument != null);
             SetItemEnabled(PrintPreviewItem, DataRoot != null && ActiveDocument != null);
-            SetItemEnabled(AlignMenuItem, DataRoot != null && ActiveDocument != null && !GetLaneGeometry(GetJunctionGeometry(DataRoot)).qcl());
-            SetItemEnabled(DistributeMenuItem, DataRoot != null && ActiveDocument != null && !GetGeometryLink(DataRoot).qcl());
+            SetItemEnabled(AlignMenuItem, DataRoot != null && ActiveDocument != null && !GetLaneGeometry(GetJunctionGeometry(DataRoot)).IsEmpty());
+            SetItemEnabled(DistributeMenuItem, DataRoot != null && ActiveDocument != null && !GetGeometryLink(DataRoot).IsEmpty());
             ((ToolStripItem)MirrorMenuItem).Enabled = DataRoot != null && ActiveDocument != null;
             SetItemEnabled(LockMenuItem, DataRoot != null && ActiveDocument != null);
             ((ToolStripItem)UnlockMenuItem).Enabled = DataRoot != null && ActiveDocument != null;
@@ -203,14 +203,14 @@ namespace App.Editor2
 
             // These commands depend on the kind of gestures in the current selection, not just on
             // a loaded junction.
-            SetItemEnabled(SelectAllMenuItem, ActiveDocument != null && DataRoot != null && DataRoot.SelectedItems.ivb<SelectionGesture>());
-            SetItemEnabled(ViewMenuItem2, ActiveDocument != null && DataRoot != null && DataRoot.SelectedItems.ivb<SelectionGesture>());
+            SetItemEnabled(SelectAllMenuItem, ActiveDocument != null && DataRoot != null && DataRoot.SelectedItems.IsOfType<SelectionGesture>());
+            SetItemEnabled(ViewMenuItem2, ActiveDocument != null && DataRoot != null && DataRoot.SelectedItems.IsOfType<SelectionGesture>());
             SetItemEnabled(PrintMenuItem, DataRoot != null);
             ((ToolStripItem)CopyMenuItem).Enabled = DataRoot != null;
 
             ((ToolStripItem)PropertiesMenuItem).Enabled = (ActiveDocument != null || MenuService != null) && DataRoot?.GetDiagram()?.HasContent() == true;
-            SetItemEnabled(DeleteMenuItem, (ActiveDocument != null || MenuService != null) && DataRoot != null && DataRoot.SelectedItems.ive<CompositeGesture>());
-            SetItemEnabled(ValidateMenuItem, (ActiveDocument != null || MenuService != null) && DataRoot != null && DataRoot.SelectedItems.ive<CompositeGesture>());
+            SetItemEnabled(DeleteMenuItem, (ActiveDocument != null || MenuService != null) && DataRoot != null && DataRoot.SelectedItems.ContainsType<CompositeGesture>());
+            SetItemEnabled(ValidateMenuItem, (ActiveDocument != null || MenuService != null) && DataRoot != null && DataRoot.SelectedItems.ContainsType<CompositeGesture>());
 
             SetItemEnabled(UndoMenuItem, DataRoot != null);
             ((ToolStripItem)RedoMenuItem).Enabled = DataRoot != null;

@@ -26,7 +26,7 @@ namespace App.Editor2
     using d;
     using FormSettings;
     using FormSettings2;
-    using Geometry.Vectors;
+    using global::Geometry.Vectors;
     using Geometry11;
     using Geometry5;
     using Geometry9;
@@ -1045,7 +1045,7 @@ namespace App.Editor2
 
         internal static object GetHiddenValue(object tool)
         {
-            return ((MouseTool)tool).GetHiddenValue();
+            return ((MouseTool)tool).Target();
         }
 
         /// <summary>

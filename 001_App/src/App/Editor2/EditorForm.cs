@@ -39,7 +39,7 @@ namespace App.Editor2 {
         private System.Windows.Forms.OpenFileDialog OpenDialog;
         private System.Windows.Forms.SaveFileDialog SaveDialog;
         private System.Windows.Forms.ToolStripMenuItem ToolsMenuItem;
-        private BorderedStatusLabel ExportMenuItem;
+        private StatusBar.BorderedStatusLabel ExportMenuItem;
         private System.Windows.Forms.ToolStripMenuItem SelectAllMenuItem;
         private System.Windows.Forms.ToolStripMenuItem PrintMenuItem;
         private System.Windows.Forms.ToolStripMenuItem DeleteMenuItem;

@@ -99,9 +99,13 @@ namespace App.Events2 {
 			ThirtyTwo = 32,
 			SixtyFour = 64,
 			/// <summary>
-			/// Names under which callers raise a bare redraw and a change of the background picture.
+			/// Names under which callers raise a bare redraw (of the view or its layout) and a
+			/// change of the background picture.
 			/// </summary>
 			Redraw = One,
+			FlagOne = One,
+			View = One,
+			Layout = One,
 			Background = Eight,
 			/// <summary>
 			/// All sets the low 16 bits (0xFFFF), a wider range than the seven named bits (1

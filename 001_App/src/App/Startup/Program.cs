@@ -17,7 +17,7 @@ namespace App.Startup {
 	using kv;
 	using Licensing;
 	using RegistrySettings;
-	using Resources2;
+	using global::Resources2;
 	using Resources3;
 
 	/// <summary>
@@ -159,7 +159,7 @@ namespace App.Startup {
 			// Settings are applied only when Load returns an element and TryLoad also succeeds.
 			if (settingsElement != null) {
 				if (settingsFile.TryLoad()) {
-					new DebugSettingsLoader().ApplySettings(settingsElement);
+					new DebugSettingsLoader().readDebuggingPreferences(settingsElement);
 				}
 			}
 		}

@@ -1,7 +1,7 @@
 using App.Dialogs2;
 using App.Dpi;
 
-namespace Dialogs3
+namespace App.Dialogs3
 {
 	/// <summary>
 	/// The notice shown at start when the process does not run with the DPI awareness that the
