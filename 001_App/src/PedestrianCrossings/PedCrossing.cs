@@ -267,7 +267,9 @@ namespace PedestrianCrossings
             [Description("To Halfway between Nearest and Furthest Stud Lines")]
             ToCentreLine = 0,
             [Description("To Furthest Stud Line")]
-            ToFurthestEdge = 1
+            ToFurthestEdge = 1,
+            [Description("To Nearest Stud Line")]
+            ToNearestEdge = 2
         }
     }
 }

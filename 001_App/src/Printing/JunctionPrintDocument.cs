@@ -16,6 +16,7 @@ using Geometry11;
 using Geometry5;
 using Geometry9;
 using Host;
+using kv;
 using ProjectInfo;
 using Junction.Drawing;
 using Resources3;

@@ -7,7 +7,7 @@ namespace Reporting
 {
     /// <summary>
     /// Report for one junction design: the constructor builds shared headers and footers,
-    /// BuildContent adds the chosen sections, and TitleFragment builds the cover page.
+    /// BuildContent adds the chosen sections, and GetReportSection builds the cover page.
     /// </summary>
     public class JunctionReport : Reporting3.DocumentBuilder
     {
@@ -147,7 +147,7 @@ namespace Reporting
         /// <summary>
         /// The cover page is laid out in the landscape section.
         /// </summary>
-        public override ReportSections.IReportSection TitleFragment()
+        public override ReportSections.IReportSection GetReportSection()
         {
             TrafficSignals.Conflicts.ConflictAnalyzer analyzer = (TrafficSignals.Conflicts.ConflictAnalyzer)DataSource;
             Reports.CoverSectionBuilder titleRenderer = new Reports.CoverSectionBuilder((MigraDocCore.DocumentObjectModel.Section)this.LandscapeSection);

@@ -14,7 +14,7 @@ namespace Reporting3
 {
     public abstract class DocumentBuilder
     {
-        private Document document;
+        private MigraDocCore.DocumentObjectModel.Document document;
 
         private float contentWidth;
         private readonly object renderer;
@@ -41,7 +41,7 @@ namespace Reporting3
 
         private void InitializeDocument()
         {
-            document = new Document();
+            document = new MigraDocCore.DocumentObjectModel.Document();
 
             document.Info.Subject = ResourceStrings.xhw(64992);
             document.Info.Author = ResourceStrings.xhw(33286);
@@ -346,7 +346,8 @@ namespace Reporting3
         public void AddImage2(string fileName, int pixelWidth, int pixelHeight, float dpiX, float dpiY)
         {
             Section section = document.LastSection;
-            Image image = section.AddImage(fileName);
+            MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes.ImageSource.ImageSourceImpl ??= new PdfSharpCore.Utils.ImageSharpImageSource<SixLabors.ImageSharp.PixelFormats.Rgba32>();
+            Image image = section.AddImage(MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes.ImageSource.FromFile(fileName));
             image.LockAspectRatio = true;
 
             double num1 = pixelWidth / dpiX;

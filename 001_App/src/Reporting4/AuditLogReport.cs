@@ -29,7 +29,7 @@ namespace Reporting4 {
             // Keep-with-next is set before either branch, so it applies to the note as well as the
             // table.
             builder.SetKeepWithNext(true);
-            int count = this.layers.bfl();
+            int count = this.layers.Count;
             // An empty log gets a single note and no table, so no header-only table is rendered.
             if ((count == 0)) {
                 builder.AddParagraph2(Resources3.ResourceStrings.xhw(65208));
@@ -54,10 +54,10 @@ namespace Reporting4 {
             try {
                 for (; enumerator.MoveNext(); row = (row + 1)) {
                     Layers.Layer layer = enumerator.Current;
-                    ((Tables2.Table2.Cell2)(table.GetCell(0, (row + 1)))).SetText(layer.bex().ToString());
-                    ((Tables2.Table2.Cell2)(table.GetCell(1, (row + 1)))).SetText(layer.bfa());
-                    ((Tables2.Table2.Cell2)(table.GetCell(2, (row + 1)))).SetText(layer.bfc());
-                    ((Tables2.Table2.Cell2)(table.GetCell(3, (row + 1)))).SetText(layer.bey());
+                    ((Tables2.Table2.Cell2)(table.GetCell(0, (row + 1)))).SetText(layer.Index.ToString());
+                    ((Tables2.Table2.Cell2)(table.GetCell(1, (row + 1)))).SetText(layer.Station);
+                    ((Tables2.Table2.Cell2)(table.GetCell(2, (row + 1)))).SetText(layer.Signal);
+                    ((Tables2.Table2.Cell2)(table.GetCell(3, (row + 1)))).SetText(layer.Id);
                 }
             }
             finally {

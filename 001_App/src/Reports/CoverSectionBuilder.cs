@@ -217,7 +217,7 @@ public void Render (Reporting3.DocumentBuilder builder)
 	
 	table.Style = Resources3.ResourceStrings.xhw(64296) ;
   // A light grey fill of 240,240,240 marks the details table off from the project table above.
-  table.Shading.Color = MigraDocCore.DocumentObjectModel.Color.FromRgb (240,240,240);
+  table.Shading.Color = new MigraDocCore.DocumentObjectModel.Color (240,240,240);
   table.AddColumn (builder.GetContentWidth () * 0.25) ;
 	table.AddColumn (builder.GetContentWidth () * 0.75) ;
 	

@@ -124,7 +124,7 @@ namespace Reports2
                     // The phase intergreen replaces the default cell text only when the evaluation
                     // succeeds; otherwise the default text stays.
                     var hasPhaseIntergreen = conflictManager.TryEvaluatePhaseConflict(fromPhase, toPhase, out var phaseIntergreen, out _, out _);
-                    var noteText = conflictManager.PhaseConflictNotes.loo(pair);
+                    var noteText = conflictManager.PhaseConflictNotes.GetNoteText(pair);
                     var conflictOverride = conflictManager.PhaseConflictOverrides.FindOverride(pair);
 
                     // addNote decides whether the pair gets a row in the notes table; hasNote only

@@ -34,9 +34,9 @@ namespace Thumbnails
             analyzer = conflictAnalyzer;
         }
 
-        public string Caption => ResourceStrings.xhw(64786);
+        public string Caption() => ResourceStrings.xhw(64786);
 
-        public ReportSectionKind Section => ReportSectionKind.JunctionDiagram;
+        public ReportSectionKind Section() => ReportSectionKind.JunctionDiagram;
 
         public void Render(DocumentBuilder builder)
         {

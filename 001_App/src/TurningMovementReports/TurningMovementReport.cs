@@ -57,7 +57,7 @@ namespace TurningMovementReports
             // enumerated.
             Table2 table = new Table2(columnCount, ((ConnectionRegistry)this.junction).ConnectionCount() + 1);
             table.SetShown(true);
-            table.GetRow(0).gpj(true);
+            table.GetRow(0).SetVisible(true);
             for (int o = 0; o < columnCount; o++)
             {
                 table.GetColumn(o).SetAlignment(ParagraphAlignment.Center);
