@@ -97,6 +97,11 @@ namespace PrintLayout {
       else
         rbPortrait.Checked = true;
 
+      if (_drwDocument.IncludeBackgroundInAutoJunctionCentring)
+        rbCentreIncludingBackground.Checked = true;
+      else
+        rbCentreJunctionOnly.Checked = true;
+
       ppcPreview.InvalidatePreview();
       }
 
@@ -114,6 +119,7 @@ namespace PrintLayout {
       settings.XPrintOffset = _drwDocument.GetPrintOffset().GetX();
       settings.YPrintOffset = _drwDocument.GetPrintOffset().GetY();
       settings.TitleBlockWidth = _drwDocument.TitleBlockWidth;
+      settings.IncludeBackgroundInAutoJunctionCentring = _drwDocument.IncludeBackgroundInAutoJunctionCentring;
       settings.PaperOrientationIsLandscape = _drwDocument.DefaultPageSettings.Landscape;
       }
 
