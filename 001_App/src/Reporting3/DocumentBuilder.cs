@@ -346,7 +346,8 @@ namespace Reporting3
         public void AddImage2(string fileName, int pixelWidth, int pixelHeight, float dpiX, float dpiY)
         {
             Section section = document.LastSection;
-            Image image = section.AddImage(fileName);
+            MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes.ImageSource.ImageSourceImpl ??= new PdfSharpCore.Utils.ImageSharpImageSource<SixLabors.ImageSharp.PixelFormats.Rgba32>();
+            Image image = section.AddImage(MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes.ImageSource.FromFile(fileName));
             image.LockAspectRatio = true;
 
             double num1 = pixelWidth / dpiX;
