@@ -34,6 +34,18 @@ namespace Geometry11
       this.bottom = bottom;
     }
 
+    public DoubleRectangle(in PointD ptTopLeft, in DoubleSize size) : this(in ptTopLeft, size.Width, size.Height)
+    {
+    }
+
+    public DoubleRectangle(in PointD ptTopLeft, double width, double height)
+    {
+      left = ptTopLeft.X;
+      top = ptTopLeft.Y;
+      right = ptTopLeft.X + width;
+      bottom = ptTopLeft.Y + height;
+    }
+
     public DoubleRectangle(in Rectangle rect)
     {
       left = rect.Left;

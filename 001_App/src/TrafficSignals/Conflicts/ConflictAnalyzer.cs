@@ -39,6 +39,17 @@ namespace TrafficSignals.Conflicts
         /// </summary>
         private static EventHandler<FlagEventArgs> _resultsChanged;
 
+        /// <summary>
+        /// An empty junction: nothing selected, the geometry drawn fully opaque. The analyzer
+        /// listens to phase changes until it is disposed.
+        /// </summary>
+        public ConflictAnalyzer()
+        {
+            _selectedItems = new SelectionSet();
+            _geometryOpacity = 1.0;
+            SignalPhase.AddChanged(SignalPhase_Changed);
+        }
+
         public static void AddResultsChangedHandler(EventHandler<FlagEventArgs> handler)
         {
             _resultsChanged += handler;
@@ -75,7 +86,7 @@ namespace TrafficSignals.Conflicts
                     log.Value.Write(string.Format(ResourceStrings.GetString(131746), e.GetFlags(), _resultsAvailable));
                 // Listeners are notified whether the run succeeded, failed or was superseded,
                 // because RequestConflictRecalculation catches its exceptions.
-                _resultsChanged?.Invoke(sender, new FlagEventArgs(e.GetFlags() | FlagEventArgs.ChangeFlags.ConflictsRecalculated));
+                _resultsChanged?.Invoke(sender, new FlagEventArgs(e.GetFlags() | FlagEventArgs.ChangeFlags.SixtyFour));
                 log = Logger.CreateDispatch(ToolbarOptions.GetSmallIcons(), Logger.LogLevel.Detail);
                 if(log != null)
                     log.Value.Write(string.Format(ResourceStrings.GetString(131876), e.GetFlags(), _resultsAvailable));
