@@ -11,7 +11,7 @@ using my;
 using Xunit;
 using static Tests.Licensing.ModalDialogs;
 using RegistrationForm = Licensing2.LicenceForm;
-using Strings = Resources3.ResourceStrings;
+using AppStrings = Resources3.ResourceStrings;
 
 namespace Tests.Licensing
 {
@@ -47,15 +47,15 @@ namespace Tests.Licensing
 
 			ActivationLicense tried = registration.GetModel();
 			Assert.Equal(LicenceManager.LicenceStatus.ValidationLicenceHasIncorrectSignature, tried.GetActivationClient().GetCurrentStatus());
-			Assert.Equal(tried.GetActivationClient().BuildStatusMessage(tried, false) + Strings.GetString(53070) + tried.GetActivationClient().BuildDetailedStatusText(tried), shown);
+			Assert.Equal(tried.GetActivationClient().BuildStatusMessage(tried, false) + AppStrings.GetString(53070) + tried.GetActivationClient().BuildDetailedStatusText(tried), shown);
 			Assert.False(licence.HasValidLicence());
 		}
 
 		[Fact]
 		public void TheLanLicenceServerRefuses()
 		{
-			string terminator = Strings.GetString(171848);
-			using (var server = new RefusingLicenceServer(56445, terminator, Strings.GetString(47272)))
+			string terminator = AppStrings.GetString(171848);
+			using (var server = new RefusingLicenceServer(56445, terminator, AppStrings.GetString(47272)))
 			{
 				var licence = LicenceCheckTests.StartLicence();
 				LicenceCheckTests.Service(licence).Activate(false, null);
@@ -81,7 +81,7 @@ namespace Tests.Licensing
 				Assert.Single(server.Requests);
 				Assert.EndsWith(terminator, server.Requests[0]);
 				Assert.Equal(Enum.Parse(answer.GetType(), "ConnectionFailed"), answer);
-				Assert.Contains(Strings.GetString(173708) + Strings.GetString(47272) + terminator, activation.GetLicenseOwner());
+				Assert.Contains(AppStrings.GetString(173708) + AppStrings.GetString(47272) + terminator, activation.GetLicenseOwner());
 			}
 		}
 	}
