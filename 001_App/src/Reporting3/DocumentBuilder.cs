@@ -3,18 +3,18 @@ using System.Collections.Generic;
 using System.Linq;
 using Tables2;
 using ReportSections;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using Table = MigraDoc.DocumentObjectModel.Tables.Table;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using Table = MigraDocCore.DocumentObjectModel.Tables.Table;
 using Resources3;
 using TrafficSignals.Conflicts;
 namespace Reporting3
 {
     public abstract class DocumentBuilder
     {
-        private Document document;
+        private MigraDocCore.DocumentObjectModel.Document document;
 
         private float contentWidth;
         private readonly object renderer;
@@ -41,14 +41,14 @@ namespace Reporting3
 
         private void InitializeDocument()
         {
-            document = new Document();
+            document = new MigraDocCore.DocumentObjectModel.Document();
 
             document.Info.Subject = ResourceStrings.xhw(64992);
             document.Info.Author = ResourceStrings.xhw(33286);
 
             // Every style is based on the same parent style, so any font changes made there flow
             // into all of them.
-            MigraDoc.DocumentObjectModel.Style style = document.Styles.AddStyle(ResourceStrings.xhw(65048), ResourceStrings.xhw(65058));
+            MigraDocCore.DocumentObjectModel.Style style = document.Styles.AddStyle(ResourceStrings.xhw(65048), ResourceStrings.xhw(65058));
             style.ParagraphFormat.TabStops.AddTabStop((string)ResourceStrings.xhw(65074), TabAlignment.Right, TabLeader.Dots);
             style.ParagraphFormat.Font.Color = Colors.Blue;
 
@@ -272,7 +272,7 @@ namespace Reporting3
 
                         if (cellProps.GetParagraph() != null)
                         {
-                            cell.Add((MigraDoc.DocumentObjectModel.Paragraph)cellProps.GetParagraph());
+                            cell.Add((MigraDocCore.DocumentObjectModel.Paragraph)cellProps.GetParagraph());
                         }
                         else
                         {
@@ -346,7 +346,8 @@ namespace Reporting3
         public void AddImage2(string fileName, int pixelWidth, int pixelHeight, float dpiX, float dpiY)
         {
             Section section = document.LastSection;
-            Image image = section.AddImage(fileName);
+            MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes.ImageSource.ImageSourceImpl ??= new PdfSharpCore.Utils.ImageSharpImageSource<SixLabors.ImageSharp.PixelFormats.Rgba32>();
+            Image image = section.AddImage(MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes.ImageSource.FromFile(fileName));
             image.LockAspectRatio = true;
 
             double num1 = pixelWidth / dpiX;
@@ -385,12 +386,12 @@ namespace Reporting3
             pdfDocumentRenderer.PdfDocument.Save(fileName);
         }
 
-        public MigraDoc.DocumentObjectModel.Section AddNewSection()
+        public MigraDocCore.DocumentObjectModel.Section AddNewSection()
         {
             return document.AddSection();
         }
 
-        public MigraDoc.DocumentObjectModel.Section GetLastSection()
+        public MigraDocCore.DocumentObjectModel.Section GetLastSection()
         {
             return document.LastSection;
         }

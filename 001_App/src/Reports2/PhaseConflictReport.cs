@@ -6,7 +6,7 @@ using Conflicts.Manager;
 using Conflicts.OverrideModel;
 using Enums;
 using Geometry9;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 using PhaseConflicts;
 using PhasePairs;
 using ReportSections;
@@ -25,9 +25,17 @@ namespace Reports2
         private readonly SignalController controller;
         private readonly IntergreenSettings intergreenSettings;
 
-        public string Caption => LookupText(31822);
+        public PhaseConflictReport(StopCollection phases, PhaseConflictManager conflictManager, SignalController controller, IntergreenSettings intergreenSettings)
+        {
+            this.phases = phases;
+            this.conflictManager = conflictManager;
+            this.controller = controller;
+            this.intergreenSettings = intergreenSettings;
+        }
 
-        public ReportSectionKind Section => ReportSectionKind.Intergreens;
+        public string Caption() => LookupText(31822);
+
+        public ReportSectionKind Section() => ReportSectionKind.Intergreens;
 
         public void Render(DocumentBuilder builder)
         {
@@ -116,7 +124,7 @@ namespace Reports2
                     // The phase intergreen replaces the default cell text only when the evaluation
                     // succeeds; otherwise the default text stays.
                     var hasPhaseIntergreen = conflictManager.TryEvaluatePhaseConflict(fromPhase, toPhase, out var phaseIntergreen, out _, out _);
-                    var noteText = conflictManager.PhaseConflictNotes.loo(pair);
+                    var noteText = conflictManager.PhaseConflictNotes.GetNoteText(pair);
                     var conflictOverride = conflictManager.PhaseConflictOverrides.FindOverride(pair);
 
                     // addNote decides whether the pair gets a row in the notes table; hasNote only
