@@ -90,6 +90,11 @@ namespace MdiPinning
 
         #region Initialisation
 
+        protected PinnableMdiForm()
+        {
+            InitializeComponent();
+        }
+
         void InitializeComponent()
         {
             components = new System.ComponentModel.Container();
