@@ -12,6 +12,8 @@ using PedestrianCrossings;
 using kv;
 using qe;
 using quickGreen;
+using SettingsAndDefaults = quickGreen.SettingsAndDefaults;
+using JunctionModelGeometry = quickGreen.JunctionModelGeometry;
 
 namespace RegistrySettings
 {

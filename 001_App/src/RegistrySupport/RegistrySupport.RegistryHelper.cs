@@ -99,18 +99,18 @@ namespace RegistrySupport
 					// beside the crossing distances.
 					using (RegistryKey targetKey = newKey.CreateSubKey(LookupString(38808)))
 					{
-						nortaTor.SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy stopLinePolicy;
+						quickGreen.SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy stopLinePolicy;
 						// The fallback string is parsed like any stored value; if parsing fails,
 						// the setting is not written.
-						if (Enum.TryParse<nortaTor.SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy>(policyKey.GetValue(LookupString(39512), LookupString(39582)).ToString(), out stopLinePolicy) && targetKey != null)
+						if (Enum.TryParse<quickGreen.SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy>(policyKey.GetValue(LookupString(39512), LookupString(39582)).ToString(), out stopLinePolicy) && targetKey != null)
 							targetKey.SetValue(LookupString(39606), stopLinePolicy.ToString());
 
 						double numericSetting = Convert.ToDouble(policyKey.GetValue(LookupString(39696), -1));
 						if (numericSetting >= 0d && targetKey != null)
 							targetKey.SetValue(LookupString(39802), numericSetting);
 
-						nortaTor.JunctionModelGeometry.TrafficGeometry.eTurningMovementIntergreenAdjustmentPolicy intergreenPolicy;
-						if (Enum.TryParse<nortaTor.JunctionModelGeometry.TrafficGeometry.eTurningMovementIntergreenAdjustmentPolicy>(policyKey.GetValue(LookupString(39916), LookupString(39582)).ToString(), out intergreenPolicy) && targetKey != null)
+						quickGreen.JunctionModelGeometry.TrafficGeometry.eTurningMovementIntergreenAdjustmentPolicy intergreenPolicy;
+						if (Enum.TryParse<quickGreen.JunctionModelGeometry.TrafficGeometry.eTurningMovementIntergreenAdjustmentPolicy>(policyKey.GetValue(LookupString(39916), LookupString(39582)).ToString(), out intergreenPolicy) && targetKey != null)
 							targetKey.SetValue(LookupString(40006), intergreenPolicy);
 
 						numericSetting = Convert.ToDouble(policyKey.GetValue(LookupString(40128), -1));
