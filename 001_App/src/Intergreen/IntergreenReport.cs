@@ -272,7 +272,7 @@ public class IntergreenReport
             return description;
 
         quickGreen.SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy policy = _settings.AdvancedCycleStopLineUsagePolicy;
-        // Under the direction-dependent policy, the stopping side picks its text from _isReversed,
+        // Under the worst-case policy, the stopping side picks its text from _isReversed,
         // while the starting side uses _isStoppingSide.
         if (policy == quickGreen.SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy.UseWorstCaseStopLine)
             description += _isReversed ? LoadString(36960) : LoadString(36934);
