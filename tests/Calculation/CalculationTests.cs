@@ -20,6 +20,8 @@ using StopLines = quickGreen.SettingsAndDefaults.eAdvancedCycleStopLineUsagePoli
 
 namespace Tests.Calculation
 {
+	/// <summary>The program keeps one junction in AppSettingsStore.DataRoot; tests that replace it share this collection.</summary>
+	[Collection("Data root")]
 	public class CalculationTests
 	{
 		/// <summary>An example junction as the program opens it: a fresh data root filled by the builder.</summary>
