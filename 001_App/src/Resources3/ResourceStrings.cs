@@ -7,6 +7,9 @@
 //   32220  "{0}s32220{1}"  App/Startup/Program.cs: the log folder, formatted with the temp folder
 //          and the directory separator (Logger.ReportFailure appends the file name)
 //   5426   "s5426|*.*"     DiagnosticTools/DiagnosticForm.Designer.cs: the debug settings file filter
+//   4850   "{0}s4850{1}"   DiagnosticTools/DiagnosticForm.cs: the folder of the diagnostic reports,
+//          formatted with the temp folder and the directory separator
+//   5360   "s5360|*.*"     DiagnosticTools/DiagnosticForm.cs: the diagnostic bundle's file filter
 
 using System.Collections.Generic;
 
@@ -19,6 +22,8 @@ namespace Resources3
 			{ 32098, "{0}{1}s32098" },
 			{ 32220, "{0}s32220{1}" },
 			{ 5426, "s5426|*.*" },
+			{ 4850, "{0}s4850{1}" },
+			{ 5360, "s5360|*.*" },
 		};
 
 		public static void xhr()
