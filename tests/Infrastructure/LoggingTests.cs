@@ -7,6 +7,7 @@ using jr;
 using ko;
 using kp;
 using Xunit;
+using ResourceText = Resources3.ResourceStrings;
 using Engine = App.Logging.Engine.Logger;
 using OutputMode = App.Logging.Logger.OutputMode;
 
@@ -17,9 +18,11 @@ namespace Tests.Infrastructure
 		[Fact]
 		public void FileLoggingWritesTheLogInTheFolderGivenAtStart()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "log-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+			// The log folder as AppLauncher.Main gives it; it is made first, as the program asks
+			// the user before making it.
+			string folder = string.Format(ResourceText.GetString(32220), Path.GetTempPath(), Path.DirectorySeparatorChar, Path.DirectorySeparatorChar, Path.DirectorySeparatorChar);
 			Directory.CreateDirectory(folder);
-			Engine.Initialize(folder, "App", 1);
+			Engine.Initialize(folder, ResourceText.GetString(32326), 1);
 			Engine.AllowLoggingToFile = true;
 			Engine.ReportFailure();
 			string logFile = Engine.GetLogFilePath();
