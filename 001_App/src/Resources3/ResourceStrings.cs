@@ -7,6 +7,8 @@
 //   32220  "{0}s32220{1}"  App/Startup/Program.cs: the log folder, formatted with the temp folder
 //          and the directory separator (Logger.ReportFailure appends the file name)
 //   5426   "s5426|*.*"     DiagnosticTools/DiagnosticForm.Designer.cs: the debug settings file filter
+//   4850   "{0}s4850{1}"   DiagnosticTools/DiagnosticForm.cs: the folder of the diagnostic reports,
+//          formatted with the temp folder and the directory separator
 //   5360   "s5360|*.*"     DiagnosticTools/DiagnosticForm.cs: the data bundle's file filter
 //   16826  "s16826|*.*"    App/Editor2/EditorForm.3.cs: the zipped project file filter
 //   30202  "s30202|*.*"    App/Editor2/EditorForm.8.cs: the project open dialog's filter
@@ -24,6 +26,7 @@ namespace Resources3
 			{ 32098, "{0}{1}s32098" },
 			{ 32220, "{0}s32220{1}" },
 			{ 5426, "s5426|*.*" },
+			{ 4850, "{0}s4850{1}" },
 			{ 5360, "s5360|*.*" },
 			{ 16826, "s16826|*.*" },
 			{ 30202, "s30202|*.*" },
