@@ -7,6 +7,15 @@
 //   32220  "{0}s32220{1}"  App/Startup/Program.cs: the log folder, formatted with the temp folder
 //          and the directory separator (Logger.ReportFailure appends the file name)
 //   5426   "s5426|*.*"     DiagnosticTools/DiagnosticForm.Designer.cs: the debug settings file filter
+//   4850   "{0}s4850{1}"   DiagnosticTools/DiagnosticForm.cs: the report folder, formatted with the
+//          temp folder and the directory separator
+//   5360   "s5360|*.*"     DiagnosticTools/DiagnosticForm.cs: the diagnostics zip file filter
+//   63080  "s63080|*.*"    Export/ExportForm.cs: the report file filter
+//   65074  "0"             Reporting3/DocumentBuilder.cs: a tab stop position (a MigraDoc unit)
+//   64112  "0"             Reports/CoverSectionBuilder.cs: the cover's top margin (a MigraDoc unit)
+//   68838  "{0}"           PrintLayout/PrintLayoutForm.cs: the offset and margin boxes' format, read
+//   68854  "{0}"           back as numbers when the boxes are left (the title block box's format)
+//   47272  "0"             PrintLayout/PrintLayoutForm.cs: the offset boxes' value when left blank
 
 using System.Collections.Generic;
 
@@ -19,6 +28,14 @@ namespace Resources3
 			{ 32098, "{0}{1}s32098" },
 			{ 32220, "{0}s32220{1}" },
 			{ 5426, "s5426|*.*" },
+			{ 4850, "{0}s4850{1}" },
+			{ 5360, "s5360|*.*" },
+			{ 63080, "s63080|*.*" },
+			{ 65074, "0" },
+			{ 64112, "0" },
+			{ 68838, "{0}" },
+			{ 68854, "{0}" },
+			{ 47272, "0" },
 		};
 
 		public static void xhr()
