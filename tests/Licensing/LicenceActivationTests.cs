@@ -80,7 +80,7 @@ namespace Tests.Licensing
 
 				Assert.Single(server.Requests);
 				Assert.EndsWith(terminator, server.Requests[0]);
-				Assert.Equal(Enum.Parse(answer.GetType(), "ConnectionFailed"), answer);
+				Assert.Equal(Enum.Parse(answer.GetType(), "Rejected"), answer);
 				Assert.Contains(AppStrings.GetString(173708) + AppStrings.GetString(47272) + terminator, activation.GetLicenseOwner());
 			}
 		}

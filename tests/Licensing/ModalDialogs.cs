@@ -20,6 +20,9 @@ namespace Tests.Licensing
 
 		internal ModalDialogs()
 		{
+			// A test that ran a message loop before may leave this thread without the Windows
+			// Forms context, and the dialogs' background work reports back through it.
+			System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 			this.timer.Tick += (s, e) =>
 			{
 				foreach (Form form in Application.OpenForms.Cast<Form>().ToList())

@@ -19,7 +19,7 @@
 //   68838  "{0}"           PrintLayout/PrintLayoutForm.cs: the offset and margin boxes' format, read
 //   68854  "{0}"           back as numbers when the boxes are left (the title block box's format)
 //   47272  "0"             PrintLayout/PrintLayoutForm.cs: the offset boxes' value when left blank
-//          (and App/Preprocessing/XmlPreprocessor.cs: the default count of an old file)
+//          and App/Preprocessing/XmlPreprocessor.cs: an old file's default count
 
 using System.Collections.Generic;
 
