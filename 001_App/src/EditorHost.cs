@@ -82,7 +82,7 @@ public partial class EditorHost : PinnableMdiForm
 
     public override string FormName
     {
-        get { return "Phasing Conflicts"; }
+        get { return Resources3.ResourceStrings.xhw(50408); }
     }
 
     #endregion

@@ -92,7 +92,7 @@ namespace ConflictEditor
 
         public ConflictAnalyzer DataRoot { get { return AppSettingsStore.DataRoot; } }
 
-        public override string FormName { get { return (string)("Conflict Matrix"); } }
+        public override string FormName { get { return Resources3.ResourceStrings.xhw(50164); } }
 
 
         private void PhaseConflictForm_Load(object sender, EventArgs e)

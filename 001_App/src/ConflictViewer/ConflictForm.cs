@@ -70,7 +70,7 @@ namespace ConflictViewer
 
         public override string FormName
         {
-            get { return(string)Strings.frmInputValidation; }
+            get { return Strings.xhw(50262); }
         }
         #region Event Handlers
         /// <summary>

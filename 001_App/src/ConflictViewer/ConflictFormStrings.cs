@@ -16,8 +16,6 @@ namespace Resources3
 
 		public static string fontName => nameof(fontName);
 
-		public static string frmInputValidation => nameof(frmInputValidation);
-
 		public static string grpConflictData_XY => nameof(grpConflictData_XY);
 
 		public static string lblFrmInputValidation => nameof(lblFrmInputValidation);

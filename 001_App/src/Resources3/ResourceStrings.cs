@@ -20,6 +20,8 @@
 //   68854  "{0}"           back as numbers when the boxes are left (the title block box's format)
 //   47272  "0"             PrintLayout/PrintLayoutForm.cs: the offset boxes' value when left blank
 //          (and App/Preprocessing/XmlPreprocessor.cs: the default count of an old file)
+//   59334  "0.00"          Junction/TurnEditor: the lane width and stop line length written into
+//          number boxes of two decimal places (also the number format of other lists)
 
 using System.Collections.Generic;
 
@@ -38,6 +40,7 @@ namespace Resources3
 			{ 30202, "s30202|*.*" },
 			{ 30442, "s30442|*.*" },
 			{ 63080, "s63080|*.*" },
+			{ 59334, "0.00" },
 			{ 65074, "0" },
 			{ 64112, "0" },
 			{ 68838, "{0}" },

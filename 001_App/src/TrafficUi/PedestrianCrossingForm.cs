@@ -52,7 +52,7 @@ namespace TrafficUi
 
 		public override string FormName
 		{
-			get { return "PedestrianCrossingForm"; }
+			get { return Resources3.ResourceStrings.xhw(54552); }
 		}
 
 		#region Separated event handlers.

@@ -1,0 +1,62 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using AuditLogUi;
+using Dialogs;
+using Tests.Licensing;
+using Xunit;
+
+namespace Tests.Windows
+{
+	/// <summary>The audit log window and its note dialog.</summary>
+	[Collection("Data root")]
+	public class AuditLogWindowTests
+	{
+		private static Action<InputDialog> Fill(string caption, string notes, Action<string> shown = null)
+		{
+			return dialog =>
+			{
+				shown?.Invoke(ModalDialogs.Field<TextBox>(dialog, "captionTextBox").Text);
+				ModalDialogs.Field<TextBox>(dialog, "captionTextBox").Text = caption;
+				ModalDialogs.Field<TextBox>(dialog, "notesTextBox").Text = notes;
+				WindowTest.Call(dialog, "okButton_Click", null, EventArgs.Empty);
+			};
+		}
+
+		[Fact]
+		public void RecordsAreAddedEditedAndDeletedWithCheckpoints()
+		{
+			var root = WindowTest.NewJunction();
+			int checkpoints = WindowTest.Checkpoints();
+			using (var form = new AuditLogForm())
+			using (WindowTest.Opened(form))
+			{
+				var list = WindowTest.Field<ListView>(form, "recordsListView");
+				using (new ModalDialogs().On(Fill("survey", "counts taken")))
+				{
+					WindowTest.Call(form, "addButton_Click", null, EventArgs.Empty);
+				}
+				using (new ModalDialogs().On(Fill("review", "second opinion")))
+				{
+					WindowTest.Call(form, "addButton_Click", null, EventArgs.Empty);
+				}
+				Assert.Equal(new[] { "survey", "review" }, root.AuditLogRecords.Select(r => r.Station));
+				Assert.Equal("second opinion", list.SelectedItems[0].SubItems[1].Text);
+
+				string shown = null;
+				list.Items[0].Selected = true;
+				using (new ModalDialogs().On(Fill("survey", "counts checked", text => shown = text)))
+				{
+					WindowTest.Call(form, "editButton_Click", null, EventArgs.Empty);
+				}
+				Assert.Equal("survey", shown);
+				Assert.Equal("counts checked", root.AuditLogRecords.GetNumberedTrack(1).Signal);
+
+				WindowTest.Call(form, "deleteButton_Click", null, EventArgs.Empty);
+				Assert.Equal(new[] { "review" }, root.AuditLogRecords.Select(r => r.Station));
+				Assert.Equal(1, list.Items.Count);
+				Assert.Equal(checkpoints + 4, WindowTest.Checkpoints());
+			}
+		}
+	}
+}

@@ -1,0 +1,89 @@
+using System.Drawing;
+using System.Linq;
+using App.Grid;
+using ConflictViewer;
+using Grid;
+using LaneKeys;
+using TrafficSignals;
+using Xunit;
+
+namespace Tests.Windows
+{
+	/// <summary>The lane conflict and lane-crossing conflict windows, read against the calculation.</summary>
+	[Collection("Data root")]
+	public class ConflictWindowTests
+	{
+		[Fact]
+		public void TheLaneConflictGridShowsEachPairsDistanceAndAClickHighlightsIt()
+		{
+			var root = WindowTest.NewJunction();
+			var lanes = root.JunctionGeometry.Lanes.Where(l => l.GetSensors().ConnectionCount() > 0).ToList();
+			var groups = root.GetJunctionResults().SecondStage();
+			using (var form = new ConflictForm())
+			using (WindowTest.Opened(form))
+			{
+				var grid = WindowTest.Field<GridControl>(form, "dataGridView1");
+
+				Assert.Equal(lanes.Count, grid.LastRowIndex);
+				int shown = 0;
+				for (int row = 1; row <= lanes.Count; row++)
+				{
+					for (int column = 1; column <= lanes.Count; column++)
+					{
+						var group = groups.FindGroup(lanes[row - 1], lanes[column - 1]);
+						Assert.Equal(group == null ? (float?)null : (float)group.FindNextPath().Length(), WindowTest.Value(grid, row, column));
+						if (group != null)
+						{
+							shown++;
+						}
+					}
+				}
+				Assert.True(shown > 0);
+
+				var pair = groups.First(g => lanes.Contains(g.StoppingLane) && lanes.Contains(g.StartingLane));
+				int r = grid.FindRowIndex(pair.StoppingLane.LaneNum), c = grid.FindColumnIndex(pair.StartingLane.LaneNum);
+				grid.OnCellSelected(new GridCell(r, c), true);
+
+				Assert.Equal(new LaneKey(pair.StoppingLane, pair.StartingLane), root.HighlightedLaneConflictDefinition);
+				Assert.Equal(Color.Pink, WindowTest.Colour(grid, r, c));
+			}
+		}
+
+		[Fact]
+		public void TheLaneCrossingGridShowsEachConflictDistanceAndAClickHighlightsIt()
+		{
+			var root = WindowTest.NewJunction();
+			var lanes = root.JunctionGeometry.Lanes.Where(l => l.GetSensors().ConnectionCount() > 0).ToList();
+			var crossings = root.JunctionGeometry.PedCrossings.ToList();
+			var index = root.GetJunctionResults().FinalStage();
+			using (var form = new cj.EditorHost())
+			using (WindowTest.Opened(form))
+			{
+				var grid = WindowTest.Field<GridControl>(form, "spreadsheet1");
+
+				Assert.Equal(lanes.Count, grid.LastRowIndex);
+				Assert.Equal(crossings.Count, grid.LastColumnIndex);
+				(int row, int column) found = (0, 0);
+				for (int row = 1; row <= lanes.Count; row++)
+				{
+					for (int column = 1; column <= crossings.Count; column++)
+					{
+						var group = index.GetGroup(lanes[row - 1], crossings[column - 1]);
+						Assert.Equal(group == null ? (float?)null : (float)group.GetBestCandidate().ConflictDistance(), WindowTest.Value(grid, row, column));
+						if (group != null)
+						{
+							found = (row, column);
+						}
+					}
+				}
+				Assert.NotEqual(0, found.row);
+
+				grid.OnCellSelected(new GridCell(found.row, found.column), true);
+
+				Assert.Same(lanes[found.row - 1], root.HighlightedLaneToPedCrossingConflictDefinition.Value.StoppingLane);
+				Assert.Same(crossings[found.column - 1], root.HighlightedLaneToPedCrossingConflictDefinition.Value.StartingPedCrossing);
+				Assert.Equal(Color.Pink, WindowTest.Colour(grid, found.row, found.column));
+			}
+		}
+	}
+}

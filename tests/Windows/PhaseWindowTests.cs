@@ -1,0 +1,92 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using PhasePairs;
+using Signals3;
+using Tests.Licensing;
+using TrafficSignal.Phases;
+using TrafficSignals2;
+using Xunit;
+
+namespace Tests.Windows
+{
+	/// <summary>The phase list (main window: Phases) and its phase dialog.</summary>
+	[Collection("Data root")]
+	public class PhaseWindowTests
+	{
+		private static PhaseEditorForm Open(out ListView list)
+		{
+			var form = new PhaseEditorForm();
+			list = WindowTest.Field<ListView>(form, "phaseListView");
+			return form;
+		}
+
+		[Fact]
+		public void AddingAPhaseListsItAndTakesACheckpoint()
+		{
+			var root = WindowTest.NewJunction();
+			int phases = root.Controller.Phases.GetCount();
+			int checkpoints = WindowTest.Checkpoints();
+			using (var form = Open(out ListView list))
+			using (WindowTest.Opened(form))
+			{
+				WindowTest.Call(form, "pedestrianButton_Click", null, EventArgs.Empty);
+
+				Assert.Equal(phases + 1, root.Controller.Phases.GetCount());
+				Assert.Equal(SignalPhase.ePhaseType.Pedestrian, root.Controller.Phases.Last().PhaseType);
+				Assert.Equal(checkpoints + 1, WindowTest.Checkpoints());
+				Assert.Equal(phases + 1, list.Items.Count);
+				Assert.Equal(root.Controller.Phases.Last().PhaseLetter, list.SelectedItems[0].Text);
+			}
+		}
+
+		[Fact]
+		public void ThePhaseDialogRenumbersAndRetypesThePhase()
+		{
+			var root = WindowTest.NewJunction();
+			SignalPhase phase = root.Controller.Phases.GetOrCreateStop(root.Controller.Phases.GetNextIndex());
+			int checkpoints = WindowTest.Checkpoints();
+			using (var form = Open(out ListView list))
+			using (WindowTest.Opened(form))
+			using (new ModalDialogs().On<SignalPhaseForm>(dialog =>
+			{
+				ModalDialogs.Field<ComboBox>(dialog, "comboBoxPhase").SelectedIndex = 0;
+				ModalDialogs.Field<RadioButton>(dialog, "radioButtonFilterArrow").Checked = true;
+				WindowTest.Call(dialog, "buttonOk_Click", null, EventArgs.Empty);
+			}))
+			{
+				list.Items[list.Items.Count - 1].Selected = true;
+				WindowTest.Call(form, "editPhaseButton_Click", null, EventArgs.Empty);
+
+				Assert.Same(phase, root.Controller.Phases.GetStop(1));
+				Assert.Equal(SignalPhase.ePhaseType.FilterArrow, phase.PhaseType);
+				Assert.Equal(checkpoints + 1, WindowTest.Checkpoints());
+				Assert.Equal(phase.PhaseLetter, list.Items[0].Text);
+			}
+		}
+
+		[Fact]
+		public void RemovingAPhaseTakesItsOverridesAndNotesWithIt()
+		{
+			var root = WindowTest.NewJunction();
+			SignalPhase first = root.Controller.Phases.GetStop(1), second = root.Controller.Phases.GetStop(2);
+			var results = root.GetResultsView();
+			results.PhaseConflictOverrides.GetOrAddOverride(new PhasePair(first, second), Conflicts.OverrideModel.PhaseConflictOverride.OverrideStatus.ForceNoConflict);
+			results.PhaseConflictNotes.SetNote(new PhasePair(second, first), "checked");
+			int phases = root.Controller.Phases.GetCount();
+			int checkpoints = WindowTest.Checkpoints();
+			using (var form = Open(out ListView list))
+			using (WindowTest.Opened(form))
+			{
+				list.Items[1].Selected = true;
+				WindowTest.Call(form, "removePhaseButton_Click", null, EventArgs.Empty);
+
+				Assert.Equal(phases - 1, root.Controller.Phases.GetCount());
+				Assert.DoesNotContain(second, root.Controller.Phases);
+				Assert.Equal(0, results.PhaseConflictOverrides.GetCount());
+				Assert.Equal(0, results.PhaseConflictNotes.Count);
+				Assert.Equal(checkpoints + 1, WindowTest.Checkpoints());
+			}
+		}
+	}
+}

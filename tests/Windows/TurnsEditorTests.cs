@@ -1,0 +1,41 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using App.Input.Selection;
+using Junction.TurnEditor;
+using TrafficSignals;
+using Xunit;
+
+namespace Tests.Windows
+{
+	/// <summary>The lanes and turns editor, on the lane selected in the geometry.</summary>
+	[Collection("Data root")]
+	public class TurnsEditorTests
+	{
+		[Fact]
+		public void TheEditorShowsTheSelectedLaneAndChangesItsWidth()
+		{
+			var root = WindowTest.NewJunction();
+			SignalLane lane = root.JunctionGeometry.Lanes.First(l => l.GetSensors().ConnectionCount() > 0);
+			root.SelectedItems.AddItem(new SelectionGesture(lane.GetApproach()));
+			int checkpoints = WindowTest.Checkpoints();
+			using (var form = new TurnsEditorForm())
+			using (WindowTest.Opened(form))
+			{
+				var width = WindowTest.Field<NumericUpDown>(form, "nudLaneWidth");
+				Assert.Equal((decimal)lane.LaneWidth, width.Value);
+				Assert.Equal(lane.GetSensors().ConnectionCount(), WindowTest.Field<DataGridView>(form, "dgvTurnsFromLane").RowCount);
+
+				width.Value = 3.25m;
+				var validating = new CancelEventArgs();
+				WindowTest.Call(form, "nudLaneWidth_Validating", width, validating);
+				Assert.False(validating.Cancel);
+				WindowTest.Call(form, "nudLaneWidth_Validated", width, EventArgs.Empty);
+
+				Assert.Equal(3.25, lane.LaneWidth);
+				Assert.Equal(checkpoints + 1, WindowTest.Checkpoints());
+			}
+		}
+	}
+}
