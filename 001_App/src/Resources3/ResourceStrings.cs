@@ -7,6 +7,8 @@
 //   32220  "{0}s32220{1}"  App/Startup/Program.cs: the log folder, formatted with the temp folder
 //          and the directory separator (Logger.ReportFailure appends the file name)
 //   5426   "s5426|*.*"     DiagnosticTools/DiagnosticForm.Designer.cs: the debug settings file filter
+//   30442  "s30442|*.*"    App/JunctionGeometry/JunctionGeometryForm.Designer.cs: the background
+//          picture file filter
 
 using System.Collections.Generic;
 
@@ -19,6 +21,7 @@ namespace Resources3
 			{ 32098, "{0}{1}s32098" },
 			{ 32220, "{0}s32220{1}" },
 			{ 5426, "s5426|*.*" },
+			{ 30442, "s30442|*.*" },
 		};
 
 		public static void xhr()
