@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using App.Caching2;
 using App.Events2;
 using App.Grid;
-using App.Logging.Appenders;
+using jr;
 using App.Logging.Engine;
 using App.Signals;
 using Host;
@@ -21,10 +21,11 @@ using TrafficSignals;
 using TrafficSignals.Conflicts;
 using Transfers;
 using LogLevel = App.Logging.Engine.Logger.LogLevel;
-using Strings = Resources3.ResourceStrings;
 
 namespace ConflictViewer
 {
+    using Strings = Resources3.ResourceStrings;
+
     /// <summary>
     /// Windows form for monitoring Input Validation
     /// </summary>
