@@ -14,6 +14,7 @@ namespace Metadata
 			{ 33554903, typeof(Dialogs.Message.MessageForm) }, // MessageForm loads its own resources
 			{ 33554912, typeof(LicenseDialogs.LicenseForm) }, // LicenseForm loads its own resources
 			{ 33554943, typeof(TaldeTo.Properties.Resources) }, // the resources' assembly
+			{ 33554622, typeof(App.JunctionGeometry.JunctionGeometryForm) }, // JunctionGeometryForm loads its own resources
 			{ 33554488, typeof(quickGreen.SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy) }, // ProjectReader casts its Enum.Parse to it
 			{ 33554581, typeof(quickGreen.JunctionModelGeometry.TrafficGeometry.eTurningMovementIntergreenAdjustmentPolicy) }, // ProjectReader casts its Enum.Parse to it
 		};
