@@ -13,6 +13,8 @@
 //   16826  "s16826|*.*"    App/Editor2/EditorForm.3.cs: the zipped project file filter
 //   30202  "s30202|*.*"    App/Editor2/EditorForm.8.cs: the project open dialog's filter
 //   30442  "s30442|*.*"    App/Editor2/EditorForm.8.cs: the background picture dialog's filter
+//          (and App/JunctionGeometry/JunctionGeometryForm.Designer.cs: the same filter)
+//          (and App/JunctionGeometry/JunctionGeometryForm.Designer.cs: the same dialog's filter)
 //   63080  "s63080|*.*"    Export/ExportForm.cs: the PDF report's file filter
 //   65074  "0"             Reporting3/DocumentBuilder.cs: a tab stop position (a MigraDoc unit)
 //   64112  "0"             Reports/CoverSectionBuilder.cs: the cover's top margin (a MigraDoc unit)
