@@ -9,9 +9,11 @@ using Configuration;
 using Junction.Drawing;
 using JunctionDefaults;
 using PedestrianCrossings;
-using GraphicsEngine;
+using kv;
 using qe;
 using quickGreen;
+using SettingsAndDefaults = quickGreen.SettingsAndDefaults;
+using JunctionModelGeometry = quickGreen.JunctionModelGeometry;
 
 namespace RegistrySettings
 {

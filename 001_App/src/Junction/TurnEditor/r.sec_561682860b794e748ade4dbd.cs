@@ -15,7 +15,7 @@ using Geometry9;
 using Host;
 using JunctionLanes;
 using MdiPinning;
-using nortaTor.JunctionModelGeometry.TrafficGeometry;
+using quickGreen.JunctionModelGeometry.TrafficGeometry;
 using Resources3;
 using Selection;
 using Signals3;
@@ -98,6 +98,13 @@ namespace Junction.TurnEditor
 		private Label lblEndLengthValue;
 
 		private Label lblStartLengthValue;
+
+		public TurnsEditorForm()
+		{
+			this.InitializeComponent();
+			// Removed again in FormClosing.
+			ConflictAnalyzer.AddResultsChangedHandler(new EventHandler<FlagEventArgs>(this.UpdateData));
+		}
 
 		public ConflictAnalyzer DataRoot
 		{
