@@ -20,9 +20,10 @@ namespace Tests.Licensing
 
 		internal ModalDialogs()
 		{
-			// A test that ran a message loop before may leave this thread without the Windows
-			// Forms context, and the dialogs' background work reports back through it.
-			System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+			// The dialogs' background work reports back through this thread's context, which the
+			// forms made from here on must not replace.
+			WindowsFormsSynchronizationContext.AutoInstall = false;
+			System.Threading.SynchronizationContext.SetSynchronizationContext(new ThisThreadContext());
 			this.timer.Tick += (s, e) =>
 			{
 				foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
@@ -65,6 +66,31 @@ namespace Tests.Licensing
 					form.Close();
 				}
 			}));
+		}
+
+		/// <summary>
+		/// Posts to the thread that made it. Mono's Windows Forms context posts to the thread that
+		/// first used Windows Forms in the process, which under the test runner need not be the
+		/// thread that shows these dialogs.
+		/// </summary>
+		private sealed class ThisThreadContext : System.Threading.SynchronizationContext
+		{
+			private readonly Control marshal = new Control();
+
+			internal ThisThreadContext()
+			{
+				IntPtr handle = this.marshal.Handle;
+			}
+
+			public override void Post(System.Threading.SendOrPostCallback d, object state)
+			{
+				this.marshal.BeginInvoke(d, state);
+			}
+
+			public override void Send(System.Threading.SendOrPostCallback d, object state)
+			{
+				this.marshal.Invoke(d, state);
+			}
 		}
 
 		public void Dispose()

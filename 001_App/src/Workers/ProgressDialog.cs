@@ -40,15 +40,8 @@ namespace Workers
 			succeeded = false;
 			stopwatch = Stopwatch.StartNew();
 			Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
-		}
-
-		/// <summary>
-		/// The check starts once the dialog is shown: its completion closes the dialog through
-		/// DialogResult, which ShowDialog would reset had the check finished before it.
-		/// </summary>
-		protected override void OnShown(EventArgs e)
-		{
-			base.OnShown(e);
+			// Started in the constructor, so the check is already running before the form is
+			// shown.
 			worker.RunWorkerAsync();
 		}
 
