@@ -15,7 +15,9 @@ namespace Metadata
 			{ 33554912, typeof(LicenseDialogs.LicenseForm) }, // LicenseForm loads its own resources
 			{ 33554943, typeof(TaldeTo.Properties.Resources) }, // the resources' assembly
 			{ 33554488, typeof(quickGreen.SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy) }, // ProjectReader casts its Enum.Parse to it
+			{ 33554572, typeof(PedestrianCrossings.PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod) }, // ProjectReader casts its Enum.Parse to it
 			{ 33554581, typeof(quickGreen.JunctionModelGeometry.TrafficGeometry.eTurningMovementIntergreenAdjustmentPolicy) }, // ProjectReader casts its Enum.Parse to it
+			{ 33554657, typeof(Conflicts.OverrideModel.PhaseConflictOverride.OverrideStatus) }, // ProjectReader casts its Enum.Parse to it
 		};
 
 		public static RuntimeTypeHandle GetRuntimeTypeHandle(int token)
