@@ -11,6 +11,7 @@ namespace Metadata
 		private static readonly Dictionary<int, Type> types = new Dictionary<int, Type>
 		{
 			{ 33554453, typeof(Dialogs.InputDialog) }, // InputDialog loads its own resources
+			{ 33554622, typeof(App.JunctionGeometry.JunctionGeometryForm) }, // JunctionGeometryForm loads its own resources
 			{ 33554903, typeof(Dialogs.Message.MessageForm) }, // MessageForm loads its own resources
 			{ 33554912, typeof(LicenseDialogs.LicenseForm) }, // LicenseForm loads its own resources
 			{ 33554943, typeof(TaldeTo.Properties.Resources) }, // the resources' assembly
