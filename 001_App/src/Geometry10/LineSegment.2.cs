@@ -2,6 +2,7 @@ namespace Geometry10
 {
     using System;
     using Geometry5;
+    using Geometry.Vectors;
 
     public partial class LineSegment
     {
@@ -28,6 +29,15 @@ namespace Geometry10
             Intersecting,
             Projected,
             Parallel
+        }
+
+        /// <summary>
+        /// Line constructor, setting the end one direction vector away from the start
+        /// </summary>
+        /// <param name="ptStart">Start of the line</param>
+        /// <param name="direction">Offset from the start to the end</param>
+        public LineSegment(PointD ptStart, Vector2D direction) : this(ptStart, new PointD(ptStart.X + direction.GetX(), ptStart.Y + direction.GetY()))
+        {
         }
 
         /// <summary>
