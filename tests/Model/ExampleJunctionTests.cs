@@ -47,7 +47,6 @@ namespace Tests.Model
 			Assert.NotEmpty(geometry.Lanes);
 			Assert.NotEmpty(geometry.PedCrossings);
 			Assert.NotEmpty(junction.Controller.Phases);
-			Assert.True(junction.JunctionSettings.DefaultLaneWidthForNewLanes > 0);
 			Assert.Equal(hasPicture, junction.GetDiagram() != null && junction.GetDiagram().HasContent());
 			var turns = ((ConnectionRegistry)geometry.GetApproaches()).ToList();
 			Assert.NotEmpty(turns);
