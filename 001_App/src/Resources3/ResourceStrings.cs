@@ -15,7 +15,6 @@
 //   64112  "0"             Reports/CoverSectionBuilder.cs: the cover's top margin (a MigraDoc unit)
 //   68838  "{0}"           PrintLayout/PrintLayoutForm.cs: the offset and margin boxes' format, read
 //   68854  "{0}"           back as numbers when the boxes are left (the title block box's format)
-//   47272  "0"             PrintLayout/PrintLayoutForm.cs: the offset boxes' value when left blank
 
 using System.Collections.Generic;
 
@@ -35,7 +34,6 @@ namespace Resources3
 			{ 64112, "0" },
 			{ 68838, "{0}" },
 			{ 68854, "{0}" },
-			{ 47272, "0" },
 		};
 
 		public static void xhr()
