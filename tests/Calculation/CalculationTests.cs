@@ -20,7 +20,15 @@ using StopLines = quickGreen.SettingsAndDefaults.eAdvancedCycleStopLineUsagePoli
 
 namespace Tests.Calculation
 {
-	/// <summary>The program keeps one junction in AppSettingsStore.DataRoot; tests that replace it share this collection.</summary>
+	/// <summary>
+	/// The program keeps one junction in AppSettingsStore.DataRoot; tests that replace it share this
+	/// collection, which runs on its own.
+	/// </summary>
+	[CollectionDefinition("Data root", DisableParallelization = true)]
+	public class DataRootCollection
+	{
+	}
+
 	[Collection("Data root")]
 	public class CalculationTests
 	{
