@@ -18,6 +18,9 @@ namespace Tests.Main
 			{
 				Assert.True(form.Controls.OfType<MenuStrip>().Single().Items.Count > 5);
 				Assert.True(AppLauncher.IsInfoFlagClear());
+
+				// The window listens to the application's idle time until it is closed.
+				Application.Idle -= (System.EventHandler)System.Delegate.CreateDelegate(typeof(System.EventHandler), form, "UpdateMenuState");
 			}
 		}
 	}
