@@ -32,10 +32,18 @@ namespace OptionsEditor
 		internal static void LayOutGrid(Form form, object editedObject, EventHandler okClick)
 		{
 			PropertyGrid grid = new PropertyGrid();
-			grid.Dock = DockStyle.Fill;
 			grid.ToolbarVisible = false;
 			grid.SelectedObject = editedObject;
+			LayOut(form, grid, okClick);
+		}
 
+		/// <summary>
+		/// Fills the dialog with the content above OK and Cancel, and returns the button row for
+		/// any other control that belongs beside them.
+		/// </summary>
+		internal static FlowLayoutPanel LayOut(Form form, Control content, EventHandler okClick)
+		{
+			content.Dock = DockStyle.Fill;
 			Button okButton = new Button();
 			okButton.Text = ResourceStrings.xhw(288);
 			okButton.DialogResult = DialogResult.OK;
@@ -51,12 +59,13 @@ namespace OptionsEditor
 			buttonPanel.Controls.Add(cancelButton);
 			buttonPanel.Controls.Add(okButton);
 
-			form.Controls.Add(grid);
+			form.Controls.Add(content);
 			form.Controls.Add(buttonPanel);
 			form.AcceptButton = okButton;
 			form.CancelButton = cancelButton;
 			form.StartPosition = FormStartPosition.CenterParent;
 			form.ClientSize = new Size(480, 360);
+			return buttonPanel;
 		}
 
 		private void OkButton_Click(object sender, EventArgs e)

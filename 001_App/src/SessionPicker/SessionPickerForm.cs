@@ -1,10 +1,8 @@
 using System.Collections.Generic;
-using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 using ComboItems;
 using Records;
-using Resources3;
 
 namespace SessionPicker
 {
@@ -21,7 +19,6 @@ namespace SessionPicker
 		public SessionPickerForm(List<LogEntry> snapshots)
 		{
 			snapshotList = new ListBox();
-			snapshotList.Dock = DockStyle.Fill;
 			foreach (LogEntry snapshot in snapshots)
 			{
 				snapshotList.Items.Add(new ComboItem<int>(snapshot.GetNumber(), string.Format(CultureInfo.CurrentCulture, "{0}  {1:g}  {2}", snapshot.GetNumber(), snapshot.GetCreated(), snapshot.GetLabel())));
@@ -33,27 +30,7 @@ namespace SessionPicker
 
 			confirmCheckBox = new CheckBox();
 			confirmCheckBox.AutoSize = true;
-			Button okButton = new Button();
-			okButton.Text = ResourceStrings.xhw(288);
-			okButton.DialogResult = DialogResult.OK;
-			Button cancelButton = new Button();
-			cancelButton.Text = ResourceStrings.xhw(1862);
-			cancelButton.DialogResult = DialogResult.Cancel;
-
-			FlowLayoutPanel buttonPanel = new FlowLayoutPanel();
-			buttonPanel.Dock = DockStyle.Bottom;
-			buttonPanel.FlowDirection = FlowDirection.RightToLeft;
-			buttonPanel.AutoSize = true;
-			buttonPanel.Controls.Add(cancelButton);
-			buttonPanel.Controls.Add(okButton);
-			buttonPanel.Controls.Add(confirmCheckBox);
-
-			Controls.Add(snapshotList);
-			Controls.Add(buttonPanel);
-			AcceptButton = okButton;
-			CancelButton = cancelButton;
-			StartPosition = FormStartPosition.CenterParent;
-			ClientSize = new Size(480, 360);
+			OptionsEditor.OptionsForm.LayOut(this, snapshotList, null).Controls.Add(confirmCheckBox);
 		}
 
 		public bool IsConfirmChecked()
