@@ -1,7 +1,12 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using App.Editor2;
 using App.Startup;
+using Geometry5;
+using Host;
 using kv;
 using Xunit;
 
@@ -10,14 +15,33 @@ namespace Tests.Main
 	[Collection("Data root")]
 	public class MainWindowTests
 	{
+		private static object Call(EditorForm form, string name, params object[] args) =>
+			typeof(EditorForm).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
+
 		[Fact]
-		public void TheMainWindowOpensUnlicensedWithItsMenus()
+		public void TheMainWindowOpensUnlicensedWithItsMenusAndSavesAndOpensAProject()
 		{
 			GraphicsSystem.ResetGraphicsSystem(GraphicsSystem.eVALTENOGraphicsDrawingMethod.GDI);
 			using (var form = new EditorForm())
 			{
 				Assert.True(form.Controls.OfType<MenuStrip>().Single().Items.Count > 5);
 				Assert.True(AppLauncher.IsInfoFlagClear());
+
+				AppSettingsStore.CreateDataRoot();
+				AppSettingsStore.CreateViewSettings();
+				AppSettingsStore.DataRoot.JunctionGeometry.Lanes.InsertLane(1, new PointD(5, 10), new PointD(25, 10), 3);
+				string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+				try
+				{
+					Assert.Equal(CheckState2.Success, Call(form, "SaveFile", path, false, false));
+					Assert.False(AppSettingsStore.GetIsDirty());
+					Assert.Equal(CheckState2.Success, Call(form, "OpenFile", path));
+					Assert.Single(AppSettingsStore.DataRoot.JunctionGeometry.Lanes.Cast<object>());
+				}
+				finally
+				{
+					File.Delete(path);
+				}
 
 				// The window listens to the application's idle time until it is closed.
 				Application.Idle -= (System.EventHandler)System.Delegate.CreateDelegate(typeof(System.EventHandler), form, "UpdateMenuState");

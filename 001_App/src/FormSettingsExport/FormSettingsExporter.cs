@@ -11,7 +11,7 @@ namespace FormSettingsExport {
 		/// </summary>
 		public static XElement ExportFormSettings(IEnumerable<Form> inForms) {
 
-			var retValue = new XElement((XName) "controlSettings");
+			var retValue = new XElement((XName) qe.ResourceStrings.xhw(54642));
 
 			foreach (var currForm in inForms) {
 
