@@ -1,6 +1,9 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using ConflictEditor;
+using Grid;
+using Host;
 using PhasePairs;
 using Signals3;
 using Tests.Licensing;
@@ -10,26 +13,29 @@ using Xunit;
 
 namespace Tests.Windows
 {
-	/// <summary>The phase list (main window: Phases) and its phase dialog.</summary>
+	/// <summary>The phase list (Phases menu: Phases) and its phase dialog.</summary>
 	[Collection("Data root")]
 	public class PhaseWindowTests
 	{
-		private static PhaseEditorForm Open(out ListView list)
+		private static PhaseEditorForm Open(WindowTest.MainWindow main, out ListView list)
 		{
-			var form = new PhaseEditorForm();
+			var form = main.Open<PhaseEditorForm>("RedoMenuItem");
 			list = WindowTest.Field<ListView>(form, "phaseListView");
 			return form;
 		}
 
 		[Fact]
-		public void AddingAPhaseListsItAndTakesACheckpoint()
+		public void AddingAPhaseListsItInEachWindowAndUndoTakesItOut()
 		{
-			var root = WindowTest.NewJunction();
-			int phases = root.Controller.Phases.GetCount();
-			int checkpoints = WindowTest.Checkpoints();
-			using (var form = Open(out ListView list))
-			using (WindowTest.Opened(form))
+			using (var main = new WindowTest.MainWindow())
 			{
+				var root = main.Root;
+				int phases = root.Controller.Phases.GetCount();
+				int checkpoints = WindowTest.Checkpoints();
+				var form = Open(main, out ListView list);
+				Assert.Equal(phases, list.Items.Count);
+				var matrix = WindowTest.Field<GridControl>(main.Open<PhaseConflictForm>("HelpMenuItem"), "ConflictMatrixUI");
+
 				WindowTest.Call(form, "pedestrianButton_Click", null, EventArgs.Empty);
 
 				Assert.Equal(phases + 1, root.Controller.Phases.GetCount());
@@ -37,26 +43,34 @@ namespace Tests.Windows
 				Assert.Equal(checkpoints + 1, WindowTest.Checkpoints());
 				Assert.Equal(phases + 1, list.Items.Count);
 				Assert.Equal(root.Controller.Phases.Last().PhaseLetter, list.SelectedItems[0].Text);
+				WindowTest.Pump(() => matrix.LastRowIndex == phases + 1);
+
+				main.Click("ShowStatusBarItem");
+
+				Assert.Equal(phases, AppSettingsStore.DataRoot.Controller.Phases.GetCount());
+				WindowTest.Pump(() => list.Items.Count == phases && matrix.LastRowIndex == phases);
 			}
 		}
 
 		[Fact]
 		public void ThePhaseDialogRenumbersAndRetypesThePhase()
 		{
-			var root = WindowTest.NewJunction();
-			SignalPhase phase = root.Controller.Phases.GetOrCreateStop(root.Controller.Phases.GetNextIndex());
-			int checkpoints = WindowTest.Checkpoints();
-			using (var form = Open(out ListView list))
-			using (WindowTest.Opened(form))
-			using (new ModalDialogs().On<SignalPhaseForm>(dialog =>
+			using (var main = new WindowTest.MainWindow())
 			{
-				ModalDialogs.Field<ComboBox>(dialog, "comboBoxPhase").SelectedIndex = 0;
-				ModalDialogs.Field<RadioButton>(dialog, "radioButtonFilterArrow").Checked = true;
-				WindowTest.Call(dialog, "buttonOk_Click", null, EventArgs.Empty);
-			}))
-			{
-				list.Items[list.Items.Count - 1].Selected = true;
-				WindowTest.Call(form, "editPhaseButton_Click", null, EventArgs.Empty);
+				var root = main.Root;
+				SignalPhase phase = root.Controller.Phases.GetOrCreateStop(root.Controller.Phases.GetNextIndex());
+				int checkpoints = WindowTest.Checkpoints();
+				var form = Open(main, out ListView list);
+				using (new ModalDialogs().On<SignalPhaseForm>(dialog =>
+				{
+					ModalDialogs.Field<ComboBox>(dialog, "comboBoxPhase").SelectedIndex = 0;
+					ModalDialogs.Field<RadioButton>(dialog, "radioButtonFilterArrow").Checked = true;
+					WindowTest.Call(dialog, "buttonOk_Click", null, EventArgs.Empty);
+				}))
+				{
+					list.Items[list.Items.Count - 1].Selected = true;
+					WindowTest.Call(form, "editPhaseButton_Click", null, EventArgs.Empty);
+				}
 
 				Assert.Same(phase, root.Controller.Phases.GetStop(1));
 				Assert.Equal(SignalPhase.ePhaseType.FilterArrow, phase.PhaseType);
@@ -68,16 +82,17 @@ namespace Tests.Windows
 		[Fact]
 		public void RemovingAPhaseTakesItsOverridesAndNotesWithIt()
 		{
-			var root = WindowTest.NewJunction();
-			SignalPhase first = root.Controller.Phases.GetStop(1), second = root.Controller.Phases.GetStop(2);
-			var results = root.GetResultsView();
-			results.PhaseConflictOverrides.GetOrAddOverride(new PhasePair(first, second), Conflicts.OverrideModel.PhaseConflictOverride.OverrideStatus.ForceNoConflict);
-			results.PhaseConflictNotes.SetNote(new PhasePair(second, first), "checked");
-			int phases = root.Controller.Phases.GetCount();
-			int checkpoints = WindowTest.Checkpoints();
-			using (var form = Open(out ListView list))
-			using (WindowTest.Opened(form))
+			using (var main = new WindowTest.MainWindow())
 			{
+				var root = main.Root;
+				SignalPhase first = root.Controller.Phases.GetStop(1), second = root.Controller.Phases.GetStop(2);
+				var results = root.GetResultsView();
+				results.PhaseConflictOverrides.GetOrAddOverride(new PhasePair(first, second), Conflicts.OverrideModel.PhaseConflictOverride.OverrideStatus.ForceNoConflict);
+				results.PhaseConflictNotes.SetNote(new PhasePair(second, first), "checked");
+				int phases = root.Controller.Phases.GetCount();
+				int checkpoints = WindowTest.Checkpoints();
+				var form = Open(main, out ListView list);
+
 				list.Items[1].Selected = true;
 				WindowTest.Call(form, "removePhaseButton_Click", null, EventArgs.Empty);
 

@@ -9,6 +9,8 @@ using System.Windows.Forms;
 using Host;
 using App.JunctionLayout;
 using TrafficSignals.Conflicts;
+using App.Editor2;
+using kv;
 
 namespace Tests.Windows
 {
@@ -70,6 +72,64 @@ namespace Tests.Windows
 			{
 				this.form.Close();
 				this.form.Dispose();
+			}
+		}
+
+		/// <summary>
+		/// The program's main window, shown with the example junction calculated, whose menu items
+		/// and toolbar buttons open the tool windows. Its start-up prompts (licence, user details)
+		/// are the licensing tests' part and are left out here.
+		/// </summary>
+		internal sealed class MainWindow : IDisposable
+		{
+			internal EditorForm Form { get; }
+
+			internal ConflictAnalyzer Root { get; }
+
+			internal MainWindow()
+			{
+				GraphicsSystem.ResetGraphicsSystem(GraphicsSystem.eVALTENOGraphicsDrawingMethod.GDI);
+				this.Form = new EditorForm();
+				this.Form.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), this.Form, "OnFormLoad");
+				this.Form.Shown -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), this.Form, "HandleFormLoad");
+				this.Form.Show();
+				// The example junction, as the developer menu's item builds it: a geometry window,
+				// a first undo checkpoint and a calculation.
+				AppSettingsStore.CreateViewSettings();
+				AppSettingsStore.SetIsDirty(false);
+				Call(this.Form, "SaveData", null, EventArgs.Empty);
+				Recalculate();
+				this.Root = AppSettingsStore.DataRoot;
+			}
+
+			/// <summary>Clicks the menu item or toolbar button and returns the window it shows.</summary>
+			internal T Open<T>(string item) where T : Form
+			{
+				Click(item);
+				T form = this.Form.MdiChildren.OfType<T>().Single();
+				Xunit.Assert.True(form.Visible);
+				return form;
+			}
+
+			internal void Click(string item)
+			{
+				// The application's idle time between the user's actions sets what is enabled.
+				Call(this.Form, "UpdateMenuState", null, EventArgs.Empty);
+				var menuItem = Field<ToolStripItem>(this.Form, item);
+				Xunit.Assert.True(menuItem.Enabled, item);
+				menuItem.PerformClick();
+				Application.DoEvents();
+			}
+
+			public void Dispose()
+			{
+				foreach (Form child in this.Form.MdiChildren)
+				{
+					child.Close();
+				}
+				// The window listens to the application's idle time until it is closed.
+				Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), this.Form, "UpdateMenuState");
+				this.Form.Dispose();
 			}
 		}
 
