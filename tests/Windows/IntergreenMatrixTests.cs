@@ -2,12 +2,14 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using App.Grid;
 using ConflictEditor;
 using Grid;
 using PhasePairs;
 using Signals3;
+using Tests.Licensing;
 using TrafficSignals.Conflicts;
 using Xunit;
 
@@ -24,17 +26,26 @@ namespace Tests.Windows
 			return root.GetResultsView().TryEvaluatePhaseConflict(Phase(root, stopping), Phase(root, starting), out intergreen, out _, out _);
 		}
 
+		/// <summary>Phases menu: Intergreens.</summary>
+		private static PhaseConflictForm Open(WindowTest.MainWindow main, out GridControl grid)
+		{
+			var form = main.Open<PhaseConflictForm>("ZoomInMenuItem");
+			grid = WindowTest.Field<GridControl>(form, "ConflictMatrixUI");
+			return form;
+		}
+
+		// Unlicensed, the matrix holds the first five phases; the intergreens of the others, which
+		// the full matrix shows, are calculated all the same and stay out of the grid and of edits.
 		[Fact]
 		public void TheMatrixShowsTheFirstFivePhasesIntergreensAndBlacksOutTheRest()
 		{
-			var root = WindowTest.NewJunction();
-			using (var form = new PhaseConflictForm())
-			using (WindowTest.Opened(form))
+			using (var main = new WindowTest.MainWindow())
 			{
-				var grid = WindowTest.Field<GridControl>(form, "ConflictMatrixUI");
+				var root = main.Root;
+				var form = Open(main, out GridControl grid);
 
 				Assert.Equal(root.Controller.Phases.GetCount(), grid.LastRowIndex);
-				int shown = 0;
+				int shown = 0, hidden = 0;
 				for (int row = 1; row <= 6; row++)
 				{
 					for (int column = 1; column <= 6; column++)
@@ -48,27 +59,45 @@ namespace Tests.Windows
 						else
 						{
 							Assert.Null(WindowTest.Value(grid, row, column));
+							hidden += conflict ? 1 : 0;
 						}
 					}
 				}
 				Assert.True(shown > 0);
+				Assert.True(hidden > 0);
 				Assert.Equal(Color.Black, WindowTest.Colour(grid, 6, 1));
 				Assert.Equal(Color.Black, WindowTest.Colour(grid, 1, 6));
 				Assert.Null(WindowTest.Colour(grid, 5, 5));
+
+				grid.OnCellSelected(new GridCell(6, 1), true);
+				Assert.False(WindowTest.Field<RadioButton>(form, "CustomIntergreenRadioButton").Enabled);
+				Assert.False(WindowTest.Field<TextBox>(form, "NotesTextBox").Enabled);
+
+				// Copying the matrix is refused with a message, leaving the clipboard as it was.
+				Clipboard.SetText("before");
+				var dialogs = new ModalDialogs();
+				typeof(ModalDialogs).GetMethod("On", BindingFlags.Instance | BindingFlags.NonPublic)
+					.MakeGenericMethod(typeof(Form).Assembly.GetType("System.Windows.Forms.MessageBox+MessageBoxForm"))
+					.Invoke(dialogs, new object[] { (Action<Form>)(box => box.Close()) });
+				using (dialogs)
+				{
+					WindowTest.Field<Button>(form, "CopyButton").PerformClick();
+				}
+				Assert.Single(dialogs.Seen);
+				Assert.Equal("before", Clipboard.GetText());
 			}
 		}
 
 		[Fact]
 		public void ACustomIntergreenAndANoteAreKeptAndShownForTheSelectedPair()
 		{
-			var root = WindowTest.NewJunction();
-			var pair = Enumerable.Range(1, 5).SelectMany(r => Enumerable.Range(1, 5).Select(c => (r, c))).First(p => Intergreen(root, p.r, p.c, out _));
-			Intergreen(root, pair.r, pair.c, out int calculated);
-			int checkpoints = WindowTest.Checkpoints();
-			using (var form = new PhaseConflictForm())
-			using (WindowTest.Opened(form))
+			using (var main = new WindowTest.MainWindow())
 			{
-				var grid = WindowTest.Field<GridControl>(form, "ConflictMatrixUI");
+				var root = main.Root;
+				var pair = Enumerable.Range(1, 5).SelectMany(r => Enumerable.Range(1, 5).Select(c => (r, c))).First(p => Intergreen(root, p.r, p.c, out _));
+				Intergreen(root, pair.r, pair.c, out int calculated);
+				int checkpoints = WindowTest.Checkpoints();
+				var form = Open(main, out GridControl grid);
 				grid.OnCellSelected(new GridCell(pair.r, pair.c), true);
 				Assert.Equal(new PhasePair(Phase(root, pair.r), Phase(root, pair.c)), root.HighlightedPhaseConflictDefinition);
 
@@ -97,11 +126,10 @@ namespace Tests.Windows
 		[Fact]
 		public void OutOfRangeIntergreensAreRefused()
 		{
-			var root = WindowTest.NewJunction();
-			using (var form = new PhaseConflictForm())
-			using (WindowTest.Opened(form))
+			using (var main = new WindowTest.MainWindow())
 			{
-				WindowTest.Field<GridControl>(form, "ConflictMatrixUI").OnCellSelected(new GridCell(1, 2), true);
+				var form = Open(main, out GridControl grid);
+				grid.OnCellSelected(new GridCell(1, 2), true);
 				var box = WindowTest.Field<TextBox>(form, "CustomIntergreenTextBox");
 				foreach (string text in new[] { "51", "-1", "x" })
 				{
