@@ -26,11 +26,13 @@ namespace Tests.Windows
 		[Fact]
 		public void RecordsAreAddedEditedAndDeletedWithCheckpoints()
 		{
-			var root = WindowTest.NewJunction();
-			int checkpoints = WindowTest.Checkpoints();
-			using (var form = new AuditLogForm())
-			using (WindowTest.Opened(form))
+			using (var main = new WindowTest.MainWindow())
 			{
+				var root = main.Root;
+				int checkpoints = WindowTest.Checkpoints();
+				// Toolbar: Audit log.
+				var form = main.Open<AuditLogForm>("RotateMenuItem");
+
 				var list = WindowTest.Field<ListView>(form, "recordsListView");
 				using (new ModalDialogs().On(Fill("survey", "counts taken")))
 				{

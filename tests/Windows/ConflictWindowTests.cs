@@ -1,10 +1,13 @@
+using System;
 using System.Drawing;
 using System.Linq;
+using App.Events2;
 using App.Grid;
 using ConflictViewer;
 using Grid;
 using LaneKeys;
 using TrafficSignals;
+using TrafficSignals.Conflicts;
 using Xunit;
 
 namespace Tests.Windows
@@ -16,13 +19,13 @@ namespace Tests.Windows
 		[Fact]
 		public void TheLaneConflictGridShowsEachPairsDistanceAndAClickHighlightsIt()
 		{
-			var root = WindowTest.NewJunction();
-			var lanes = root.JunctionGeometry.Lanes.Where(l => l.GetSensors().ConnectionCount() > 0).ToList();
-			var groups = root.GetJunctionResults().SecondStage();
-			using (var form = new ConflictForm())
-			using (WindowTest.Opened(form))
+			using (var main = new WindowTest.MainWindow())
 			{
-				var grid = WindowTest.Field<GridControl>(form, "dataGridView1");
+				var root = main.Root;
+				var lanes = root.JunctionGeometry.Lanes.Where(l => l.GetSensors().ConnectionCount() > 0).ToList();
+				var groups = root.GetJunctionResults().SecondStage();
+				// Lanes menu: Lane conflicts.
+				var grid = WindowTest.Field<GridControl>(main.Open<ConflictForm>("PrintMenuItem"), "dataGridView1");
 
 				Assert.Equal(lanes.Count, grid.LastRowIndex);
 				int shown = 0;
@@ -42,9 +45,21 @@ namespace Tests.Windows
 
 				var pair = groups.First(g => lanes.Contains(g.StoppingLane) && lanes.Contains(g.StartingLane));
 				int r = grid.FindRowIndex(pair.StoppingLane.LaneNum), c = grid.FindColumnIndex(pair.StartingLane.LaneNum);
-				grid.OnCellSelected(new GridCell(r, c), true);
+				// The geometry window redraws its highlight on the change the click raises.
+				FlagEventArgs raised = null;
+				EventHandler<FlagEventArgs> listener = (s, e) => raised = e;
+				ConflictAnalyzer.AddResultsChangedHandler(listener);
+				try
+				{
+					grid.OnCellSelected(new GridCell(r, c), true);
+				}
+				finally
+				{
+					ConflictAnalyzer.RemoveResultsChangedHandler(listener);
+				}
 
 				Assert.Equal(new LaneKey(pair.StoppingLane, pair.StartingLane), root.HighlightedLaneConflictDefinition);
+				Assert.True(raised.HasFlagTwo());
 				Assert.Equal(Color.Pink, WindowTest.Colour(grid, r, c));
 			}
 		}
@@ -52,14 +67,14 @@ namespace Tests.Windows
 		[Fact]
 		public void TheLaneCrossingGridShowsEachConflictDistanceAndAClickHighlightsIt()
 		{
-			var root = WindowTest.NewJunction();
-			var lanes = root.JunctionGeometry.Lanes.Where(l => l.GetSensors().ConnectionCount() > 0).ToList();
-			var crossings = root.JunctionGeometry.PedCrossings.ToList();
-			var index = root.GetJunctionResults().FinalStage();
-			using (var form = new cj.EditorHost())
-			using (WindowTest.Opened(form))
+			using (var main = new WindowTest.MainWindow())
 			{
-				var grid = WindowTest.Field<GridControl>(form, "spreadsheet1");
+				var root = main.Root;
+				var lanes = root.JunctionGeometry.Lanes.Where(l => l.GetSensors().ConnectionCount() > 0).ToList();
+				var crossings = root.JunctionGeometry.PedCrossings.ToList();
+				var index = root.GetJunctionResults().FinalStage();
+				// Toolbar: lane to crossing conflicts.
+				var grid = WindowTest.Field<GridControl>(main.Open<cj.EditorHost>("ZoomFitMenuItem"), "spreadsheet1");
 
 				Assert.Equal(lanes.Count, grid.LastRowIndex);
 				Assert.Equal(crossings.Count, grid.LastColumnIndex);

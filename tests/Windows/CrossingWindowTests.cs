@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using App.Grid;
 using App.Input.Composite;
 using Grid;
+using Host;
 using PedestrianCrossings;
 using Signals3;
 using TrafficEditor;
@@ -18,18 +19,21 @@ namespace Tests.Windows
 	public class CrossingWindowTests
 	{
 		[Fact]
-		public void TheCrossingListShowsTheCrossingsAndDeletesTheSelectedOne()
+		public void TheCrossingListDeletesTheSelectedCrossingFromEachWindowAndUndoBringsItBack()
 		{
-			var root = WindowTest.NewJunction();
-			var crossings = root.JunctionGeometry.PedCrossings.ToList();
-			int checkpoints = WindowTest.Checkpoints();
-			using (var form = new PedCrossingForm())
-			using (WindowTest.Opened(form))
+			using (var main = new WindowTest.MainWindow())
 			{
-				var grid = WindowTest.Field<GridControl>(form, "grid");
+				var root = main.Root;
+				var crossings = root.JunctionGeometry.PedCrossings.ToList();
+				int checkpoints = WindowTest.Checkpoints();
+				// Crossings menu: Pedestrian crossings; and the lane to crossing conflicts.
+				var grid = WindowTest.Field<GridControl>(main.Open<PedCrossingForm>("CopyMenuItem"), "grid");
+				var conflicts = WindowTest.Field<GridControl>(main.Open<cj.EditorHost>("UndoMenuItem"), "spreadsheet1");
+				var form = main.Form.MdiChildren.OfType<PedCrossingForm>().Single();
 				WindowTest.Pump(() => grid.LastRowIndex == crossings.Count);
 				Assert.Equal((float)crossings[0].PedCrossingWalkSpeed, WindowTest.Value(grid, 1, 1));
 				Assert.Equal((float)crossings[0].GetTotalPedClearanceTime(), WindowTest.Value(grid, 1, 5));
+				Assert.Equal(crossings.Count, conflicts.LastColumnIndex);
 
 				PedCrossing second = crossings[1];
 				grid.OnCellSelected(new GridCell(2, 1), true);
@@ -38,21 +42,28 @@ namespace Tests.Windows
 
 				Assert.DoesNotContain(second, root.JunctionGeometry.PedCrossings);
 				Assert.Equal(checkpoints + 1, WindowTest.Checkpoints());
-				WindowTest.Pump(() => grid.LastRowIndex == crossings.Count - 1);
+				WindowTest.Pump(() => grid.LastRowIndex == crossings.Count - 1 && conflicts.LastColumnIndex == crossings.Count - 1);
+
+				main.Click("ShowStatusBarItem");
+
+				Assert.Equal(crossings.Count, AppSettingsStore.DataRoot.JunctionGeometry.PedCrossings.Count());
+				WindowTest.Pump(() => grid.LastRowIndex == crossings.Count && conflicts.LastColumnIndex == crossings.Count);
 			}
 		}
 
 		[Fact]
 		public void ThePropertiesWindowEditsTheSelectedCrossing()
 		{
-			var root = WindowTest.NewJunction();
-			PedCrossing crossing = root.JunctionGeometry.PedCrossings.First();
-			SignalPhase phase = root.Controller.Phases.First(p => p.PhaseType == SignalPhase.ePhaseType.Pedestrian && p != crossing.ControllingPhase);
-			root.SelectedItems.AddItem(new CompositeGesture(crossing.GetHitTester()));
-			int checkpoints = WindowTest.Checkpoints();
-			using (var form = new PedestrianCrossingForm())
-			using (WindowTest.Opened(form))
+			using (var main = new WindowTest.MainWindow())
 			{
+				var root = main.Root;
+				PedCrossing crossing = root.JunctionGeometry.PedCrossings.First();
+				SignalPhase phase = root.Controller.Phases.First(p => p.PhaseType == SignalPhase.ePhaseType.Pedestrian && p != crossing.ControllingPhase);
+				root.SelectedItems.AddItem(new CompositeGesture(crossing.GetHitTester()));
+				int checkpoints = WindowTest.Checkpoints();
+				// Crossings menu: Crossing properties.
+				var form = main.Open<PedestrianCrossingForm>("DeleteMenuItem");
+
 				var speed = WindowTest.Field<TextBox>(form, "TB_WalkSpeed");
 				Assert.Equal(crossing.PedCrossingWalkSpeed.ToString("0.0"), speed.Text);
 				speed.Text = "0.9";

@@ -16,13 +16,15 @@ namespace Tests.Windows
 		[Fact]
 		public void TheEditorShowsTheSelectedLaneAndChangesItsWidth()
 		{
-			var root = WindowTest.NewJunction();
-			SignalLane lane = root.JunctionGeometry.Lanes.First(l => l.GetSensors().ConnectionCount() > 0);
-			root.SelectedItems.AddItem(new SelectionGesture(lane.GetApproach()));
-			int checkpoints = WindowTest.Checkpoints();
-			using (var form = new TurnsEditorForm())
-			using (WindowTest.Opened(form))
+			using (var main = new WindowTest.MainWindow())
 			{
+				var root = main.Root;
+				SignalLane lane = root.JunctionGeometry.Lanes.First(l => l.GetSensors().ConnectionCount() > 0);
+				root.SelectedItems.AddItem(new SelectionGesture(lane.GetApproach()));
+				int checkpoints = WindowTest.Checkpoints();
+				// Lanes menu: Lanes and turns.
+				var form = main.Open<TurnsEditorForm>("SelectAllMenuItem");
+
 				var width = WindowTest.Field<NumericUpDown>(form, "nudLaneWidth");
 				Assert.Equal((decimal)lane.LaneWidth, width.Value);
 				Assert.Equal(lane.GetSensors().ConnectionCount(), WindowTest.Field<DataGridView>(form, "dgvTurnsFromLane").RowCount);

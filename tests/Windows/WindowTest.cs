@@ -7,7 +7,6 @@ using Zooming;
 using System.Reflection;
 using System.Windows.Forms;
 using Host;
-using App.JunctionLayout;
 using TrafficSignals.Conflicts;
 using App.Editor2;
 using kv;
@@ -15,20 +14,11 @@ using kv;
 namespace Tests.Windows
 {
 	/// <summary>
-	/// The example junction the program builds for a new file, with its conflicts calculated, and
-	/// the reach into a window's own handlers and controls.
+	/// The main window with the program's example junction calculated, and the reach into a
+	/// window's own handlers and controls.
 	/// </summary>
 	internal static class WindowTest
 	{
-		internal static ConflictAnalyzer NewJunction()
-		{
-			AppSettingsStore.CreateDataRoot();
-			AppSettingsStore.CreateViewSettings();
-			JunctionLayoutBuilder.BuildJunction(AppSettingsStore.DataRoot);
-			Recalculate();
-			return AppSettingsStore.DataRoot;
-		}
-
 		/// <summary>Runs the calculation to its end, letting its continuation reach this thread.</summary>
 		internal static void Recalculate()
 		{
@@ -50,29 +40,6 @@ namespace Tests.Windows
 		private static void Assert(bool value)
 		{
 			Xunit.Assert.True(value, "timed out");
-		}
-
-		/// <summary>Shows the window and closes it again at the end, as the user does.</summary>
-		internal static IDisposable Opened(Form form)
-		{
-			form.Show();
-			return new Closer(form);
-		}
-
-		private sealed class Closer : IDisposable
-		{
-			private readonly Form form;
-
-			internal Closer(Form form)
-			{
-				this.form = form;
-			}
-
-			public void Dispose()
-			{
-				this.form.Close();
-				this.form.Dispose();
-			}
 		}
 
 		/// <summary>
