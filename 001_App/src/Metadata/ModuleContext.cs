@@ -16,6 +16,8 @@ namespace Metadata
 			{ 33554912, typeof(LicenseDialogs.LicenseForm) }, // LicenseForm loads its own resources
 			{ 33554943, typeof(TaldeTo.Properties.Resources) }, // the resources' assembly
 			{ 33554651, typeof(TrafficSignal.Phases.PhaseEditorForm) }, // PhaseEditorForm loads its own resources
+			{ 33554485, typeof(SettingsEditor.SettingsForm) }, // SettingsForm loads its own resources
+			{ 33554492, typeof(ProjectEditing.ProjectEditForm) }, // ProjectEditForm loads its own resources
 			{ 33554488, typeof(quickGreen.SettingsAndDefaults.eAdvancedCycleStopLineUsagePolicy) }, // ProjectReader casts its Enum.Parse to it
 			{ 33554572, typeof(PedestrianCrossings.PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod) }, // ProjectReader casts its Enum.Parse to it
 			{ 33554581, typeof(quickGreen.JunctionModelGeometry.TrafficGeometry.eTurningMovementIntergreenAdjustmentPolicy) }, // ProjectReader casts its Enum.Parse to it

@@ -1,0 +1,53 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using App.Editor2;
+using kv;
+
+namespace Tests.Dialogs
+{
+	/// <summary>
+	/// The real main window over a new project, as the program opens it, with the reach into its
+	/// menu items; it lets go of the application's idle event when disposed.
+	/// </summary>
+	internal sealed class MainWindow : IDisposable
+	{
+		internal EditorForm Form { get; }
+
+		internal MainWindow()
+		{
+			GraphicsSystem.ResetGraphicsSystem(GraphicsSystem.eVALTENOGraphicsDrawingMethod.GDI);
+			this.Form = new EditorForm();
+			Tests.Windows.WindowTest.NewJunction();
+		}
+
+		internal void Click(string menuItem)
+		{
+			Field<ToolStripItem>(menuItem).PerformClick();
+		}
+
+		internal T Field<T>(string name)
+		{
+			return (T)typeof(EditorForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(this.Form);
+		}
+
+		/// <summary>Presses a dialog's button once the dialog is idle, as the user's click does.</summary>
+		internal static void Press(Control button, bool mouse = false)
+		{
+			button.BeginInvoke((Action)(() =>
+			{
+				if (mouse)
+				{
+					typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+				}
+				typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { EventArgs.Empty });
+			}));
+		}
+
+		public void Dispose()
+		{
+			Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), this.Form, "UpdateMenuState");
+			this.Form.Dispose();
+		}
+	}
+}
