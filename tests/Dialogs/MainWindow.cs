@@ -21,6 +21,13 @@ namespace Tests.Dialogs
 			Tests.Windows.WindowTest.NewJunction();
 		}
 
+		/// <summary>Shows the window without the licence dialogs of its first showing.</summary>
+		internal void Show()
+		{
+			this.Form.Shown -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), this.Form, "HandleFormLoad");
+			this.Form.Show();
+		}
+
 		internal void Click(string menuItem)
 		{
 			Field<ToolStripItem>(menuItem).PerformClick();

@@ -5,7 +5,8 @@ using System.Windows.Forms;
 namespace ClipboardTool
 {
 	/// <summary>
-	/// Shows the text on the clipboard, read again each time the window is activated.
+	/// Shows the text on the clipboard when the window opens, read again each time it is
+	/// activated.
 	/// </summary>
 	public class ClipboardTextForm : Form
 	{
@@ -23,10 +24,21 @@ namespace ClipboardTool
 			ClientSize = new Size(480, 360);
 		}
 
+		protected override void OnLoad(EventArgs e)
+		{
+			ReadClipboard();
+			base.OnLoad(e);
+		}
+
 		protected override void OnActivated(EventArgs e)
 		{
-			clipboardTextBox.Text = Clipboard.ContainsText() ? Clipboard.GetText() : string.Empty;
+			ReadClipboard();
 			base.OnActivated(e);
+		}
+
+		private void ReadClipboard()
+		{
+			clipboardTextBox.Text = Clipboard.ContainsText() ? Clipboard.GetText() : string.Empty;
 		}
 	}
 }
