@@ -38,6 +38,29 @@ namespace Tests.Dialogs
 			return (T)typeof(EditorForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(this.Form);
 		}
 
+		/// <summary>Answers every message box with its first button, OK.</summary>
+		internal static void AnswerMessages(Tests.Licensing.ModalDialogs dialogs)
+		{
+			Answer(dialogs, "System.Windows.Forms.MessageBox+MessageBoxForm", form => form.DialogResult = DialogResult.OK);
+		}
+
+		/// <summary>Answers the file dialog as the user does who types a file's name and opens it.</summary>
+		internal static void AnswerFile(Tests.Licensing.ModalDialogs dialogs, FileDialog dialog, string path)
+		{
+			Answer(dialogs, "System.Windows.Forms.CommonDialog+DialogForm", form => form.BeginInvoke((Action)(() =>
+			{
+				((Control)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).Text = path;
+				typeof(FileDialog).GetMethod("OnClickOpenSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { null, EventArgs.Empty });
+			})));
+		}
+
+		// The message box and file dialog forms are Windows Forms' own, not public.
+		private static void Answer(Tests.Licensing.ModalDialogs dialogs, string formType, Action<Form> handler)
+		{
+			Type type = typeof(Form).Assembly.GetType(formType);
+			typeof(Tests.Licensing.ModalDialogs).GetMethod("On", BindingFlags.Instance | BindingFlags.NonPublic).MakeGenericMethod(type).Invoke(dialogs, new object[] { handler });
+		}
+
 		/// <summary>Presses a dialog's button once the dialog is idle, as the user's click does.</summary>
 		internal static void Press(Control button, bool mouse = false)
 		{

@@ -54,6 +54,13 @@ namespace ImageTools
         private ErrorProvider errorProvider;
         private CheckBox allowBackgroundSelectionCheckBox;
 
+        public ImageAdjustmentForm()
+        {
+            InitializeComponent();
+            // Removed again in FormClosing.
+            ConflictAnalyzer.AddResultsChangedHandler(new EventHandler<FlagEventArgs>(UpdateData));
+        }
+
         // Event handlers ////////////////////////////////////////////////////////
         private void Form_Load(object sender, EventArgs e)
         {

@@ -8,6 +8,8 @@
 //          and the directory separator (Logger.ReportFailure appends the file name)
 //   32070  "s32070 {0} {1} {2}"  App/Startup/Program.cs: the about box's line, formatted with the
 //          product, its version and the licence status
+//   15170  "{0}"           App/Editor2/EditorForm.2.cs: the capture program's arguments, formatted
+//          with the chosen screen's index (the capture program reads it as its first argument)
 //   5426   "s5426|*.*"     DiagnosticTools/DiagnosticForm.Designer.cs: the debug settings file filter
 //   4850   "{0}s4850{1}"   DiagnosticTools/DiagnosticForm.cs: the folder of the diagnostic reports,
 //          formatted with the temp folder and the directory separator
@@ -38,6 +40,7 @@ namespace Resources3
 			{ 32098, "{0}{1}s32098" },
 			{ 32220, "{0}s32220{1}" },
 			{ 32070, "s32070 {0} {1} {2}" },
+			{ 15170, "{0}" },
 			{ 5426, "s5426|*.*" },
 			{ 4850, "{0}s4850{1}" },
 			{ 5360, "s5360|*.*" },
