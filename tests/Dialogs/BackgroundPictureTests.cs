@@ -68,6 +68,76 @@ namespace Tests.Dialogs
 			}
 		}
 
+		/// <summary>
+		/// Finds the capture program the main window starts, reads its arguments and drags a
+		/// region over its overlay as the user does; kills it by its id if it has not ended in time.
+		/// </summary>
+		private static string DragOverTheCaptureProgram(ref bool endedByItself)
+		{
+			int self = System.Diagnostics.Process.GetCurrentProcess().Id;
+			System.DateTime end = System.DateTime.Now.AddSeconds(40);
+			string pid = null;
+			while (pid == null && System.DateTime.Now < end)
+			{
+				pid = Directory.GetDirectories("/proc").Select(Path.GetFileName).Where(name => name.All(char.IsDigit)).FirstOrDefault(name =>
+				{
+					try
+					{
+						return File.ReadAllText("/proc/" + name + "/stat").Split(')')[1].Split(' ')[2] == self.ToString() && File.ReadAllText("/proc/" + name + "/cmdline").Contains("s15096");
+					}
+					catch (IOException)
+					{
+						return false;
+					}
+				});
+				System.Threading.Thread.Sleep(200);
+			}
+			if (pid == null)
+			{
+				return null;
+			}
+			string[] commandLine = File.ReadAllText("/proc/" + pid + "/cmdline").TrimEnd('\0').Split('\0');
+			while (Directory.Exists("/proc/" + pid) && System.DateTime.Now < end)
+			{
+				System.Threading.Thread.Sleep(2000);
+				System.Diagnostics.Process.Start("xdotool", "mousemove 100 100 mousedown 1 mousemove 200 150 mousemove 300 200 mouseup 1").WaitForExit();
+			}
+			endedByItself = !Directory.Exists("/proc/" + pid);
+			if (!endedByItself)
+			{
+				System.Diagnostics.Process.GetProcessById(int.Parse(pid)).Kill();
+			}
+			return commandLine.Last();
+		}
+
+		[Fact]
+		public void APictureFromTheScreenStartsTheCaptureProgramOnTheChosenScreen()
+		{
+			using (var dialogs = new ModalDialogs())
+			using (var window = new MainWindow())
+			{
+				MainWindow.AnswerMessages(dialogs);
+				int listed = 0;
+				dialogs.On<ScreenPicker.ScreenSelectionForm>(form =>
+				{
+					listed = ModalDialogs.Field<ComboBox>(form, "screensCombo").Items.Count;
+					MainWindow.Press(ModalDialogs.Field<Button>(form, "okButton"));
+				});
+				window.Show();
+				bool endedByItself = false;
+				string argument = null;
+				var capture = System.Threading.Tasks.Task.Run(() => argument = DragOverTheCaptureProgram(ref endedByItself));
+
+				window.Click("UnlockMenuItem");
+				capture.Wait();
+
+				Assert.Equal(Screen.AllScreens.Length, listed);
+				Assert.Equal("0", argument);
+				Assert.True(endedByItself);
+				Assert.True(window.Form.Visible);
+			}
+		}
+
 		[Fact]
 		public void AClipboardWithoutAPictureLeavesThePlanAsItIs()
 		{
