@@ -42,7 +42,13 @@ namespace Tests.Licensing
 
 		internal ModalDialogs On<T>(Action<T> handler) where T : Form
 		{
-			this.handlers[typeof(T)] = form => handler((T)form);
+			return this.On(typeof(T), form => handler((T)form));
+		}
+
+		/// <summary>For a form type the test can't name, such as the message box's.</summary>
+		internal ModalDialogs On(Type type, Action<Form> handler)
+		{
+			this.handlers[type] = handler;
 			return this;
 		}
 

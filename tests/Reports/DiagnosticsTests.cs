@@ -4,7 +4,9 @@ using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using App.Editor2;
 using DiagnosticTools;
+using Tests.Licensing;
 using Xunit;
 
 namespace Tests.Reports
@@ -33,14 +35,19 @@ namespace Tests.Reports
 				dialog.GetType().BaseType.GetMethod("OnClickOpenSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { null, EventArgs.Empty });
 			};
 
-			using (DiagnosticForm form = new DiagnosticForm())
+			// Help > diagnostics on the main window opens the diagnostics window as a dialog.
+			using (EditorForm main = new EditorForm())
+			using (new ModalDialogs().On<DiagnosticForm>(form =>
 			{
-				form.Show();
 				((CheckBox)Member(form, "includeUndoStackCheckBox")).Checked = true;
 				answer.Start();
-				((Button)Member(form, "collectDataButton")).PerformClick();
-				answer.Dispose();
+				ModalDialogs.Click(form, "collectDataButton", true);
+			}))
+			{
+				((ToolStripMenuItem)Member(main, "showAboutMenuItem")).PerformClick();
+				Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), main, "UpdateMenuState");
 			}
+			answer.Dispose();
 
 			using (ZipArchive zip = ZipFile.OpenRead(chosen))
 			{

@@ -1,4 +1,9 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using App.Editor2;
+using StringTable = Resources3.ResourceStrings;
+using Tests.Licensing;
 using System.IO;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -64,6 +69,22 @@ namespace Tests.Reports
 			int litePages = PageCount(lite);
 			Assert.Equal(2, litePages);
 			Assert.True(PageCount(full) > litePages);
+		}
+
+		// Reports on the main window, unlicensed: the message of the lite copy, and no export window.
+		[Fact]
+		public void UnlicensedTheReportsMenuShowsItsMessageInsteadOfTheExportWindow()
+		{
+			GraphicsSystem.ResetGraphicsSystem(GraphicsSystem.eVALTENOGraphicsDrawingMethod.GDI);
+			string message = null;
+			using (EditorForm main = new EditorForm())
+			using (new ModalDialogs().On(typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic), form => { message = form.Text; form.Close(); }))
+			{
+				((ToolStripMenuItem)typeof(EditorForm).GetField("RefreshMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main)).PerformClick();
+				Assert.Empty(main.MdiChildren.OfType<ExportForm>());
+				Application.Idle -= (System.EventHandler)System.Delegate.CreateDelegate(typeof(System.EventHandler), main, "UpdateMenuState");
+			}
+			Assert.Equal(StringTable.GetString(16554), message);
 		}
 
 		private static int PageCount(string pdf)

@@ -9,7 +9,9 @@ using Host;
 using kv;
 using PrintLayout;
 using Printing;
+using Tests.Licensing;
 using Xunit;
+using App.Editor2;
 
 namespace Tests.Reports
 {
@@ -24,12 +26,12 @@ namespace Tests.Reports
 			GraphicsSystem.ResetGraphicsSystem(GraphicsSystem.eVALTENOGraphicsDrawingMethod.GDI);
 			AppSettingsStore.CreateDataRoot();
 			App.JunctionLayout.JunctionLayoutBuilder.BuildJunction(AppSettingsStore.DataRoot);
-			Bitmap page;
+			Bitmap page = null;
 
-			using (PrintLayoutForm form = new PrintLayoutForm(AppSettingsStore.DataRoot))
+			// File > print layout on the main window opens the layout window as a dialog.
+			using (EditorForm main = new EditorForm())
+			using (new ModalDialogs().On<PrintLayoutForm>(form =>
 			{
-				form.Show();
-				Application.DoEvents();
 				Field<RadioButton>(form, "rbPortrait").Checked = true;
 				Field<RadioButton>(form, "rbCentreIncludingBackground").Checked = true;
 				Field<ComboBox>(form, "cboPrintScale").SelectedIndex = 3;
@@ -41,6 +43,10 @@ namespace Tests.Reports
 				document.Print();
 				page = new Bitmap(preview.GetPreviewPageInfo()[0].Image);
 				form.Close();
+			}))
+			{
+				Field<ToolStripMenuItem>(main, "CheckRulesItem").PerformClick();
+				Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), main, "UpdateMenuState");
 			}
 
 			// The preview's pixels are hundredths of an inch: the frame's left side runs 10 mm, 39
