@@ -26,18 +26,23 @@ namespace Tests.Licensing
 		[Fact]
 		public void AtStartTheStatusCheckRunsAndTheProgramIsUnlicensed()
 		{
-			var licence = StartLicence();
+			kv.GraphicsSystem.ResetGraphicsSystem(kv.GraphicsSystem.eVALTENOGraphicsDrawingMethod.GDI);
+			var licence = App.Startup.AppLauncher.GetAppInfo();
 			string status = null;
 			using (var dialogs = new ModalDialogs()
 				.On<StatusDialog>(form => { })
 				.On<LicenceForm>(form => { status = ModalDialogs.Field<Label>(form, "statusLabel").Text; form.Close(); })
-				.On<ActivationDialog>(form => form.Close()))
+				.On<ActivationDialog>(form => form.Close())
+				.On(typeof(MessageBox).GetNestedType("MessageBoxForm", System.Reflection.BindingFlags.NonPublic), form => form.Close()))
+			using (var main = new App.Editor2.EditorForm())
 			{
-				// EditorForm's start: the usage reporting question, then the online check.
-				licence.ShowRegistrationForm(null);
-				licence.ShowOnlineActivation(null, out bool deactivated);
-				Assert.False(deactivated);
+				// The main window's first showing runs the start: the usage reporting question, then
+				// the online check.
+				main.Show();
+				Application.DoEvents();
 				Assert.Equal(typeof(StatusDialog).FullName, dialogs.Seen[0]);
+				Assert.True(App.Editor2.EditorForm.IsAutosaveDue());
+				Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), main, "UpdateMenuState");
 			}
 
 			Assert.False(licence.HasValidLicence());

@@ -17,7 +17,7 @@ namespace Tests.Licensing
 		/// <summary>The licence after the start's status check (the status dialog's Activate).</summary>
 		private static global::Licensing.LicenseManager CheckedLicence()
 		{
-			var licence = LicenceCheckTests.StartLicence();
+			var licence = App.Startup.AppLauncher.GetAppInfo();
 			LicenceCheckTests.Service(licence).Activate(false, null);
 			return licence;
 		}
@@ -25,6 +25,7 @@ namespace Tests.Licensing
 		[Fact]
 		public void CheckForUpdatesShowsTheUnlicensedStatusAndDetails()
 		{
+			kv.GraphicsSystem.ResetGraphicsSystem(kv.GraphicsSystem.eVALTENOGraphicsDrawingMethod.GDI);
 			var licence = CheckedLicence();
 			var activation = LicenceCheckTests.Service(licence).Licence;
 			string status = null, requestCode = null;
@@ -37,9 +38,10 @@ namespace Tests.Licensing
 				registerShown = Field<Button>(form, "registerButton").Visible;
 				form.Close();
 			}))
+			using (var main = new App.Editor2.EditorForm())
 			{
-				// Help > check for updates (EditorForm.OnUpdateDataClick).
-				licence.ActivateLicence(false, null, out bool deactivated);
+				Field<ToolStripMenuItem>(main, "checkUpdatesMenuItem").PerformClick();
+				Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), main, "UpdateMenuState");
 			}
 
 			Assert.Equal(licence.GetLicenceType(), status);
