@@ -32,6 +32,7 @@ namespace Tests.Dialogs
 					MainWindow.AnswerMessages(dialogs);
 					MainWindow.AnswerFile(dialogs, window.Field<FileDialog>("openFileDialog"), path);
 					window.Show();
+					window.Form.ShowPrimaryView();
 					int checkpoints = Checkpoints;
 
 					window.Click("MirrorMenuItem");
@@ -42,7 +43,7 @@ namespace Tests.Dialogs
 					Assert.Equal(checkpoints + 1, Checkpoints);
 
 					window.Click("HighlightMenuItem");
-					ImageAdjustmentForm adjust = window.Form.MdiChildren.OfType<ImageAdjustmentForm>().Single();
+					ImageAdjustmentForm adjust = window.Form.GetIndexService();
 					Tests.Windows.WindowTest.Pump(() => ModalDialogs.Field<NumericUpDown>(adjust, "scaleUpDown").Enabled);
 					ModalDialogs.Field<NumericUpDown>(adjust, "rotationUpDown").Value = 90;
 					Assert.Equal(System.Math.PI / 2, plan.Rotation, 6);
@@ -124,6 +125,7 @@ namespace Tests.Dialogs
 					MainWindow.Press(ModalDialogs.Field<Button>(form, "okButton"));
 				});
 				window.Show();
+				window.Form.ShowPrimaryView();
 				bool endedByItself = false;
 				string argument = null;
 				var capture = System.Threading.Tasks.Task.Run(() => argument = DragOverTheCaptureProgram(ref endedByItself));
@@ -146,6 +148,7 @@ namespace Tests.Dialogs
 			{
 				MainWindow.AnswerMessages(dialogs);
 				Clipboard.SetText("no picture");
+				window.Form.ShowPrimaryView();
 				ImageElement plan = AppSettingsStore.DataRoot.GetDiagram();
 				int checkpoints = Checkpoints;
 

@@ -8,7 +8,7 @@ namespace Tests.Dialogs
 {
 	/// <summary>
 	/// The real main window over a new project, as the program opens it, with the reach into its
-	/// menu items; it lets go of the application's idle event when disposed.
+	/// menu items; it lets go of the application's events when disposed, as closing it does.
 	/// </summary>
 	internal sealed class MainWindow : IDisposable
 	{
@@ -28,9 +28,13 @@ namespace Tests.Dialogs
 			this.Form.Show();
 		}
 
+		/// <summary>Clicks the menu item as the application's idle time has left it: enabled.</summary>
 		internal void Click(string menuItem)
 		{
-			Field<ToolStripItem>(menuItem).PerformClick();
+			ToolStripItem item = Field<ToolStripItem>(menuItem);
+			Tests.Windows.WindowTest.Call(this.Form, "UpdateMenuState", this.Form, EventArgs.Empty);
+			Xunit.Assert.True(item.Enabled, menuItem);
+			item.PerformClick();
 		}
 
 		internal T Field<T>(string name)
@@ -57,8 +61,7 @@ namespace Tests.Dialogs
 		// The message box and file dialog forms are Windows Forms' own, not public.
 		private static void Answer(Tests.Licensing.ModalDialogs dialogs, string formType, Action<Form> handler)
 		{
-			Type type = typeof(Form).Assembly.GetType(formType);
-			typeof(Tests.Licensing.ModalDialogs).GetMethod("On", BindingFlags.Instance | BindingFlags.NonPublic).MakeGenericMethod(type).Invoke(dialogs, new object[] { handler });
+			dialogs.On(typeof(Form).Assembly.GetType(formType), handler);
 		}
 
 		/// <summary>Presses a dialog's button once the dialog is idle, as the user's click does.</summary>
@@ -77,6 +80,7 @@ namespace Tests.Dialogs
 		public void Dispose()
 		{
 			Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), this.Form, "UpdateMenuState");
+			App.Startup.AppLauncher.RemoveStopped(this.Form.HandleNewRequest);
 			this.Form.Dispose();
 		}
 	}
