@@ -26,7 +26,6 @@ namespace Tests.Licensing
 		[Fact]
 		public void AtStartTheStatusCheckRunsAndTheProgramIsUnlicensed()
 		{
-			kv.GraphicsSystem.ResetGraphicsSystem(kv.GraphicsSystem.eVALTENOGraphicsDrawingMethod.GDI);
 			var licence = App.Startup.AppLauncher.GetAppInfo();
 			string status = null;
 			using (var dialogs = new ModalDialogs()
@@ -34,15 +33,14 @@ namespace Tests.Licensing
 				.On<LicenceForm>(form => { status = ModalDialogs.Field<Label>(form, "statusLabel").Text; form.Close(); })
 				.On<ActivationDialog>(form => form.Close())
 				.On(typeof(MessageBox).GetNestedType("MessageBoxForm", System.Reflection.BindingFlags.NonPublic), form => form.Close()))
-			using (var main = new App.Editor2.EditorForm())
+			using (var main = new Tests.Dialogs.MainWindow())
 			{
 				// The main window's first showing runs the start: the usage reporting question, then
 				// the online check.
-				main.Show();
+				main.Form.Show();
 				Application.DoEvents();
 				Assert.Equal(typeof(StatusDialog).FullName, dialogs.Seen[0]);
 				Assert.True(App.Editor2.EditorForm.IsAutosaveDue());
-				Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), main, "UpdateMenuState");
 			}
 
 			Assert.False(licence.HasValidLicence());

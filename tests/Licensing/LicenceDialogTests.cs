@@ -25,7 +25,6 @@ namespace Tests.Licensing
 		[Fact]
 		public void CheckForUpdatesShowsTheUnlicensedStatusAndDetails()
 		{
-			kv.GraphicsSystem.ResetGraphicsSystem(kv.GraphicsSystem.eVALTENOGraphicsDrawingMethod.GDI);
 			var licence = CheckedLicence();
 			var activation = LicenceCheckTests.Service(licence).Licence;
 			string status = null, requestCode = null;
@@ -38,10 +37,9 @@ namespace Tests.Licensing
 				registerShown = Field<Button>(form, "registerButton").Visible;
 				form.Close();
 			}))
-			using (var main = new App.Editor2.EditorForm())
+			using (var main = new Tests.Dialogs.MainWindow())
 			{
-				Field<ToolStripMenuItem>(main, "checkUpdatesMenuItem").PerformClick();
-				Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), main, "UpdateMenuState");
+				main.Click("checkUpdatesMenuItem");
 			}
 
 			Assert.Equal(licence.GetLicenceType(), status);

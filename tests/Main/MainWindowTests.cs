@@ -21,9 +21,9 @@ namespace Tests.Main
 		[Fact]
 		public void TheMainWindowOpensUnlicensedWithItsMenusAndSavesAndOpensAProject()
 		{
-			GraphicsSystem.ResetGraphicsSystem(GraphicsSystem.eVALTENOGraphicsDrawingMethod.GDI);
-			using (var form = new EditorForm())
+			using (var main = new Tests.Dialogs.MainWindow())
 			{
+				EditorForm form = main.Form;
 				Assert.True(form.Controls.OfType<MenuStrip>().Single().Items.Count > 5);
 				Assert.True(AppLauncher.IsInfoFlagClear());
 
@@ -42,9 +42,6 @@ namespace Tests.Main
 				{
 					File.Delete(path);
 				}
-
-				// The window listens to the application's idle time until it is closed.
-				Application.Idle -= (System.EventHandler)System.Delegate.CreateDelegate(typeof(System.EventHandler), form, "UpdateMenuState");
 			}
 		}
 	}

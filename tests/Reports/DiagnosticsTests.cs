@@ -4,7 +4,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using App.Editor2;
+using Tests.Dialogs;
 using DiagnosticTools;
 using Tests.Licensing;
 using Xunit;
@@ -36,7 +36,7 @@ namespace Tests.Reports
 			};
 
 			// Help > diagnostics on the main window opens the diagnostics window as a dialog.
-			using (EditorForm main = new EditorForm())
+			using (MainWindow main = new MainWindow())
 			using (new ModalDialogs().On<DiagnosticForm>(form =>
 			{
 				((CheckBox)Member(form, "includeUndoStackCheckBox")).Checked = true;
@@ -44,8 +44,7 @@ namespace Tests.Reports
 				ModalDialogs.Click(form, "collectDataButton", true);
 			}))
 			{
-				((ToolStripMenuItem)Member(main, "showAboutMenuItem")).PerformClick();
-				Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), main, "UpdateMenuState");
+				main.Click("showAboutMenuItem");
 			}
 			answer.Dispose();
 

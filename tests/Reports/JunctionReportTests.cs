@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using App.Editor2;
+using Tests.Dialogs;
 using StringTable = Resources3.ResourceStrings;
 using Tests.Licensing;
 using System.IO;
@@ -75,14 +75,12 @@ namespace Tests.Reports
 		[Fact]
 		public void UnlicensedTheReportsMenuShowsItsMessageInsteadOfTheExportWindow()
 		{
-			GraphicsSystem.ResetGraphicsSystem(GraphicsSystem.eVALTENOGraphicsDrawingMethod.GDI);
 			string message = null;
-			using (EditorForm main = new EditorForm())
+			using (MainWindow main = new MainWindow())
 			using (new ModalDialogs().On(typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic), form => { message = form.Text; form.Close(); }))
 			{
-				((ToolStripMenuItem)typeof(EditorForm).GetField("RefreshMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main)).PerformClick();
-				Assert.Empty(main.MdiChildren.OfType<ExportForm>());
-				Application.Idle -= (System.EventHandler)System.Delegate.CreateDelegate(typeof(System.EventHandler), main, "UpdateMenuState");
+				main.Click("RefreshMenuItem");
+				Assert.Empty(main.Form.MdiChildren.OfType<ExportForm>());
 			}
 			Assert.Equal(StringTable.GetString(16554), message);
 		}

@@ -11,7 +11,7 @@ using PrintLayout;
 using Printing;
 using Tests.Licensing;
 using Xunit;
-using App.Editor2;
+using Tests.Dialogs;
 
 namespace Tests.Reports
 {
@@ -29,7 +29,7 @@ namespace Tests.Reports
 			Bitmap page = null;
 
 			// File > print layout on the main window opens the layout window as a dialog.
-			using (EditorForm main = new EditorForm())
+			using (MainWindow main = new MainWindow())
 			using (new ModalDialogs().On<PrintLayoutForm>(form =>
 			{
 				Field<RadioButton>(form, "rbPortrait").Checked = true;
@@ -45,8 +45,7 @@ namespace Tests.Reports
 				form.Close();
 			}))
 			{
-				Field<ToolStripMenuItem>(main, "CheckRulesItem").PerformClick();
-				Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), main, "UpdateMenuState");
+				main.Click("CheckRulesItem");
 			}
 
 			// The preview's pixels are hundredths of an inch: the frame's left side runs 10 mm, 39
