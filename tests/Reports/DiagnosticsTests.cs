@@ -4,7 +4,9 @@ using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Tests.Dialogs;
 using DiagnosticTools;
+using Tests.Licensing;
 using Xunit;
 
 namespace Tests.Reports
@@ -33,14 +35,18 @@ namespace Tests.Reports
 				dialog.GetType().BaseType.GetMethod("OnClickOpenSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { null, EventArgs.Empty });
 			};
 
-			using (DiagnosticForm form = new DiagnosticForm())
+			// Help > diagnostics on the main window opens the diagnostics window as a dialog.
+			using (MainWindow main = new MainWindow())
+			using (new ModalDialogs().On<DiagnosticForm>(form =>
 			{
-				form.Show();
 				((CheckBox)Member(form, "includeUndoStackCheckBox")).Checked = true;
 				answer.Start();
-				((Button)Member(form, "collectDataButton")).PerformClick();
-				answer.Dispose();
+				ModalDialogs.Click(form, "collectDataButton", true);
+			}))
+			{
+				main.Click("showAboutMenuItem");
 			}
+			answer.Dispose();
 
 			using (ZipArchive zip = ZipFile.OpenRead(chosen))
 			{
