@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using App.Grid;
 using ConflictEditor;
@@ -76,9 +75,7 @@ namespace Tests.Windows
 				// Copying the matrix is refused with a message, leaving the clipboard as it was.
 				Clipboard.SetText("before");
 				var dialogs = new ModalDialogs();
-				typeof(ModalDialogs).GetMethod("On", BindingFlags.Instance | BindingFlags.NonPublic)
-					.MakeGenericMethod(typeof(Form).Assembly.GetType("System.Windows.Forms.MessageBox+MessageBoxForm"))
-					.Invoke(dialogs, new object[] { (Action<Form>)(box => box.Close()) });
+				Tests.Dialogs.MainWindow.AnswerMessages(dialogs);
 				using (dialogs)
 				{
 					WindowTest.Field<Button>(form, "CopyButton").PerformClick();

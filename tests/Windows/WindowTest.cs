@@ -8,8 +8,8 @@ using System.Reflection;
 using System.Windows.Forms;
 using Host;
 using TrafficSignals.Conflicts;
+using App.JunctionLayout;
 using App.Editor2;
-using kv;
 
 namespace Tests.Windows
 {
@@ -42,27 +42,31 @@ namespace Tests.Windows
 			Xunit.Assert.True(value, "timed out");
 		}
 
+		internal static ConflictAnalyzer NewJunction()
+		{
+			AppSettingsStore.CreateDataRoot();
+			AppSettingsStore.CreateViewSettings();
+			JunctionLayoutBuilder.BuildJunction(AppSettingsStore.DataRoot);
+			Recalculate();
+			return AppSettingsStore.DataRoot;
+		}
+
 		/// <summary>
-		/// The program's main window, shown with the example junction calculated, whose menu items
-		/// and toolbar buttons open the tool windows. Its start-up prompts (licence, user details)
-		/// are the licensing tests' part and are left out here.
+		/// The main window shown with the example junction as the developer menu's item builds it
+		/// (a geometry window, a first undo checkpoint, a calculation), whose menu items and
+		/// toolbar buttons open the tool windows; closing it closes them.
 		/// </summary>
 		internal sealed class MainWindow : IDisposable
 		{
-			internal EditorForm Form { get; }
+			private readonly Tests.Dialogs.MainWindow main = new Tests.Dialogs.MainWindow();
+
+			internal EditorForm Form => this.main.Form;
 
 			internal ConflictAnalyzer Root { get; }
 
 			internal MainWindow()
 			{
-				GraphicsSystem.ResetGraphicsSystem(GraphicsSystem.eVALTENOGraphicsDrawingMethod.GDI);
-				this.Form = new EditorForm();
-				this.Form.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), this.Form, "OnFormLoad");
-				this.Form.Shown -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), this.Form, "HandleFormLoad");
-				this.Form.Show();
-				// The example junction, as the developer menu's item builds it: a geometry window,
-				// a first undo checkpoint and a calculation.
-				AppSettingsStore.CreateViewSettings();
+				this.main.Show();
 				AppSettingsStore.SetIsDirty(false);
 				Call(this.Form, "SaveData", null, EventArgs.Empty);
 				Recalculate();
@@ -80,11 +84,7 @@ namespace Tests.Windows
 
 			internal void Click(string item)
 			{
-				// The application's idle time between the user's actions sets what is enabled.
-				Call(this.Form, "UpdateMenuState", null, EventArgs.Empty);
-				var menuItem = Field<ToolStripItem>(this.Form, item);
-				Xunit.Assert.True(menuItem.Enabled, item);
-				menuItem.PerformClick();
+				this.main.Click(item);
 				Application.DoEvents();
 			}
 
@@ -94,9 +94,7 @@ namespace Tests.Windows
 				{
 					child.Close();
 				}
-				// The window listens to the application's idle time until it is closed.
-				Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), this.Form, "UpdateMenuState");
-				this.Form.Dispose();
+				this.main.Dispose();
 			}
 		}
 
