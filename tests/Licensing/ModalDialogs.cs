@@ -32,6 +32,8 @@ namespace Tests.Licensing
 					if (form.Visible && !this.handled.Contains(form) && this.handlers.TryGetValue(form.GetType(), out handler))
 					{
 						this.handled.Add(form);
+						// A dialog shown again (a file dialog keeps its form) is answered again.
+						form.VisibleChanged += (sender, args) => this.handled.Remove(form);
 						this.Seen.Add(form.GetType().FullName);
 						handler(form);
 					}
@@ -43,6 +45,13 @@ namespace Tests.Licensing
 		internal ModalDialogs On<T>(Action<T> handler) where T : Form
 		{
 			this.handlers[typeof(T)] = form => handler((T)form);
+			return this;
+		}
+
+		/// <summary>Answers the forms of a type that can't be named here, such as Mono's own dialogs.</summary>
+		internal ModalDialogs On(Type type, Action<Form> handler)
+		{
+			this.handlers[type] = handler;
 			return this;
 		}
 

@@ -22,6 +22,8 @@
 //   68854  "{0}"           back as numbers when the boxes are left (the title block box's format)
 //   47272  "0"             PrintLayout/PrintLayoutForm.cs: the offset boxes' value when left blank
 //          and App/Preprocessing/XmlPreprocessor.cs: an old file's default count
+//   55052  "0.0"           FormSettingsXml/SettingsXmlLoader.cs: the version of a project file that
+//          carries none (a new Version(...) of it)
 //   59334  "0.00"          Junction/TurnEditor: the lane width and stop line length written into
 //          number boxes of two decimal places (also the number format of other lists)
 
@@ -48,6 +50,7 @@ namespace Resources3
 			{ 68838, "{0}" },
 			{ 68854, "{0}" },
 			{ 47272, "0" },
+			{ 55052, "0.0" },
 		};
 
 		public static void xhr()

@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using App.Editor2;
+using Host;
+using LicenceDialogs;
+using Licensing.Dialogs;
+using LicenseUi;
+using Microsoft.Win32;
+using Tests.Licensing;
+using Tests.Windows;
+
+namespace Tests.Main
+{
+	/// <summary>
+	/// The main window as the user meets it: its menu items by their field names, and answers to
+	/// the file dialogs and message boxes its jobs open (Mono's own dialog forms).
+	/// </summary>
+	internal static class MainWindow
+	{
+		private static readonly Type FileDialogForm = typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic);
+		private static readonly Type MessageBoxForm = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic);
+
+		/// <summary>
+		/// Opens the window as the program's start does: the licence dialogs come and go, then the
+		/// window is shown with its project.
+		/// </summary>
+		internal static EditorForm Start(ModalDialogs dialogs)
+		{
+			dialogs.On<StatusDialog>(form => { }).On<LicenceForm>(form => form.Close()).On<ActivationDialog>(form => form.Close());
+			var window = new EditorForm();
+			bool started = false;
+			window.Shown += (s, e) => started = true;
+			window.Show();
+			WindowTest.Pump(() => started);
+			return window;
+		}
+
+		/// <summary>File > Exit.</summary>
+		internal static void Exit(EditorForm form)
+		{
+			Click(form, "RulerService");
+			Xunit.Assert.True(form.IsDisposed);
+			LetGo(form);
+		}
+
+		/// <summary>Sets the flag that shows the developer menu, as the README says.</summary>
+		internal static void ShowDeveloperMenu()
+		{
+			using (RegistryKey key = Registry.CurrentUser.CreateSubKey(Resources3.ResourceStrings.GetString(3540)))
+			{
+				key.SetValue(Resources3.ResourceStrings.GetString(46724), Resources3.ResourceStrings.GetString(46742));
+			}
+		}
+
+		/// <summary>
+		/// An item of the developer menu, the last of the menu bar, by its place (EditorForm.5.cs
+		/// InitializeMenus): 3 saves and 4 loads the undo history, 5 is the crash test, 7 saves the
+		/// project as plain XML, 8 unzips a project's XML, 9 holds the example junctions.
+		/// </summary>
+		internal static ToolStripMenuItem Developer(EditorForm form, int index)
+		{
+			var menuBar = WindowTest.Field<MenuStrip>(form, "MenuBar");
+			return (ToolStripMenuItem)((ToolStripMenuItem)menuBar.Items[menuBar.Items.Count - 1]).DropDownItems[index];
+		}
+
+		/// <summary>Clicks a menu item or toolbar button of the window, once the menus are up to date.</summary>
+		internal static void Click(EditorForm form, string item)
+		{
+			WindowTest.Call(form, "UpdateMenuState", form, EventArgs.Empty);
+			ToolStripItem menuItem = WindowTest.Field<ToolStripItem>(form, item);
+			Xunit.Assert.True(menuItem.Enabled, item + " is disabled");
+			menuItem.PerformClick();
+		}
+
+		/// <summary>Types the next path of the queue into each file dialog and presses its OK button.</summary>
+		internal static ModalDialogs FileNames(this ModalDialogs dialogs, Queue<string> paths)
+		{
+			return dialogs.On(FileDialogForm, form =>
+			{
+				var dialog = (FileDialog)form.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+				FileDialogField<ComboBox>(dialog, "fileNameComboBox").Text = paths.Dequeue();
+				FileDialogField<Button>(dialog, "openSaveButton").PerformClick();
+			});
+		}
+
+		/// <summary>Answers each message box, keeping its text.</summary>
+		internal static ModalDialogs Messages(this ModalDialogs dialogs, DialogResult answer, List<string> texts)
+		{
+			return dialogs.On(MessageBoxForm, form =>
+			{
+				texts.Add((string)MessageBoxForm.GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form));
+				form.DialogResult = answer;
+			});
+		}
+
+		private static T FileDialogField<T>(FileDialog dialog, string name)
+		{
+			return (T)typeof(FileDialog).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+		}
+
+		/// <summary>The window listens to the application's idle time until it is closed.</summary>
+		internal static void LetGo(EditorForm form)
+		{
+			Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), form, "UpdateMenuState");
+		}
+	}
+}
