@@ -100,10 +100,14 @@ namespace Tests.Main
 			return (T)typeof(FileDialog).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
 		}
 
-		/// <summary>The window listens to the application's idle time until it is closed.</summary>
+		/// <summary>
+		/// The window listens to the application's idle time, and its autosave timer runs, until
+		/// the program ends.
+		/// </summary>
 		internal static void LetGo(EditorForm form)
 		{
 			Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), form, "UpdateMenuState");
+			WindowTest.Field<Timer>(form, "AutoSaveTimer").Stop();
 		}
 	}
 }

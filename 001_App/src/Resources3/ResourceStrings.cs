@@ -22,6 +22,12 @@
 //   68854  "{0}"           back as numbers when the boxes are left (the title block box's format)
 //   47272  "0"             PrintLayout/PrintLayoutForm.cs: the offset boxes' value when left blank
 //          and App/Preprocessing/XmlPreprocessor.cs: an old file's default count
+//   37934  "{0}s37934{1}"  Configuration/AppSettings.cs: the default autosave folder, formatted with
+//          the temp folder and the directory separator (the file name is appended to it)
+//   10198  "s33286-{0}-s21072s10198"  App/Editor2/EditorForm.cs: the autosave file's name,
+//          formatted with the process id, in the three dash-separated parts that
+//          FileScan/FileFinder.cs looks for (the 33286 and 21072 placeholders around the id)
+//   55504  "*"             FileScan/FileFinder.cs: the search pattern of the autosave folder
 //   55052  "0.0"           FormSettingsXml/SettingsXmlLoader.cs: the version of a project file that
 //          carries none (a new Version(...) of it)
 //   59334  "0.00"          Junction/TurnEditor: the lane width and stop line length written into
@@ -50,6 +56,9 @@ namespace Resources3
 			{ 68838, "{0}" },
 			{ 68854, "{0}" },
 			{ 47272, "0" },
+			{ 37934, "{0}s37934{1}" },
+			{ 10198, "s33286-{0}-s21072s10198" },
+			{ 55504, "*" },
 			{ 55052, "0.0" },
 		};
 
