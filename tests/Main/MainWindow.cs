@@ -101,12 +101,13 @@ namespace Tests.Main
 		}
 
 		/// <summary>
-		/// The window listens to the application's idle time, and its autosave timer runs, until
-		/// the program ends.
+		/// The window listens to the application's idle time and to the start's requests, and its
+		/// autosave timer runs, until the program ends.
 		/// </summary>
 		internal static void LetGo(EditorForm form)
 		{
 			Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), form, "UpdateMenuState");
+			App.Startup.AppLauncher.RemoveStopped(form.HandleNewRequest);
 			WindowTest.Field<Timer>(form, "AutoSaveTimer").Stop();
 		}
 	}

@@ -43,8 +43,7 @@ namespace Tests.Main
 					File.Delete(path);
 				}
 
-				// The window listens to the application's idle time until it is closed.
-				Application.Idle -= (System.EventHandler)System.Delegate.CreateDelegate(typeof(System.EventHandler), form, "UpdateMenuState");
+				MainWindow.LetGo(form);
 			}
 		}
 	}
