@@ -28,13 +28,19 @@ namespace Tests.Main
 		/// </summary>
 		internal static EditorForm Start(ModalDialogs dialogs)
 		{
-			dialogs.On<StatusDialog>(form => { }).On<LicenceForm>(form => form.Close()).On<ActivationDialog>(form => form.Close());
+			AnswerLicenceDialogs(dialogs);
 			var window = new EditorForm();
 			bool started = false;
 			window.Shown += (s, e) => started = true;
 			window.Show();
 			WindowTest.Pump(() => started);
 			return window;
+		}
+
+		/// <summary>The licence check at start: the status dialog goes by itself, the others are closed.</summary>
+		internal static void AnswerLicenceDialogs(ModalDialogs dialogs)
+		{
+			dialogs.On<StatusDialog>(form => { }).On<LicenceForm>(form => form.Close()).On<ActivationDialog>(form => form.Close());
 		}
 
 		/// <summary>File > Exit.</summary>

@@ -1,0 +1,103 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using App.Editor2;
+using App.Startup;
+using CrashReporting;
+using Geometry5;
+using go;
+using Host;
+using Microsoft.Win32;
+using Tests.Licensing;
+using Xunit;
+using ResourceText = Resources3.ResourceStrings;
+
+namespace Tests.Main
+{
+	[Collection("Data root")]
+	public class ProgramRunTests
+	{
+		/// <summary>
+		/// A mouse click on the control, as the window system hands it over: the click's handler
+		/// runs inside the message loop, which passes its errors to the application's handler.
+		/// </summary>
+		private static void PressAndRelease(Control control)
+		{
+			Type xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+			Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+			MethodInfo post = xplat.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
+			IntPtr at = (IntPtr)(5 | (5 << 16));
+			post.Invoke(null, new object[] { control.Handle, Enum.ToObject(msg, 0x0201), (IntPtr)1, at });
+			post.Invoke(null, new object[] { control.Handle, Enum.ToObject(msg, 0x0202), IntPtr.Zero, at });
+		}
+
+		/// <summary>
+		/// The program's own start, AppLauncher.Main, with a project file on its command line:
+		/// the file opens; then the developer menu's crash test raises an error that reaches the
+		/// crash handler, whose form sends the report into the report folder; File > Exit ends
+		/// the run.
+		/// </summary>
+		[Fact]
+		public void TheProgramOpensTheFileOnItsCommandLineAndReportsAnUnhandledError()
+		{
+			// The machine's settings the README gives: drawing with GDI, the developer menu shown.
+			using (RegistryKey key = Registry.CurrentUser.CreateSubKey(ResourceText.GetString(2940)))
+			{
+				key.SetValue(ResourceText.GetString(45314), "GDI");
+			}
+			MainWindow.ShowDeveloperMenu();
+			AppSettingsStore.CreateDataRoot();
+			AppSettingsStore.DataRoot.JunctionGeometry.Lanes.InsertLane(1, new PointD(5, 10), new PointD(25, 10), 3);
+			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+			Persistence.ProjectFile.WriteXMLFile(path, AppSettingsStore.DataRoot, null);
+			AppSettingsStore.CreateDataRoot();
+			string folder = ErrorReporter.nbk();
+			string[] before = Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
+
+			bool opened = false, reported = false;
+			EditorForm window = null;
+			using (var dialogs = new ModalDialogs().On<CrashReportForm>(form =>
+			{
+				ModalDialogs.Field<TextBox>(form, "txtDescription").Text = "crash test form";
+				form.Disposed += (s, e) => reported = true;
+				ModalDialogs.Field<Button>(form, "btnSend").PerformClick();
+			}))
+			using (var steps = new Timer { Interval = 100 })
+			{
+				MainWindow.AnswerLicenceDialogs(dialogs);
+				steps.Tick += (s, e) =>
+				{
+					window = EditorForm.GetInstance5();
+					if (!opened && window.Visible && AppSettingsStore.GetCurrentLabel() == path && AppSettingsStore.DataRoot.JunctionGeometry.Lanes.Cast<object>().Count() == 1)
+					{
+						// Developer > crash test, and its divide-by-zero button.
+						opened = true;
+						MainWindow.Developer(window, 5).PerformClick();
+						var crashTest = Application.OpenForms.OfType<DialogDemo.MainForm>().Single();
+						PressAndRelease(ModalDialogs.Field<Button>(crashTest, "divideByZeroButton"));
+					}
+					else if (reported)
+					{
+						// The report is sent and its form gone: the crash test form and the
+						// program are closed.
+						reported = false;
+						Application.OpenForms.OfType<DialogDemo.MainForm>().Single().Close();
+						MainWindow.Click(window, "RulerService");
+					}
+				};
+				steps.Start();
+				typeof(AppLauncher).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new[] { path } });
+				MainWindow.LetGo(window);
+			}
+
+			File.Delete(path);
+			Assert.True(opened);
+			Assert.True(window.IsDisposed);
+			string report = File.ReadAllText(Directory.GetFiles(folder).Except(before).Single());
+			Assert.Contains(typeof(DivideByZeroException).FullName, report);
+			Assert.Contains("crash test form", report);
+		}
+	}
+}
