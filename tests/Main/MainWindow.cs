@@ -80,6 +80,23 @@ namespace Tests.Main
 			menuItem.PerformClick();
 		}
 
+		/// <summary>
+		/// A mouse click at a point of the control, as the window system hands it over: its
+		/// handlers run once the messages are pumped, inside the message loop, which passes their
+		/// errors to the application's handler.
+		/// </summary>
+		internal static void ClickAt(Control control, System.Drawing.Point point)
+		{
+			Type xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+			Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+			MethodInfo post = xplat.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
+			IntPtr at = (IntPtr)(point.X | (point.Y << 16));
+			// WM_MOUSEMOVE, WM_LBUTTONDOWN with the left button held, WM_LBUTTONUP.
+			post.Invoke(null, new object[] { control.Handle, Enum.ToObject(msg, 0x0200), IntPtr.Zero, at });
+			post.Invoke(null, new object[] { control.Handle, Enum.ToObject(msg, 0x0201), (IntPtr)1, at });
+			post.Invoke(null, new object[] { control.Handle, Enum.ToObject(msg, 0x0202), IntPtr.Zero, at });
+		}
+
 		/// <summary>Types the next path of the queue into each file dialog and presses its OK button.</summary>
 		internal static ModalDialogs FileNames(this ModalDialogs dialogs, Queue<string> paths)
 		{

@@ -20,20 +20,6 @@ namespace Tests.Main
 	public class ProgramRunTests
 	{
 		/// <summary>
-		/// A mouse click on the control, as the window system hands it over: the click's handler
-		/// runs inside the message loop, which passes its errors to the application's handler.
-		/// </summary>
-		private static void PressAndRelease(Control control)
-		{
-			Type xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
-			Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
-			MethodInfo post = xplat.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
-			IntPtr at = (IntPtr)(5 | (5 << 16));
-			post.Invoke(null, new object[] { control.Handle, Enum.ToObject(msg, 0x0201), (IntPtr)1, at });
-			post.Invoke(null, new object[] { control.Handle, Enum.ToObject(msg, 0x0202), IntPtr.Zero, at });
-		}
-
-		/// <summary>
 		/// The program's own start, AppLauncher.Main, with a project file on its command line:
 		/// the file opens; then the developer menu's crash test raises an error that reaches the
 		/// crash handler, whose form sends the report into the report folder; File > Exit ends
@@ -76,7 +62,7 @@ namespace Tests.Main
 						opened = true;
 						MainWindow.Developer(window, 5).PerformClick();
 						var crashTest = Application.OpenForms.OfType<DialogDemo.MainForm>().Single();
-						PressAndRelease(ModalDialogs.Field<Button>(crashTest, "divideByZeroButton"));
+						MainWindow.ClickAt(ModalDialogs.Field<Button>(crashTest, "divideByZeroButton"), new System.Drawing.Point(5, 5));
 					}
 					else if (reported)
 					{
