@@ -26,18 +26,21 @@ namespace Tests.Licensing
 		[Fact]
 		public void AtStartTheStatusCheckRunsAndTheProgramIsUnlicensed()
 		{
-			var licence = StartLicence();
+			var licence = App.Startup.AppLauncher.GetAppInfo();
 			string status = null;
 			using (var dialogs = new ModalDialogs()
 				.On<StatusDialog>(form => { })
 				.On<LicenceForm>(form => { status = ModalDialogs.Field<Label>(form, "statusLabel").Text; form.Close(); })
-				.On<ActivationDialog>(form => form.Close()))
+				.On<ActivationDialog>(form => form.Close())
+				.On(typeof(MessageBox).GetNestedType("MessageBoxForm", System.Reflection.BindingFlags.NonPublic), form => form.Close()))
+			using (var main = new Tests.Dialogs.MainWindow())
 			{
-				// EditorForm's start: the usage reporting question, then the online check.
-				licence.ShowRegistrationForm(null);
-				licence.ShowOnlineActivation(null, out bool deactivated);
-				Assert.False(deactivated);
+				// The main window's first showing runs the start: the usage reporting question, then
+				// the online check.
+				main.Form.Show();
+				Application.DoEvents();
 				Assert.Equal(typeof(StatusDialog).FullName, dialogs.Seen[0]);
+				Assert.True(App.Editor2.EditorForm.IsAutosaveDue());
 			}
 
 			Assert.False(licence.HasValidLicence());

@@ -17,7 +17,7 @@ namespace Tests.Licensing
 		/// <summary>The licence after the start's status check (the status dialog's Activate).</summary>
 		private static global::Licensing.LicenseManager CheckedLicence()
 		{
-			var licence = LicenceCheckTests.StartLicence();
+			var licence = App.Startup.AppLauncher.GetAppInfo();
 			LicenceCheckTests.Service(licence).Activate(false, null);
 			return licence;
 		}
@@ -37,9 +37,9 @@ namespace Tests.Licensing
 				registerShown = Field<Button>(form, "registerButton").Visible;
 				form.Close();
 			}))
+			using (var main = new Tests.Dialogs.MainWindow())
 			{
-				// Help > check for updates (EditorForm.OnUpdateDataClick).
-				licence.ActivateLicence(false, null, out bool deactivated);
+				main.Click("checkUpdatesMenuItem");
 			}
 
 			Assert.Equal(licence.GetLicenceType(), status);

@@ -44,11 +44,10 @@ namespace Tests.Licensing
 
 		internal ModalDialogs On<T>(Action<T> handler) where T : Form
 		{
-			this.handlers[typeof(T)] = form => handler((T)form);
-			return this;
+			return this.On(typeof(T), form => handler((T)form));
 		}
 
-		/// <summary>Answers the forms of a type that can't be named here, such as Mono's own dialogs.</summary>
+		/// <summary>For a form type the test can't name, such as the message box's.</summary>
 		internal ModalDialogs On(Type type, Action<Form> handler)
 		{
 			this.handlers[type] = handler;
