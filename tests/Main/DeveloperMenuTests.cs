@@ -33,6 +33,7 @@ namespace Tests.Main
 			var paths = new Queue<string>();
 			var messages = new List<string>();
 			int picked = 0;
+			using (MainWindow.KeepSettings())
 			using (var dialogs = new ModalDialogs().FileNames(paths).Messages(DialogResult.No, messages)
 				.On<SessionPickerForm>(form =>
 				{

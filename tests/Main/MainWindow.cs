@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using App.Editor2;
@@ -49,6 +50,54 @@ namespace Tests.Main
 			Click(form, "RulerService");
 			Xunit.Assert.True(form.IsDisposed);
 			LetGo(form);
+		}
+
+		/// <summary>
+		/// Keeps the registry keys that File > Exit writes (the new-file defaults, program,
+		/// graphics and print settings, the recent-files list) and puts them back when disposed,
+		/// so that what other tests of this run changed in those settings does not reach the next
+		/// run on this machine.
+		/// </summary>
+		internal static IDisposable KeepSettings()
+		{
+			var kept = new Dictionary<string, Dictionary<string, Tuple<object, RegistryValueKind>>>();
+			foreach (int id in new[] { 2718, 2940, 3096, 3256, 10278 })
+			{
+				string name = Resources3.ResourceStrings.GetString(id);
+				using (RegistryKey key = Registry.CurrentUser.OpenSubKey(name))
+				{
+					kept[name] = key?.GetValueNames().ToDictionary(value => value, value => Tuple.Create(key.GetValue(value), key.GetValueKind(value)));
+				}
+			}
+			return new Restore(kept);
+		}
+
+		private sealed class Restore : IDisposable
+		{
+			private readonly Dictionary<string, Dictionary<string, Tuple<object, RegistryValueKind>>> kept;
+
+			internal Restore(Dictionary<string, Dictionary<string, Tuple<object, RegistryValueKind>>> kept)
+			{
+				this.kept = kept;
+			}
+
+			public void Dispose()
+			{
+				foreach (var key in this.kept)
+				{
+					Registry.CurrentUser.DeleteSubKeyTree(key.Key, false);
+					if (key.Value != null)
+					{
+						using (RegistryKey restored = Registry.CurrentUser.CreateSubKey(key.Key))
+						{
+							foreach (var value in key.Value)
+							{
+								restored.SetValue(value.Key, value.Value.Item1, value.Value.Item2);
+							}
+						}
+					}
+				}
+			}
 		}
 
 		/// <summary>Sets the flag that shows the developer menu, as the README says.</summary>

@@ -28,6 +28,14 @@ namespace Tests.Main
 		[Fact]
 		public void TheProgramOpensTheFileOnItsCommandLineAndReportsAnUnhandledError()
 		{
+			using (MainWindow.KeepSettings())
+			{
+				Run();
+			}
+		}
+
+		private static void Run()
+		{
 			// The machine's settings the README gives: drawing with GDI, the developer menu shown.
 			using (RegistryKey key = Registry.CurrentUser.CreateSubKey(ResourceText.GetString(2940)))
 			{

@@ -35,6 +35,7 @@ namespace Tests.Main
 			string path = Path.Combine(folder, "junction.xml");
 			var paths = new Queue<string>();
 			var messages = new List<string>();
+			using (MainWindow.KeepSettings())
 			using (var dialogs = new ModalDialogs().FileNames(paths).Messages(DialogResult.No, messages))
 			{
 				// The program's start without a file named on the command line.
@@ -76,11 +77,10 @@ namespace Tests.Main
 
 				// File > Exit: the window closes and the recent list is in the registry.
 				MainWindow.Exit(form);
-			}
-
-			using (RegistryKey key = Registry.CurrentUser.OpenSubKey(ResourceText.GetString(10278)))
-			{
-				Assert.Equal(path, ((string[])key.GetValue(string.Empty))[0]);
+				using (RegistryKey key = Registry.CurrentUser.OpenSubKey(ResourceText.GetString(10278)))
+				{
+					Assert.Equal(path, ((string[])key.GetValue(string.Empty))[0]);
+				}
 			}
 			Assert.Empty(messages);
 			Directory.Delete(folder, true);
@@ -123,6 +123,7 @@ namespace Tests.Main
 			OlderProject(null).Save(first);
 			var paths = new Queue<string>();
 			var messages = new List<string>();
+			using (MainWindow.KeepSettings())
 			using (var dialogs = new ModalDialogs().FileNames(paths).Messages(DialogResult.OK, messages))
 			{
 				AppSettingsStore.SetCurrentLabel(null);
