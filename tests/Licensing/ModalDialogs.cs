@@ -32,6 +32,8 @@ namespace Tests.Licensing
 					if (form.Visible && !this.handled.Contains(form) && this.handlers.TryGetValue(form.GetType(), out handler))
 					{
 						this.handled.Add(form);
+						// A dialog shown again (a file dialog keeps its form) is answered again.
+						form.VisibleChanged += (sender, args) => this.handled.Remove(form);
 						this.Seen.Add(form.GetType().FullName);
 						handler(form);
 					}
