@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -7,6 +8,7 @@ using App.Drawing2;
 using Host;
 using ImageTools;
 using Tests.Licensing;
+using Tests.Main;
 using Xunit;
 
 namespace Tests.Dialogs
@@ -29,8 +31,8 @@ namespace Tests.Dialogs
 				using (var dialogs = new ModalDialogs())
 				using (var window = new MainWindow())
 				{
-					MainWindow.AnswerMessages(dialogs);
-					MainWindow.AnswerFile(dialogs, window.Field<FileDialog>("openFileDialog"), path);
+					dialogs.Messages(DialogResult.OK, new List<string>());
+					dialogs.FileNames(new Queue<string>(new[] { path }));
 					window.Show();
 					window.Form.ShowPrimaryView();
 					int checkpoints = Checkpoints;
@@ -117,7 +119,7 @@ namespace Tests.Dialogs
 			using (var dialogs = new ModalDialogs())
 			using (var window = new MainWindow())
 			{
-				MainWindow.AnswerMessages(dialogs);
+				dialogs.Messages(DialogResult.OK, new List<string>());
 				int listed = 0;
 				dialogs.On<ScreenPicker.ScreenSelectionForm>(form =>
 				{
@@ -146,7 +148,7 @@ namespace Tests.Dialogs
 			using (var dialogs = new ModalDialogs())
 			using (var window = new MainWindow())
 			{
-				MainWindow.AnswerMessages(dialogs);
+				dialogs.Messages(DialogResult.OK, new List<string>());
 				Clipboard.SetText("no picture");
 				window.Form.ShowPrimaryView();
 				ImageElement plan = AppSettingsStore.DataRoot.GetDiagram();

@@ -75,7 +75,7 @@ namespace Tests.Windows
 				// Copying the matrix is refused with a message, leaving the clipboard as it was.
 				Clipboard.SetText("before");
 				var dialogs = new ModalDialogs();
-				Tests.Dialogs.MainWindow.AnswerMessages(dialogs);
+				Tests.Main.MainWindow.Messages(dialogs, DialogResult.OK, new System.Collections.Generic.List<string>());
 				using (dialogs)
 				{
 					WindowTest.Field<Button>(form, "CopyButton").PerformClick();
