@@ -115,7 +115,7 @@ namespace PedestrianCrossings
 
         public void UpdateStudLine(int pIndex, PointD value)
         {
-            iStudLines.SetVertex(pIndex, value);
+            iStudLines.UpdateVertex(pIndex, value);
         }
 
         public void AddStudLine(PointD value)

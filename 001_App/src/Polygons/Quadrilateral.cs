@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using Geometry.Vectors;
 using Geometry10;
 using Geometry5;
 using Resources3;
@@ -58,6 +59,19 @@ namespace Polygons
             {
                 vertices[i] = new PointD(vertices[i].X + dX, vertices[i].Y + dY);
             }
+        }
+
+        /// <summary>
+        /// Moves one edge, numbered as GetEdge numbers them, unchanged in length and direction, so
+        /// that its midpoint lands on the point. The other two corners stay.
+        /// </summary>
+        public void UpdateVertex(int a, PointD b)
+        {
+            int[] first = { 0, 3, 1, 0 };
+            int[] second = { 1, 2, 2, 3 };
+            Vector2D shift = b - GetEdge(a).Midpoint();
+            vertices[first[a - 1]] += shift;
+            vertices[second[a - 1]] += shift;
         }
 
         public LineSegment GetEdge(int a)

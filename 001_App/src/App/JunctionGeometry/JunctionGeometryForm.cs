@@ -27,8 +27,11 @@ namespace App.JunctionGeometry
     using Junction.Drawing;
     using JunctionLanes;
     using kv;
+    using LaneGroupIndexes;
+    using LaneGroups;
     using MdiPinning;
     using global::Panels;
+    using PathSegments;
     using PedestrianCrossings;
     using Pens2;
     using Rendering3;
@@ -356,6 +359,19 @@ namespace App.JunctionGeometry
             foreach (PedCrossing crossing in (PedCrossingCollection)GetPedCrossings(GetJunctionGeometry(DataRoot)))
             {
                 DrawConflictLine(GetCrossingData(crossing), drawDevice, GetLightGrayColor(), background);
+            }
+
+            // The lane conflict picked in the lane conflicts window: its longest pair of turns, the
+            // stopping turn in the losing and the starting turn in the gaining colour, and a marker
+            // on the point where they meet.
+            LaneGroupIndex laneGroups = GetConflictGroups(DataRoot) != null ? (LaneGroupIndex)GetRoadMarkingsList(GetConflictGroups(DataRoot)) : null;
+            if (laneGroups != null && DataRoot.HighlightedLaneConflictDefinition.HasValue
+                && ResolveConflictPoint(laneGroups, DataRoot.HighlightedLaneConflictDefinition.Value.StoppingLane, DataRoot.HighlightedLaneConflictDefinition.Value.StartingLane) is LaneGroup conflicts
+                && GetLaneConnectionList(conflicts) is PathSegment conflict)
+            {
+                DrawDirectionalArrow(GetNodeList(GetEndItem(conflict)), drawDevice, GetLosingRightOfWayHighlightColour(settings), GetGraphicalLineWidth(settings) / 10d);
+                DrawDirectionalArrow(GetNodeList(conflict.ToTurn()), drawDevice, GetGainingRightOfWayHighlightColour(settings), GetGraphicalLineWidth(settings) / 10d);
+                DrawMarker(drawDevice, GetEndPosition(conflict), 1.5, GetConflictMarkerColour(settings));
             }
 
             foreach (INodeContainer<IGraphNode> item in selection)
