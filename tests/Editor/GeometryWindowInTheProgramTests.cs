@@ -1,0 +1,80 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using App.Editor2;
+using App.JunctionGeometry;
+using Geometry5;
+using Host;
+using kv;
+using Selection;
+using Tests.Windows;
+using TrafficSignals.Conflicts;
+using Xunit;
+
+namespace Tests.Editor
+{
+	/// <summary>The geometry window as the main window opens it, with the example junction.</summary>
+	[Collection("Data root")]
+	public class GeometryWindowInTheProgramTests
+	{
+		private static object Call(EditorForm form, string name, params object[] args) =>
+			typeof(EditorForm).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
+
+		private static void DoubleClick(JunctionGeometryForm view) =>
+			WindowTest.Call(view, "OnCanvasMouseUp", view, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+
+		[Fact]
+		public void TheToolbarOpensTheGeometryWindowWhereTheMenusAddAndDoubleClicksOpenEditorsAndItsLayoutGoesWithTheProject()
+		{
+			GraphicsSystem.ResetGraphicsSystem(GraphicsSystem.eVALTENOGraphicsDrawingMethod.GDI);
+			using (var main = new EditorForm())
+			{
+				ConflictAnalyzer root = WindowTest.NewJunction();
+				WindowTest.Field<ToolStripItem>(main, "GroupMenuItem").PerformClick();
+				JunctionGeometryForm view = main.GetViewService();
+				Assert.Same(main, view.MdiParent);
+
+				int lanes = root.JunctionGeometry.Lanes.Count(), crossings = root.JunctionGeometry.PedCrossings.Count();
+				int undos = WindowTest.Checkpoints();
+				WindowTest.Field<ToolStripItem>(main, "PasteMenuItem").PerformClick();
+				WindowTest.Field<ToolStripItem>(main, "PropertiesMenuItem").PerformClick();
+				Assert.Equal(lanes + 1, root.JunctionGeometry.Lanes.Count());
+				Assert.Equal(crossings + 1, root.JunctionGeometry.PedCrossings.Count());
+				Assert.Equal(undos + 2, WindowTest.Checkpoints());
+
+				DoubleClick(view);
+				Assert.NotNull(main.GetStatusService());
+				root.SelectedItems = new SelectionSet(root.JunctionGeometry.Lanes.First().GetApproach().GetChildren());
+				DoubleClick(view);
+				Assert.NotNull(main.GetToolService());
+				using (var picture = new Bitmap(100, 50))
+					root.SelectedItems = new SelectionSet(root.CreateDiagram(picture).GetChildren());
+				DoubleClick(view);
+				Assert.NotNull(main.GetIndexService());
+
+				view.ZoomIn();
+				var bounds = view.GetCanvasBounds();
+				string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+				try
+				{
+					Assert.Equal(CheckState2.Success, Call(main, "SaveFile", path, false, false));
+					view.FitLayerToScreen();
+					Assert.Equal(CheckState2.Success, Call(main, "OpenFile", path));
+					var restored = main.GetViewService().GetCanvasBounds();
+					Assert.True(PointD.AreClose(bounds.GetTopLeft(), restored.GetTopLeft(), 1e-9));
+					Assert.Equal(bounds.Width, restored.Width, 9);
+				}
+				finally
+				{
+					File.Delete(path);
+				}
+
+				// The window listens to the application's idle time until it is closed.
+				Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), main, "UpdateMenuState");
+			}
+		}
+	}
+}
