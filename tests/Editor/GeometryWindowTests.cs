@@ -247,7 +247,7 @@ namespace Tests.Editor
 		}
 
 		[Fact]
-		public void DragsMoveALaneEndACrossingItsSideAndASelectionWithOneUndoStepEach()
+		public void DragsMoveALaneItsEndACrossingItsSideAndASelectionWithOneUndoStepEach()
 		{
 			WithView(() =>
 			{
@@ -255,8 +255,10 @@ namespace Tests.Editor
 				PedCrossing crossing = Root.JunctionGeometry.PedCrossings.Single();
 				int undos = Undos;
 
-				Drag(250, 100, 250, 150);
-				Assert.Equal(new PointD(25, 15), lane.GetEnd());
+				Drag(150, 100, 170, 120);
+				Assert.Equal(new PointD(7, 12), lane.GetStart());
+				Drag(270, 120, 270, 170);
+				Assert.Equal(new PointD(27, 17), lane.GetEnd());
 
 				Drag(120, 180, 120, 170);
 				Assert.Equal(new PointD(10, 17), crossing.GetStudLine(1));
@@ -266,13 +268,13 @@ namespace Tests.Editor
 				Assert.Equal(new PointD(11, 17), crossing.GetStudLine(1));
 
 				// Ctrl adds the lane to the selected crossing; a drag then moves both.
-				Holding(Keys.Control, () => Click(150, 125));
+				Holding(Keys.Control, () => Click(170, 145));
 				Assert.Equal(2, Root.SelectedItems.EnumerateItems().Count());
 				Drag(130, 230, 130, 240);
-				Assert.Equal(new PointD(5, 11), lane.GetStart());
+				Assert.Equal(new PointD(7, 13), lane.GetStart());
 				Assert.Equal(new PointD(11, 18), crossing.GetStudLine(1));
 
-				Assert.Equal(undos + 4, Undos);
+				Assert.Equal(undos + 5, Undos);
 			});
 		}
 
@@ -310,18 +312,24 @@ namespace Tests.Editor
 		}
 
 		[Fact]
-		public void ShiftAndTheWheelRotateTheSelectedLaneWithOneUndoStep()
+		public void ShiftAndTheWheelRotateTheSelectedLaneOrCrossingWithOneUndoStepEach()
 		{
 			WithView(() =>
 			{
-				Click(150, 100);
-				double angle = lane.GetGeometryWidth();
+				form.AddCrossingAt(new PointD(10, 18));
+				PedCrossing crossing = Root.JunctionGeometry.PedCrossings.Single();
+				double laneAngle = lane.GetGeometryWidth(), crossingAngle = crossing.GetCrossingLength();
 				int undos = Undos;
 
+				Click(150, 100);
 				Holding(Keys.Shift, () => Call("OnCanvasMouseMove", Canvas, Mouse(MouseButtons.None, 150, 100, 120)));
-
-				Assert.Equal(angle - Math.PI / 18, lane.GetGeometryWidth(), 6);
+				Assert.Equal(laneAngle - Math.PI / 18, lane.GetGeometryWidth(), 6);
 				WindowTest.Pump(() => Undos == undos + 1);
+
+				Click(120, 230);
+				Holding(Keys.Shift, () => Call("OnCanvasMouseMove", Canvas, Mouse(MouseButtons.None, 120, 230, -120)));
+				Assert.NotEqual(crossingAngle, crossing.GetCrossingLength(), 6);
+				WindowTest.Pump(() => Undos == undos + 2);
 			});
 		}
 
