@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using App.Editor2;
 using App.JunctionGeometry;
+using App.Startup;
 using Geometry5;
 using Host;
 using kv;
@@ -32,10 +33,20 @@ namespace Tests.Editor
 			GraphicsSystem.ResetGraphicsSystem(GraphicsSystem.eVALTENOGraphicsDrawingMethod.GDI);
 			using (var main = new EditorForm())
 			{
+				// Shown behind the start's licence check and usage question, which are tested with
+				// the licence.
+				main.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), main, "OnFormLoad");
+				main.Shown -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), main, "HandleFormLoad");
+				// Nor does it join the application's idle time and the launcher, which would outlive
+				// the test.
+				Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), main, "UpdateMenuState");
+				AppLauncher.RemoveStopped((EventHandler<EventArgs>)Delegate.CreateDelegate(typeof(EventHandler<EventArgs>), main, "HandleNewRequest"));
+				main.Show();
 				ConflictAnalyzer root = WindowTest.NewJunction();
 				WindowTest.Field<ToolStripItem>(main, "GroupMenuItem").PerformClick();
 				JunctionGeometryForm view = main.GetViewService();
 				Assert.Same(main, view.MdiParent);
+				Assert.True(view.Visible);
 
 				int lanes = root.JunctionGeometry.Lanes.Count(), crossings = root.JunctionGeometry.PedCrossings.Count();
 				int undos = WindowTest.Checkpoints();
@@ -45,15 +56,20 @@ namespace Tests.Editor
 				Assert.Equal(crossings + 1, root.JunctionGeometry.PedCrossings.Count());
 				Assert.Equal(undos + 2, WindowTest.Checkpoints());
 
+				// The calculation that the additions started is let finish before the editors open.
+				WindowTest.Recalculate();
 				DoubleClick(view);
 				Assert.NotNull(main.GetStatusService());
+				main.GetStatusService().Close();
 				root.SelectedItems = new SelectionSet(root.JunctionGeometry.Lanes.First().GetApproach().GetChildren());
 				DoubleClick(view);
 				Assert.NotNull(main.GetToolService());
+				main.GetToolService().Close();
 				using (var picture = new Bitmap(100, 50))
 					root.SelectedItems = new SelectionSet(root.CreateDiagram(picture).GetChildren());
 				DoubleClick(view);
 				Assert.NotNull(main.GetIndexService());
+				main.GetIndexService().Close();
 
 				view.ZoomIn();
 				var bounds = view.GetCanvasBounds();
@@ -72,8 +88,7 @@ namespace Tests.Editor
 					File.Delete(path);
 				}
 
-				// The window listens to the application's idle time until it is closed.
-				Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), main, "UpdateMenuState");
+				main.GetViewService().Close();
 			}
 		}
 	}
