@@ -6,10 +6,8 @@ using System.Reflection;
 using System.Windows.Forms;
 using App.Editor2;
 using App.JunctionGeometry;
-using App.Startup;
 using Geometry5;
 using Host;
-using kv;
 using Selection;
 using Tests.Windows;
 using TrafficSignals.Conflicts;
@@ -30,28 +28,25 @@ namespace Tests.Editor
 		[Fact]
 		public void TheToolbarOpensTheGeometryWindowWhereTheMenusAddAndDoubleClicksOpenEditorsAndItsLayoutGoesWithTheProject()
 		{
-			GraphicsSystem.ResetGraphicsSystem(GraphicsSystem.eVALTENOGraphicsDrawingMethod.GDI);
-			using (var main = new EditorForm())
+			using (var program = new Tests.Dialogs.MainWindow())
 			{
-				// Shown behind the start's licence check and usage question, which are tested with
-				// the licence.
+				EditorForm main = program.Form;
+				// Shown behind the start's checks and questions, which are tested with the licence.
 				main.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), main, "OnFormLoad");
-				main.Shown -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), main, "HandleFormLoad");
-				// Nor does it join the application's idle time and the launcher, which would outlive
-				// the test.
-				Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), main, "UpdateMenuState");
-				AppLauncher.RemoveStopped((EventHandler<EventArgs>)Delegate.CreateDelegate(typeof(EventHandler<EventArgs>), main, "HandleNewRequest"));
-				main.Show();
-				ConflictAnalyzer root = WindowTest.NewJunction();
-				WindowTest.Field<ToolStripItem>(main, "GroupMenuItem").PerformClick();
+				program.Show();
+				ConflictAnalyzer root = AppSettingsStore.DataRoot;
+				program.Click("GroupMenuItem");
 				JunctionGeometryForm view = main.GetViewService();
 				Assert.Same(main, view.MdiParent);
 				Assert.True(view.Visible);
 
+				// The Lanes and Crossings menus add over a background picture.
+				using (var bitmap = new Bitmap(100, 50))
+					root.CreateDiagram(bitmap);
 				int lanes = root.JunctionGeometry.Lanes.Count(), crossings = root.JunctionGeometry.PedCrossings.Count();
 				int undos = WindowTest.Checkpoints();
-				WindowTest.Field<ToolStripItem>(main, "PasteMenuItem").PerformClick();
-				WindowTest.Field<ToolStripItem>(main, "PropertiesMenuItem").PerformClick();
+				program.Click("PasteMenuItem");
+				program.Click("PropertiesMenuItem");
 				Assert.Equal(lanes + 1, root.JunctionGeometry.Lanes.Count());
 				Assert.Equal(crossings + 1, root.JunctionGeometry.PedCrossings.Count());
 				Assert.Equal(undos + 2, WindowTest.Checkpoints());
@@ -65,8 +60,7 @@ namespace Tests.Editor
 				DoubleClick(view);
 				Assert.NotNull(main.GetToolService());
 				main.GetToolService().Close();
-				using (var picture = new Bitmap(100, 50))
-					root.SelectedItems = new SelectionSet(root.CreateDiagram(picture).GetChildren());
+				root.SelectedItems = new SelectionSet(root.GetDiagram().GetChildren());
 				DoubleClick(view);
 				Assert.NotNull(main.GetIndexService());
 				main.GetIndexService().Close();

@@ -13,6 +13,7 @@ using Geometry10;
 using Geometry5;
 using Grid;
 using Host;
+using Junction.Drawing;
 using kv;
 using PedestrianCrossings;
 using TrafficSignals;
@@ -44,9 +45,11 @@ namespace Tests.Editor
 			Show(body);
 		}
 
+		/// <summary>Shows the view of the data root as it stands, in the default colours and options.</summary>
 		private void Show(Action body)
 		{
 			GraphicsSystem.ResetGraphicsSystem(GraphicsSystem.eVALTENOGraphicsDrawingMethod.GDI);
+			((JunctionDrawSettings)AppSettingsStore.GetGraphicalSettings()).ResetDefaults();
 			using (form = new JunctionGeometryForm())
 			{
 				Call("ApplyToolbarLayout", form, EventArgs.Empty);
