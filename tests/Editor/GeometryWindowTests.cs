@@ -187,8 +187,8 @@ namespace Tests.Editor
 				form.FitLayerToScreen();
 				Assert.Equal(0, Count(Color.DodgerBlue));
 				using (var conflicts = new ConflictForm())
-				using (WindowTest.Opened(conflicts))
 				{
+					conflicts.Show();
 					var grid = WindowTest.Field<GridControl>(conflicts, "dataGridView1");
 					var lanes = root.JunctionGeometry.Lanes.Where(l => l.GetSensors().ConnectionCount() > 0).ToList();
 					var pair = root.GetJunctionResults().SecondStage().First(g => lanes.Contains(g.StoppingLane) && lanes.Contains(g.StartingLane));
