@@ -26,6 +26,15 @@ namespace App.Logging
             targets = new List<LogTarget>();
         }
 
+        /// <summary>
+        /// A category is named after its class.
+        /// </summary>
+        protected Logger()
+            : this(null)
+        {
+            name = GetType().Name;
+        }
+
         [global::System.Runtime.CompilerServices.SpecialName]
         public string GetName()
         {

@@ -9,11 +9,6 @@ namespace App.Skins
     /// </summary>
     public class SkinOptions : Logger
     {
-        private SkinOptions()
-            : base(nameof(SkinOptions))
-        {
-        }
-
         /// <summary>
         /// Creates the one instance of this category with its targets.
         /// </summary>
@@ -68,11 +63,6 @@ namespace App.Layouts
     /// </summary>
     public class LayoutOptions : Logger
     {
-        private LayoutOptions()
-            : base(nameof(LayoutOptions))
-        {
-        }
-
         /// <summary>
         /// Creates the one instance of this category with its targets.
         /// </summary>
@@ -115,11 +105,6 @@ namespace App.Toolbars
     /// </summary>
     public class ToolbarOptions : Logger
     {
-        private ToolbarOptions()
-            : base(nameof(ToolbarOptions))
-        {
-        }
-
         /// <summary>
         /// Creates the one instance of this category with its targets.
         /// </summary>
@@ -153,11 +138,6 @@ namespace App.Editors
     /// </summary>
     public class EditorOptions : Logger
     {
-        private EditorOptions()
-            : base(nameof(EditorOptions))
-        {
-        }
-
         private static LogTarget processing;
 
         public static LogTarget Processing
@@ -177,11 +157,6 @@ namespace App.Panels
     /// </summary>
     public class PanelOptions : Logger
     {
-        private PanelOptions()
-            : base(nameof(PanelOptions))
-        {
-        }
-
         private static LogTarget dockedLayout;
         private static LogTarget floatingLayout;
         private static LogTarget hiddenLayout;
@@ -210,11 +185,6 @@ namespace App.Dialogs
     /// </summary>
     public class DialogOptions : Logger
     {
-        private DialogOptions()
-            : base(nameof(DialogOptions))
-        {
-        }
-
         private static LogTarget modalTheme;
 
         public static LogTarget GetModalTheme()
@@ -232,11 +202,6 @@ namespace App.Menus
     /// </summary>
     public class MenuOptions : Logger
     {
-        private MenuOptions()
-            : base(nameof(MenuOptions))
-        {
-        }
-
         private static LogTarget general;
         private static LogTarget mainMenuStyle;
         private static LogTarget contextMenuStyle;
@@ -272,11 +237,6 @@ namespace App.Previews
     /// </summary>
     public class PreviewOptions : Logger
     {
-        private PreviewOptions()
-            : base(nameof(PreviewOptions))
-        {
-        }
-
         private static LogTarget thumbnailStyle;
         private static LogTarget fullSizeStyle;
         private static LogTarget printPreviewStyle;
@@ -305,11 +265,6 @@ namespace App.Printing2
     /// </summary>
     public class PrintOptions : Logger
     {
-        private PrintOptions()
-            : base(nameof(PrintOptions))
-        {
-        }
-
         private static LogTarget portraitLayout;
         private static LogTarget landscapeLayout;
         private static LogTarget duplexLayout;
@@ -338,11 +293,6 @@ namespace App.Exporting
     /// </summary>
     public class ExportOptions : Logger
     {
-        private ExportOptions()
-            : base(nameof(ExportOptions))
-        {
-        }
-
         /// <summary>
         /// Creates the one instance of this category with its targets.
         /// </summary>
@@ -385,11 +335,6 @@ namespace App.Shortcuts
     /// </summary>
     public class ShortcutOptions : Logger
     {
-        private ShortcutOptions()
-            : base(nameof(ShortcutOptions))
-        {
-        }
-
         private static LogTarget defaultKeymap;
 
         public static LogTarget GetDefaultKeymap()
@@ -406,11 +351,6 @@ namespace App.Plugins
     /// </summary>
     public class PluginOptions : Logger
     {
-        private PluginOptions()
-            : base(nameof(PluginOptions))
-        {
-        }
-
         private static LogTarget general;
         private static LogTarget pluginPaths;
         private static LogTarget pluginSettings;
@@ -443,11 +383,6 @@ namespace App.Profiles
     /// </summary>
     public class ProfileOptions : Logger
     {
-        private ProfileOptions()
-            : base(nameof(ProfileOptions))
-        {
-        }
-
         private static LogTarget defaultProfile;
         private static LogTarget workProfile;
         private static LogTarget guestProfile;
@@ -488,11 +423,6 @@ namespace App.Themes
     /// </summary>
     public class ThemeOptions : Logger
     {
-        private ThemeOptions()
-            : base(nameof(ThemeOptions))
-        {
-        }
-
         private static LogTarget general;
         private static LogTarget accentTheme;
 
@@ -518,11 +448,6 @@ namespace App.Fonts
     /// </summary>
     public class FontOptions : Logger
     {
-        private FontOptions()
-            : base(nameof(FontOptions))
-        {
-        }
-
         private static LogTarget general;
 
         public static LogTarget General
@@ -542,11 +467,6 @@ namespace App.Reports
     /// </summary>
     public class ReportOptions : Logger
     {
-        private ReportOptions()
-            : base(nameof(ReportOptions))
-        {
-        }
-
         private static LogTarget summaryLayout;
         private static LogTarget detailLayout;
 
@@ -569,11 +489,6 @@ namespace App.Sessions
     /// </summary>
     public class SessionOptions : Logger
     {
-        private SessionOptions()
-            : base(nameof(SessionOptions))
-        {
-        }
-
         private static LogTarget autoSaveInterval;
 
         public static LogTarget GetAutoSaveInterval()
@@ -590,11 +505,6 @@ namespace App.Filters
     /// </summary>
     public class FilterOptions : Logger
     {
-        private FilterOptions()
-            : base(nameof(FilterOptions))
-        {
-        }
-
         private static LogTarget imageFilters;
         private static LogTarget audioFilters;
 
@@ -617,11 +527,6 @@ namespace App.Search
     /// </summary>
     public class SearchOptions : Logger
     {
-        private SearchOptions()
-            : base(nameof(SearchOptions))
-        {
-        }
-
         private static LogTarget caseSensitiveMode;
         private static LogTarget wholeWordMode;
 
@@ -644,11 +549,6 @@ namespace App.Rendering
     /// </summary>
     public class RenderingOptions : Logger
     {
-        private RenderingOptions()
-            : base(nameof(RenderingOptions))
-        {
-        }
-
         /// <summary>
         /// Creates the one instance of this category with its targets.
         /// </summary>
@@ -697,11 +597,6 @@ namespace App.Cursors2
     /// </summary>
     public class CursorOptions : Logger
     {
-        private CursorOptions()
-            : base(nameof(CursorOptions))
-        {
-        }
-
         /// <summary>
         /// Creates the one instance of this category with its targets.
         /// </summary>

@@ -530,11 +530,6 @@ namespace jk
 {
     public class ConsoleAppender : App.Logging.Logger
     {
-        private ConsoleAppender()
-            : base(nameof(ConsoleAppender))
-        {
-        }
-
         /// <summary>
         /// Creates the one instance of this category with its targets.
         /// </summary>
@@ -557,11 +552,6 @@ namespace jl
 {
     public class FileAppender : App.Logging.Logger
     {
-        private FileAppender()
-            : base(nameof(FileAppender))
-        {
-        }
-
         /// <summary>
         /// Creates the one instance of this category with its targets.
         /// </summary>
@@ -592,11 +582,6 @@ namespace jm
 {
     public class DebugAppender : App.Logging.Logger
     {
-        private DebugAppender()
-            : base(nameof(DebugAppender))
-        {
-        }
-
         /// <summary>
         /// Creates the one instance of this category with its targets.
         /// </summary>
@@ -619,11 +604,6 @@ namespace jn
 {
     public class TraceAppender : App.Logging.Logger
     {
-        private TraceAppender()
-            : base(nameof(TraceAppender))
-        {
-        }
-
         /// <summary>
         /// Creates the one instance of this category with its targets.
         /// </summary>
@@ -646,11 +626,6 @@ namespace jo
 {
     public class GeneralAppender : App.Logging.Logger
     {
-        private GeneralAppender()
-            : base(nameof(GeneralAppender))
-        {
-        }
-
         public static LogTarget General
         {
             get
@@ -667,11 +642,6 @@ namespace jp
 {
     public class NetworkAppender : App.Logging.Logger
     {
-        private NetworkAppender()
-            : base(nameof(NetworkAppender))
-        {
-        }
-
         /// <summary>
         /// Creates the one instance of this category with its targets.
         /// </summary>
@@ -702,11 +672,6 @@ namespace jq
 {
     public class DatabaseAppender : App.Logging.Logger
     {
-        private DatabaseAppender()
-            : base(nameof(DatabaseAppender))
-        {
-        }
-
         /// <summary>
         /// Creates the one instance of this category with its targets.
         /// </summary>
@@ -737,11 +702,6 @@ namespace jr
 {
     public class CategoryAppender : App.Logging.Logger
     {
-        private CategoryAppender()
-            : base(nameof(CategoryAppender))
-        {
-        }
-
         /// <summary>
         /// Creates the one instance of this category with its targets.
         /// </summary>
