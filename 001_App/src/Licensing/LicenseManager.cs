@@ -186,16 +186,16 @@ namespace Licensing
 
         internal static byte[] ReadLicenceBytes() { return ActivationLicense.GetSecondKeyBlock(); }
 
-        internal static string Decrypt(object data, object key) { return (string)CryptoHelper.vwb(data, key); }
+        internal static string Decrypt(object data, object key) { return (string)CryptoHelper.Decrypt(data, key); }
 
-        internal static string Encrypt(object data, object key) { return (string)CryptoHelper.vwd(data, key); }
+        internal static string Encrypt(object data, object key) { return (string)CryptoHelper.Encrypt(data, key); }
 
-        internal static string ComputeHash(object data, object key) { return CryptoHelper.vwe(data, key); }
+        internal static string ComputeHash(object data, object key) { return CryptoHelper.Encrypt(data, key); }
 
-        internal static string Sign(object data, object key) { return CryptoHelper.vwg(data, key); }
+        internal static string Sign(object data, object key) { return CryptoHelper.Decrypt(data, key); }
 
-        internal static string Encode(object data, object key) { return (string)CryptoHelper.vvz(data, key); }
+        internal static string Encode(object data, object key) { return (string)CryptoHelper.Encrypt(data, key); }
 
-        internal static string Decode(object data, object key) { return (string)CryptoHelper.vwa(data, key); }
+        internal static string Decode(object data, object key) { return (string)CryptoHelper.Decrypt(data, key); }
     }
 }

@@ -216,10 +216,10 @@ namespace Licensing4
                     },
                     new string[]
                     {
-                        nu.CryptoHelper.vwe(GetServiceEndpoint(), GetRequestKey()),
+                        nu.CryptoHelper.Encrypt(GetServiceEndpoint(), GetRequestKey()),
                         (string)CombineKeys(GetLicenseCode(this), GetFirstKeyBlock()),
-                        nu.CryptoHelper.vwe(GetLocalMachineCodeText(this), GetRequestKey()),
-                        nu.CryptoHelper.vwe(GetProductVersion().ToString(), GetRequestKey())
+                        nu.CryptoHelper.Encrypt(GetLocalMachineCodeText(this), GetRequestKey()),
+                        nu.CryptoHelper.Encrypt(GetProductVersion().ToString(), GetRequestKey())
                     }
                 );
 

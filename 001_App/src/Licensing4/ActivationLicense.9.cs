@@ -486,7 +486,7 @@ namespace Licensing4
 
 		internal static object CombineKeys(object a, object b)
 		{
-			return nu.CryptoHelper.CombineKeys(a, b);
+			return nu.CryptoHelper.Encrypt(a, b);
 		}
 
 		internal static object GetLicenseCode(object a)
@@ -606,7 +606,7 @@ namespace Licensing4
 
 		internal static object CombineStrings(object a, object b)
 		{
-			return nu.CryptoHelper.CombineStrings(a, b);
+			return nu.CryptoHelper.Decrypt(a, b);
 		}
 
 		internal static void SetRetryLimit(object a, int b)

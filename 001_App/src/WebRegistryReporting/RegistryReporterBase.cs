@@ -233,11 +233,11 @@ namespace WebRegistryReporting
 			// Every field is encrypted with the same Payload bytes and then URL-escaped before it
 			// is placed in the form body.
 			string body = string.Format(ResourceStrings.xhw(151904),
-				Uri.EscapeDataString(CryptoHelper.vwe(this.settings.ProductName(), this.settings.Payload())),
-				Uri.EscapeDataString(CryptoHelper.vwe(this.settings.Revision(), this.settings.Payload())),
-				Uri.EscapeDataString(CryptoHelper.vwe(this.settings.MachineCode, this.settings.Payload())),
-				Uri.EscapeDataString(CryptoHelper.vwe(this.GetReportKind().ToString(), this.settings.Payload())),
-				Uri.EscapeDataString(CryptoHelper.vwe(flag.ToString(), this.settings.Payload())));
+				Uri.EscapeDataString(CryptoHelper.Encrypt(this.settings.ProductName(), this.settings.Payload())),
+				Uri.EscapeDataString(CryptoHelper.Encrypt(this.settings.Revision(), this.settings.Payload())),
+				Uri.EscapeDataString(CryptoHelper.Encrypt(this.settings.MachineCode, this.settings.Payload())),
+				Uri.EscapeDataString(CryptoHelper.Encrypt(this.GetReportKind().ToString(), this.settings.Payload())),
+				Uri.EscapeDataString(CryptoHelper.Encrypt(flag.ToString(), this.settings.Payload())));
 
 			byte[] array = Encoding.ASCII.GetBytes(body);
 			httpWebRequest.ContentLength = (long)array.Length;

@@ -54,45 +54,5 @@ namespace nu
 				}
 			}
 		}
-
-		internal static object CombineKeys(object text, object key)
-		{
-			return Encrypt(text, key);
-		}
-
-		internal static object CombineStrings(object text, object key)
-		{
-			return Decrypt(text, key);
-		}
-
-		internal static string vwe(object text, object key)
-		{
-			return Encrypt(text, key);
-		}
-
-		internal static string vwg(object text, object key)
-		{
-			return Decrypt(text, key);
-		}
-
-		internal static object vwd(object text, object key)
-		{
-			return Encrypt(text, key);
-		}
-
-		internal static object vwb(object text, object key)
-		{
-			return Decrypt(text, key);
-		}
-
-		internal static object vvz(object text, object key)
-		{
-			return Encrypt(text, key);
-		}
-
-		internal static object vwa(object text, object key)
-		{
-			return Decrypt(text, key);
-		}
 	}
 }
