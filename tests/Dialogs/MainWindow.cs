@@ -34,11 +34,6 @@ namespace Tests.Dialogs
 			Tests.Main.MainWindow.Click(this.Form, menuItem);
 		}
 
-		internal T Field<T>(string name)
-		{
-			return (T)typeof(EditorForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(this.Form);
-		}
-
 		/// <summary>Presses a dialog's button once the dialog is idle, as the user's click does.</summary>
 		internal static void Press(Control button, bool mouse = false)
 		{

@@ -39,7 +39,7 @@ namespace Tests.Dialogs
 					window.Click("autoSaveMenuItem");
 
 					Assert.Equal(before.AutosaveInterval, shown);
-					Assert.Equal((before.AutosaveInterval + 60) * 1000, window.Field<Timer>("AutoSaveTimer").Interval);
+					Assert.Equal((before.AutosaveInterval + 60) * 1000, Tests.Windows.WindowTest.Field<Timer>(window.Form, "AutoSaveTimer").Interval);
 					AppSettingsStore.LoadProgramSettingsFromRegistry();
 					Assert.Equal(before.AutosaveInterval + 60, AppSettingsStore.GetProgramSettings().AutosaveInterval);
 					Assert.Equal(GraphicsSystem.eVALTENOGraphicsDrawingMethod.SharpDX, RegistryPersistence.ReadGraphicsDrawingMethodFromRegistry(ResourceStrings.GetString(2940)));

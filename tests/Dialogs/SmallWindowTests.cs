@@ -48,7 +48,7 @@ namespace Tests.Dialogs
 					MainWindow.Press((Button)form.AcceptButton);
 				});
 				Tests.Windows.WindowTest.Call(window.Form, "InitializeMenus");
-				ToolStripMenuItem developer = window.Field<MenuStrip>("MenuBar").Items.OfType<ToolStripMenuItem>().Last();
+				ToolStripMenuItem developer = Tests.Windows.WindowTest.Field<MenuStrip>(window.Form, "MenuBar").Items.OfType<ToolStripMenuItem>().Last();
 				ToolStripItem Item(int id) => developer.DropDownItems.Cast<ToolStripItem>().Single(item => item.Text == "s" + id);
 
 				Item(17296).PerformClick();

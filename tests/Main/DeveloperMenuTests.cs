@@ -18,11 +18,6 @@ namespace Tests.Main
 	[Collection("Data root")]
 	public class DeveloperMenuTests
 	{
-		private static int Lanes()
-		{
-			return AppSettingsStore.DataRoot.JunctionGeometry.Lanes.Cast<object>().Count();
-		}
-
 		[Fact]
 		public void TheExampleJunctionsOpenAndTheUndoHistoryAndAProjectsXmlAreSavedAndRead()
 		{
@@ -54,11 +49,11 @@ namespace Tests.Main
 				{
 					example.PerformClick();
 					Assert.NotNull(form.GetViewService());
-					Assert.True(Lanes() > 0);
+					Assert.True(MainWindow.Lanes() > 0);
 					Assert.False(AppSettingsStore.GetIsDirty());
 					Assert.Equal(1, ((UndoManager)AppSettingsStore.GetViewSettings()).GetCheckpointCount());
 				}
-				int lanes = Lanes();
+				int lanes = MainWindow.Lanes();
 
 				// A lane more, then the undo history saved and loaded: the first snapshot picked
 				// is the example as it opened.
@@ -71,7 +66,7 @@ namespace Tests.Main
 				paths.Enqueue(history);
 				MainWindow.Developer(form, 4).PerformClick();
 				Assert.Equal(1, picked);
-				Assert.Equal(lanes, Lanes());
+				Assert.Equal(lanes, MainWindow.Lanes());
 				Assert.Equal(ResourceText.GetString(2082), AppSettingsStore.GetCurrentLabel());
 
 				// A zipped project's XML unzipped beside it, under the zip's name.
@@ -85,7 +80,7 @@ namespace Tests.Main
 				MainWindow.Click(form, "EditMenuItem");
 				paths.Enqueue(unzipped);
 				MainWindow.Click(form, "ViewMenuItem");
-				Assert.Equal(lanes, Lanes());
+				Assert.Equal(lanes, MainWindow.Lanes());
 
 				MainWindow.Exit(form);
 			}

@@ -44,6 +44,12 @@ namespace Tests.Main
 			dialogs.On<StatusDialog>(form => { }).On<LicenceForm>(form => form.Close()).On<ActivationDialog>(form => form.Close());
 		}
 
+		/// <summary>The number of lanes of the open project.</summary>
+		internal static int Lanes()
+		{
+			return AppSettingsStore.DataRoot.JunctionGeometry.Lanes.Cast<object>().Count();
+		}
+
 		/// <summary>File > Exit.</summary>
 		internal static void Exit(EditorForm form)
 		{

@@ -21,11 +21,6 @@ namespace Tests.Main
 	[Collection("Data root")]
 	public class ProjectFileTests
 	{
-		private static int Lanes()
-		{
-			return AppSettingsStore.DataRoot.JunctionGeometry.Lanes.Cast<object>().Count();
-		}
-
 		[Fact]
 		public void ANewProjectIsSavedOpenedAndKeptInTheRecentListAfterExit()
 		{
@@ -45,7 +40,7 @@ namespace Tests.Main
 				// File > New project: an empty junction in the geometry window.
 				MainWindow.Click(form, "EditMenuItem");
 				Assert.NotNull(form.GetViewService());
-				Assert.Equal(0, Lanes());
+				Assert.Equal(0, MainWindow.Lanes());
 				AppSettingsStore.DataRoot.JunctionGeometry.Lanes.InsertLane(1, new PointD(5, 10), new PointD(25, 10), 3);
 
 				// File > Save project as: the zipped project under the name given.
@@ -61,10 +56,10 @@ namespace Tests.Main
 
 				// File > New project, then File > Open project: both lanes are back.
 				MainWindow.Click(form, "EditMenuItem");
-				Assert.Equal(0, Lanes());
+				Assert.Equal(0, MainWindow.Lanes());
 				paths.Enqueue(path);
 				MainWindow.Click(form, "ViewMenuItem");
-				Assert.Equal(2, Lanes());
+				Assert.Equal(2, MainWindow.Lanes());
 
 				// File > Close: the file goes to the top of the recent list, whose entry opens it.
 				MainWindow.Click(form, "ShowLabelsItem");
@@ -72,7 +67,7 @@ namespace Tests.Main
 				Assert.Contains(path, recent.DropDownItems[0].Text);
 				MainWindow.Click(form, "EditMenuItem");
 				recent.DropDownItems[0].PerformClick();
-				Assert.Equal(2, Lanes());
+				Assert.Equal(2, MainWindow.Lanes());
 				Assert.Equal(path, AppSettingsStore.GetCurrentLabel());
 
 				// File > Exit: the window closes and the recent list is in the registry.
@@ -137,7 +132,7 @@ namespace Tests.Main
 				MainWindow.Click(form, "EditMenuItem");
 				paths.Enqueue(plain);
 				MainWindow.Click(form, "ViewMenuItem");
-				Assert.Equal(1, Lanes());
+				Assert.Equal(1, MainWindow.Lanes());
 				Assert.Empty(messages);
 
 				// Each older file opens with a word that it was converted, its settings read under

@@ -18,11 +18,6 @@ namespace Tests.Main
 	[Collection("Data root")]
 	public class UndoTests
 	{
-		private static int Lanes()
-		{
-			return AppSettingsStore.DataRoot.JunctionGeometry.Lanes.Cast<object>().Count();
-		}
-
 		[Fact]
 		public void EditUndoAndRedoStepThroughTheCheckpointsAndTheHistoryWindowRevertsToOne()
 		{
@@ -41,10 +36,10 @@ namespace Tests.Main
 
 				// Edit > Undo, Edit > Redo.
 				MainWindow.Click(form, "ShowStatusBarItem");
-				Assert.Equal(0, Lanes());
+				Assert.Equal(0, MainWindow.Lanes());
 				Assert.Equal(latest - 1, history.GetCurrentCheckpointNumber());
 				MainWindow.Click(form, "ShowGridItem");
-				Assert.Equal(1, Lanes());
+				Assert.Equal(1, MainWindow.Lanes());
 				Assert.Equal(latest, history.GetCurrentCheckpointNumber());
 
 				// Edit > Undo history: the window lists the checkpoints, newest first; a click on
@@ -57,7 +52,7 @@ namespace Tests.Main
 				Assert.Equal(history.GetCheckpointCount(), entries.Count);
 				Assert.Equal(latest, entries[0].GetNumber());
 				MainWindow.ClickAt(timeline, new Point(60, 38));
-				WindowTest.Pump(() => messages.Count == 1 && Lanes() == 0);
+				WindowTest.Pump(() => messages.Count == 1 && MainWindow.Lanes() == 0);
 				Assert.Equal(ResourceText.GetString(118040), messages[0]);
 				Assert.Equal(latest - 1, history.GetCurrentCheckpointNumber());
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -21,32 +22,17 @@ namespace Tests.Reports
 		public void CollectingDataZipsTheReportFilesToTheChosenFile()
 		{
 			string chosen = Path.Combine(Path.GetTempPath(), "diagnostics-" + Guid.NewGuid().ToString("N") + ".zip");
-			Timer answer = new Timer { Interval = 100 };
-			answer.Tick += (s, e) =>
-			{
-				// The save dialog's window holds the dialog; its file name box and save button are
-				// filled and pressed as the user would.
-				Form window = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible);
-				if (window == null)
-					return;
-				answer.Stop();
-				object dialog = Member(window, "owner");
-				((ComboBox)Member(dialog, "fileNameComboBox")).Text = chosen;
-				dialog.GetType().BaseType.GetMethod("OnClickOpenSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { null, EventArgs.Empty });
-			};
-
-			// Help > diagnostics on the main window opens the diagnostics window as a dialog.
+			// Help > diagnostics on the main window opens the diagnostics window as a dialog; the save
+			// dialog's file name box and save button are filled and pressed as the user would.
 			using (MainWindow main = new MainWindow())
-			using (new ModalDialogs().On<DiagnosticForm>(form =>
+			using (Tests.Main.MainWindow.FileNames(new ModalDialogs(), new Queue<string>(new[] { chosen })).On<DiagnosticForm>(form =>
 			{
 				((CheckBox)Member(form, "includeUndoStackCheckBox")).Checked = true;
-				answer.Start();
 				ModalDialogs.Click(form, "collectDataButton", true);
 			}))
 			{
 				main.Click("showAboutMenuItem");
 			}
-			answer.Dispose();
 
 			using (ZipArchive zip = ZipFile.OpenRead(chosen))
 			{

@@ -12,6 +12,7 @@ using Printing;
 using Tests.Licensing;
 using Xunit;
 using Tests.Dialogs;
+using Tests.Windows;
 
 namespace Tests.Reports
 {
@@ -23,21 +24,18 @@ namespace Tests.Reports
 		[Fact]
 		public void ThePreviewShowsTheFramedJunctionAndTheChosenPageSettingsAreKept()
 		{
-			GraphicsSystem.ResetGraphicsSystem(GraphicsSystem.eVALTENOGraphicsDrawingMethod.GDI);
-			AppSettingsStore.CreateDataRoot();
-			App.JunctionLayout.JunctionLayoutBuilder.BuildJunction(AppSettingsStore.DataRoot);
 			Bitmap page = null;
 
 			// File > print layout on the main window opens the layout window as a dialog.
 			using (MainWindow main = new MainWindow())
 			using (new ModalDialogs().On<PrintLayoutForm>(form =>
 			{
-				Field<RadioButton>(form, "rbPortrait").Checked = true;
-				Field<RadioButton>(form, "rbCentreIncludingBackground").Checked = true;
-				Field<ComboBox>(form, "cboPrintScale").SelectedIndex = 3;
-				Handler(form, "cboPrintScale_SelectionChangeCommitted");
+				WindowTest.Field<RadioButton>(form, "rbPortrait").Checked = true;
+				WindowTest.Field<RadioButton>(form, "rbCentreIncludingBackground").Checked = true;
+				WindowTest.Field<ComboBox>(form, "cboPrintScale").SelectedIndex = 3;
+				WindowTest.Call(form, "cboPrintScale_SelectionChangeCommitted", form, EventArgs.Empty);
 
-				JunctionPrintDocument document = Field<JunctionPrintDocument>(form, "_drwDocument");
+				JunctionPrintDocument document = WindowTest.Field<JunctionPrintDocument>(form, "_drwDocument");
 				PreviewPrintController preview = new PreviewPrintController();
 				document.PrintController = preview;
 				document.Print();
@@ -64,16 +62,6 @@ namespace Tests.Reports
 			Assert.False(settings.PaperOrientationIsLandscape);
 			Assert.True(settings.IncludeBackgroundInAutoJunctionCentring);
 			Assert.Equal(200, settings.PrintScaleDenominator);
-		}
-
-		private static T Field<T>(Form form, string name)
-		{
-			return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-		}
-
-		private static void Handler(Form form, string name)
-		{
-			form.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
 		}
 	}
 }
