@@ -37,18 +37,23 @@ namespace Tests.Dialogs
 		/// <summary>Presses a dialog's button once the dialog is idle, as the user's click does.</summary>
 		internal static void Press(Control button, bool mouse = false)
 		{
-			button.BeginInvoke((Action)(() =>
+			LoopErrors.Later(button, () =>
 			{
 				if (mouse)
 				{
 					typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
 				}
 				typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { EventArgs.Empty });
-			}));
+			});
 		}
 
 		public void Dispose()
 		{
+			// Closing the tool windows takes them off the calculation's listeners.
+			foreach (System.Windows.Forms.Form child in this.Form.MdiChildren)
+			{
+				child.Close();
+			}
 			Tests.Main.MainWindow.LetGo(this.Form);
 			this.Form.Dispose();
 		}

@@ -30,14 +30,14 @@ namespace Tests.Licensing
 				.On<InfoDialog>(form =>
 				{
 					form.Close();
-					registration.BeginInvoke((Action)(() =>
+					LoopErrors.Later(registration, () =>
 					{
 						Field<TextBox>(registration, "nameTextBox").Text = "Name";
 						Field<TextBox>(registration, "companyTextBox").Text = "Company";
 						Field<TextBox>(registration, "officeLocationTextBox").Text = "Office";
 						Field<TextBox>(registration, "manualCodeTextBox").Text = "ABCDEFGHIJKLMNOPQRSTUVWXYZ234567ABCDEFGH";
 						Click(registration, "activateManualButton", true);
-					}));
+					});
 				})
 				.On<ReplaceTextDialog>(form => { shown = form.SearchText; form.Close(); }))
 			{

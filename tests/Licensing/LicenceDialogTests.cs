@@ -80,14 +80,14 @@ namespace Tests.Licensing
 				.On<InfoDialog>(form =>
 				{
 					form.Close();
-					registration.BeginInvoke((Action)(() =>
+					LoopErrors.Later(registration, () =>
 					{
 						Field<TextBox>(registration, "nameTextBox").Text = name;
 						Field<TextBox>(registration, "companyTextBox").Text = "Company";
 						Field<TextBox>(registration, "officeLocationTextBox").Text = "Office";
 						requestCode = Field<TextBox>(registration, "requestCodeTextBox").Text;
 						registration.Close();
-					}));
+					});
 				}))
 			{
 				licence.ActivateLicence(false, null, out bool deactivated);

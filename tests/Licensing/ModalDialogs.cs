@@ -66,14 +66,14 @@ namespace Tests.Licensing
 		/// </summary>
 		internal static void Click(Form form, string name, bool thenClose = false)
 		{
-			form.BeginInvoke((Action)(() =>
+			LoopErrors.Later(form, () =>
 			{
 				typeof(Button).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(Field<Button>(form, name), new object[] { EventArgs.Empty });
 				if (thenClose)
 				{
 					form.Close();
 				}
-			}));
+			});
 		}
 
 		/// <summary>
@@ -92,7 +92,7 @@ namespace Tests.Licensing
 
 			public override void Post(System.Threading.SendOrPostCallback d, object state)
 			{
-				this.marshal.BeginInvoke(d, state);
+				LoopErrors.Later(this.marshal, () => d(state));
 			}
 
 			public override void Send(System.Threading.SendOrPostCallback d, object state)
@@ -104,6 +104,7 @@ namespace Tests.Licensing
 		public void Dispose()
 		{
 			this.timer.Dispose();
+			LoopErrors.Check();
 		}
 	}
 }

@@ -28,9 +28,23 @@ namespace Tests.Main
 		[Fact]
 		public void TheProgramOpensTheFileOnItsCommandLineAndReportsAnUnhandledError()
 		{
-			using (MainWindow.KeepSettings())
+			// The program's start hands the process's unhandled errors to its crash form for good;
+			// the tests' own handler steps aside for the run and takes its place again after it.
+			FieldInfo threadErrors = typeof(Application).GetField("ThreadException", BindingFlags.Static | BindingFlags.NonPublic);
+			FieldInfo otherErrors = typeof(AppDomain).GetField("UnhandledException", BindingFlags.Instance | BindingFlags.NonPublic);
+			object tests = threadErrors.GetValue(null), others = otherErrors.GetValue(AppDomain.CurrentDomain);
+			threadErrors.SetValue(null, null);
+			try
 			{
-				Run();
+				using (MainWindow.KeepSettings())
+				{
+					Run();
+				}
+			}
+			finally
+			{
+				threadErrors.SetValue(null, tests);
+				otherErrors.SetValue(AppDomain.CurrentDomain, others);
 			}
 		}
 

@@ -32,6 +32,7 @@ namespace Tests.Windows
 			while (!done() && DateTime.Now < end)
 			{
 				Application.DoEvents();
+				LoopErrors.Check();
 				System.Threading.Thread.Sleep(5);
 			}
 			Assert(done());
@@ -90,10 +91,6 @@ namespace Tests.Windows
 
 			public void Dispose()
 			{
-				foreach (Form child in this.Form.MdiChildren)
-				{
-					child.Close();
-				}
 				this.main.Dispose();
 			}
 		}
