@@ -81,7 +81,7 @@ namespace Tests.Licensing
 		/// first used Windows Forms in the process, which under the test runner need not be the
 		/// thread that shows these dialogs.
 		/// </summary>
-		private sealed class ThisThreadContext : System.Threading.SynchronizationContext
+		internal sealed class ThisThreadContext : System.Threading.SynchronizationContext
 		{
 			private readonly Control marshal = new Control();
 

@@ -22,6 +22,11 @@ namespace Tests.Windows
 		/// <summary>Runs the calculation to its end, letting its continuation reach this thread.</summary>
 		internal static void Recalculate()
 		{
+			// As on the program's window thread, the calculation's continuations come back here.
+			if (!(System.Threading.SynchronizationContext.Current is Tests.Licensing.ModalDialogs.ThisThreadContext))
+			{
+				System.Threading.SynchronizationContext.SetSynchronizationContext(new Tests.Licensing.ModalDialogs.ThisThreadContext());
+			}
 			var run = AppSettingsStore.DataRoot.RequestRecalculation();
 			Pump(() => run.IsCompleted);
 		}
