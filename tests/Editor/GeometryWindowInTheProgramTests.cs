@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using App.Editor2;
 using App.JunctionGeometry;
@@ -19,9 +18,6 @@ namespace Tests.Editor
 	[Collection("Data root")]
 	public class GeometryWindowInTheProgramTests
 	{
-		private static object Call(EditorForm form, string name, params object[] args) =>
-			typeof(EditorForm).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
-
 		private static void DoubleClick(JunctionGeometryForm view) =>
 			WindowTest.Call(view, "OnCanvasMouseUp", view, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
 
@@ -70,9 +66,9 @@ namespace Tests.Editor
 				string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
 				try
 				{
-					Assert.Equal(CheckState2.Success, Call(main, "SaveFile", path, false, false));
+					Assert.Equal(CheckState2.Success, WindowTest.Call(main, "SaveFile", path, false, false));
 					view.FitLayerToScreen();
-					Assert.Equal(CheckState2.Success, Call(main, "OpenFile", path));
+					Assert.Equal(CheckState2.Success, WindowTest.Call(main, "OpenFile", path));
 					var restored = main.GetViewService().GetCanvasBounds();
 					Assert.True(PointD.AreClose(bounds.GetTopLeft(), restored.GetTopLeft(), 1e-9));
 					Assert.Equal(bounds.Width, restored.Width, 9);

@@ -1,13 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using App.Editor2;
 using App.Startup;
 using Geometry5;
 using Host;
 using kv;
+using Tests.Windows;
 using Xunit;
 
 namespace Tests.Main
@@ -15,9 +15,6 @@ namespace Tests.Main
 	[Collection("Data root")]
 	public class MainWindowTests
 	{
-		private static object Call(EditorForm form, string name, params object[] args) =>
-			typeof(EditorForm).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
-
 		[Fact]
 		public void TheMainWindowOpensUnlicensedWithItsMenusAndSavesAndOpensAProject()
 		{
@@ -33,9 +30,9 @@ namespace Tests.Main
 				string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
 				try
 				{
-					Assert.Equal(CheckState2.Success, Call(form, "SaveFile", path, false, false));
+					Assert.Equal(CheckState2.Success, WindowTest.Call(form, "SaveFile", path, false, false));
 					Assert.False(AppSettingsStore.GetIsDirty());
-					Assert.Equal(CheckState2.Success, Call(form, "OpenFile", path));
+					Assert.Equal(CheckState2.Success, WindowTest.Call(form, "OpenFile", path));
 					Assert.Single(AppSettingsStore.DataRoot.JunctionGeometry.Lanes.Cast<object>());
 				}
 				finally
