@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -155,12 +156,25 @@ namespace Tests.Main
 		/// <summary>Types the next path of the queue into each file dialog and presses its OK button.</summary>
 		internal static ModalDialogs FileNames(this ModalDialogs dialogs, Queue<string> paths)
 		{
+			OpenFileDialogsOnAnEmptyFolder();
 			return dialogs.On(FileDialogForm, form =>
 			{
 				var dialog = (FileDialog)form.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
 				FileDialogField<ComboBox>(dialog, "fileNameComboBox").Text = paths.Dequeue();
 				FileDialogField<Button>(dialog, "openSaveButton").PerformClick();
+				OpenFileDialogsOnAnEmptyFolder();
 			});
+		}
+
+		/// <summary>
+		/// Mono's file dialog opens on the folder it showed last, kept in the user's Mono settings.
+		/// In a folder with pictures it makes thumbnails on a thread of its own, which deadlocks
+		/// with a dialog answered at once; so each dialog opens on an empty folder instead.
+		/// </summary>
+		private static void OpenFileDialogsOnAnEmptyFolder()
+		{
+			string empty = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "Tests.FileDialogs")).FullName;
+			typeof(CommonDialog).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue").Invoke(null, new object[] { "FileDialog", "LastFolder", empty });
 		}
 
 		/// <summary>Answers each message box, keeping its text.</summary>
