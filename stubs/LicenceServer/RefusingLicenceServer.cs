@@ -1,7 +1,9 @@
 // Stand-in for the LAN licence server, which can't be had here. It listens on 127.0.0.1 only and
-// refuses every licence: it reads each request up to its terminator and answers with the refusal
-// it was given, then closes the connection. It holds no key and grants nothing.
-// By hand: mono LicenceServer.exe PORT TERMINATOR REFUSAL
+// refuses every licence: it reads each request up to its terminator and answers with its own
+// one-character refusal code (the program's id 47272, shaped "0" by its string table stand-in)
+// and the terminator, then closes the connection. It holds no key, grants nothing and answers
+// nothing else; only the port and the terminator are the caller's.
+// By hand: mono LicenceServer.exe PORT TERMINATOR
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -13,15 +15,15 @@ namespace LicenceServer
 {
 	public sealed class RefusingLicenceServer : IDisposable
 	{
+		private const string Refusal = "0";
+
 		private readonly TcpListener listener;
 		private readonly string terminator;
-		private readonly string refusal;
 		private readonly Thread thread;
 
-		public RefusingLicenceServer(int port, string terminator, string refusal)
+		public RefusingLicenceServer(int port, string terminator)
 		{
 			this.terminator = terminator;
-			this.refusal = refusal;
 			this.listener = new TcpListener(IPAddress.Loopback, port);
 			this.listener.Start();
 			this.thread = new Thread(this.Serve) { IsBackground = true };
@@ -51,7 +53,7 @@ namespace LicenceServer
 						{
 							this.Requests.Add(request.ToString());
 						}
-						byte[] answer = Encoding.ASCII.GetBytes(this.refusal + this.terminator);
+						byte[] answer = Encoding.ASCII.GetBytes(Refusal + this.terminator);
 						stream.Write(answer, 0, answer.Length);
 					}
 				}
@@ -69,7 +71,7 @@ namespace LicenceServer
 
 		public static void Main(string[] args)
 		{
-			using (new RefusingLicenceServer(int.Parse(args[0]), args[1], args[2]))
+			using (new RefusingLicenceServer(int.Parse(args[0]), args[1]))
 			{
 				Console.WriteLine("Refusing licences on 127.0.0.1:" + args[0] + "; Enter stops.");
 				Console.ReadLine();

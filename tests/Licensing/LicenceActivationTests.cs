@@ -55,7 +55,7 @@ namespace Tests.Licensing
 		public void TheLanLicenceServerRefuses()
 		{
 			string terminator = AppStrings.GetString(171848);
-			using (var server = new RefusingLicenceServer(56445, terminator, AppStrings.GetString(47272)))
+			using (var server = new RefusingLicenceServer(56445, terminator))
 			{
 				var licence = LicenceCheckTests.StartLicence();
 				LicenceCheckTests.Service(licence).Activate(false, null);
@@ -82,6 +82,13 @@ namespace Tests.Licensing
 				Assert.EndsWith(terminator, server.Requests[0]);
 				Assert.Equal(Enum.Parse(answer.GetType(), "Rejected"), answer);
 				Assert.Contains(AppStrings.GetString(173708) + AppStrings.GetString(47272) + terminator, activation.GetLicenseOwner());
+
+				// What CheckLicenseStatus does with that answer (Rejected stands for Verified): the
+				// server's flag is set and the status follows. The licence's own verdict outweighs it.
+				typeof(ActivationLicense).GetMethod("SetIsVerified", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(activation, new object[] { true });
+				typeof(ActivationLicense).GetMethod("RunStateMachine", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(activation, null);
+				Assert.Equal(LicenceManager.LicenceStatus.ValidationLicenceHasIncorrectSignature, activation.GetActivationClient().GetCurrentStatus());
+				Assert.False(licence.HasValidLicence());
 			}
 		}
 	}

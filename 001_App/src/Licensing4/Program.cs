@@ -381,7 +381,7 @@ namespace Licensing4
 
         /// <summary>
         /// Turns what CheckLicenseStatus found into the licence status of the activation client:
-        /// first what stops the licence (version, LAN server), then the library's own status, then
+        /// first the version, then the library's own status, then the LAN server's answer, then
         /// the licence service's answer for a licence that is otherwise valid.
         /// </summary>
         private void RunStateMachine()
@@ -390,14 +390,6 @@ namespace Licensing4
 
             if (this.GetIsSuspended())
                 status = LicenceManager.LicenceStatus.ValidationSoftwareVersionTooHigh;
-            else if (this.GetIsUpgradable())
-                status = LicenceManager.LicenceStatus.ValidationLicenceFailedSiteValidationNoConnection;
-            else if (this.GetIsVerified())
-                status = LicenceManager.LicenceStatus.ValidationLicenceFailedSiteValidationInvalidSubnet;
-            else if (this.GetIsRegistered())
-                status = LicenceManager.LicenceStatus.ValidationLicenceFailedSiteValidationInvalidLicenceId;
-            else if (this.GetIsCached())
-                status = LicenceManager.LicenceStatus.ValidationLicenceFailedSiteValidationError;
             else if (this.HasStatus(LicenseStatus.SignatureInvalid))
                 status = LicenceManager.LicenceStatus.ValidationLicenceHasIncorrectSignature;
             else if (this.HasStatus(LicenseStatus.EvaluationlTampered))
@@ -406,6 +398,14 @@ namespace Licensing4
                 status = LicenceManager.LicenceStatus.ValidationLicenceIsRevoked;
             else if (!this.HasStatus(LicenseStatus.Valid))
                 status = LicenceManager.LicenceStatus.ValidationFailedForOtherReason;
+            else if (this.GetIsUpgradable())
+                status = LicenceManager.LicenceStatus.ValidationLicenceFailedSiteValidationNoConnection;
+            else if (this.GetIsVerified())
+                status = LicenceManager.LicenceStatus.ValidationLicenceFailedSiteValidationInvalidSubnet;
+            else if (this.GetIsRegistered())
+                status = LicenceManager.LicenceStatus.ValidationLicenceFailedSiteValidationInvalidLicenceId;
+            else if (this.GetIsCached())
+                status = LicenceManager.LicenceStatus.ValidationLicenceFailedSiteValidationError;
             else if (CheckDateExpires(this) && IsBefore(GetDateExpires(this), GetNow()))
                 status = LicenceManager.LicenceStatus.ValidationLicenceHasExpired;
             else if (this.GetIsExpired())
