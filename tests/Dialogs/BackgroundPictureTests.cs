@@ -53,6 +53,7 @@ namespace Tests.Dialogs
 
 					// The calibration line spans a known length on the plan: twice its drawn length.
 					double drawn = plan.GetCalibrator().CloneSegment().Length();
+					Assert.Equal(drawn, double.Parse(ModalDialogs.Field<Label>(adjust, "lengthValueLabel").Text), 6);
 					double scale = plan.Scale;
 					TextBox fraction = ModalDialogs.Field<TextBox>(adjust, "fractionTextBox");
 					fraction.Text = (2 * drawn).ToString();

@@ -81,5 +81,47 @@ namespace Tests.Editor
 				main.GetViewService().Close();
 			}
 		}
+
+		[Fact]
+		public void TheBackgroundPictureIsPaintedWhereTheZoomAndItsOwnPlacePutIt()
+		{
+			using (var program = new Tests.Dialogs.MainWindow())
+			{
+				program.Show();
+				program.Click("GroupMenuItem");
+				JunctionGeometryForm view = program.Form.GetViewService();
+				using (var picture = new Bitmap(40, 20))
+				{
+					using (Graphics g = Graphics.FromImage(picture))
+						g.Clear(Color.Blue);
+					AppSettingsStore.DataRoot.CreateDiagram(picture);
+				}
+				var plan = AppSettingsStore.DataRoot.GetDiagram();
+				plan.Scale = 2;
+				plan.SetTranslation(new PointD(30, 15));
+				view.ZoomIn();
+				view.ZoomIn();
+
+				var canvas = WindowTest.Field<Control>(view, "canvasControl");
+				using (var bitmap = new Bitmap(canvas.ClientSize.Width, canvas.ClientSize.Height))
+				{
+					using (Graphics g = Graphics.FromImage(bitmap))
+						WindowTest.Call(view, "OnCanvasPaint", canvas, new PaintEventArgs(g, canvas.ClientRectangle));
+					// Where a point of the plan lands in the window, and whether the picture's blue is there.
+					var visible = view.GetCanvasBounds();
+					bool Blue(double x, double y)
+					{
+						Color pixel = bitmap.GetPixel((int)((x - visible.Left) / visible.Width * bitmap.Width), (int)((y - visible.GetTop()) / visible.Height * bitmap.Height));
+						return pixel.B > pixel.R + 50;
+					}
+					var bounds = plan.GetBounds();
+					// Its lower corners are blue, what lies beside and below it is not (its top carries the calibration line).
+					Assert.True(Blue(bounds.Left + 0.1 * bounds.Width, bounds.GetTop() + 0.9 * bounds.Height));
+					Assert.True(Blue(bounds.Left + 0.9 * bounds.Width, bounds.GetTop() + 0.9 * bounds.Height));
+					Assert.False(Blue(bounds.Left + 1.1 * bounds.Width, bounds.GetTop() + 0.5 * bounds.Height));
+					Assert.False(Blue(bounds.Left + 0.5 * bounds.Width, bounds.GetTop() + 1.2 * bounds.Height));
+				}
+			}
+		}
 	}
 }

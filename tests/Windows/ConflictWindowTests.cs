@@ -38,6 +38,8 @@ namespace Tests.Windows
 						if (group != null)
 						{
 							shown++;
+							// The text the grid paints in the cell, in its number format, is the distance.
+							Assert.Equal(group.FindNextPath().Length(), double.Parse(WindowTest.Value(grid, row, column).Value.ToString(grid.GetNumberFormat())), 0.006);
 						}
 					}
 				}

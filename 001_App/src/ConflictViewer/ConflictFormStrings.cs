@@ -1,6 +1,8 @@
 // Stand-in for the named members of the hidden string table that the lane conflict window reads.
 // Each member answers its own name, the same on every call; no text of the program is held here.
 // Callers: ConflictViewer/ConflictForm.cs and ConflictForm.Designer.cs.
+// fmtGridValue answers a bare number format, "0.00" (as id 59334 does): ConflictForm.Designer.cs
+// hands it to the conflict grid, which writes each distance with it.
 
 namespace Resources3
 {
@@ -10,7 +12,7 @@ namespace Resources3
 
 		public static string fmtConflictDistance => nameof(fmtConflictDistance);
 
-		public static string fmtGridValue => nameof(fmtGridValue);
+		public static string fmtGridValue => "0.00";
 
 		public static string fmtLanePair => nameof(fmtLanePair);
 

@@ -505,7 +505,15 @@ namespace GdiRendering
                 attributes.SetColorMatrix(new ColorMatrix { Matrix33 = (float)opacity });
                 RectangleF dest = ToRectangleF(destRect);
                 PointF[] destPoints = { dest.Location, new PointF(dest.Right, dest.Top), new PointF(dest.Left, dest.Bottom) };
-                currentGraphics.DrawImage(image, destPoints, srcRect, GraphicsUnit.Pixel, attributes);
+                // libgdiplus ignores the Graphics transform for this overload, so the points are
+                // placed by the transform here and drawn untransformed: the same on either platform.
+                using (Matrix transform = currentGraphics.Transform)
+                {
+                    transform.TransformPoints(destPoints);
+                    currentGraphics.ResetTransform();
+                    currentGraphics.DrawImage(image, destPoints, srcRect, GraphicsUnit.Pixel, attributes);
+                    currentGraphics.Transform = transform;
+                }
             }
         }
 

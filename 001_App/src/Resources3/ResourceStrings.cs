@@ -36,6 +36,10 @@
 //          carries none (a new Version(...) of it)
 //   59334  "0.00"          Junction/TurnEditor: the lane width and stop line length written into
 //          number boxes of two decimal places (also the number format of other lists)
+//   127788 "{0}"           ImageTools/ImageAdjustmentForm.cs: the background picture's measured
+//          length, typed length and ratio, read back as a number when the typed length is left
+//   87054  "0.00"          App/JunctionGeometry/JunctionGeometryForm.4.cs: the zoom label's number
+//          format (the zoom factor's ToString)
 
 using System.Collections.Generic;
 
@@ -66,6 +70,8 @@ namespace Resources3
 			{ 10198, "s33286-{0}-s21072s10198" },
 			{ 55504, "*" },
 			{ 55052, "0.0" },
+			{ 127788, "{0}" },
+			{ 87054, "0.00" },
 		};
 
 		public static void xhr()
