@@ -81,6 +81,56 @@ namespace Tests.Main
 			Directory.Delete(folder, true);
 		}
 
+		[Fact]
+		public void TheRecentListMovesOrDropsTheEntryThatWasClicked()
+		{
+			GraphicsSystem.ResetGraphicsSystem(GraphicsSystem.eVALTENOGraphicsDrawingMethod.GDI);
+			string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			string a = Path.Combine(folder, "a.xml"), b = Path.Combine(folder, "b.xml");
+			var paths = new Queue<string>();
+			var messages = new List<string>();
+			using (MainWindow.KeepSettings())
+			using (var dialogs = new ModalDialogs().FileNames(paths).Messages(DialogResult.OK, messages))
+			{
+				AppSettingsStore.SetCurrentLabel(null);
+				var form = MainWindow.Start(dialogs);
+				var recent = WindowTest.Field<ToolStripMenuItem>(form, "ToolsMenuItem");
+				Func<List<string>> entries = () => recent.DropDownItems.Cast<ToolStripItem>().Select(item => item.Text.Substring(item.Text.IndexOf(' ') + 1)).ToList();
+
+				// Project A with one lane, project B with two, each saved as; File > New closes B.
+				foreach (string path in new[] { a, b })
+				{
+					MainWindow.Click(form, "EditMenuItem");
+					for (int lane = 1; lane <= (path == a ? 1 : 2); lane++)
+						AppSettingsStore.DataRoot.JunctionGeometry.Lanes.InsertLane(lane, new PointD(5, 10 * lane), new PointD(25, 10 * lane), 3);
+					paths.Enqueue(path);
+					MainWindow.Click(form, "SaveMenuItem");
+				}
+				MainWindow.Click(form, "EditMenuItem");
+				Assert.Equal(new[] { b, a }, entries().Take(2));
+
+				// File > Open A, then B's entry: B opens and stands at the top, A below it.
+				paths.Enqueue(a);
+				MainWindow.Click(form, "ViewMenuItem");
+				recent.DropDownItems[0].PerformClick();
+				Assert.Equal(2, MainWindow.Lanes());
+				Assert.Equal(new[] { b, a }, entries().Take(2));
+
+				// File > Open A, B's file deleted, then B's entry: B leaves the list, A stays.
+				paths.Enqueue(a);
+				MainWindow.Click(form, "ViewMenuItem");
+				File.Delete(b);
+				recent.DropDownItems[0].PerformClick();
+				Assert.Single(messages);
+				Assert.Equal(a, entries()[0]);
+				Assert.DoesNotContain(b, entries());
+
+				MainWindow.Exit(form);
+			}
+			Directory.Delete(folder, true);
+		}
+
 		private static XElement Named(int id, params object[] content)
 		{
 			return new XElement(ResourceText.GetString(id), content);

@@ -52,6 +52,29 @@ namespace Tests.Windows
 		}
 
 		[Fact]
+		public void ANewCrossingWithOnlyTheCrossingListOpenShowsInTheList()
+		{
+			using (var main = new WindowTest.MainWindow())
+			{
+				var root = main.Root;
+				using (var picture = new System.Drawing.Bitmap(100, 50))
+					root.CreateDiagram(picture);
+				// Crossings menu: Pedestrian crossings; then the geometry window is closed.
+				var grid = WindowTest.Field<GridControl>(main.Open<PedCrossingForm>("CopyMenuItem"), "grid");
+				main.Form.GetViewService().Close();
+				int crossings = root.JunctionGeometry.PedCrossings.Count();
+				int checkpoints = WindowTest.Checkpoints();
+
+				// Crossings menu: new crossing.
+				main.Click("PropertiesMenuItem");
+
+				Assert.Equal(crossings + 1, root.JunctionGeometry.PedCrossings.Count());
+				Assert.Equal(checkpoints + 1, WindowTest.Checkpoints());
+				WindowTest.Pump(() => grid.LastRowIndex == crossings + 1);
+			}
+		}
+
+		[Fact]
 		public void ThePropertiesWindowEditsTheSelectedCrossing()
 		{
 			using (var main = new WindowTest.MainWindow())

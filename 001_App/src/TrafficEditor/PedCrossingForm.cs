@@ -75,9 +75,10 @@ namespace TrafficEditor
 
         public void UpdateData(object obj, FlagEventArgs e)
         {
-            // A selection change during calculation only re-colours the rows. The row set itself
-            // has not changed.
-            if (e.HasFlagTwo() && DataRoot.IsCalculating())
+            // A selection change without a reload only re-colours the rows. The row set itself
+            // has not changed; with a reload the rows are coloured after it, since a new
+            // crossing has no row before it.
+            if (e.HasFlagTwo() && !e.HasFlagSixtyFour() && DataRoot.IsCalculating())
             {
                 this.HighlightSelectedCrossing();
                 this.grid.Invalidate();

@@ -9,7 +9,8 @@ namespace d
 	/// The recent-files list: the paths shown as menu entries, newest first, kept under a
 	/// registry key of the current user between runs. A click on an entry hands its index and
 	/// path to the owner, which then moves the entry to the top (SetMode) when the file opened or
-	/// drops it (SetOption) when it did not.
+	/// drops it (SetOption) when it did not. The index means the entry as the menu showed it at
+	/// the click, though opening the file may have changed the list since.
 	/// </summary>
 	public class DocumentView
 	{
@@ -22,6 +23,8 @@ namespace d
 		private readonly int maxEntries;
 
 		protected readonly List<string> files = new List<string>();
+
+		private List<string> shownAtClick;
 
 		protected DocumentView(FileSelectedHandler handler, string registryKey, int maxEntries)
 		{
@@ -79,19 +82,23 @@ namespace d
 
 		public void SetMode(int index)
 		{
-			SetName(files[index]);
+			SetName(shownAtClick[index]);
 		}
 
 		public void SetOption(int index)
 		{
-			files.RemoveAt(index);
+			files.Remove(shownAtClick[index]);
 			ShowEntries();
 		}
 
 		protected ToolStripMenuItem CreateEntry(int index)
 		{
 			ToolStripMenuItem entry = new ToolStripMenuItem(string.Format("&{0} {1}", index + 1, files[index]));
-			entry.Click += (sender, e) => fileSelected(index, files[index]);
+			entry.Click += (sender, e) =>
+			{
+				shownAtClick = new List<string>(files);
+				fileSelected(index, files[index]);
+			};
 			return entry;
 		}
 

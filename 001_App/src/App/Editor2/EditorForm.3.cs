@@ -86,6 +86,7 @@ namespace App.Editor2
         /// </summary>
         private void OnPropertiesClick(object a, System.EventArgs b)
         {
+            ShowPrimaryView();
             ((App.JunctionGeometry.JunctionGeometryForm)ActiveDocument).AddCrossingAt(GetJunctionBounds(ActiveDocument).GetCenter());
         }
 
