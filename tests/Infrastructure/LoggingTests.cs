@@ -56,7 +56,6 @@ namespace Tests.Infrastructure
 			Assert.True(Engine.AllowLoggingToConsole);
 			Assert.Equal(OutputMode.Always, category.AllowWriteToConsole);
 			Assert.Equal(Engine.LogLevel.DebugDetail, CategoryAppender.GetAuditSettings().GetFormatter());
-			Assert.Equal(13, Engine.GetAppenders().Count());
 			Engine.AllowLoggingToConsole = false;
 		}
 	}

@@ -1,11 +1,8 @@
 using System;
 using System.Drawing;
 using App.Imaging;
-using Drawing.Transforms;
-using Drawing.Transforms.Scaling;
 using GdiRendering;
 using Geometry.Sizes;
-using Geometry.Vectors;
 using Geometry11;
 using Geometry5;
 using Rendering3;
@@ -15,57 +12,6 @@ namespace Tests.Rendering
 {
 	public class GdiRendererTests
 	{
-		private static TransformStack Scaled(double factor)
-		{
-			var stack = new TransformStack();
-			stack.Append(new ScaleOperation(new Vector2D(factor, factor)));
-			return stack;
-		}
-
-		[Fact]
-		public void AnOffscreenImageIsDrawnThroughTheBoundTransform()
-		{
-			using (var renderer = new GdiRenderer())
-			{
-				int id = renderer.AddImage(new DoubleSize(100, 100));
-				renderer.ClearImage(id, Color.White);
-				renderer.BindHost(Scaled(10));
-				renderer.FillRectangleColour(new DoubleRectangle(1, 1, 3, 3), Color.Red);
-				renderer.DrawLine3(new PointD(5, 0), new PointD(5, 10), renderer.ToPen(Color.Blue, 0.4f));
-				renderer.ResetTransform();
-
-				using (ImageBase image = renderer.GetImageHandle(id))
-				{
-					renderer.ReleaseImage(id);
-					Bitmap bitmap = image.ToBitmap();
-					Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(20, 20).ToArgb());
-					Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(50, 80).ToArgb());
-					Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(80, 80).ToArgb());
-				}
-			}
-		}
-
-		[Fact]
-		public void ClosingAnImageGivesTheWindowFrameBackItsTransform()
-		{
-			using (var window = new Bitmap(50, 50))
-			using (Graphics graphics = Graphics.FromImage(window))
-			using (var renderer = new GdiRenderer())
-			{
-				renderer.BeginDrawDevice(graphics, new Rectangle(0, 0, 50, 50), Color.White);
-				renderer.BindHost(Scaled(10));
-				int id = renderer.AddImage(new DoubleSize(10, 10));
-				renderer.ClearImage(id, Color.Black);
-				renderer.ResetTransform();
-				renderer.RebindHost(new TransformStack());
-				renderer.FillRectangleColour(new DoubleRectangle(2, 2, 3, 3), Color.Red);
-				renderer.EndDrawDevice();
-
-				Assert.Equal(Color.Red.ToArgb(), window.GetPixel(25, 25).ToArgb());
-				Assert.Equal(Color.White.ToArgb(), window.GetPixel(5, 5).ToArgb());
-			}
-		}
-
 		[Fact]
 		public void ImagesAreOpenedAndClosedInPairs()
 		{

@@ -173,7 +173,7 @@ namespace ButtonRendering
                 // drawn on top of it.
                 nnq(graphics, rectangle);
                 DrawImage(graphics, rectangle);
-                if (IsFocused())
+                if (IsSelected())
                 {
                     DrawFocus(graphics, rectangle);
                 }

@@ -65,7 +65,7 @@ namespace GdiRendering
             if (isSuspended)
                 throw new InvalidOperationException("Offscreen target still active! Operation is cancelled.");
             if (isBatching)
-                throw new InvalidOperationException("There is already a drawing in progress!");
+                throw new InvalidOperationException(Resources3.ResourceStrings.GetString(147720));
 
             deviceGraphics = graphics;
             currentGraphics = graphics;
@@ -121,7 +121,7 @@ namespace GdiRendering
         public override void ResetTransform()
         {
             if (!isSuspended)
-                throw new InvalidOperationException("There is no offscreen image to close!");
+                throw new InvalidOperationException(Resources3.ResourceStrings.GetString(148502));
 
             currentGraphics.Dispose();
             currentGraphics = isBatching ? deviceGraphics : null;

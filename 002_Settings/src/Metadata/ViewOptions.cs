@@ -17,10 +17,10 @@ namespace Metadata {
         /// Log builds the one instance, which makes the four events and lists them as its entries.
         /// </summary>
         public ViewOptions() {
-            zoom = new LogEvent("Zoom", "View zoom", this);
-            layout = new LogEvent("Layout", "Window layout and screen capture", this);
-            cursor = new LogEvent("Cursor", "Cursor position", this);
-            margin = new LogEvent("Margin", "View margin", this);
+            zoom = new LogEvent("Zoom", "Zoom", this);
+            layout = new LogEvent("Layout", "Layout", this);
+            cursor = new LogEvent("Cursor", "Cursor", this);
+            margin = new LogEvent("Margin", "Margin", this);
             AddEntry((LogEvent)zoom);
             AddEntry((LogEvent)layout);
             AddEntry((LogEvent)cursor);
