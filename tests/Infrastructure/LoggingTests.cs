@@ -32,9 +32,12 @@ namespace Tests.Infrastructure
 			LayoutOptions.GetGridLayout().GetLogger().AllowWriteToFile = OutputMode.Default;
 			Engine.Log("entry", LayoutOptions.GetGridLayout(), Engine.LogLevel.Verbose);
 			Assert.Equal(headerLength, new FileInfo(logFile).Length);
-			Engine.Log("entry", LayoutOptions.GetGridLayout(), Engine.LogLevel.Error);
+			string message = "entry " + Guid.NewGuid().ToString("N");
+			Engine.Log(message, LayoutOptions.GetGridLayout(), Engine.LogLevel.Error);
 
-			Assert.True(new FileInfo(logFile).Length > headerLength);
+			// The entry is a line of its own that carries its level and the message.
+			string line = File.ReadAllLines(logFile).Single(l => l.Contains(message));
+			Assert.Contains(Engine.LogLevel.Error.ToString(), line);
 			Engine.AllowLoggingToFile = false;
 		}
 
@@ -51,7 +54,10 @@ namespace Tests.Infrastructure
 			category.AllowWriteToConsole = OutputMode.Never;
 			CategoryAppender.GetAuditSettings().SetFormatter(Engine.LogLevel.Error);
 			Engine.AllowLoggingToConsole = false;
-			new DebugSettingsLoader().readDebuggingPreferences(new XmlSettingsFile(path).Load());
+			// As the start and the diagnostics window's load button do: applied once TryLoad accepts it.
+			XmlSettingsFile file = new XmlSettingsFile(path);
+			Assert.True(file.TryLoad());
+			new DebugSettingsLoader().readDebuggingPreferences(file.Load());
 
 			Assert.True(Engine.AllowLoggingToConsole);
 			Assert.Equal(OutputMode.Always, category.AllowWriteToConsole);

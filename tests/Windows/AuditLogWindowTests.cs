@@ -34,6 +34,7 @@ namespace Tests.Windows
 				var form = main.Open<AuditLogForm>("RotateMenuItem");
 
 				var list = WindowTest.Field<ListView>(form, "recordsListView");
+				DateTime before = DateTime.Now.AddSeconds(-1);
 				using (new ModalDialogs().On(Fill("survey", "counts taken")))
 				{
 					WindowTest.Call(form, "addButton_Click", null, EventArgs.Empty);
@@ -44,6 +45,8 @@ namespace Tests.Windows
 				}
 				Assert.Equal(new[] { "survey", "review" }, root.AuditLogRecords.Select(r => r.Station));
 				Assert.Equal("second opinion", list.SelectedItems[0].SubItems[1].Text);
+				// Each record is stamped with the time its dialog opened.
+				Assert.InRange(DateTime.Parse(root.AuditLogRecords.First().Id), before, DateTime.Now);
 
 				string shown = null;
 				list.Items[0].Selected = true;

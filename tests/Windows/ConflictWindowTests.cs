@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using System.Windows.Forms;
 using App.Events2;
 using App.Grid;
 using ConflictViewer;
@@ -25,7 +26,8 @@ namespace Tests.Windows
 				var lanes = root.JunctionGeometry.Lanes.Where(l => l.GetSensors().ConnectionCount() > 0).ToList();
 				var groups = root.GetJunctionResults().SecondStage();
 				// Lanes menu: Lane conflicts.
-				var grid = WindowTest.Field<GridControl>(main.Open<ConflictForm>("PrintMenuItem"), "dataGridView1");
+				var form = main.Open<ConflictForm>("PrintMenuItem");
+				var grid = WindowTest.Field<GridControl>(form, "dataGridView1");
 
 				Assert.Equal(lanes.Count, grid.LastRowIndex);
 				int shown = 0;
@@ -63,6 +65,10 @@ namespace Tests.Windows
 				Assert.Equal(new LaneKey(pair.StoppingLane, pair.StartingLane), root.HighlightedLaneConflictDefinition);
 				Assert.True(raised.HasFlagTwo());
 				Assert.Equal(Color.Pink, WindowTest.Colour(grid, r, c));
+				// The labels under the grid show the picked conflict's lanes and distance.
+				var path = pair.FindNextPath();
+				Assert.EndsWith($" {path.FromTurn().GetFromLane().LaneNum} {path.FromTurn().GetToLane().LaneNum}", WindowTest.Field<Label>(form, "lblLaneConflictStart").Text);
+				Assert.Contains(path.Length().ToString(), WindowTest.Field<Label>(form, "lblLane1_XY").Text);
 			}
 		}
 

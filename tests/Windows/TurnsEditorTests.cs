@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using App.Input.Selection;
 using Junction.TurnEditor;
 using TrafficSignals;
+using TurnPaths;
 using Xunit;
 
 namespace Tests.Windows
@@ -36,6 +37,32 @@ namespace Tests.Windows
 				WindowTest.Call(form, "nudLaneWidth_Validated", width, EventArgs.Empty);
 
 				Assert.Equal(3.25, lane.LaneWidth);
+				Assert.Equal(checkpoints + 1, WindowTest.Checkpoints());
+			}
+		}
+
+		[Fact]
+		public void PickingAMovementEntrySetsTheTurnsMovementIndex()
+		{
+			using (var main = new WindowTest.MainWindow())
+			{
+				var root = main.Root;
+				SignalLane lane = root.JunctionGeometry.Lanes.First(l => l.GetSensors().ConnectionCount() > 0);
+				root.SelectedItems.AddItem(new SelectionGesture(lane.GetApproach()));
+				int checkpoints = WindowTest.Checkpoints();
+				// Lanes menu: Lanes and turns.
+				var form = main.Open<TurnsEditorForm>("SelectAllMenuItem");
+
+				var grid = WindowTest.Field<DataGridView>(form, "dgvTurnsFromLane");
+				int column = WindowTest.Field<DataGridViewColumn>(form, "colMovement").Index;
+				var cell = (DataGridViewComboBoxCell)grid.Rows[0].Cells[column];
+				var turn = (TurnPath)grid.Rows[0].Tag;
+				string entry = ((string[])cell.DataSource).First(e => e != (string)cell.Value && e != ((string[])cell.DataSource)[0]);
+				cell.Value = entry;
+				WindowTest.Call(form, "dgvTurnsFromLane_CellValueChanged", grid, new DataGridViewCellEventArgs(column, 0));
+
+				Assert.True(turn.IsTurningMovement);
+				Assert.Equal(Array.IndexOf((string[])cell.DataSource, entry), turn.GetMovementIndex());
 				Assert.Equal(checkpoints + 1, WindowTest.Checkpoints());
 			}
 		}

@@ -2,7 +2,9 @@
 // Each member answers its own name, the same on every call; no text of the program is held here.
 // Callers: ConflictViewer/ConflictForm.cs and ConflictForm.Designer.cs.
 // fmtGridValue answers a bare number format, "0.00" (as id 59334 does): ConflictForm.Designer.cs
-// hands it to the conflict grid, which writes each distance with it.
+// hands it to the conflict grid, which writes each distance with it. fmtLanePair (two arguments)
+// and fmtConflictDistance (three) answer their name followed by their arguments: ConflictForm.cs
+// formats the picked conflict's lane pairs and distances with them.
 
 namespace Resources3
 {
@@ -10,11 +12,11 @@ namespace Resources3
 	{
 		public static string cmdClose => nameof(cmdClose);
 
-		public static string fmtConflictDistance => nameof(fmtConflictDistance);
+		public static string fmtConflictDistance => nameof(fmtConflictDistance) + " {0} {1} {2}";
 
 		public static string fmtGridValue => "0.00";
 
-		public static string fmtLanePair => nameof(fmtLanePair);
+		public static string fmtLanePair => nameof(fmtLanePair) + " {0} {1}";
 
 		public static string fontName => nameof(fontName);
 

@@ -40,6 +40,25 @@
 //          length, typed length and ratio, read back as a number when the typed length is left
 //   87054  "0.00"          App/JunctionGeometry/JunctionGeometryForm.4.cs: the zoom label's number
 //          format (the zoom factor's ToString)
+//   65058  StyleNames.Normal  Reporting3/DocumentBuilder.cs: the base style of every report style,
+//          which MigraDoc accepts only as the name of a style the document has (its root style)
+//   66732  "image/jpeg"    Thumbnails/ThumbnailExporter.cs: the MIME type of the diagram's encoder
+//   144862 "debuggingPreferences", 144888 "allowedLoggingToConsole", 144934 "allowedLoggingToFile"
+//          App/Storage/iOverlay.IOverlayHelpers.cs: the root and the two child elements TryLoad
+//          requires, the names kp/DebugSettingsWriter.cs writes
+//   75044 "1", 75050 "2", 75056 "3", 75062 "4", 69212 "5", 75068 "6", 75074 "7", 58500 "8",
+//   75080 "9"  Junction/TurnEditor: the movement list's entries after the first, parsed back as
+//          the movement index (Licensing4 pairs 75044 with 47272 as a flag; PrintLayoutForm puts
+//          69212 in the margin box, whose range is 5 to 30)
+//   137090 "s137090 {0} ... {10}{11}", 137300 "s137300 {0} ... {7}", 136436 "s136436 {0} {1}{2}"
+//          App/Logging/Core/added3.cs: a log entry (twelve arguments, the last a newline), the
+//          short console entry (eight) and the log file's header (three, the last a newline)
+//   66898  "0.00"          ConflictReports, LaneReports2, PedestrianReports: the number format of
+//          the reports' distances, walk speeds and clearance times
+//   68650  "s68650 {0} {1}", 68724 "s68724 {0}"  TurningMovementReports/TurningMovementReport.cs:
+//          a movement's lane pair and its threshold
+//   7244   "G"             Dialogs/InputDialog.cs: the audit record's time stamp (DateTime.ToString)
+//   170820 "x2"            Licensing4/ActivationLicense.4.cs: each byte of the machine code's MD5 part
 
 using System.Collections.Generic;
 
@@ -72,6 +91,28 @@ namespace Resources3
 			{ 55052, "0.0" },
 			{ 127788, "{0}" },
 			{ 87054, "0.00" },
+			{ 65058, MigraDocCore.DocumentObjectModel.StyleNames.Normal },
+			{ 66732, "image/jpeg" },
+			{ 144862, "debuggingPreferences" },
+			{ 144888, "allowedLoggingToConsole" },
+			{ 144934, "allowedLoggingToFile" },
+			{ 75044, "1" },
+			{ 75050, "2" },
+			{ 75056, "3" },
+			{ 75062, "4" },
+			{ 69212, "5" },
+			{ 75068, "6" },
+			{ 75074, "7" },
+			{ 58500, "8" },
+			{ 75080, "9" },
+			{ 137090, "s137090 {0} {1} {2} {3} {4} {5} {6} {7} {8} {9} {10}{11}" },
+			{ 137300, "s137300 {0} {1} {2} {3} {4} {5} {6} {7}" },
+			{ 136436, "s136436 {0} {1}{2}" },
+			{ 66898, "0.00" },
+			{ 68650, "s68650 {0} {1}" },
+			{ 68724, "s68724 {0}" },
+			{ 7244, "G" },
+			{ 170820, "x2" },
 		};
 
 		public static void xhr()
