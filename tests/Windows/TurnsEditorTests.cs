@@ -14,17 +14,22 @@ namespace Tests.Windows
 	[Collection("Data root")]
 	public class TurnsEditorTests
 	{
+		// Selects the first lane with turns in the geometry, then opens the editor on it.
+		private static TurnsEditorForm OpenOnAConnectedLane(WindowTest.MainWindow main, out SignalLane lane, out int checkpoints)
+		{
+			lane = main.Root.JunctionGeometry.Lanes.First(l => l.GetSensors().ConnectionCount() > 0);
+			main.Root.SelectedItems.AddItem(new SelectionGesture(lane.GetApproach()));
+			checkpoints = WindowTest.Checkpoints();
+			// Lanes menu: Lanes and turns.
+			return main.Open<TurnsEditorForm>("SelectAllMenuItem");
+		}
+
 		[Fact]
 		public void TheEditorShowsTheSelectedLaneAndChangesItsWidth()
 		{
 			using (var main = new WindowTest.MainWindow())
 			{
-				var root = main.Root;
-				SignalLane lane = root.JunctionGeometry.Lanes.First(l => l.GetSensors().ConnectionCount() > 0);
-				root.SelectedItems.AddItem(new SelectionGesture(lane.GetApproach()));
-				int checkpoints = WindowTest.Checkpoints();
-				// Lanes menu: Lanes and turns.
-				var form = main.Open<TurnsEditorForm>("SelectAllMenuItem");
+				var form = OpenOnAConnectedLane(main, out SignalLane lane, out int checkpoints);
 
 				var width = WindowTest.Field<NumericUpDown>(form, "nudLaneWidth");
 				Assert.Equal((decimal)lane.LaneWidth, width.Value);
@@ -46,12 +51,7 @@ namespace Tests.Windows
 		{
 			using (var main = new WindowTest.MainWindow())
 			{
-				var root = main.Root;
-				SignalLane lane = root.JunctionGeometry.Lanes.First(l => l.GetSensors().ConnectionCount() > 0);
-				root.SelectedItems.AddItem(new SelectionGesture(lane.GetApproach()));
-				int checkpoints = WindowTest.Checkpoints();
-				// Lanes menu: Lanes and turns.
-				var form = main.Open<TurnsEditorForm>("SelectAllMenuItem");
+				var form = OpenOnAConnectedLane(main, out _, out int checkpoints);
 
 				var grid = WindowTest.Field<DataGridView>(form, "dgvTurnsFromLane");
 				int column = WindowTest.Field<DataGridViewColumn>(form, "colMovement").Index;
