@@ -132,8 +132,11 @@ namespace Tests.Settings
 				Assert.Null(Log.CreateRoute(layout, Log.LogLevel.Verbose));
 				Assert.Equal(before, new FileInfo(Log.GetLogFilePath()).Length);
 
-				Log.CreateRoute(layout, Log.LogLevel.Warning).Value.Write("written");
-				Assert.True(new FileInfo(Log.GetLogFilePath()).Length > before);
+				string message = "written " + Guid.NewGuid().ToString("N");
+				Log.CreateRoute(layout, Log.LogLevel.Warning).Value.Write(message);
+				// The entry is a line of its own that carries its level and the message.
+				string line = File.ReadAllLines(Log.GetLogFilePath()).Single(l => l.Contains(message));
+				Assert.Contains(Log.LogLevel.Warning.ToString(), line);
 			}
 			finally
 			{

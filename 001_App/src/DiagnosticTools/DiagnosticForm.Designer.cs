@@ -239,6 +239,9 @@ namespace DiagnosticTools
                 XmlSettingsFile settings = new XmlSettingsFile(fileName);
                 if (settings.TryLoad()) { //Check to see if the settings are ok first
                     new ko.DebugSettingsLoader().readDebuggingPreferences(settings.Load());
+                    if (Logger.AllowLoggingToFile) {
+                        Logger.ReportFailure();
+                    }
                     System.IO.File.Copy(fileName,
                         LogDirectory.GetDirectory(), true);
                 } else {

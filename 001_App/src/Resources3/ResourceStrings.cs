@@ -59,6 +59,8 @@
 //          a movement's lane pair and its threshold
 //   7244   "G"             Dialogs/InputDialog.cs: the audit record's time stamp (DateTime.ToString)
 //   170820 "x2"            Licensing4/ActivationLicense.4.cs: each byte of the machine code's MD5 part
+//   33310  "{0}s33310{1}", 33382 "{0}s33382{1}"  App/Startup/Program.cs (CreateTempDirectory): the
+//          program's two temp folders, formatted with the temp folder and the directory separator
 
 using System.Collections.Generic;
 
@@ -108,6 +110,8 @@ namespace Resources3
 			{ 137090, "s137090 {0} {1} {2} {3} {4} {5} {6} {7} {8} {9} {10}{11}" },
 			{ 137300, "s137300 {0} {1} {2} {3} {4} {5} {6} {7}" },
 			{ 136436, "s136436 {0} {1}{2}" },
+			{ 33310, "{0}s33310{1}" },
+			{ 33382, "{0}s33382{1}" },
 			{ 66898, "0.00" },
 			{ 68650, "s68650 {0} {1}" },
 			{ 68724, "s68724 {0}" },

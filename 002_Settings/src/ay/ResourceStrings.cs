@@ -6,6 +6,10 @@
 //                           -> LogPaths.Initialize, which creates its folder)
 //   2902  "{0}s2902{1}"   log folder under the temp folder, ending in a separator (Launcher.Program
 //                           -> Log.Initialize; Log.PrepareLogFile appends the file name to it)
+//   5230  "s5230 {0} ... {10}{11}", 5440 "s5440 {0} ... {7}", 4568 "s4568 {0} {1}{2}"
+//                         App/Logging/Log.cs: a log entry (FormatFileEntry, twelve arguments, the
+//                           last a newline), the console entry (FormatConsoleEntry, eight) and the
+//                           log file's header (PrepareLogFile, three, the last a newline)
 
 namespace ay
 {
@@ -15,6 +19,9 @@ namespace ay
 		{
 			{ 2780, "{0}{1}s2780" },
 			{ 2902, "{0}s2902{1}" },
+			{ 5230, "s5230 {0} {1} {2} {3} {4} {5} {6} {7} {8} {9} {10}{11}" },
+			{ 5440, "s5440 {0} {1} {2} {3} {4} {5} {6} {7}" },
+			{ 4568, "s4568 {0} {1}{2}" },
 		};
 
 		public static void Initialize()
