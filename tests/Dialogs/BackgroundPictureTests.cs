@@ -140,6 +140,19 @@ namespace Tests.Dialogs
 				Assert.Equal("0", argument);
 				Assert.True(endedByItself);
 				Assert.True(window.Form.Visible);
+
+				// Without the capture program the start fails, and the window shows again.
+				string program = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "s15096");
+				File.Move(program, program + ".away");
+				try
+				{
+					Assert.Throws<System.ComponentModel.Win32Exception>(() => window.Click("UnlockMenuItem"));
+					Assert.True(window.Form.Visible);
+				}
+				finally
+				{
+					File.Move(program + ".away", program);
+				}
 			}
 		}
 

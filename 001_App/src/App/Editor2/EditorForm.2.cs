@@ -437,7 +437,15 @@ namespace App.Editor2
                 // The form is the SynchronizingObject, so any Exited event is raised on the UI
                 // thread and not on a thread-pool thread.
                 this.SetProcessSynchronizer(process, this);
-                this.StartProcess(process);
+                try
+                {
+                    this.StartProcess(process);
+                }
+                catch
+                {
+                    this.SetVisible(this, true);
+                    throw;
+                }
                 // The UI thread blocks here until the capture tool quits. The form gets no paint
                 // or input messages in the meantime, which is why it was hidden first.
                 this.WaitForProcessExit(process);
