@@ -104,11 +104,11 @@ namespace App.Geometry2
             var e = c.Aggregate(0d, (total, point) => total + ((point.X - d) * (point.Y - b)));
             var f = c.Aggregate(0d, (total, point) => total + ((point.X - d) * (point.X - d)));
             // When every x equals the mean, both sums are 0 and t is NaN. In that case the line
-            // through the first point with direction (1, 0) is returned.
+            // through the first point with direction (0, 1) is returned.
             var t = e / f;
             if (double.IsNaN(t))
             {
-                var g = new PointD(c[0].X + 1, c[0].Y);
+                var g = new PointD(c[0].X, c[0].Y + 1);
                 return new Line(c[0], g);
             }
             if (double.IsInfinity(t))
