@@ -277,6 +277,10 @@ namespace Tests.Editor
 				Assert.Equal(new PointD(7, 13), lane.GetStart());
 				Assert.Equal(new PointD(11, 18), crossing.GetStudLine(1));
 
+				// Ctrl on the lane takes it out of the selection again, and starts no move.
+				Holding(Keys.Control, () => Drag(170, 155, 170, 175));
+				Assert.Equal(new PointD(11, 18), crossing.GetStudLine(1));
+
 				Assert.Equal(undos + 5, Undos);
 			});
 		}

@@ -118,6 +118,7 @@ namespace App.JunctionGeometry {
                         // A plain press on an unselected item replaces the whole selection with
                         // that item.
                         SetSelectedItems(DataRoot, new SelectionSet(item));
+                        isSelected = true;
                     }
                 }
 
@@ -128,7 +129,7 @@ namespace App.JunctionGeometry {
                     if (((SelectionSet)GetSelectedItems(DataRoot)).HasMultiple() & isSelected) {
                         IEnumerable<IPositionedNode> nodes = ((SelectionSet)GetSelectedItems(DataRoot)).EnumerateKeys();
                         this.activeOperation = new MoveTool(nodes, in this.anchorPoint);
-                    } else if (((SelectionSet)GetSelectedItems(DataRoot)).HasSingle()) {
+                    } else if (isSelected && ((SelectionSet)GetSelectedItems(DataRoot)).HasSingle()) {
                         SelectionSet selection = (SelectionSet)GetSelectedItems(DataRoot);
                         SelectionGesture gesture;
                         // The checks run in order and the first match wins. Crossing gestures come
