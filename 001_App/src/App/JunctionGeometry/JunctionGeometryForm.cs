@@ -557,7 +557,7 @@ namespace App.JunctionGeometry
             // each returns so that only one editor opens per click.
             if (selection.TryGetSingle<CompositeGesture>(out CompositeGesture _))
             {
-                (MdiParent as EditorForm).AttachToolWindow();
+                (MdiParent as EditorForm)?.AttachToolWindow();
                 DataRoot.UpdateData(this, new FlagEventArgs(FlagEventArgs.GetFlagTwo()));
                 return;
             }
@@ -565,7 +565,7 @@ namespace App.JunctionGeometry
             if (selection.TryGetSingle<SelectionGesture>(out SelectionGesture _)
                 || selection.TryGetSingle<TurnGesture>(out TurnGesture _))
             {
-                (MdiParent as EditorForm).CreateListView();
+                (MdiParent as EditorForm)?.CreateListView();
                 DataRoot.UpdateData(this, new FlagEventArgs(GetDefaultRoadState()));
                 return;
             }
@@ -575,7 +575,8 @@ namespace App.JunctionGeometry
             if (selection.TryGetSingle<PointerGesture>(out PointerGesture _)
                 || selection.TryGetSingle<SelectionTool>(out SelectionTool _))
             {
-                ApplyPendingChanges(MdiParent as EditorForm);
+                if (MdiParent is EditorForm editor)
+                    ApplyPendingChanges(editor);
                 UpdateSelectionData(DataRoot, this, new FlagEventArgs(GetDefaultRoadState()));
             }
         }
