@@ -308,6 +308,7 @@ namespace App.Logging
 		/// Every file write takes the write lock so entries from several threads do not interleave.
 		/// </summary>
 		private static void AppendToLogFile(object text) {
+			Exception failure = null;
 			fileLock.EnterWriteLock();
 			try {
 				System.IO.File.AppendAllText((string)logFilePath, (string)text);
@@ -315,10 +316,13 @@ namespace App.Logging
 				// After a failure file logging is switched off, so the dialog shows once rather
 				// than for each later message.
 				AllowLoggingToFile = false;
-				MessageBox.Show(string.Concat(new string[] { ResourceStrings.GetString(4698), ex.GetType().ToString(), ResourceStrings.GetString(4784), ex.Message, ResourceStrings.GetString(4794), Environment.NewLine, ResourceStrings.GetString(4802) }),
-					ResourceStrings.GetString(5190), MessageBoxButtons.OK);
+				failure = ex;
 			} finally {
 				fileLock.ExitWriteLock();
+			}
+			if (failure != null) {
+				MessageBox.Show(string.Concat(new string[] { ResourceStrings.GetString(4698), failure.GetType().ToString(), ResourceStrings.GetString(4784), failure.Message, ResourceStrings.GetString(4794), Environment.NewLine, ResourceStrings.GetString(4802) }),
+					ResourceStrings.GetString(5190), MessageBoxButtons.OK);
 			}
 		}
 

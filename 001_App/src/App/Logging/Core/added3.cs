@@ -400,6 +400,7 @@ namespace App.Logging.Engine
         /// </summary>
         private static void WriteToFile(string text)
         {
+            Exception failure = null;
             _writeLock.EnterWriteLock();
             try
             {
@@ -410,20 +411,25 @@ namespace App.Logging.Engine
                 // Turning file logging off makes later entries skip the file, so a failing path
                 // shows this message box once and not on every entry.
                 _allowLoggingToFile = false;
-                MessageBox.Show(string.Concat(new string[]
-                {
-                    LookupString(136566),
-                    ex.GetType().ToString(),
-                    LookupString(136652),
-                    ex.Message,
-                    LookupString(20284),
-                    Environment.NewLine,
-                    LookupString(136662)
-                }), LookupString(137050), MessageBoxButtons.OK);
+                failure = ex;
             }
             finally
             {
                 _writeLock.ExitWriteLock();
+            }
+
+            if (failure != null)
+            {
+                MessageBox.Show(string.Concat(new string[]
+                {
+                    LookupString(136566),
+                    failure.GetType().ToString(),
+                    LookupString(136652),
+                    failure.Message,
+                    LookupString(20284),
+                    Environment.NewLine,
+                    LookupString(136662)
+                }), LookupString(137050), MessageBoxButtons.OK);
             }
         }
 
