@@ -162,7 +162,7 @@ namespace App.Rotation
             {
                 snappedAngle = Math.Ceiling(newAngle * RadiansToDegrees / snapIncrement.Value) * snapIncrement.Value * DegreesToRadians;
             }
-            else if (newAngle < oldAngle)
+            else if (deltaDegrees < 0d)
             {
                 snappedAngle = Math.Floor(newAngle * RadiansToDegrees / snapIncrement.Value) * snapIncrement.Value * DegreesToRadians;
             }
