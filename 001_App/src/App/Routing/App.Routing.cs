@@ -112,10 +112,10 @@ namespace App.Routing
 		/// <param name="id">The new ID of the feature.</param>
 		public void MoveStop(SignalPhase feat, int id)
 		{
-			// This check runs before the phase is removed, so the bound allows one more than the
-			// final count. After removal, a value of Count + 1 reaches InsertStop as Count + 2
-			// against the shorter list and throws there.
-			if (id > CountOf(stops) + 1)
+			// This check runs before the phase is removed, so the bound is the current count,
+			// which is one more than the count after removal and so the last position InsertStop
+			// accepts against the shorter list.
+			if (id > CountOf(stops))
 			{
 				throw new InvalidOperationException((string)ResolveText(71634));
 			}
