@@ -63,7 +63,7 @@ namespace ConflictReports
 					}
 				}
 			}
-			crossings.Sort((x, y) => (x.PedCrossingNum > y.PedCrossingNum) ? 1 : -1);
+			crossings.Sort((x, y) => x.PedCrossingNum.CompareTo(y.PedCrossingNum));
 			int headerRows = 3;
 			int headerColumns = 2;
 			// Three header rows and two header columns frame the matrix; e.g. 4 lanes and 5

@@ -69,8 +69,7 @@ namespace LaneReports2
                     }
                 }
             }
-            // The comparer never returns 0, so lanes with equal numbers are ordered arbitrarily.
-            columnLanes.Sort((first, second) => first.LaneNum <= second.LaneNum ? -1 : 1);
+            columnLanes.Sort((first, second) => first.LaneNum.CompareTo(second.LaneNum));
 
             int headerRows = 3;
             int headerColumns = 2;
