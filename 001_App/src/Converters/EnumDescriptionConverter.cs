@@ -24,9 +24,14 @@ namespace Converters
 
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
         {
-            // A value that matches no named member makes GetName return null, and GetField then
-            // throws. Flag combinations fall into this case.
-            var field = _enumType.GetField(Enum.GetName(_enumType, value));
+            // A value that matches no named member makes GetName return null, and it is then
+            // returned as its text. Flag combinations fall into this case.
+            var name = Enum.GetName(_enumType, value);
+            if (name == null)
+            {
+                return value.ToString();
+            }
+            var field = _enumType.GetField(name);
             var description = (DescriptionAttribute)Attribute.GetCustomAttribute(field, typeof(DescriptionAttribute));
             if (description == null)
             {

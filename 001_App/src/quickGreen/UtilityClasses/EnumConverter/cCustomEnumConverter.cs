@@ -24,8 +24,14 @@ namespace quickGreen.UtilityClasses.EnumConverter
 
         public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destType)
         {
-            // Throws if value is not a defined member, since GetName then returns null.
-            var field = EnumType.GetField(Enum.GetName(EnumType, value));
+            // A value that is not a defined member makes GetName return null, and it is then
+            // returned as its text.
+            var name = Enum.GetName(EnumType, value);
+            if (name == null)
+            {
+                return value.ToString();
+            }
+            var field = EnumType.GetField(name);
             var attribute = Attribute.GetCustomAttribute(field, typeof(DescriptionAttribute)) as DescriptionAttribute;
             // Members without a Description fall back to their identifier.
             if (attribute != null)
