@@ -92,7 +92,7 @@ namespace CrossingCollections
         /// </summary>
         public void InsertAt(PedCrossing value, int pedCrossingNum)
         {
-            if (pedCrossingNum > _pedCrossingDivisions.Count + 1)
+            if (pedCrossingNum > _pedCrossingDivisions.Count)
                 throw new InvalidOperationException("Unable To Add or Remove Ped CrossingNum Detail. Insertion Invalid");
             // The crossing must already be in this collection. A crossing numbered -1 makes
             // RemoveAt throw.
