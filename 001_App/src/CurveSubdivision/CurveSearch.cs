@@ -12,9 +12,9 @@ namespace CurveSubdivision
     internal class CurveSearch
     {
         /// <summary>
-        /// Work list of curve pieces whose padded bounds contain the point. It is kept between
-        /// calls; TryLocate returns as soon as a piece is small enough, so pieces left in it carry
-        /// into the next call.
+        /// Work list of curve pieces whose padded bounds contain the point. It is cleared at the
+        /// start of each call; TryLocate returns as soon as a piece is small enough, so pieces may
+        /// remain in it until the next call.
         /// </summary>
         private readonly Queue<BezierCurve> queue;
 
@@ -37,6 +37,7 @@ namespace CurveSubdivision
         /// <returns></returns>
         public bool TryLocate(PointD point, out int segmentIndex, out PointD start)
         {
+            queue.Clear();
             int lastIndex = spline.GetLastIndex();
             for (int i = 1; i <= lastIndex; i++)
             {
