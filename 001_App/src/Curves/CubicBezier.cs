@@ -198,19 +198,16 @@ namespace Curves
             {
                 this.UpdateCoefficients();
             }
-            // This evaluates d + c*t + b*t^2 + a*t^3 with cached coefficients, refreshed first if
+            // This evaluates c + 2*b*t + 3*a*t^2 with cached coefficients, refreshed first if
             // a setter cleared them.
-            double x = this.dx;
-            double y = this.dy;
+            double x = this.cx;
+            double y = this.cy;
             double power = time;
-            x += power * this.cx;
-            y += power * this.cy;
+            x += 2.0 * power * this.bx;
+            y += 2.0 * power * this.by;
             power *= time;
-            x += power * this.bx;
-            y += power * this.by;
-            power *= time;
-            x += power * this.ax;
-            y += power * this.ay;
+            x += 3.0 * power * this.ax;
+            y += 3.0 * power * this.ay;
             return new PointD(x, y);
         }
 
