@@ -30,7 +30,7 @@ namespace Fonts2
 			}
 			if (IsUnderlined())
 			{
-				fontStyle |= FontStyle.Italic;
+				fontStyle |= FontStyle.Underline;
 			}
 			return fontStyle;
 		}
