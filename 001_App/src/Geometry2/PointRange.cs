@@ -39,7 +39,7 @@ namespace Geometry2
         /// <summary>
         /// 得到跨度
         /// </summary>
-        public double GetSpan() { return GetStart() - GetEnd(); }
+        public double GetSpan() { return GetEnd() - GetStart(); }
 
         /// <summary>
         /// 起始值
