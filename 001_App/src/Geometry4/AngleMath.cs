@@ -117,14 +117,13 @@ namespace Geometry4
         }
 
         /// <summary>
-        /// Returns the absolute difference of two radian values, normalized to -π to π.
+        /// Returns the absolute difference of two radian values, normalized to 0 to π.
         /// </summary>
         public static double AngularDifference(double a, double b)
         {
-            // The difference is made absolute first, so the result always lies in [0, π]; 3π/2
-            // becomes -π/2 after wrapping, but the absolute value is taken before wrapping, so a
-            // 3π/2 gap comes back as -π/2.
-            return NormalizeRadians(AbsoluteValue(a - b));
+            // The difference is wrapped first and then made absolute, so the result always lies in
+            // [0, π]; 3π/2 becomes -π/2 after wrapping, so a 3π/2 gap comes back as π/2.
+            return AbsoluteValue(NormalizeRadians(a - b));
         }
 
         /// <summary>
