@@ -276,7 +276,8 @@ namespace Geometry11
         if (IntersectsSegment(current))
           return true;
       }
-      return false;
+      PointD corner = GetTopLeft();
+      return polygon.Contains(in corner);
     }
 
     /// <summary>

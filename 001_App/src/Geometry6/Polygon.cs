@@ -289,6 +289,10 @@ namespace Geometry6
 					}
 				}
 			}
+			if (vertices.Count > 0 && polygon.Contains(vertices[0]))
+			{
+				return true;
+			}
 			return false;
 		}
 
