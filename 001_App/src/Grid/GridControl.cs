@@ -666,15 +666,19 @@ namespace Grid
         }
 
         /// <summary>
-        /// Requires a selected cell that already has an entry in cellValues, because the indexer
-        /// throws KeyNotFoundException otherwise. The entry is removed and is added back only if
+        /// Requires a selected cell. A cell with no entry in cellValues starts from a new value.
+        /// The entry is removed and is added back only if
         /// the editor text parses as a number, so text that does not parse leaves the cell with no
         /// value.
         /// </summary>
         public void CommitEdit()
         {
             GridCell cellLocation = this.selectedCell.Value;
-            ZoomLevel value = this.cellValues[cellLocation];
+            ZoomLevel value;
+            if (!this.cellValues.TryGetValue(cellLocation, out value))
+            {
+                value = new ZoomLevel(0f);
+            }
             this.cellValues.Remove(cellLocation);
             double parsed;
             if (double.TryParse(this.editor.Text, out parsed))
@@ -720,7 +724,8 @@ namespace Grid
         private void GridControl_MouseDoubleClick(object sender, MouseEventArgs e)
         {
             GridCell cellLocation = GetCellAt(e.Location);
-            OnCellClicked(cellLocation, IsDataCell(cellLocation));
+            bool isValid = IsDataCell(cellLocation);
+            OnCellClicked(isValid ? cellLocation : default(GridCell), isValid);
             this.Invalidate();
         }
 
