@@ -26,10 +26,12 @@ namespace ImageReading
 			XElement imageData = element.Element(ResourceStrings.GetString(47206));
 			if (imageData != null)
 			{
-				// The bitmap is created from the stream, and the stream is then closed although
-				// the bitmap is still in use.
+				// The bitmap is copied from one read from the stream, so the stream can then be
+				// closed while the copy stays in use.
 				MemoryStream stream = new MemoryStream(Convert.FromBase64String(imageData.Value));
-				Bitmap bitmap = new Bitmap(stream);
+				Bitmap source = new Bitmap(stream);
+				Bitmap bitmap = new Bitmap(source);
+				source.Dispose();
 				conflictAnalyzer.CreateDiagram(bitmap);
 				stream.Close();
 				stream.Dispose();
