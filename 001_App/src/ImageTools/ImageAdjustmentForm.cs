@@ -101,19 +101,25 @@ namespace ImageTools
             // skip the undo step and the notification. Without this, a refresh would record undo
             // entries and raise flag eight, which would call RefreshControls again.
             updatingControls = true;
-            // Scale is shown as a percentage, so 1.5 shows as 150. NumericUpDown throws if a value
-            // falls outside Minimum..Maximum: 1..9999 here, or a scale of 0.01..99.99.
-            scaleUpDown.Value = (decimal)DataRoot.GetDiagram().Scale * 100M;
-            // The box accepts only -179..180 degrees, so a rotation outside that range throws
-            // here.
-            rotationUpDown.Value = (decimal)AngleMath.RadiansToDegrees(DataRoot.GetDiagram().Rotation);
-            translationXUpDown.Value = (decimal)DataRoot.GetDiagram().TranslationX;
-            translationYUpDown.Value = (decimal)DataRoot.GetDiagram().TranslationY;
-            lengthValueLabel.Text = string.Format(ResourceStrings.xhw(127788), DataRoot.GetDiagram().GetCalibrator().CloneSegment().Length());
-            fractionTextBox.Text = string.Format(ResourceStrings.xhw(127788), DataRoot.GetDiagram().GetCalibrator().GetFraction());
-            // The label shows the reciprocal of the length ratio, so a ratio of 0.5 shows as 2.
-            ratioValueLabel.Text = string.Format(ResourceStrings.xhw(127788), 1.0 / DataRoot.GetDiagram().GetCalibrator().GetLengthRatio());
-            updatingControls = false;
+            try
+            {
+                // Scale is shown as a percentage, so 1.5 shows as 150. NumericUpDown throws if a value
+                // falls outside Minimum..Maximum: 1..9999 here, or a scale of 0.01..99.99.
+                scaleUpDown.Value = (decimal)DataRoot.GetDiagram().Scale * 100M;
+                // The box accepts only -179..180 degrees, so a rotation outside that range throws
+                // here.
+                rotationUpDown.Value = (decimal)AngleMath.RadiansToDegrees(DataRoot.GetDiagram().Rotation);
+                translationXUpDown.Value = (decimal)DataRoot.GetDiagram().TranslationX;
+                translationYUpDown.Value = (decimal)DataRoot.GetDiagram().TranslationY;
+                lengthValueLabel.Text = string.Format(ResourceStrings.xhw(127788), DataRoot.GetDiagram().GetCalibrator().CloneSegment().Length());
+                fractionTextBox.Text = string.Format(ResourceStrings.xhw(127788), DataRoot.GetDiagram().GetCalibrator().GetFraction());
+                // The label shows the reciprocal of the length ratio, so a ratio of 0.5 shows as 2.
+                ratioValueLabel.Text = string.Format(ResourceStrings.xhw(127788), 1.0 / DataRoot.GetDiagram().GetCalibrator().GetLengthRatio());
+            }
+            finally
+            {
+                updatingControls = false;
+            }
         }
 
         private void ScaleUpDown_ValueChanged(object sender, EventArgs e)
