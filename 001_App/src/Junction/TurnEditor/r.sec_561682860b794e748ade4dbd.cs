@@ -527,11 +527,11 @@ namespace Junction.TurnEditor
 			this.trkStartLength.ValueChanged -= this.trkStartLength_ValueChanged;
 			// The slider works in thousandths, so a handle length of 2.5 becomes a slider value of
 			// 2500; the slider maximum of 100000 caps a displayed length at 100.0.
-			this.trkStartLength.Value = (int)(1000.0 * spline.StartDirection.Length());
+			this.trkStartLength.Value = Math.Min((int)(1000.0 * spline.StartDirection.Length()), this.trkStartLength.Maximum);
 			this.trkStartLength.ValueChanged += this.trkStartLength_ValueChanged;
 			this.trkEndLength.Enabled = true;
 			this.trkEndLength.ValueChanged -= this.trkEndLength_ValueChanged;
-			this.trkEndLength.Value = (int)(1000.0 * spline.EndDirection.Length());
+			this.trkEndLength.Value = Math.Min((int)(1000.0 * spline.EndDirection.Length()), this.trkEndLength.Maximum);
 			this.trkEndLength.ValueChanged += this.trkEndLength_ValueChanged;
 			this.lblStartLengthValue.Text = spline.StartDirection.Length().ToString(ResourceStrings.xhw(59334));
 			this.lblEndLengthValue.Text = spline.EndDirection.Length().ToString(ResourceStrings.xhw(59334));
@@ -561,7 +561,7 @@ namespace Junction.TurnEditor
 			{
 				return;
 			}
-			int laneNumber = ((SignalLane)this.cboLaneNumber.SelectedItem).LaneNum;
+			int laneNumber = (this.cboLaneNumber.SelectedItem != null) ? ((SignalLane)this.cboLaneNumber.SelectedItem).LaneNum : -1;
 			// Lane numbers are valid from 1 up to the junction's lane count.
 			if (laneNumber > 0 && laneNumber <= ((LaneCollection)((SignalController)this.DataRoot.JunctionGeometry).Lanes).GetLaneCount())
 			{
