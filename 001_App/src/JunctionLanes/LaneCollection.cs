@@ -119,7 +119,7 @@ namespace JunctionLanes
 
 		public void MoveLane(SignalLane lane, int laneNum)
 		{
-			if (laneNum > lanes.Count + 1)
+			if (laneNum > lanes.Count)
 			{
 				throw new InvalidOperationException(ResourceStrings.xhw(72672));
 			}
