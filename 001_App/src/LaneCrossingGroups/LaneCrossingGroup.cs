@@ -90,10 +90,10 @@ namespace LaneCrossingGroups
             foreach (LaneCrossingGroup group in a)
             {
                 ConflictResult candidate = group.GetBestCandidate();
-                // A group with no results gives a null candidate and throws here. Groups built by
+                // A group with no results gives a null candidate, which is skipped. Groups built by
                 // CrossingIndex are never empty. The first group's best wins ties, and an empty
                 // sequence returns null.
-                if (best == null || candidate.ConflictDistance() > best.ConflictDistance())
+                if (candidate != null && (best == null || candidate.ConflictDistance() > best.ConflictDistance()))
                 {
                     best = candidate;
                 }

@@ -76,8 +76,8 @@ namespace LaneGroups
             {
                 PathSegment lTurnPath = lAngleLaneCombinationTurnPaths.FindNextPath();
 
-                // An empty group yields a null segment here, and calling Length on it throws.
-                if (lResult == null || lTurnPath.Length() > lResult.Length())
+                // An empty group yields a null segment here, which is skipped.
+                if (lTurnPath != null && (lResult == null || lTurnPath.Length() > lResult.Length()))
                     lResult = lTurnPath;
             }
 
