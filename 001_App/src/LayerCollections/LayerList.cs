@@ -114,9 +114,9 @@ namespace LayerCollections
         /// <param name="Index">目标编号</param>
         public void MoveTrack(Layer Track, int Index)
         {
-            // The bound is checked against the count before the removal, so Count + 1 passes here
-            // and then fails in InsertTrack once the list is one shorter.
-            if (Index > _tracks.Count + 1)
+            // The bound is checked against the count the list will have after the removal, so
+            // Count + 1 is rejected here before anything is changed.
+            if (Index > _tracks.Count)
             {
                 throw new System.InvalidOperationException(ResourceStrings.GetString(3684));
             }
