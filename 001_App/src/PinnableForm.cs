@@ -397,6 +397,11 @@ public class PinnableForm : FormBase
     /// </summary>
     private void PlaceBelowPinned(PinnableForm pinnedForm)
     {
+        MdiClient mdiClient = GetMdiClient();
+        if (mdiClient == null || !mdiClient.Controls.Contains(pinnedForm))
+        {
+            return;
+        }
         int childIndex = GetMdiClient().Controls.GetChildIndex(pinnedForm);
         int childIndex2 = GetMdiClient().Controls.GetChildIndex(this);
         if (childIndex > childIndex2)

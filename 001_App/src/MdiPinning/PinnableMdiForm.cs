@@ -435,8 +435,10 @@ namespace MdiPinning
         /// </summary>
         void PlaceBelowPinnedForm(PinnableMdiForm otherForm)
         {
-            // GetMdiClient is assumed to be non-null here. The only caller reaches this after
-            // finding a pinned form.
+            // A form outside an MDI client, or in another one than the pinned form, keeps its place.
+            MdiClient client = GetMdiClient();
+            if (client == null || !client.Controls.Contains(otherForm))
+                return;
             int otherPos = GetMdiClient().Controls.GetChildIndex(otherForm);
             int myPos = GetMdiClient().Controls.GetChildIndex(this);
 
