@@ -172,7 +172,13 @@ namespace Polygons
 
         public override int GetHashCode()
         {
-            return vertices.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                for (int i = 0; i < 4; i++)
+                    hash = hash * 31 + vertices[i].GetHashCode();
+                return hash;
+            }
         }
 
         public static bool operator ==(Quadrilateral a, Quadrilateral b)
