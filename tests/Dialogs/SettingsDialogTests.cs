@@ -128,6 +128,16 @@ namespace Tests.Dialogs
 				window.Click("OpenMenuItem");
 				Assert.Equal(threshold, AppSettingsStore.DataRoot.JunctionSettings.TurningMovementThreshold);
 				Assert.Equal(checkpoints + 2, AppSettingsStore.GetViewSettings().GetCheckpointCount());
+
+				// OK pressed from the keyboard stores the edits too.
+				dialogs.On<ProjectEditing.ProjectEditForm>(form =>
+				{
+					ModalDialogs.Field<TextBox>(form, "txtName").Text = "Keyboard";
+					typeof(Control).GetMethod("OnValidated", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(ModalDialogs.Field<TextBox>(form, "txtName"), new object[] { System.EventArgs.Empty });
+					MainWindow.Press(ModalDialogs.Field<Button>(form, "btnOK"));
+				});
+				window.Click("NewMenuItem");
+				Assert.Equal("Keyboard", AppSettingsStore.DataRoot.GetSignalPlan().ProjectName);
 			}
 		}
 	}

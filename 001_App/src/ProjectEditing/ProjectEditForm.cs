@@ -440,6 +440,11 @@ namespace ProjectEditing
 			CloseForm(this);
 		}
 
+		private void btnOK_Click(object sender, EventArgs e)
+		{
+			btnOK_MouseClick(sender, null);
+		}
+
 		internal static void CopyFromProject(object target, object source)
 		{
 			((ProjectSettings)target).CopyFrom((ProjectSettings)source);
@@ -784,7 +789,7 @@ namespace ProjectEditing
 			SetTabIndex(btnOK, 1);
 			SetControlText(btnOK, ResourceStrings.xhw(288));
 			btnOK.UseVisualStyleBackColor = true;
-			btnOK.MouseClick += new MouseEventHandler(btnOK_MouseClick);
+			btnOK.Click += new EventHandler(btnOK_Click);
 			// btnCancel
 			SetAnchor(btnCancel, AnchorStyles.Bottom | AnchorStyles.Right);
 			SetDialogResult(btnCancel, DialogResult.Cancel);
