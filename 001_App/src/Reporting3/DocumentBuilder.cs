@@ -17,7 +17,6 @@ namespace Reporting3
         private MigraDocCore.DocumentObjectModel.Document document;
 
         private float contentWidth;
-        private readonly object renderer;
         protected readonly object DataSource;
         protected object LandscapeSection;
         protected object PortraitSection;
@@ -33,7 +32,6 @@ namespace Reporting3
 
         protected DocumentBuilder(ConflictAnalyzer analyzer)
         {
-            renderer = new PdfDocumentRenderer(true);
             DataSource = analyzer;
             InitializeDocument();
         }
@@ -168,7 +166,7 @@ namespace Reporting3
             Paragraph lastSectionParagraph = document.LastSection.AddParagraph();
             lastSectionParagraph.AddBookmark(text);
             lastSectionParagraph.AddLineBreak();
-            lastSectionParagraph.AddFormattedText(text, TextFormat.NotBold).Font.Size = 14;
+            lastSectionParagraph.AddFormattedText(text, TextFormat.Bold).Font.Size = 14;
             lastSectionParagraph.AddLineBreak();
             lastSectionParagraph.AddLineBreak();
             lastSectionParagraph.Format.KeepWithNext = true;
@@ -379,7 +377,7 @@ namespace Reporting3
 
         public void SaveAs(string fileName)
         {
-            PdfDocumentRenderer pdfDocumentRenderer = (PdfDocumentRenderer)renderer;
+            PdfDocumentRenderer pdfDocumentRenderer = new PdfDocumentRenderer(true);
             // A clone is rendered, so the builder's document can still be changed after saving.
             pdfDocumentRenderer.Document = document.Clone();
             pdfDocumentRenderer.RenderDocument();
