@@ -174,11 +174,15 @@ namespace Spatial2
         }
 
         /// <summary>
-        /// An empty other still returns a zero box from Bounds, so including it pulls the origin
-        /// into these extents.
+        /// An empty other still returns a zero box from Bounds, so it is skipped rather than
+        /// included.
         /// </summary>
         public void IncludeCache(BoundsAccumulator other)
         {
+            if (other.isEmpty)
+            {
+                return;
+            }
             DoubleRectangle rect = other.Bounds();
             IncludeBox(in rect);
         }
