@@ -404,7 +404,7 @@ namespace Splines
             }
 
             BezierCurve segment = (BezierCurve)((object[])segments)[index];
-            return segment.StartHandle();
+            return segment.MeasureLength(1d);
         }
         #endregion
         #endregion
@@ -480,6 +480,11 @@ namespace Splines
         public void DrawHandles(RendererBase renderer, Color color)
         {
             if (points.Count < 2) { return; }
+
+            if (!isValid)
+            {
+                Recalculate();
+            }
 
             PenBase pen = renderer.ToPen(Color.Red, 0.2f, PenBase.DashStyle2.Solid);
             int n = points.Count - 1;
