@@ -190,7 +190,7 @@ namespace Timeline
 					handler(this, EventArgs.Empty);
 				}
 			}
-			base.OnMouseDoubleClick(e);
+			base.OnMouseClick(e);
 		}
 
 		protected override void OnScroll(ScrollEventArgs se)
