@@ -61,11 +61,24 @@ namespace Tests.Windows
 				SignalPhase phase = root.Controller.Phases.GetOrCreateStop(root.Controller.Phases.GetNextIndex());
 				int checkpoints = WindowTest.Checkpoints();
 				var form = Open(main, out ListView list);
-				using (new ModalDialogs().On<SignalPhaseForm>(dialog =>
+				SignalPhaseForm shown = null;
+				var dialogs = new ModalDialogs().On(typeof(MessageBox).GetNestedType("MessageBoxForm", System.Reflection.BindingFlags.NonPublic), box =>
 				{
-					ModalDialogs.Field<ComboBox>(dialog, "comboBoxPhase").SelectedIndex = 0;
-					ModalDialogs.Field<RadioButton>(dialog, "radioButtonFilterArrow").Checked = true;
-					WindowTest.Call(dialog, "buttonOk_Click", null, EventArgs.Empty);
+					box.Close();
+					LoopErrors.Later(shown, () =>
+					{
+						Assert.Equal(DialogResult.None, shown.DialogResult);
+						ModalDialogs.Field<ComboBox>(shown, "comboBoxPhase").SelectedIndex = 0;
+						ModalDialogs.Field<RadioButton>(shown, "radioButtonFilterArrow").Checked = true;
+						WindowTest.Call(shown, "buttonOk_Click", null, EventArgs.Empty);
+					});
+				});
+				using (dialogs.On<SignalPhaseForm>(dialog =>
+				{
+					// OK without a phase number warns and keeps the dialog open.
+					shown = dialog;
+					ModalDialogs.Field<ComboBox>(dialog, "comboBoxPhase").SelectedIndex = -1;
+					ModalDialogs.Click(dialog, "buttonOk");
 				}))
 				{
 					list.Items[list.Items.Count - 1].Selected = true;

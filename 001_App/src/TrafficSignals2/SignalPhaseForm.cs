@@ -239,8 +239,8 @@ namespace TrafficSignals2
 
 		private void buttonOk_Click(object sender, System.EventArgs e)
 		{
-			// The OK button's DialogResult would close the form anyway, so the result is set here
-			// only after every child passes validation.
+			// The OK button has no DialogResult of its own, so the form closes with OK only after
+			// every child passes validation.
 			if (this.ValidateChildren())
 			{
 				this.DialogResult = System.Windows.Forms.DialogResult.OK;
@@ -375,7 +375,7 @@ namespace TrafficSignals2
 			this.labelPhase.TabIndex = 0;
 			this.labelPhase.Text = "\x53c2\x7167\x30d5\x30a7\x30b7\x30fc\x30ba";
 			this.buttonOk.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
-			this.buttonOk.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.buttonOk.DialogResult = System.Windows.Forms.DialogResult.None;
 			this.buttonOk.Location = (new Point(52, 259));
 			this.buttonOk.Name = ResourceStrings.xhw(95596);
 			this.buttonOk.Size = (new Size(54, 23));
