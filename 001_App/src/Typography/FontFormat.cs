@@ -95,9 +95,8 @@ namespace Typography
 
 		public override int GetHashCode()
 		{
-			// The hash also mixes in unit and quality, which Equals ignores. Two equal formats
-			// that differ in either can hash differently, so dictionary and set lookups can miss.
-			return ((((int)this.flags * 397 ^ this.unit.GetHashCode()) * 397 ^ this.quality.GetHashCode()) * 397 ^ (this.familyName != null ? this.familyName.GetHashCode() : 0)) * 397 ^ this.emSize.GetHashCode();
+			// The hash mixes only the fields that Equals compares: flags, family name and em size.
+			return ((int)this.flags * 397 ^ (this.familyName != null ? this.familyName.GetHashCode() : 0)) * 397 ^ this.emSize.GetHashCode();
 		}
 
 		protected virtual void Dispose(bool disposing)
