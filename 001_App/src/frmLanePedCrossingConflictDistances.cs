@@ -255,9 +255,22 @@ public class frmLanePedCrossingConflictDistances : PinnableForm
 		Logger.Log($"Row {e.Row()} Col {e.Col()}", LogSource.Current(), Logger.LogLevel.Detail, "C:\\MercurialSourceCode\\quickGreen\\quickGreen\\ResultsForms\\frmLanePedCrossingConflictDistances.cs", "CellSelected", 192);
 		if (e.HasSelection())
 		{
-			// The row and column are passed straight to GetItem as indexes; this only matches the
-			// grid when no lane has been left out for lacking give-way entries.
-			Lane lane = DataRoot.JunctionGeometry.Lanes.GetItem(e.Row());
+			// The row is mapped back to its lane by counting only lanes with give-way entries, as
+			// the row headers were built; the column is passed straight to GetItem as an index.
+			Lane lane = null;
+			int num = 1;
+			foreach (Lane lane2 in DataRoot.JunctionGeometry.Lanes)
+			{
+				if (lane2.WillingToGiveWay().Count() > 0)
+				{
+					if (num == e.Row())
+					{
+						lane = lane2;
+						break;
+					}
+					num++;
+				}
+			}
 			PedCrossing pedCrossing = DataRoot.JunctionGeometry.PedCrossings.GetItem(e.Col());
 			DataRoot.HighlightedLaneToPedCrossingConflictDefinition = new LaneToPedCrossingKey(lane, pedCrossing);
 			DataRoot.HighlightedLaneConflictDefinition = null;
