@@ -89,7 +89,7 @@ public class frmPhaseEdit : Form
 
   private void cboPhaseNum_Validating(object sender, CancelEventArgs e)
   {
-    int phaseNumber = ((SignalPhase) this.cboPhaseNum.SelectedItem).PhaseNumber;
+    int phaseNumber = this.cboPhaseNum.SelectedItem == null ? -1 : ((SignalPhase) this.cboPhaseNum.SelectedItem).PhaseNumber;
     // Accepts 0 through the phase count inclusive; with 4 phases, numbers 0 to 4 pass.
     if (phaseNumber >= 0 && phaseNumber <= this.phase.GetPhases().Count)
     {
@@ -170,6 +170,7 @@ public class frmPhaseEdit : Form
     if (!this.ValidateChildren())
     {
       MessageBox.Show("One or more required items have not been completed", "quickGreen Intergreen Calculator");
+      this.DialogResult = DialogResult.None;
     }
     else
     {
