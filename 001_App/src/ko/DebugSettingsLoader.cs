@@ -68,7 +68,7 @@ namespace ko
             }
 
             //Read all subcategories
-            foreach (XElement subCatElement in debugCategoryXMLElement.Element("subCategories").Elements("DebugSubCategory"))
+            foreach (XElement subCatElement in debugCategoryXMLElement.Element("subCategories")?.Elements("DebugSubCategory") ?? Enumerable.Empty<XElement>())
             {
                 ReadSubCategory(subCatElement, cat);
             }

@@ -49,7 +49,7 @@ namespace aq
                 cat.AllowWriteToFile = fileMode;
             }
 
-            foreach (XElement subCatElement in debugCategoryXMLElement.Element("subCategories").Elements("DebugSubCategory"))
+            foreach (XElement subCatElement in debugCategoryXMLElement.Element("subCategories")?.Elements("DebugSubCategory") ?? Enumerable.Empty<XElement>())
             {
                 ReadSubCategory(subCatElement, cat);
             }
