@@ -10,11 +10,11 @@ namespace App.Paths
 
 		/// <summary>
 		/// Creates the parent folder if needed. A bare file name has an empty directory part, which
-		/// is not null, so it still reaches Directory.Exists.
+		/// is skipped, so it never reaches Directory.Exists.
 		/// </summary>
 		public static void Initialize(object path) {
 			string directory = System.IO.Path.GetDirectoryName((string)path);
-			if (directory != null && !System.IO.Directory.Exists(directory)) {
+			if (!string.IsNullOrEmpty(directory) && !System.IO.Directory.Exists(directory)) {
 				System.IO.Directory.CreateDirectory(directory);
 			}
 

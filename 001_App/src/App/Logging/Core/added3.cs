@@ -508,14 +508,14 @@ namespace App.Logging.Paths
     {
         /// <summary>
         /// Only the parent of the given path is created, and the path is stored whether or not the
-        /// path itself exists. For a root path, GetDirectoryName returns null and nothing is
-        /// created.
+        /// path itself exists. For a root path or a bare file name, GetDirectoryName returns null
+        /// or an empty string and nothing is created.
         /// </summary>
         public static void SetDirectory(object directory)
         {
             string path = (string)directory;
             string logFolder = Path.GetDirectoryName(path);
-            if (logFolder != null && !Directory.Exists(logFolder))
+            if (!string.IsNullOrEmpty(logFolder) && !Directory.Exists(logFolder))
             {
                 Directory.CreateDirectory(logFolder);
             }
