@@ -40,12 +40,11 @@ namespace Drawing.Formatting
 			return (TextFormat)textFormat;
 		}
 
+		/// <summary>
+		/// A DirectWrite format carries no underline; TextLayoutResource sets it on the layout.
+		/// </summary>
 		private FontStyle GetFontStyle()
 		{
-			if (IsUnderlined())
-			{
-				return FontStyle.Italic;
-			}
 			return FontStyle.Normal;
 		}
 

@@ -23,6 +23,10 @@ namespace Drawing.Text
 			// alignment.
 			SetTextAlignment(textLayout, ToTextAlignment(f));
 			SetParagraphAlignment(textLayout, DrawingExtensions.ToParagraphAlignment(g));
+			if (c.IsUnderlined())
+			{
+				((SharpDX.DirectWrite.TextLayout)textLayout).SetUnderline(true, new TextRange(0, b.Length));
+			}
 		}
 
 		public SharpDX.DirectWrite.TextLayout GetTextLayout()
