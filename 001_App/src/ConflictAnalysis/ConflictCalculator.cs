@@ -79,7 +79,7 @@ namespace ConflictAnalysis
                     double?           lFirstAdvancedLength = lFirstTurn.GetAdvancedLength();
                     double?           lSecondAdvancedLength = lSecondTurn.GetAdvancedLength();
 
-                    IntersectionFinder lFinder = new IntersectionFinder(lFirstTurn.GetStartPoint(), lSecondTurn.GetStartPoint());
+                    IntersectionFinder lFinder = new IntersectionFinder(lFirstTurn.GetTurnGeometry(), lSecondTurn.GetTurnGeometry());
                     lFinder.FindIntersectionsSubDiv();
                     IReadOnlyList<PointRange> lIntersections = lFinder.GetIntersections();
 

@@ -90,11 +90,11 @@ namespace Traffic.PedestrianConflicts
                     // All three lines are intersected up front, even though each measurement
                     // method uses only some of them, because the partly crossed test below needs
                     // the counts.
-                    var startFinder = new IntersectionFinder(turn.GetStartPoint(), crossing.GetStartPoint());
+                    var startFinder = new IntersectionFinder(turn.GetTurnGeometry(), crossing.GetStartPoint());
                     var startCount = startFinder.FindIntersectionsSubDiv();
-                    var endFinder = new IntersectionFinder(turn.GetStartPoint(), crossing.GetEndPoint());
+                    var endFinder = new IntersectionFinder(turn.GetTurnGeometry(), crossing.GetEndPoint());
                     var endCount = endFinder.FindIntersectionsSubDiv();
-                    var centreFinder = new IntersectionFinder(turn.GetStartPoint(), crossing.GetMidPoint());
+                    var centreFinder = new IntersectionFinder(turn.GetTurnGeometry(), crossing.GetMidPoint());
                     var centreCount = centreFinder.FindIntersectionsSubDiv();
 
                     var method = crossing.TrafficToPedConflictDistanceMeasurementMethod;

@@ -51,10 +51,10 @@ namespace Traffic.Turns
         }
 
         /// <summary>
-        /// Returns the whole turn geometry, despite the name; the conflict finder intersects this
-        /// spline with the crossing lines.
+        /// Returns the whole turn geometry; the conflict finder intersects this spline with the
+        /// crossing lines.
         /// </summary>
-        public BezierSpline GetStartPoint()
+        public BezierSpline GetTurnGeometry()
         {
             return geometry;
         }
