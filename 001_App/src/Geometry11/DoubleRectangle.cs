@@ -349,14 +349,14 @@ namespace Geometry11
       return true;
     }
 
-    public bool IsSeparatedFrom(in DoubleRectangle otherRect)
+    public bool Overlaps(in DoubleRectangle otherRect)
     {
       if (right < otherRect.left || left > otherRect.right || top > otherRect.bottom || bottom < otherRect.top)
         return false;
       return true;
     }
 
-    public bool IsSeparatedFrom(in RectangleF otherRect)
+    public bool Overlaps(in RectangleF otherRect)
     {
       if (right < otherRect.Left || left > otherRect.Right || top > otherRect.Bottom || bottom < otherRect.Top)
         return false;

@@ -101,9 +101,9 @@ namespace IntersectionFinding
                 SplitCurve pair = pendingPairs.Dequeue();
                 DoubleRectangle leftBounds = ((CubicBezier)pair.Left()).GetBounds();
                 DoubleRectangle rightBounds = ((CubicBezier)pair.Right()).GetBounds();
-                // A pair is dropped when IsSeparatedFrom returns false, and it is split further
-                // only when that returns true.
-                if (!leftBounds.IsSeparatedFrom(rightBounds))
+                // A pair is dropped when its boxes do not overlap, and it is split further
+                // only when they do.
+                if (!leftBounds.Overlaps(rightBounds))
                 {
                     continue;
                 }

@@ -61,7 +61,7 @@ namespace App.Geometry3
 				CurveSegment segment = pending.Dequeue();
 				DoubleRectangle firstBounds = GetCurveVector(GetCurveA(segment));
 				DoubleRectangle secondBounds = GetCurveVector(GetSegmentCurve(segment));
-				if (!firstBounds.IsSeparatedFrom(in secondBounds))
+				if (!firstBounds.Overlaps(in secondBounds))
 				{
 					continue;
 				}
