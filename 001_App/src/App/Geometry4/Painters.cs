@@ -394,7 +394,7 @@ namespace App.Geometry4 {
 		/// <summary>
 		/// Returns an inverted copy of this <see cref="AffineMatrix"/>.
 		/// </summary>
-		public AffineMatrix Clone() {
+		public AffineMatrix Inverted() {
 			// The copy is inverted, so this instance keeps its values. The method throws the same
 			// InvalidOperationException as Invert when the determinant is zero.
 			AffineMatrix inverse = new AffineMatrix(this);

@@ -57,7 +57,7 @@ namespace Drawing.Transforms
 				// Built from Matrix on demand, so it is reset whenever the list changes.
 				if (_inverseMatrix == null)
 				{
-					_inverseMatrix = Matrix.Clone();
+					_inverseMatrix = Matrix.Inverted();
 				}
 
 				return _inverseMatrix;
