@@ -65,7 +65,7 @@ public partial class EditorHost : PinnableMdiForm
     private void onLoad(object sender, EventArgs e)
     {
         UpdateConflictDistancesInGrid();
-        if (DataRoot.IsCalculating())
+        if (DataRoot.ResultsAvailable())
         {
             GetJunctionLaneConflicts();
             HighlightConflictCells();
@@ -90,7 +90,7 @@ public partial class EditorHost : PinnableMdiForm
 
     public void UpdateData(object obj, FlagEventArgs e)
     {
-        if (!DataRoot.IsCalculating())
+        if (!DataRoot.ResultsAvailable())
         {
             spreadsheet1.ClearCellValues();
             spreadsheet1.Invalidate();
@@ -102,7 +102,7 @@ public partial class EditorHost : PinnableMdiForm
         // this path.
         if (!e.HasFlagTwo() && !e.HasFlagSixtyFour()) return;
 
-        Logger.Log(String.Format("Item received for table update: {0} ({1})", e.GetFlags(), DataRoot.IsCalculating()),
+        Logger.Log(String.Format("Item received for table update: {0} ({1})", e.GetFlags(), DataRoot.ResultsAvailable()),
             CategoryAppender.GetSecuritySettings(), Logger.LogLevel.Verbose, "UpdateData", "TypeOfChange", 65);
 
         UpdateConflictDistancesInGrid();
@@ -111,7 +111,7 @@ public partial class EditorHost : PinnableMdiForm
         UpdateDistanceLabels();
         spreadsheet1.Invalidate();
 
-        Logger.Log(String.Format("Conflict type changed: {0} ({1})", e.GetFlags(), DataRoot.IsCalculating()),
+        Logger.Log(String.Format("Conflict type changed: {0} ({1})", e.GetFlags(), DataRoot.ResultsAvailable()),
             CategoryAppender.GetSecuritySettings(), Logger.LogLevel.Verbose, "UpdateData", "TypeOfChange", 74);
     }
     /// <summary>

@@ -105,7 +105,7 @@ namespace ConflictEditor
 
         public void UpdateData(object obj, FlagEventArgs e)
         {
-            if (!DataRoot.IsCalculating())
+            if (!DataRoot.ResultsAvailable())
             {
                 Logger.Log(
                     ("Conflict Matrix: update reported before conflict results are available"),
@@ -124,7 +124,7 @@ namespace ConflictEditor
                 if (e.HasFlagSixtyFour())
                 {
                     Logger.Log(
-                        string.Format("Conflict Matrix: Conflict Definition Change Reported: {0}; {1}", e.GetFlags(), DataRoot.IsCalculating()),
+                        string.Format("Conflict Matrix: Conflict Definition Change Reported: {0}; {1}", e.GetFlags(), DataRoot.ResultsAvailable()),
                         CategoryAppender.GetTimingSettings(), Logger.LogLevel.Verbose, "Conflict Matrix", "UpdateData", 59);
                 }
                 // Rows must be loaded before highlighting, because HighlightConflictCells looks up
@@ -146,7 +146,7 @@ namespace ConflictEditor
             if (e.HasFlagSixtyFour())
             {
                 Logger.Log(
-                    string.Format("Conflict Matrix: Highlighted Phase Conflict Change Reported: {0}; {1}", e.GetFlags(), DataRoot.IsCalculating()),
+                    string.Format("Conflict Matrix: Highlighted Phase Conflict Change Reported: {0}; {1}", e.GetFlags(), DataRoot.ResultsAvailable()),
                     CategoryAppender.GetTimingSettings(), Logger.LogLevel.Verbose, "Conflict Matrix", "UpdateData", 72);
             }
         }

@@ -80,7 +80,7 @@ namespace ConflictViewer
         /// <param name="e"></param>
         public void UpdateData(object obj, FlagEventArgs e)
         {
-            if (!DataRoot.IsCalculating())
+            if (!DataRoot.ResultsAvailable())
             {
                 Logger.Log(Strings.msgUpdateComplete, CategoryAppender.GetAuditSettings(), 
                                         LogLevel.Verbose, Strings.srcInputValidation, Strings.tsUpdateComplete, 45);
@@ -91,7 +91,7 @@ namespace ConflictViewer
             // Update the conflict data
             if (e.HasFlagTwo() || e.HasFlagSixtyFour())
             {
-                Logger.Log(string.Format(Strings.msgGeometryOK, e.GetFlags(), DataRoot.IsCalculating()),
+                Logger.Log(string.Format(Strings.msgGeometryOK, e.GetFlags(), DataRoot.ResultsAvailable()),
                     CategoryAppender.GetAuditSettings(), LogLevel.Verbose,
                     Strings.srcInputValidation, Strings.tsUpdateComplete,  53);
 
@@ -104,7 +104,7 @@ namespace ConflictViewer
                 UpdateConflictLabels();
                 dataGridView1.Invalidate();
 
-                Logger.Log(string.Format(Strings.msgConflictDataUpdated, e.GetFlags(), DataRoot.IsCalculating()),
+                Logger.Log(string.Format(Strings.msgConflictDataUpdated, e.GetFlags(), DataRoot.ResultsAvailable()),
                     CategoryAppender.GetAuditSettings(), LogLevel.Verbose,
                     Strings.srcInputValidation, Strings.tsUpdateComplete, 59);
             }

@@ -78,7 +78,7 @@ namespace TrafficEditor
             // A selection change without a reload only re-colours the rows. The row set itself
             // has not changed; with a reload the rows are coloured after it, since a new
             // crossing has no row before it.
-            if (e.HasFlagTwo() && !e.HasFlagSixtyFour() && DataRoot.IsCalculating())
+            if (e.HasFlagTwo() && !e.HasFlagSixtyFour() && DataRoot.ResultsAvailable())
             {
                 this.HighlightSelectedCrossing();
                 this.grid.Invalidate();

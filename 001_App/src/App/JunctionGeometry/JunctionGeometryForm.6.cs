@@ -186,7 +186,7 @@ namespace App.JunctionGeometry
 
         internal static bool IsSelectionEmpty(object analyzer)
         {
-            return ((TrafficSignals.Conflicts.ConflictAnalyzer)analyzer).IsCalculating();
+            return ((TrafficSignals.Conflicts.ConflictAnalyzer)analyzer).ResultsAvailable();
         }
 
         internal static object FormatText(object format, object arg0, object arg1)

@@ -254,7 +254,7 @@ namespace App.JunctionGeometry
             if (log.HasValue)
             {
                 log.Value.Write(
-                    (string)FormatText(GetItemById(85316), GetRoadState(e), DataRoot.IsCalculating()),
+                    (string)FormatText(GetItemById(85316), GetRoadState(e), DataRoot.ResultsAvailable()),
                     (string)GetItemById(85092),
                     (string)GetItemById(55800),
                     144);

@@ -102,7 +102,7 @@ namespace TrafficSignals.Conflicts
             await RequestConflictRecalculation();
         }
 
-        public bool IsCalculating()
+        public bool ResultsAvailable()
         {
             return _resultsAvailable;
         }
