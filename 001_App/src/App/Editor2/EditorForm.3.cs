@@ -60,15 +60,15 @@ namespace App.Editor2
             CreateListView();
         }
 
-        private void ReportLaneNumber(object a, System.EventArgs b)
+        private void OnDeleteLaneClick(object a, System.EventArgs b)
         {
             // This assumes exactly one selection gesture whose node maps to a SignalLane. The
             // casts throw otherwise.
             SignalLane bl = (SignalLane)GetItemInfo(((SelectionSet)GetSelectedItems(DataRoot)).GetSingle<SelectionGesture>().CurrentNode());
             ((LaneCollection)GetLanes(GetJunctionGeometry(DataRoot))).RemoveLane(bl);
-            // The lane's approach is added to the selection after the lane is removed, so a
-            // selection remains.
-            AddContentItem(GetSelectedItems(DataRoot), bl.GetApproach());
+            // The removed lane's gesture node, its approach, is taken out of the selection, so
+            // nothing stays selected.
+            RemoveContentItem(GetSelectedItems(DataRoot), bl.GetApproach());
             CreateUndoCheckpoint3(GetWindowLayout(), string.Format((string)GetResourceById(16040), (object)bl.LaneNum));
             UpdateViewData(DataRoot, this, new FlagEventArgs(FlagEventArgs.GetFlagFour() | CreateDefaultSetting()));
         }

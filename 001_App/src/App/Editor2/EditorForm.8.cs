@@ -528,7 +528,7 @@ namespace App.Editor2
 			this.ViewMenuItem2.Size = new System.Drawing.Size(243, 22);
 			this.ViewMenuItem2.Text = ResourceStrings.GetString(27478);
 			this.ViewMenuItem2.ToolTipText = (string)this.GetResourceById(27506);
-			this.ViewMenuItem2.Click += new System.EventHandler(this.ReportLaneNumber);
+			this.ViewMenuItem2.Click += new System.EventHandler(this.OnDeleteLaneClick);
 			// 
 			// lanesSeparator
 			// 

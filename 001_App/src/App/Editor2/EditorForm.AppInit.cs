@@ -755,7 +755,7 @@ namespace App.Editor2
             return ((AdvancedStopLineLayer)layer).GetLane();
         }
 
-        internal static void AddContentItem(object selection, object node)
+        internal static void RemoveContentItem(object selection, object node)
         {
             ((SelectionSet)selection).RemoveObject((IGraphNode)node);
         }
