@@ -208,8 +208,8 @@ public class JunctionBuilder
 		// A crossing is described by its two kerb-side edges as line segments, plus walk speed 1.2
 		// and clearance time 2, both matching the defaults above.
 		object crossing1 = CreatePedCrossing(crossings, 1, new LineSegment(56.5905151367188, 9.01454305648804, 59.5857734680176, 18.5587420463562), new LineSegment(58.9859504699707, 7.77737283706665, 62.1765518188477, 17.6471438407898), 1.2, 2, edgeMethod);
-		// The cached conflict distance is set to 0.0 and then marked as cached, so this zero is
-		// treated as a stored value rather than being recomputed. Keep these two calls paired.
+		// The stored distance is set to 0 and the crossing is marked as computed, so it works
+		// its distance out from its geometry; the stored 0 is used only if that is switched off.
 		SetPedConflictDistance(crossing1, 0.0);
 		SetPedCrossingFlag(crossing1, true);
 		// Crossings map to pedestrian phases out of numeric order, for example crossing 3 to phase
@@ -591,11 +591,11 @@ public class JunctionBuilder
 	}
 
 	/// <summary>
-	/// The boolean marks the cached conflict distance as valid.
+	/// The boolean marks the conflict distance as computed from the crossing's geometry.
 	/// </summary>
 	internal static void SetPedCrossingFlag(object crossing, bool value)
 	{
-		((PedCrossing)crossing).SetDistanceCached(value);
+		((PedCrossing)crossing).SetDistanceComputed(value);
 	}
 
 	/// <summary>

@@ -169,7 +169,7 @@ namespace JunctionEditor
       // The cached distance is set to zero and then marked as cached, so a stored value of zero is
       // in place before any controlling phase is attached.
       crossing.SetCachedDistance(0d);
-      crossing.SetDistanceCached(true);
+      crossing.SetDistanceComputed(true);
       crossing.SetControllingPhase(phase);
     }
 

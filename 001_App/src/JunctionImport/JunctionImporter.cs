@@ -209,10 +209,10 @@ namespace JunctionImport
             // BuildJunction but are passed as literals, so changing the settings does not change
             // these crossings.
             PedCrossing crossing = crossings.Create(number, firstKerb, secondKerb, 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
-            // The cached distance is stored as 0 before the cached flag is raised, so the flag
-            // never marks an unset value as valid.
+            // The stored distance is set to 0 and the crossing is marked as computed, so it works
+            // its distance out from its geometry; the stored 0 is used only if that is switched off.
             crossing.SetCachedDistance(0d);
-            crossing.SetDistanceCached(true);
+            crossing.SetDistanceComputed(true);
             crossing.SetControllingPhase(phase);
         }
 

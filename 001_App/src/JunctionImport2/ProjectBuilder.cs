@@ -151,22 +151,22 @@ namespace JunctionImport2
             // The distance is set to 0 and marked as cached, so it is taken as already known for
             // each crossing. These two calls go together on all four crossings.
             NewPedCrossing1.SetCachedDistance(0);
-            NewPedCrossing1.SetDistanceCached(true);
+            NewPedCrossing1.SetDistanceComputed(true);
             NewPedCrossing1.SetControllingPhase(Phase6);
 
             var NewPedCrossing2 = (Parent as ConflictAnalyzer).JunctionGeometry.PedCrossings.Create(2, new LineSegment(54.7486000061035, 32.6085472106934, 56.7893486022949, 42.5575256347656), new LineSegment(58.0139617919922, 31.8942832946777, 60.3608207702637, 41.8942832946777), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
             NewPedCrossing2.SetCachedDistance(0);
-            NewPedCrossing2.SetDistanceCached(true);
+            NewPedCrossing2.SetDistanceComputed(true);
             NewPedCrossing2.SetControllingPhase(Phase7);
 
             var NewPedCrossing3 = (Parent as ConflictAnalyzer).JunctionGeometry.PedCrossings.Create(3, new LineSegment(64.9013137817383, 56.2812385559082, 59.5953712463379, 52.3021125793457), new LineSegment(62.7587013244629, 59.1382865905762, 57.3507118225098, 55.1591567993164), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
             NewPedCrossing3.SetCachedDistance(0);
-            NewPedCrossing3.SetDistanceCached(true);
+            NewPedCrossing3.SetDistanceComputed(true);
             NewPedCrossing3.SetControllingPhase(Phase8);
 
             var NewPedCrossing4 = (Parent as ConflictAnalyzer).JunctionGeometry.PedCrossings.Create(4, new LineSegment(53.3200721740723, 52.4548301696777, 47.5039367675781, 53.0673866271973), new LineSegment(53.4222717285156, 55.8730850219727, 47.5551223754883, 56.4346199035645), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
             NewPedCrossing4.SetCachedDistance(0);
-            NewPedCrossing4.SetDistanceCached(true);
+            NewPedCrossing4.SetDistanceComputed(true);
             NewPedCrossing4.SetControllingPhase(Phase9);
 
             // [4] Turn paths

@@ -262,15 +262,15 @@ namespace JunctionImport3
 
         /// <summary>
         /// Creates a crossing with walk speed 1.2 and additional clearance 2, matching the project
-        /// defaults. The conflict distance is cached as 0 and flagged as cached, so the cached
-        /// value is set before the phase is assigned.
+        /// defaults. The stored conflict distance is 0 and the crossing is marked as computed,
+        /// both before the phase is assigned.
         /// </summary>
         private static void AddCrossing(PedCrossingCollection crossings, int index, LineSegment first, LineSegment second, SignalPhase phase)
         {
             PedCrossing crossing = crossings.Create(index, first, second, 1.2, 2,
                 PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
             crossing.SetCachedDistance(0d);
-            crossing.SetDistanceCached(true);
+            crossing.SetDistanceComputed(true);
             crossing.SetControllingPhase(phase);
         }
 

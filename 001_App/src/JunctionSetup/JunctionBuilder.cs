@@ -591,7 +591,7 @@ namespace JunctionSetup
         /// </summary>
         internal static void SetPedCrossingEnabled(object a, bool b)
         {
-            ((PedCrossing)a).SetDistanceCached(b);
+            ((PedCrossing)a).SetDistanceComputed(b);
         }
 
         internal static void SetPedCrossingPhase(object a, object b)

@@ -123,21 +123,20 @@ namespace JunctionSetup2
             // Walk speed 1.2 and clearance 2 repeat the junction defaults, but the measurement
             // method here is ToFurthestEdge, overriding the ToCentreLine default set above.
             Crossing1 = Geometry.PedCrossings.Create(1, new LineSegment(78.9528579711914, 45.4508094787598, 74.0040435791016, 49.2775421142578), new LineSegment(81.1978530883789, 48.4098968505859, 75.2286682128906, 53.0019111633301), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
-            // The conflict distance is preset to zero and flagged as cached, so the crossing
-            // starts with this stored value instead of a computed one. Both calls are needed;
-            // setting the value without the flag leaves it unused.
+            // The stored distance is set to 0 and the crossing is marked as computed, so it works
+            // its distance out from its geometry; the stored 0 is used only if that is switched off.
             Crossing1.SetCachedDistance(0.0d);
-            Crossing1.SetDistanceCached(true);
+            Crossing1.SetDistanceComputed(true);
             Crossing1.SetControllingPhase(Phase5);
 
             Crossing2 = Geometry.PedCrossings.Create(2, new LineSegment(83.8472137451172, 37.7037544250488, 82.5717468261719, 42.8059577941895), new LineSegment(87.316650390625, 38.6220893859863, 85.9391479492188, 43.6222534179688), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
             Crossing2.SetCachedDistance(0.0d);
-            Crossing2.SetDistanceCached(true);
+            Crossing2.SetDistanceComputed(true);
             Crossing2.SetControllingPhase(Phase7);
 
             Crossing3 = Geometry.PedCrossings.Create(3, new LineSegment(97.9283905029297, 54.6929893493652, 90.734748840332, 45.5609703063965), new LineSegment(95.0204849243164, 56.8867950439453, 87.9288864135742, 47.7547721862793), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
             Crossing3.SetCachedDistance(0.0d);
-            Crossing3.SetDistanceCached(true);
+            Crossing3.SetDistanceComputed(true);
             Crossing3.SetControllingPhase(Phase6);
 
             // Turn paths must be created after both of their lanes exist. The start and end

@@ -142,21 +142,20 @@ namespace JunctionSetup3
                 // rather than relying on the junction defaults set earlier; here the method
                 // differs from the ToCentreLine default.
                 PedCrossing PedCrossing1 = (PedCrossing)Junction.JunctionGeometry.PedCrossings.Create(1, new LineSegment(26.0241470336914, 33.5044059753418, 44.688720703125, 45.267765045166), new LineSegment(29.8478336334229, 31.0774459838867, 44.256477355957, 40.2859497070313), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
-                // The conflict distance is stored as zero and marked cached, so it is not measured
-                // from the crossing geometry; clearing the cached flag would bring back a computed
-                // distance.
+                // The stored distance is set to 0 and the crossing is marked as computed, so it works
+                // its distance out from its geometry; the stored 0 is used only if that is switched off.
                 PedCrossing1.SetCachedDistance(0.0);
-                PedCrossing1.SetDistanceCached(true);
+                PedCrossing1.SetDistanceComputed(true);
                 PedCrossing1.SetControllingPhase(Phase6);
 
                 PedCrossing PedCrossing2 = (PedCrossing)Junction.JunctionGeometry.PedCrossings.Create(2, new LineSegment(46.7392158508301, 49.716854095459, 42.9893417358398, 56.2883949279785), new LineSegment(48.3107566833496, 51.752498626709, 45.0965766906738, 57.5204963684082), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
                 PedCrossing2.SetCachedDistance(0.0);
-                PedCrossing2.SetDistanceCached(true);
+                PedCrossing2.SetDistanceComputed(true);
                 PedCrossing2.SetControllingPhase(Phase7);
 
                 PedCrossing PedCrossing3 = (PedCrossing)Junction.JunctionGeometry.PedCrossings.Create(3, new LineSegment(44.4889793395996, 60.5706100463867, 41.0911445617676, 66.6131362915039), new LineSegment(46.7307395935059, 61.7698440551758, 43.4128570556641, 67.8923187255859), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
                 PedCrossing3.SetCachedDistance(0.0);
-                PedCrossing3.SetDistanceCached(true);
+                PedCrossing3.SetDistanceComputed(true);
                 PedCrossing3.SetControllingPhase(Phase8);
             }
 

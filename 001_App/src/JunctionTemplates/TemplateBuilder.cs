@@ -146,17 +146,17 @@ namespace JunctionTemplates
 			// leaves the crossing either reading a stale distance or recalculating the one given
 			// here.
 			crossing1.SetCachedDistance(0.0);
-			crossing1.SetDistanceCached(true);
+			crossing1.SetDistanceComputed(true);
 			crossing1.SetControllingPhase(phase6);
 
 			PedCrossing crossing2 = crossings.Create(2, new LineSegment(72.3875122070313, 33.0689849853516, 75.259033203125, 42.4438362121582), new LineSegment(75.1637191772461, 32.4312782287598, 78.3484497070313, 41.5668449401855), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
 			crossing2.SetCachedDistance(0.0);
-			crossing2.SetDistanceCached(true);
+			crossing2.SetDistanceComputed(true);
 			crossing2.SetControllingPhase(phase7);
 
 			PedCrossing crossing3 = crossings.Create(3, new LineSegment(43.5910453796387, 42.8798065185547, 47.3266639709473, 52.0823135375977), new LineSegment(46.1146240234375, 41.2008781433105, 49.8502426147461, 50.6132507324219), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
 			crossing3.SetCachedDistance(0.0);
-			crossing3.SetDistanceCached(true);
+			crossing3.SetDistanceComputed(true);
 			crossing3.SetControllingPhase(phase8);
 
 			AddTurnPath(lanes, lane3, lane6,

@@ -164,7 +164,7 @@ namespace JunctionXml
             pedCrossingElement.Add(new XElement(ResourceStrings.xhw(53870), pedCrossing.ControllingPhase != null ? ((SignalPhase)pedCrossing.ControllingPhase).GetNumber().ToString() : ""));
             // The cached flag is written next to the cached distance, so the distance value only
             // counts when the flag is true.
-            pedCrossingElement.Add(new XElement(ResourceStrings.xhw(53906), pedCrossing.IsDistanceCached().ToString()));
+            pedCrossingElement.Add(new XElement(ResourceStrings.xhw(53906), pedCrossing.IsDistanceComputed().ToString()));
             pedCrossingElement.Add(new XElement(ResourceStrings.xhw(53950), pedCrossing.GetCachedDistance().ToString(CultureInfo.InvariantCulture)));
             pedCrossingElement.Add(new XElement(ResourceStrings.xhw(48656), pedCrossing.PedCrossingWalkSpeed.ToString(CultureInfo.InvariantCulture)));
             pedCrossingElement.Add(new XElement(ResourceStrings.xhw(48750), pedCrossing.PedToTrafficAdditionalPedClearanceTime.ToString()));

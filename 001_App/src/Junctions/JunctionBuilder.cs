@@ -142,11 +142,10 @@ namespace Junctions
                 new LineSegment(45.2286567687988, 58.3571586608887, 40.9213523864746, 71.0235824584961),
                 new LineSegment(47.8357086181641, 60.3398895263672, 44.6906852722168, 70.6817474365234),
                 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
-            // The conflict distance is fixed at 0 and flagged as cached. The order matters: the
-            // value is stored first, then marked valid, so the crossing uses 0 and does not
-            // measure a distance from its geometry.
+            // The stored distance is set to 0 and the crossing is marked as computed, so it works
+            // its distance out from its geometry; the stored 0 is used only if that is switched off.
             crossing1.SetCachedDistance(0d);
-            crossing1.SetDistanceCached(true);
+            crossing1.SetDistanceComputed(true);
             crossing1.SetControllingPhase(phase5);
 
             PedCrossing crossing2 = crossings.Create(2,
@@ -154,7 +153,7 @@ namespace Junctions
                 new LineSegment(39.4945697784424, 45.0250263214112, 24.7950286865234, 41.2142925262452),
                 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
             crossing2.SetCachedDistance(0d);
-            crossing2.SetDistanceCached(true);
+            crossing2.SetDistanceComputed(true);
             crossing2.SetControllingPhase(phase6);
 
             // Turn paths

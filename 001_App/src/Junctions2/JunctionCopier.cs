@@ -32,9 +32,8 @@ namespace Junctions2
             foreach (var crossing in source.JunctionGeometry.PedCrossings)
             {
                 var newCrossing = copy.JunctionGeometry.PedCrossings.Create(crossing.PedCrossingNum, crossing.GetStudSpanFirst(), crossing.GetStudSpanLast(), crossing.PedCrossingWalkSpeed, crossing.PedToTrafficAdditionalPedClearanceTime, crossing.TrafficToPedConflictDistanceMeasurementMethod);
-                // The cached-distance flag and value are copied as-is so the copy does not need to
-                // recompute the distance.
-                newCrossing.SetDistanceCached(crossing.IsDistanceCached());
+                // The computed flag and the stored distance are copied as they are.
+                newCrossing.SetDistanceComputed(crossing.IsDistanceComputed());
                 newCrossing.SetCachedDistance(crossing.GetCachedDistance());
                 newCrossing.SetControllingPhase(crossing.ControllingPhase);
             }

@@ -27,7 +27,7 @@ namespace PedestrianCrossings
         private readonly SignalPainter iHitTester;
         private SignalPhase iControllingPhase;
         private double iTrafficToPedConflictDistance;
-        private bool iDistanceCached;
+        private bool iDistanceComputed;
         private double iPedCrossingWalkSpeed;
         private int iPedToTrafficAdditionalPedClearanceTime;
         private eTrafficToPedConflictDistanceMeasurementMethod iTrafficToPedConflictDistanceMeasurementMethod;
@@ -178,7 +178,7 @@ namespace PedestrianCrossings
 
         public double GetConflictDistance()
         {
-            if (!iDistanceCached)
+            if (!iDistanceComputed)
                 return iTrafficToPedConflictDistance;
             LineSegment centreLine = new LineSegment(GetNearestStudLineSpan().Midpoint(), GetFurthestStudLineSpan().Midpoint());
             return Math.Round(centreLine.Length(), 2);
@@ -195,11 +195,11 @@ namespace PedestrianCrossings
             iTrafficToPedConflictDistance = Math.Round(value, 2);
         }
 
-        public bool IsDistanceCached() => iDistanceCached;
+        public bool IsDistanceComputed() => iDistanceComputed;
 
-        public void SetDistanceCached(bool value)
+        public void SetDistanceComputed(bool value)
         {
-            iDistanceCached = value;
+            iDistanceComputed = value;
         }
 
         public double PedCrossingWalkSpeed

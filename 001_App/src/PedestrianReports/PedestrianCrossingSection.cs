@@ -78,7 +78,7 @@ namespace PedestrianReports
                 paragraph.AddText(pedCrossing.GetConflictDistance().ToString(ResourceStrings.xhw(66898)));
                 // A distance that is not cached gets a superscript marker. The footnote after the
                 // table starts with the same resource text.
-                if (!pedCrossing.IsDistanceCached())
+                if (!pedCrossing.IsDistanceComputed())
                     paragraph.AddFormattedText(ResourceStrings.xhw(17236)).Superscript = true;
                 table.GetCell(3, crossingNum).SetParagraph(paragraph);
                 // Walk time is distance divided by walk speed; 12 at 1.2 gives 10. A zero speed

@@ -140,10 +140,10 @@ namespace TrafficUi
 				cmdClearPhase.Enabled = true;
 				// The check box and read-only state come from the same flag; a checked box means
 				// the distance is computed and the box is not editable.
-				checkConflictDistance.Checked = PedCrossing.IsDistanceCached();
+				checkConflictDistance.Checked = PedCrossing.IsDistanceComputed();
 				checkConflictDistance.Enabled = true;
 				TB_ConflictDistance.Text = PedCrossing.GetConflictDistance().ToString("0.0");
-				TB_ConflictDistance.ReadOnly = PedCrossing.IsDistanceCached();
+				TB_ConflictDistance.ReadOnly = PedCrossing.IsDistanceComputed();
 				TB_ConflictDistance.Enabled = true;
 				TB_WalkSpeed.Text = PedCrossing.PedCrossingWalkSpeed.ToString("0.0");
 				TB_WalkSpeed.Enabled = true;
@@ -473,23 +473,23 @@ namespace TrafficUi
 			if (PedCrossing == null)
 				return;
 
-			bool existingState = PedCrossing.IsDistanceCached();
+			bool existingState = PedCrossing.IsDistanceComputed();
 			bool newState = checkConflictDistance.Checked;
 
 			if (newState == existingState)
 				return;
 
-			// Turning the fix off with a cached distance below 0.1 stores the computed distance
-			// first, so a later re-check starts from a usable value rather than about zero.
-			if (PedCrossing.IsDistanceCached() && !checkConflictDistance.Checked)
+			// Fixing a computed distance whose stored value is below 0.1 stores the computed distance
+			// first, so the fixed distance starts from a usable value rather than about zero.
+			if (PedCrossing.IsDistanceComputed() && !checkConflictDistance.Checked)
 			{
 				if (PedCrossing.GetCachedDistance() < 0.1)
 					PedCrossing.SetCachedDistance(PedCrossing.GetConflictDistance());
 			}
 
-			// The flag is written after the cached value so the model never holds "fixed" with an
+			// The flag is written after the stored value so the model never holds "fixed" with an
 			// unset distance.
-			PedCrossing.SetDistanceCached(checkConflictDistance.Checked);
+			PedCrossing.SetDistanceComputed(checkConflictDistance.Checked);
 			AppSettingsStore.GetViewSettings().CreateUndoCheckpoint(string.Format(Strings.AllStrings.ConflictDistance_Override_Format, PedCrossing.PedCrossingNum, existingState, newState));
 			DataRoot.UpdateData(this, new FlagEventArgs(FlagEventArgs.GetFlagFour()));
 			RepopData();

@@ -180,69 +180,68 @@ namespace App.JunctionLayout
             var crossings = analyzer.JunctionGeometry.PedCrossings;
             PedCrossing crossing;
             crossing = crossings.Create(1, new LineSegment(56.5905151367188, 9.01454305648804, 59.5857734680176, 18.5587420463562), new LineSegment(58.9859504699707, 7.77737283706665, 62.1765518188477, 17.6471438407898), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
-            // The cached distance is set to 0 and then marked as cached. This makes the crossing
-            // report a stored distance of 0 instead of working one out. Calling
-            // SetDistanceCached(true) without first setting the value would mark whatever value
-            // was already held as valid.
+            // The stored distance is set to 0 and the crossing is marked as computed, so it works
+            // its distance out from its geometry; the stored 0 is used only if that is switched
+            // off.
             crossing.SetCachedDistance(0d);
-            crossing.SetDistanceCached(true);
+            crossing.SetDistanceComputed(true);
             // Each crossing gets its own pedestrian phase. Of phases 7 to 19, every Pedestrian
             // phase is used exactly once.
             crossing.SetControllingPhase(phase7);
 
             crossing = crossings.Create(2, new LineSegment(58.3486022949219, 24.0559349060059, 53.2696952819824, 32.0373935699463), new LineSegment(60.5486907958984, 25.5535659790039, 55.404670715332, 33.5350227355957), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
             crossing.SetCachedDistance(0d);
-            crossing.SetDistanceCached(true);
+            crossing.SetDistanceComputed(true);
             crossing.SetControllingPhase(phase8);
 
             crossing = crossings.Create(3, new LineSegment(57.3718948364258, 38.1206169128418, 54.4417533874512, 41.4789619445801), new LineSegment(59.702205657959, 39.8135833740234, 56.1860389709473, 43.5626182556152), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
             crossing.SetCachedDistance(0d);
-            crossing.SetDistanceCached(true);
+            crossing.SetDistanceComputed(true);
             crossing.SetControllingPhase(phase11);
 
             crossing = crossings.Create(4, new LineSegment(77.0363960266113, 53.6829223632813, 62.6461486816406, 54.37158203125), new LineSegment(77.2830581665039, 56.2874946594238, 63.6741790771484, 57.1714973449707), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
             crossing.SetCachedDistance(0d);
-            crossing.SetDistanceCached(true);
+            crossing.SetDistanceComputed(true);
             crossing.SetControllingPhase(phase10);
 
             crossing = crossings.Create(5, new LineSegment(83.4827041625977, 40.2693901062012, 78.8595962524414, 48.7066459655762), new LineSegment(85.8130187988281, 41.6367874145508, 81.3201370239258, 50.0089302062988), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
             crossing.SetCachedDistance(0d);
-            crossing.SetDistanceCached(true);
+            crossing.SetDistanceComputed(true);
             crossing.SetControllingPhase(phase19);
 
             crossing = crossings.Create(6, new LineSegment(86.8452072143555, 61.7454147338867, 80.7382659912109, 60.9243431091309), new LineSegment(86.4346694946289, 64.4238967895508, 80.4348678588867, 63.6563987731934), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
             crossing.SetCachedDistance(0d);
-            crossing.SetDistanceCached(true);
+            crossing.SetDistanceComputed(true);
             crossing.SetControllingPhase(phase17);
 
             crossing = crossings.Create(7, new LineSegment(99.1662368774414, 69.5130081176758, 89.0415649414063, 68.102668762207), new LineSegment(100.148506164551, 72.3522033691406, 88.6845932006836, 70.8347244262695), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
             crossing.SetCachedDistance(0d);
-            crossing.SetDistanceCached(true);
+            crossing.SetDistanceComputed(true);
             crossing.SetControllingPhase(phase18);
 
             crossing = crossings.Create(8, new LineSegment(101.309020996094, 47.3351783752441, 101.25545501709, 58.942268371582), new LineSegment(104.005523681641, 47.60302734375, 104.112663269043, 58.0851554870605), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
             crossing.SetCachedDistance(0d);
-            crossing.SetDistanceCached(true);
+            crossing.SetDistanceComputed(true);
             crossing.SetControllingPhase(phase14);
 
             crossing = crossings.Create(9, new LineSegment(103.165000915527, 36.9493942260743, 99.5741958618164, 40.3034858703614), new LineSegment(105.146148681641, 39.0591888427735, 101.610549926758, 42.5187873840332), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
             crossing.SetCachedDistance(0d);
-            crossing.SetDistanceCached(true);
+            crossing.SetDistanceComputed(true);
             crossing.SetControllingPhase(phase16);
 
             crossing = crossings.Create(10, new LineSegment(94.86572265625, 38.3817863464355, 88.5930862426758, 38.6646308898926), new LineSegment(95.0434112548828, 40.9561080932617, 88.8070220947266, 41.2752113342285), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
             crossing.SetCachedDistance(0d);
-            crossing.SetDistanceCached(true);
+            crossing.SetDistanceComputed(true);
             crossing.SetControllingPhase(phase13);
 
             crossing = crossings.Create(11, new LineSegment(84.8585052490234, 34.9372711181641, 79.9636688232422, 32.7545623779297), new LineSegment(83.5858612060547, 37.2215270996094, 78.5459976196289, 35.0025634765625), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
             crossing.SetCachedDistance(0d);
-            crossing.SetDistanceCached(true);
+            crossing.SetDistanceComputed(true);
             crossing.SetControllingPhase(phase9);
 
             crossing = crossings.Create(12, new LineSegment(74.9600677490234, 20.3977909088134, 67.9260025024415, 20.7531471252441), new LineSegment(75.0652236938477, 23.1171455383301, 68.1036911010743, 23.4362449645996), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
             crossing.SetCachedDistance(0d);
-            crossing.SetDistanceCached(true);
+            crossing.SetDistanceComputed(true);
             crossing.SetControllingPhase(phase12);
 
             // Each turn path joins an approach lane to an exit lane. The movement index is 0, and
@@ -458,10 +457,10 @@ namespace App.JunctionLayout
         internal static void SetCrossingDistanceOffset(object crossing, double value) => ((PedCrossing) crossing).SetCachedDistance(value);
         internal static void SetCrossingPhase(object crossing, object phase) => ((PedCrossing) crossing).SetControllingPhase((SignalPhase) phase);
         /// <summary>
-        /// This passes its value to SetDistanceCached, so it controls whether the cached distance
-        /// is used, not whether the crossing exists.
+        /// This passes its value to SetDistanceComputed, so it controls whether the distance is
+        /// computed, not whether the crossing exists.
         /// </summary>
-        internal static void SetCrossingEnabled(object crossing, bool value) => ((PedCrossing) crossing).SetDistanceCached(value);
+        internal static void SetCrossingEnabled(object crossing, bool value) => ((PedCrossing) crossing).SetDistanceComputed(value);
         /// <summary>
         /// This returns the existing turn path for the lane pair if there is one. It does not
         /// create a duplicate.

@@ -116,19 +116,19 @@ namespace App.Junctions
             // The cached distance is set to zero and marked as cached, so the stored value is used
             // rather than a computed one.
             crossing1.SetCachedDistance(0.0);
-            crossing1.SetDistanceCached(true);
+            crossing1.SetDistanceComputed(true);
             // Crossings are controlled only by the pedestrian phases 5, 7 and 8. Phase 6 is
             // created but is given no crossing here.
             crossing1.SetControllingPhase(phase7);
 
             PedCrossing crossing2 = crossings.Create(2, new LineSegment(111.000587463379, 48.7618675231934, 110.010726928711, 60.5317192077637), new LineSegment(113.457595825195, 48.9980659484863, 112.353530883789, 60.3499183654785), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
             crossing2.SetCachedDistance(0.0);
-            crossing2.SetDistanceCached(true);
+            crossing2.SetDistanceComputed(true);
             crossing2.SetControllingPhase(phase8);
 
             PedCrossing crossing3 = crossings.Create(3, new LineSegment(96.9860687255859, 69.215202331543, 88.8008041381836, 66.842155456543), new LineSegment(95.9708633422852, 71.0045471191406, 88.0901641845703, 68.9360504150391), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
             crossing3.SetCachedDistance(0.0);
-            crossing3.SetDistanceCached(true);
+            crossing3.SetDistanceComputed(true);
             crossing3.SetControllingPhase(phase5);
 
             // Each turn path joins an entry lane to an exit lane. Its start direction matches the

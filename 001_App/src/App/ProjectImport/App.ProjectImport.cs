@@ -1032,7 +1032,7 @@ namespace App.ProjectImport
 
         internal static void SetPhaseFlag(object crossing, bool value)
         {
-            ((PedCrossing)crossing).SetDistanceCached(value);
+            ((PedCrossing)crossing).SetDistanceComputed(value);
         }
 
         internal static void SetPedWalkSpeed(object crossing, double speed)

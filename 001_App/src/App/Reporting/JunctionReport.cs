@@ -251,7 +251,7 @@ namespace App.Reporting
                 }));
                 // The distance printed here is the cached value from the crossing.
                 AppendText(sb, FormatThree(GetResourceText(122708), crossingName, GetPedClearance(crossing), Environment.NewLine));
-                // The yes/no text reflects IsDistanceCached, and the same two resource texts serve
+                // The yes/no text reflects IsDistanceComputed, and the same two resource texts serve
                 // as the yes/no pair used for lanes and calibration.
                 sb.Append((string)ConcatStrings(new string[] { crossingName, (string)GetResourceText(122804), (string)(IsPedCrossingEnabled(crossing) ? GetResourceText(121172) : GetResourceText(121158)), (string)GetResourceText(121184), Environment.NewLine }));
                 string controllingPhase = (string)FormatPhaseName2(GetPedControllingPhase(crossing));
@@ -774,7 +774,7 @@ namespace App.Reporting
 
         internal static bool IsPedCrossingEnabled(object crossing)
         {
-            return ((PedCrossing)crossing).IsDistanceCached();
+            return ((PedCrossing)crossing).IsDistanceComputed();
         }
 
         internal static object GetPedControllingPhase(object crossing)
