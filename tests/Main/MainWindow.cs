@@ -117,7 +117,7 @@ namespace Tests.Main
 		}
 
 		/// <summary>
-		/// An item of the developer menu, the last of the menu bar, by its place (EditorForm.5.cs
+		/// An item of the developer menu, the last of the menu bar, by its place (EditorForm.MenuState.cs
 		/// InitializeMenus): 3 saves and 4 loads the undo history, 5 is the crash test, 7 saves the
 		/// project as plain XML, 8 unzips a project's XML, 9 holds the example junctions.
 		/// </summary>

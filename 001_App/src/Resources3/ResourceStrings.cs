@@ -8,15 +8,15 @@
 //          and the directory separator (Logger.ReportFailure appends the file name)
 //   32070  "s32070 {0} {1} {2}"  App/Startup/Program.cs: the about box's line, formatted with the
 //          product, its version and the licence status
-//   15170  "{0}"           App/Editor2/EditorForm.2.cs: the capture program's arguments, formatted
+//   15170  "{0}"           App/Editor2/EditorForm.BackgroundPicture.cs: the capture program's arguments, formatted
 //          with the chosen screen's index (the capture program reads it as its first argument)
 //   5426   "s5426|*.*"     DiagnosticTools/DiagnosticForm.Designer.cs: the debug settings file filter
 //   4850   "{0}s4850{1}"   DiagnosticTools/DiagnosticForm.cs: the folder of the diagnostic reports,
 //          formatted with the temp folder and the directory separator
 //   5360   "s5360|*.*"     DiagnosticTools/DiagnosticForm.cs: the data bundle's file filter
-//   16826  "s16826|*.*"    App/Editor2/EditorForm.3.cs: the zipped project file filter
-//   30202  "s30202|*.*"    App/Editor2/EditorForm.8.cs: the project open dialog's filter
-//   30442  "s30442|*.*"    App/Editor2/EditorForm.8.cs: the background picture dialog's filter
+//   16826  "s16826|*.*"    App/Editor2/EditorForm.MenuCommands.cs: the zipped project file filter
+//   30202  "s30202|*.*"    App/Editor2/EditorForm.Designer.cs: the project open dialog's filter
+//   30442  "s30442|*.*"    App/Editor2/EditorForm.Designer.cs: the background picture dialog's filter
 //          (and App/JunctionGeometry/JunctionGeometryForm.Designer.cs: the same filter)
 //          (and App/JunctionGeometry/JunctionGeometryForm.Designer.cs: the same dialog's filter)
 //   63080  "s63080|*.*"    Export/ExportForm.cs: the PDF report's file filter
@@ -38,7 +38,7 @@
 //          number boxes of two decimal places (also the number format of other lists)
 //   127788 "{0}"           ImageTools/ImageAdjustmentForm.cs: the background picture's measured
 //          length, typed length and ratio, read back as a number when the typed length is left
-//   87054  "0.00"          App/JunctionGeometry/JunctionGeometryForm.4.cs: the zoom label's number
+//   87054  "0.00"          App/JunctionGeometry/JunctionGeometryForm.ZoomAndBackground.cs: the zoom label's number
 //          format (the zoom factor's ToString)
 //   65058  StyleNames.Normal  Reporting3/DocumentBuilder.cs: the base style of every report style,
 //          which MigraDoc accepts only as the name of a style the document has (its root style)
@@ -58,7 +58,7 @@
 //   68650  "s68650 {0} {1}", 68724 "s68724 {0}"  TurningMovementReports/TurningMovementReport.cs:
 //          a movement's lane pair and its threshold
 //   7244   "G"             Dialogs/InputDialog.cs: the audit record's time stamp (DateTime.ToString)
-//   170820 "x2"            Licensing4/ActivationLicense.4.cs: each byte of the machine code's MD5 part
+//   170820 "x2"            Licensing4/ActivationLicense.DeactivationAndMachineCode.cs: each byte of the machine code's MD5 part
 //   33310  "{0}s33310{1}", 33382 "{0}s33382{1}"  App/Startup/Program.cs (CreateTempDirectory): the
 //          program's two temp folders, formatted with the temp folder and the directory separator
 
