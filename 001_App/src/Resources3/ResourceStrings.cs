@@ -44,14 +44,14 @@
 //          which MigraDoc accepts only as the name of a style the document has (its root style)
 //   66732  "image/jpeg"    Thumbnails/ThumbnailExporter.cs: the MIME type of the diagram's encoder
 //   144862 "debuggingPreferences", 144888 "allowedLoggingToConsole", 144934 "allowedLoggingToFile"
-//          App/Storage/iOverlay.IOverlayHelpers.cs: the root and the two child elements TryLoad
+//          App/Storage/XmlSettingsFile.cs: the root and the two child elements TryLoad
 //          requires, the names kp/DebugSettingsWriter.cs writes
 //   75044 "1", 75050 "2", 75056 "3", 75062 "4", 69212 "5", 75068 "6", 75074 "7", 58500 "8",
 //   75080 "9"  Junction/TurnEditor: the movement list's entries after the first, parsed back as
 //          the movement index (Licensing4 pairs 75044 with 47272 as a flag; PrintLayoutForm puts
 //          69212 in the margin box, whose range is 5 to 30)
 //   137090 "s137090 {0} ... {10}{11}", 137300 "s137300 {0} ... {7}", 136436 "s136436 {0} {1}{2}"
-//          App/Logging/Core/added3.cs: a log entry (twelve arguments, the last a newline), the
+//          App/Logging/Core/Logger.cs: a log entry (twelve arguments, the last a newline), the
 //          short console entry (eight) and the log file's header (three, the last a newline)
 //   66898  "0.00"          ConflictReports, LaneReports2, PedestrianReports: the number format of
 //          the reports' distances, walk speeds and clearance times
