@@ -9,11 +9,11 @@ namespace App.Dpi.Models
         /// </summary>
         public DpiSettings(nint monitor)
         {
-            DpiNative.GetDpiForMonitor(monitor, alm.EffectiveDpi, out uint x, out uint y);
+            DpiNative.GetDpiForMonitor(monitor, MONITOR_DPI_TYPE.EffectiveDpi, out uint x, out uint y);
             EffectiveDpi = (x, y);
-            DpiNative.GetDpiForMonitor(monitor, alm.AngularDpi, out x, out y);
+            DpiNative.GetDpiForMonitor(monitor, MONITOR_DPI_TYPE.AngularDpi, out x, out y);
             AngularDpi = (x, y);
-            DpiNative.GetDpiForMonitor(monitor, alm.RawDpi, out x, out y);
+            DpiNative.GetDpiForMonitor(monitor, MONITOR_DPI_TYPE.RawDpi, out x, out y);
             RawDpi = (x, y);
         }
 

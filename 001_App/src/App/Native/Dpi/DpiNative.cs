@@ -11,14 +11,14 @@ namespace App.Native.Dpi
         /// Returns an HRESULT, where zero means success.
         /// </summary>
         [DllImport("Shcore.dll", SetLastError = true)]
-        public static extern int SetProcessDpiAwareness(pr.alo value);
+        public static extern int SetProcessDpiAwareness(pr.PROCESS_DPI_AWARENESS value);
         
         /// <summary>
         /// Returns an HRESULT. The out values are only meaningful when the call succeeds.
         /// </summary>
         [SecurityCritical]
         [DllImport("Shcore.dll", SetLastError = true)]
-        public static extern uint GetDpiForMonitor(IntPtr hMonitor, alm dpiType, out uint dpiX, out uint dpiY);
+        public static extern uint GetDpiForMonitor(IntPtr hMonitor, MONITOR_DPI_TYPE dpiType, out uint dpiX, out uint dpiY);
         
         [DllImport("user32.dll")]
         public static extern DpiAwarenessContext GetDpiAwarenessContextForProcess(IntPtr hProcess);

@@ -10,7 +10,7 @@ namespace App.Native.Monitor
         public static extern bool GetMonitorInfo(nint hMonitor, ref NativeMonitor.MonitorInfo info);
 
         [DllImport("user32.dll")]
-        public static extern bool EnumDisplayMonitors(nint hdc, nint clip, alq callback, nint data);
+        public static extern bool EnumDisplayMonitors(nint hdc, nint clip, MonitorEnumProc callback, nint data);
 
         /// <summary>
         ///     MONITORINFO structure

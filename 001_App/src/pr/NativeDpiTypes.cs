@@ -5,7 +5,7 @@ namespace pr
     /// <summary>
     /// PROCESS_DPI_AWARENESS, the argument of SetProcessDpiAwareness.
     /// </summary>
-    public enum alo
+    public enum PROCESS_DPI_AWARENESS
     {
         Unaware = 0,
         SystemAware = 1,
@@ -16,7 +16,7 @@ namespace pr
 /// <summary>
 /// MONITOR_DPI_TYPE, the kind of DPI that GetDpiForMonitor reads.
 /// </summary>
-public enum alm
+public enum MONITOR_DPI_TYPE
 {
     EffectiveDpi = 0,
     AngularDpi = 1,
@@ -26,4 +26,4 @@ public enum alm
 /// <summary>
 /// The MonitorEnumProc callback of EnumDisplayMonitors; returning true goes on to the next monitor.
 /// </summary>
-public delegate bool alq(nint monitor, nint hdc, ref NativeRect rect, nint data);
+public delegate bool MonitorEnumProc(nint monitor, nint hdc, ref NativeRect rect, nint data);
