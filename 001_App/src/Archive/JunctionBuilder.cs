@@ -578,7 +578,7 @@ public class JunctionBuilder
 	}
 
 	/// <summary>
-	/// This only sets the stored value. The flag set by SetPedCrossingFlag marks it as cached.
+	/// This only sets the stored value. It is used when SetPedCrossingFlag turns computing off.
 	/// </summary>
 	internal static void SetPedConflictDistance(object crossing, double distance)
 	{

@@ -166,8 +166,8 @@ namespace JunctionEditor
       // set on the junction, but measures conflict distance to the furthest edge, not the centre
       // line that the junction default names.
       PedCrossing crossing = crossings.Create(index, first, second, 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
-      // The cached distance is set to zero and then marked as cached, so a stored value of zero is
-      // in place before any controlling phase is attached.
+      // The stored distance is set to zero and the crossing is marked as computed, both before
+      // any controlling phase is attached.
       crossing.SetCachedDistance(0d);
       crossing.SetDistanceComputed(true);
       crossing.SetControllingPhase(phase);

@@ -148,8 +148,8 @@ namespace JunctionImport2
 
             // [3] Set Ped Crossings
             var NewPedCrossing1 = (Parent as ConflictAnalyzer).JunctionGeometry.PedCrossings.Create(1, new LineSegment(43.9836444854736, 48.1182403564453, 31.790168762207, 49.1389465332031), new LineSegment(44.1878852844238, 51.6385307312012, 31.9433898925781, 52.6592407226563), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
-            // The distance is set to 0 and marked as cached, so it is taken as already known for
-            // each crossing. These two calls go together on all four crossings.
+            // The stored distance is set to 0 and each crossing is marked as computed, so it works
+            // its distance out from its geometry. These two calls go together on all four crossings.
             NewPedCrossing1.SetCachedDistance(0);
             NewPedCrossing1.SetDistanceComputed(true);
             NewPedCrossing1.SetControllingPhase(Phase6);

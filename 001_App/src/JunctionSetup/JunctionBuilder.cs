@@ -388,8 +388,8 @@ namespace JunctionSetup
             // entirely.
             object crossing = CreatePedCrossing(GetPedCrossings(GetJunctionGeometry(a)), index, first, second,
                 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
-            // The cached distance is set to 0 before the crossing is marked as cached, so the flag
-            // never covers a stale value.
+            // The stored distance is set to 0 before the crossing is marked as computed, so it
+            // never holds a stale value.
             SetPedCrossingDistance(crossing, 0d);
             SetPedCrossingEnabled(crossing, true);
             SetPedCrossingPhase(crossing, phase);

@@ -162,8 +162,8 @@ namespace JunctionXml
             // A crossing with no controlling phase writes an empty string, while lanes pass null
             // for the same case; both produce an element with no text.
             pedCrossingElement.Add(new XElement(ResourceStrings.xhw(53870), pedCrossing.ControllingPhase != null ? ((SignalPhase)pedCrossing.ControllingPhase).GetNumber().ToString() : ""));
-            // The cached flag is written next to the cached distance, so the distance value only
-            // counts when the flag is true.
+            // The computed flag is written next to the stored distance, which counts only when the
+            // flag is false.
             pedCrossingElement.Add(new XElement(ResourceStrings.xhw(53906), pedCrossing.IsDistanceComputed().ToString()));
             pedCrossingElement.Add(new XElement(ResourceStrings.xhw(53950), pedCrossing.GetCachedDistance().ToString(CultureInfo.InvariantCulture)));
             pedCrossingElement.Add(new XElement(ResourceStrings.xhw(48656), pedCrossing.PedCrossingWalkSpeed.ToString(CultureInfo.InvariantCulture)));

@@ -452,7 +452,7 @@ namespace App.JunctionLayout
         internal static object GetPedCrossings(object geometry) => ((SignalController) geometry).PedCrossings;
         internal static object AddPedCrossing(object crossings, int index, object firstEdge, object secondEdge, double walkSpeed, int clearanceTime, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod method) => ((PedCrossingCollection) crossings).Create(index, (LineSegment) firstEdge, (LineSegment) secondEdge, walkSpeed, clearanceTime, method);
         /// <summary>
-        /// This sets the value that SetCrossingEnabled then marks as cached. Call this one first.
+        /// This sets the stored value, used when SetCrossingEnabled turns computing off. Call this one first.
         /// </summary>
         internal static void SetCrossingDistanceOffset(object crossing, double value) => ((PedCrossing) crossing).SetCachedDistance(value);
         internal static void SetCrossingPhase(object crossing, object phase) => ((PedCrossing) crossing).SetControllingPhase((SignalPhase) phase);

@@ -113,8 +113,8 @@ namespace App.Junctions
             // 2, matching the defaults set above. Its distance method is given explicitly as
             // ToFurthestEdge, which overrides the ToCentreLine default.
             PedCrossing crossing1 = crossings.Create(1, new LineSegment(86.0060882568359, 47.2482643127441, 84.7497482299805, 57.5528335571289), new LineSegment(88.0365524291992, 47.4386177062988, 86.9324951171875, 58.5046081542969), 1.2, 2, PedCrossing.eTrafficToPedConflictDistanceMeasurementMethod.ToFurthestEdge);
-            // The cached distance is set to zero and marked as cached, so the stored value is used
-            // rather than a computed one.
+            // The stored distance is set to zero and the crossing is marked as computed, so it works
+            // its distance out from its geometry.
             crossing1.SetCachedDistance(0.0);
             crossing1.SetDistanceComputed(true);
             // Crossings are controlled only by the pedestrian phases 5, 7 and 8. Phase 6 is

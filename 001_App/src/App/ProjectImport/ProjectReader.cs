@@ -490,13 +490,13 @@ namespace App.ProjectImport
                 AddPhaseSignal(crossing, phase);
             }
 
-            var distanceCachedElement = (XElement)GetChildElement(element, (XName)(string)ResolveName(53906));
-            // The cached flag is set before the cached distance is stored; both are skipped when
-            // their elements are empty.
-            if (distanceCachedElement != null && (string)GetElementValue(distanceCachedElement) != "")
+            var distanceComputedElement = (XElement)GetChildElement(element, (XName)(string)ResolveName(53906));
+            // The computed flag is set before the stored distance; both are skipped when their
+            // elements are empty.
+            if (distanceComputedElement != null && (string)GetElementValue(distanceComputedElement) != "")
             {
-                bool distanceCached = Convert.ToBoolean((string)GetElementValue(distanceCachedElement));
-                SetPhaseFlag(crossing, distanceCached);
+                bool distanceComputed = Convert.ToBoolean((string)GetElementValue(distanceComputedElement));
+                SetPhaseFlag(crossing, distanceComputed);
             }
 
             var distanceElement = (XElement)GetChildElement(element, ToXName(ResolveName(53950)));
