@@ -44,6 +44,23 @@ namespace Tests.Rendering
 		}
 
 		[Fact]
+		public void TheBandBetweenTwoOutlinesIsFilledAndTheInnerAreaLeftOpen()
+		{
+			using (var renderer = new GdiRenderer())
+			{
+				int id = renderer.AddImage(new DoubleSize(40, 40));
+				renderer.ClearImage(id, Color.White);
+				renderer.FillBetween(new[] { new PointD(0, 0), new PointD(40, 0), new PointD(40, 40), new PointD(0, 40) },
+					new[] { new PointD(10, 10), new PointD(30, 10), new PointD(30, 30), new PointD(10, 30) }, renderer.ToBrush(Color.Black));
+				renderer.ResetTransform();
+
+				Bitmap bitmap = renderer.GetImageHandle(id).ToBitmap();
+				Assert.True(bitmap.GetPixel(5, 5).R < 128);
+				Assert.True(bitmap.GetPixel(20, 20).R > 128);
+			}
+		}
+
+		[Fact]
 		public void RotatedTextIsDrawnAroundItsAnchor()
 		{
 			using (var renderer = new GdiRenderer())

@@ -148,18 +148,25 @@ namespace Direct2DRendering
 
         /// <summary>
         /// Ends the window frame. currentTarget is left null, so any drawing call outside a frame
-        /// fails rather than drawing into a closed target.
+        /// fails rather than drawing into a closed target. The frame ends even when EndDraw
+        /// throws, so the next frame can start.
         /// </summary>
         public override void EndDrawDevice()
         {
             if ( ! isBatching)
                 throw new InvalidOperationException("There is no drawing to finish!") ;
 
-            currentTarget.EndDraw() ;
-            currentTarget  = null ;
+            try
+            {
+                currentTarget.EndDraw() ;
+            }
+            finally
+            {
+                currentTarget  = null ;
 
-            host = new TransformStack();
-            isBatching  = false ;
+                host = new TransformStack();
+                isBatching  = false ;
+            }
         }
 
         /// <summary>
@@ -642,9 +649,7 @@ namespace Direct2DRendering
             {
                 SharpDX.Direct2D1.ArcSegment closingOuterArc = default ;
                 closingOuterArc.ArcSize        = SharpDX.Direct2D1.ArcSize.Small ;
-                // closingOuterArc ends at innerStartPoint, not at outerStartPoint, even though its
-                // radius is outerRadius.
-                closingOuterArc.Point          = innerStartPoint.ToRawVector2FromPoint() ;
+                closingOuterArc.Point          = outerStartPoint.ToRawVector2FromPoint() ;
                 closingOuterArc.RotationAngle  = 0f ;
                 closingOuterArc.Size           = new SharpDX.Size2F((float)outerRadius, (float)outerRadius) ;
                 closingOuterArc.SweepDirection = SharpDX.Direct2D1.SweepDirection.Clockwise ;
@@ -692,8 +697,8 @@ namespace Direct2DRendering
 
         /// <summary>
         /// Builds both polygons as filled geometries and fills the result of combining them with
-        /// CombineMode.Intersect. The combined outline is written directly into a new path through
-        /// the sink.
+        /// CombineMode.Exclude, the band of the outer polygon that lies outside the inner one. The
+        /// combined outline is written directly into a new path through the sink.
         /// </summary>
         public override void FillBetween(Polygon outerPolygon, Polygon innerPolygon, ColourBrush brush)
         {
@@ -703,7 +708,7 @@ namespace Direct2DRendering
 
                         using (SharpDX.Direct2D1.GeometrySink sink = pathGeometry.Open())
                         {
-                            outerPath.Combine(innerPath, SharpDX.Direct2D1.CombineMode.Intersect, sink) ;
+                            outerPath.Combine(innerPath, SharpDX.Direct2D1.CombineMode.Exclude, sink) ;
                             // The sink must be closed before the path geometry is used for
                             // filling.
                             sink.Close() ;
@@ -721,7 +726,7 @@ namespace Direct2DRendering
                         using (SharpDX.Direct2D1.GeometrySink sink = pathGeometry.Open())
                         {
                             outerPath.Combine(innerPath,
-                                              SharpDX.Direct2D1.CombineMode.Intersect,
+                                              SharpDX.Direct2D1.CombineMode.Exclude,
                                               sink) ;
                             sink.Close() ;
                             BrushResource valtenoBrush = (BrushResource)brush ;
@@ -1171,10 +1176,10 @@ namespace Direct2DRendering
                     LineSegment chord = new LineSegment(polyLine.PointAtDistance(startDistance),
                                                         polyLine.PointAtDistance(endDistance)) ;
 
-                    // The angle test here is at or above 45°, the reverse of the forward walk.
+                    // As in the forward walk, the chord is used only when the bend is under 45°.
                     if (characterText != ResourceStrings.GetString(7952)
                         && chord.Length() >= charSize.Width * 0.75
-                        && Math.Abs(endSegment.AngleRadians() - startSegment.AngleRadians()) >= AngleMath.DegreesToRadians(45d))
+                        && Math.Abs(endSegment.AngleRadians() - startSegment.AngleRadians()) < AngleMath.DegreesToRadians(45d))
                     {
                         Logger.Log(string.Format(ResourceStrings.GetString(148602),
                                                  AngleMath.RadiansToDegrees(startSegment.AngleRadians() - endSegment.AngleRadians())),

@@ -417,7 +417,7 @@ namespace GdiRendering
             FillBetween(area1.Vertices().ToArray(), area2.Vertices().ToArray(), brush);
 
         /// <summary>
-        /// Fills where the two areas overlap.
+        /// Fills the band of the first area that lies outside the second.
         /// </summary>
         public override void FillBetween(PointD[] area1, PointD[] area2, ColourBrush brush)
         {
@@ -428,7 +428,7 @@ namespace GdiRendering
                 path2.AddPolygon(ToPoints(area2));
                 using (Region region = new Region(path1))
                 {
-                    region.Intersect(path2);
+                    region.Exclude(path2);
                     currentGraphics.FillRegion(ToBrush(brush), region);
                 }
             }

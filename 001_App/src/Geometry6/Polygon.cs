@@ -7,6 +7,7 @@ using Geometry10;
 using Geometry5;
 using Geometry.Comparison;
 using Geometry3;
+using Geometry4;
 
 namespace Geometry6
 {
@@ -151,7 +152,7 @@ namespace Geometry6
 			List<PointD> list = new List<PointD>();
 			foreach (PointD p in vertices)
 			{
-				list.Add(p.Rotate(in ptRotationCenter, degrees));
+				list.Add(p.Rotate(in ptRotationCenter, AngleMath.DegreesToRadians(degrees)));
 			}
 			vertices = list;
 		}
